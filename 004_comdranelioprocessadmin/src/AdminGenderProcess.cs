@@ -1,0 +1,13 @@
+using com.dranelio.business.admin;
+using com.dranelio.factory.admin.utils;
+using com.dranelio.process.admin.utils;
+
+namespace com.dranelio.process.admin
+{
+    /// <summary>
+    /// All behaviour comes from the base process typed on the gender entity.
+    /// </summary>
+    public class AdminGenderProcess : BaseAdminEntityProcess<AdminGenderEntity>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using com.dranelio.business.admin;
+
+namespace com.dranelio.process.admin
+{
+    public class AdminPlayerChannelProcess : BaseAdminEntityProcess<AdminPlayerChannelEntity>
+    {
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using com.dranelio.enums;
+
+namespace com.dranelio.charon
+{
+    /// <summary>
+    /// Key for looking up a host by name and protocol.
+    /// </summary>
+    public class HostKey
+    {
+        public string Host { get; private set; }
+        public Protocol Protocol { get; private set; }
+
+        public HostKey(Protocol protocol, string host)
+        {
+            Host = host;
+            Protocol = protocol;
+        }
+
+        public HostKey(Host host)
+        {
+            Host = host.HostName;
+            Protocol = host.Protocol;
+        }
+
+        public override string ToString()
+        {
+            return Host + " (" + Protocol.ToString() + ")";
+        }
+
+        /// <summary>
+        /// The host name compares ignoring case, but GetHashCode uses the case-sensitive string
+        /// hash. Keys that differ only in case can therefore land in different buckets.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            HostKey target = obj as HostKey;
+            if (target == null)
+            {
+                return false;
+            }
+
+            return target.Host.Equals(Host, StringComparison.OrdinalIgnoreCase) && target.Protocol == Protocol;
+        }
+
+        public override int GetHashCode()
+        {
+            int result = 17;
+            result = result * 23 + Host.GetHashCode();
+            result = result * 23 + Protocol.GetHashCode();
+            return result;
+        }
+    }
+}

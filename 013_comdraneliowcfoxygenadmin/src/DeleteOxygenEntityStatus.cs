@@ -1,0 +1,8 @@
+namespace com.dranelio.wcf.oxygen.admin
+{
+	public enum DeleteOxygenEntityStatus
+	{
+		Successful,
+		Locked
+	}
+}

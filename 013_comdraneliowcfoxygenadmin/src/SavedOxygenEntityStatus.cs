@@ -1,0 +1,9 @@
+namespace com.dranelio.wcf.oxygen.admin
+{
+    public enum SavedOxygenEntityStatus
+    {
+        Successful,
+        Locked,
+        Modified
+    }
+}

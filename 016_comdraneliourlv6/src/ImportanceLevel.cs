@@ -1,0 +1,13 @@
+namespace com.dranelio.url.v6
+{
+    using System.Runtime.Serialization;
+
+    [DataContract]
+    public enum ImportanceLevel
+    {
+        None,
+        Low,
+        Medium,
+        High
+    }
+}

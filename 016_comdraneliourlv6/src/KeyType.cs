@@ -1,0 +1,9 @@
+namespace com.dranelio.url.v6
+{
+    enum KeyType
+    {
+        None,
+        PageKey,
+        ContentKey
+    }
+}

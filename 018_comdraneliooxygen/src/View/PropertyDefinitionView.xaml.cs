@@ -1,0 +1,25 @@
+using com.dranelio.oxygen.viewmodel;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace com.dranelio.oxygen.view
+{
+    /// <summary>
+    /// Logique d'interaction pour PropertyDefinitionView.xaml
+    /// </summary>
+    public partial class PropertyDefinitionView : BaseOxygenView<PropertyDefinitionViewModel>
+    {
+        public PropertyDefinitionView()
+        {
+            // InitializeComponent must run before AdornerContainer is used, since it creates the
+            // named grid.
+            InitializeComponent();
+        }
+
+        public override UIElement GetAdornerContainer()
+        {
+            // The root grid, so the overlay spans the toolbar and the logs list.
+            return AdornerContainer;
+        }
+    }
+}
