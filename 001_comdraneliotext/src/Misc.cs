@@ -38,10 +38,9 @@ namespace  com.dranelio.text
 		public class HiPerfTimer
 		{
 		
-			[System.Runtime.InteropServices.DllImport("Kernel32.dll")]
-			private static extern bool QueryPerformanceCounter(out long lpPerformanceCount);
-			[System.Runtime.InteropServices.DllImport("Kernel32.dll")]
-			private static extern bool QueryPerformanceFrequency(out long lpFrequency);
+			// Stopwatch reads the same high-resolution counter, and also where Kernel32 is absent.
+			private static bool QueryPerformanceCounter(out long lpPerformanceCount) { lpPerformanceCount = System.Diagnostics.Stopwatch.GetTimestamp(); return true; }
+			private static bool QueryPerformanceFrequency(out long lpFrequency) { lpFrequency = System.Diagnostics.Stopwatch.Frequency; return System.Diagnostics.Stopwatch.IsHighResolution; }
 			private long startTime, stopTime;
 			private long freq;
         
@@ -218,9 +217,19 @@ namespace  com.dranelio.text
 
 		public static string sSuppressAccents(string text)
 		{
+			// Accented Latin letters are first reduced to their ASCII base letter, as the code
+			// page's best-fit mapping does on Windows (Mono's code pages have no best fit); one
+			// char stays one char.
+			char[] folded = text.ToCharArray();
+			for (int i = 0; i < folded.Length; i++)
+			{
+				string decomposed = char.IsSurrogate(folded[i]) ? null : folded[i].ToString().Normalize(NormalizationForm.FormD);
+				if (decomposed != null && decomposed.Length > 1 && decomposed[0] < 128)
+					folded[i] = decomposed[0];
+			}
 			// Characters with no match in code page 1251 become '?' replacement bytes, and the
 			// ASCII decode turns any byte above 127 into '?'.
-			byte[] temp = System.Text.Encoding.GetEncoding(1251).GetBytes(text);
+			byte[] temp = System.Text.Encoding.GetEncoding(1251).GetBytes(folded);
 			string s = System.Text.Encoding.ASCII.GetString(temp);
 			
 			return s;
@@ -254,7 +263,7 @@ namespace  com.dranelio.text
 			{
 				inputKey=sStringToUtf8(inputKey);
 			}
-			else if(searchLanguageMode==LanguageMode.Arabe)
+			else if(searchLanguageMode==LanguageMode.International)
 			{
 				inputKey=sStringToUtf8(inputKey);
 				inputKey=inputKey.ToLower();

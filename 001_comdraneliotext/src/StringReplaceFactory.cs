@@ -238,7 +238,7 @@ namespace com.dranelio.text
 										key=Misc.sSuppressAccents(key);
 										word=Misc.sSuppressAccents(word); 
 									}
-									else if(strRep.ReplaceLanguageMode==LanguageMode.Arabe)
+									else if(strRep.ReplaceLanguageMode==LanguageMode.International)
 									{
 										key=key.ToLower();
 										word=word.ToLower(); 

@@ -25,7 +25,7 @@ namespace com.dranelio.text
             return textOut;
         }
 
-        public static ReferenceOccurenceCollection SearchAutolinksWithoutUppercaseConstraint(string textIn,
+        public static ReferenceOccurenceCollection SearchAutolinksWithoutUppercaseConstraint(this string textIn,
                                                                          LanguageMode languageMode, TreeNode tree)
         {
             // Same search without the uppercase check, so lowercase matches are kept too.
