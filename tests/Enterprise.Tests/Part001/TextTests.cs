@@ -71,7 +71,7 @@ namespace Enterprise.Tests.Part001
             public string Club { get; set; }
         }
 
-        private static string LoadAndReplace(string text, string mode, out StringBuilder links)
+        private static string LoadAndReplace(string text, string mode, out StringBuilder links, int minWords = 1)
         {
             var players = new object[]
             {
@@ -83,7 +83,7 @@ namespace Enterprise.Tests.Part001
             string[] words = new string[players.Length];
             var htWords = new Hashtable();
             var htReplace = new Hashtable();
-            int count = sr.LoadSRData("autolinks|player", match, "Id:match", players, "pl_@Id|Name@Club:club|Name:name", ref words, ref htWords, ref htReplace, 1);
+            int count = sr.LoadSRData("autolinks|player", match, "Id:match", players, "pl_@Id|Name@Club:club|Name:name", ref words, ref htWords, ref htReplace, minWords);
             Assert.Equal(2, count);
             return sr.SR(text, words, htWords, htReplace, mode, out links);
         }
@@ -112,6 +112,16 @@ namespace Enterprise.Tests.Part001
                          "<props><match>1</match><pl_id>9</pl_id><club>Madrid</club><name>Ronaldo</name></props></autolink>," +
                          "<autolink><id>!L2¡</id><label>Zinedine Zidane</label><type>player</type>" +
                          "<props><match>1</match><pl_id>7</pl_id><club>Madrid</club><name>Zinedine Zidane</name></props></autolink>", links.ToString());
+        }
+
+        [Fact]
+        public void SearchAndReplaceLeavesNamesShorterThanTheMinimumWordCount()
+        {
+            StringBuilder links;
+            string text = LoadAndReplace("Ronaldo and Zinedine Zidane.", "XMLLINKS@L", out links, 2);
+
+            Assert.Equal("Ronaldo and !L1¡.", text);
+            Assert.Contains("<label>Zinedine Zidane</label>", links.ToString());
         }
 
         [Theory]
