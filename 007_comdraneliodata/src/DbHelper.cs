@@ -347,7 +347,7 @@ namespace com.dranelio.data {
 					if (!string.IsNullOrEmpty(DbCnx.DataSource)) dataSource = DbCnx.DataSource;
 					Hash = DbCnx.GetHashCode();
 				}
-				throw new DataException(string.Format(CultureInfo.InvariantCulture, Resources.DbHelper_ExecuteError, dataSource, Hash, CommandText), ex);
+				throw new DataException(string.Format(CultureInfo.InvariantCulture, Resources.DbHelper_ExecuteError, CommandText, dataSource, Hash), ex);
 			} finally {
 				if (command != null) {
 					// Clearing releases the caller's IDataParameter objects from this command. A
@@ -424,7 +424,7 @@ namespace com.dranelio.data {
 			} catch (Exception ex) {
 				// Open failures are retryable with a 2000 ms minimum, so Execute waits 2000 to
 				// 7999 ms before the next attempt.
-				throw new DataException(string.Format(CultureInfo.InvariantCulture, Resources.DbHelper_ConnectionError, connection.Database), ex, true, 2000);
+				throw new DataException(string.Format(CultureInfo.InvariantCulture, Resources.DbHelper_ConnectionError, connection.Database, connection.GetHashCode()), ex, true, 2000);
 			}
 
 			return connection;
