@@ -37,6 +37,18 @@ namespace Enterprise.Tests.Part007
         }
 
         [Fact]
+        public void ProcedureWithoutResultSetGivesNoRows()
+        {
+            var query = new Query();
+            query.CreateParameter("p_page", "sport");
+            query.CreateParameter("p_count", 1);
+
+            DataRowCollection rows = query.GetRowsFromSP(Database.Tracking, "PI_TRACKING_HIT");
+
+            Assert.Empty(rows);
+        }
+
+        [Fact]
         public void FailingProcedureRaisesDataExceptionWithItsMessage()
         {
             var query = new Query();
