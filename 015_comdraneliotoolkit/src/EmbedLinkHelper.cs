@@ -29,7 +29,7 @@ public static class EmbedLinkHelper
     public static bool TryParseEmbeddedUrl(string url, out string embedUrl, out EmbedType embedtype)
     {
         Uri uri = null;
-        embedtype = EmbedType.none;
+        embedtype = EmbedType.None;
         if (Uri.TryCreate(url, UriKind.Absolute, out uri))
         {
             string host = uri.Host.ToLowerInvariant();
@@ -37,12 +37,12 @@ public static class EmbedLinkHelper
             {
                 case "player.acast.com":
                 case "embed.acast.com":
-                    embedtype = EmbedType.acastaudio;
+                    embedtype = EmbedType.Acast;
                     embedUrl = uri.OriginalString;
                     return true;
 
                 case "vk.com":
-                    embedtype = EmbedType.vkpost;
+                    embedtype = EmbedType.Vk;
                     embedUrl = uri.OriginalString;
                     if (!uri.OriginalString.ToLower().Contains("hash="))
                     {
@@ -89,13 +89,13 @@ public static class EmbedLinkHelper
 
                 case "videogenetic.com":
                 case "www.videogenetic.com":
-                    embedtype = EmbedType.video_genetic;
+                    embedtype = EmbedType.VideoGenetic;
                     embedUrl = uri.OriginalString;
                     return true;
 
                 case "www.twitch.tv":
                     // https://www.twitch.tv/lckengf
-                    embedtype = EmbedType.twitch;
+                    embedtype = EmbedType.Twitch;
                     if (uri.Segments.Length == 2)
                     {
                         embedUrl = uri.OriginalString + "/embed";
@@ -111,12 +111,12 @@ public static class EmbedLinkHelper
                 case "www.playbuzz.com":
                 case "playbuzz.com":
                 case "app.ex.co":
-                    embedtype = EmbedType.playbuzz;
+                    embedtype = EmbedType.PlayBuzz;
                     embedUrl = uri.OriginalString;
                     return true;
                 case "www.90min.com":
                     // https://www.90min.com/posts/5119248-transformation-completed-andre-silva-strikes-to-give-eintracht-frankfurt-the-upper-hand-against-benfica
-                    embedtype = EmbedType.ninety;
+                    embedtype = EmbedType.NinetyMin;
                     if (uri.Segments.Length >= 3
                         && (uri.Segments[1].TrimEnd('/') == "posts" || uri.Segments[2].TrimEnd('/') == "posts"))
                     {
@@ -126,7 +126,7 @@ public static class EmbedLinkHelper
                     break;
 
                 case "www.qzzr.com":
-                    embedtype = EmbedType.qzzr;
+                    embedtype = EmbedType.Qzzr;
                     if (uri.Segments.Length == 4)
                     {
                         //from user to frame
@@ -141,7 +141,7 @@ public static class EmbedLinkHelper
                     break;
 
                 case "www.sporcle.com":
-                    embedtype = EmbedType.sporcle;
+                    embedtype = EmbedType.Sporcle;
                     if(uri.Segments.Length >= 2 && uri.Query != null && uri.Query.Length > 0)
                     {
                         // handle hostname, site and query string separately
@@ -169,7 +169,7 @@ public static class EmbedLinkHelper
                     
                 case "players.brightcove.net":
                     {
-                        embedtype = EmbedType.brightcove;
+                        embedtype = EmbedType.Brightcove;
                         var regexBrightCove = new Regex(@"(players.brightcove.net.+)");
                         var matchBrightCove = regexBrightCove.Match(uri.OriginalString);
                         if (matchBrightCove.Success)
@@ -186,7 +186,7 @@ public static class EmbedLinkHelper
                     // https://www.youtube.com/embed/_lV3-VotA3o
                     // https://youtu.be/XvSAr4gi4SM
                     // https://youtu.be/XvSAr4gi4SM?t=02m01s
-                    embedtype = EmbedType.youtube;
+                    embedtype = EmbedType.YouTube;
                     string startParam = "";
                     if (url.Contains("#t="))
                     {
@@ -229,7 +229,7 @@ public static class EmbedLinkHelper
                     // http://www.dailymotion.com/video/x3e1cj9_voiture-se-prend-pour-un-avion-par-des-chicanes_news
                     // http://www.dailymotion.com/embed/video/x3e1cj9_voiture-se-prend-pour-un-avion-par-des-chicanes_news
                     // http://www.dailymotion.com/embed/video/x3e1cj9
-                    embedtype = EmbedType.dailymotion;
+                    embedtype = EmbedType.Dailymotion;
                     if (uri.Segments.Length > 2)
                     {
                         int i = Array.IndexOf(uri.Segments, "video/");
@@ -250,7 +250,7 @@ public static class EmbedLinkHelper
                 case "www.wat.tv":
                 case "wat.tv":
                     // http://www.wat.tv/embedframe/73382571dd1b-hd-Ony7wg
-                    embedtype = EmbedType.wat;
+                    embedtype = EmbedType.Wat;
                     if (uri.Segments.Length == 3 && uri.Segments[1].TrimEnd('/') == "embedframe")
                     {
                         embedUrl = uri.OriginalString;
@@ -263,7 +263,7 @@ public static class EmbedLinkHelper
                     // https://vimeo.com/69039195
                     // http://player.vimeo.com/video/69039195
                     // https://player.vimeo.com/video/69039195?autoplay=1&autopause=0
-                    embedtype = EmbedType.vimeo;
+                    embedtype = EmbedType.Vimeo;
                     if (uri.Segments.Length == 2)
                     {
                         var vid = uri.Segments[1];
@@ -275,7 +275,7 @@ public static class EmbedLinkHelper
                 case "player.vimeo.com":
                     // http://player.vimeo.com/video/69039195
                     // https://player.vimeo.com/video/69039195?autoplay=1&autopause=0
-                    embedtype = EmbedType.vimeo;
+                    embedtype = EmbedType.Vimeo;
                     if (uri.Segments.Length == 3 && uri.Segments[1].TrimEnd('/') == "video")
                     {
                         embedUrl = uri.OriginalString;
@@ -284,7 +284,7 @@ public static class EmbedLinkHelper
                     break;
 
                 case "www.facebook.com":
-                    embedtype = EmbedType.facebook;
+                    embedtype = EmbedType.Facebook;
                     if (uri.Segments.Length >= 2)//Facebook URIs seem fine as is, with no further change needed
                     {
                         embedUrl = uri.OriginalString;
@@ -293,7 +293,7 @@ public static class EmbedLinkHelper
                     break;
 
                 case "vine.co":
-                    embedtype = EmbedType.vine;
+                    embedtype = EmbedType.Vine;
                     if (uri.Segments.Length == 3)
                     {
                         if (uri.Segments[1].TrimEnd('/') != "v")
@@ -311,7 +311,7 @@ public static class EmbedLinkHelper
 
                 case "instagram.com":
                 case "www.instagram.com":
-                    embedtype = EmbedType.insta;
+                    embedtype = EmbedType.Instagram;
                     if (uri.Segments.Length == 3)
                     {
                         //https://instagram.com/p/zX_lH7CTky/
@@ -336,7 +336,7 @@ public static class EmbedLinkHelper
                     break;
 
                 case "www.flickr.com":
-                    embedtype = EmbedType.flickr;
+                    embedtype = EmbedType.Flickr;
                     if (uri.Segments.Length == 4)
                     {
                         if (uri.Segments[1].TrimEnd('/') != "photos")
@@ -361,7 +361,7 @@ public static class EmbedLinkHelper
                     break;
 
                 case "soundcloud.com":
-                    embedtype = EmbedType.soundcloud;
+                    embedtype = EmbedType.SoundCloud;
                     if (uri.Segments.Length == 3)
                     {
                         string soundCloudApiId = "";
@@ -398,7 +398,7 @@ public static class EmbedLinkHelper
 
                 case "api.soundcloud.com":
                     //https://api.soundcloud.com/tracks/193504670&color=1edbb0&theme_color=1edbb0&show_comments=false&auto_play=false&show_playcount=false
-                    embedtype = EmbedType.soundcloud;
+                    embedtype = EmbedType.SoundCloud;
                     if (uri.Segments.Length == 3)
                     {
                         embedUrl = uri.OriginalString;
@@ -408,7 +408,7 @@ public static class EmbedLinkHelper
 
                 case "plus.google.com":
                     //https://plus.google.com/+internet/posts/CC3SrECyY2W
-                    embedtype = EmbedType.google_plus;
+                    embedtype = EmbedType.GooglePlus;
                     if (uri.Segments.Length == 4)
                     {
                         embedUrl = uri.OriginalString;
@@ -418,7 +418,7 @@ public static class EmbedLinkHelper
 
                 case "infogr.am":
                     //http://infogr.am/what-color-are-you
-                    embedtype = EmbedType.infogram;
+                    embedtype = EmbedType.Infogram;
                     if (uri.Segments.Length == 2)
                     {
                         embedUrl = uri.OriginalString; ;
@@ -429,7 +429,7 @@ public static class EmbedLinkHelper
                 case "www.pinterest.com":
                 case "pinterest.com":
                     //http://pinterest.com/pin/79585529109553173
-                    embedtype = EmbedType.pinterest;
+                    embedtype = EmbedType.Pinterest;
                     if (uri.Segments.Length == 3)
                     {
                         embedUrl = uri.OriginalString;
@@ -441,13 +441,13 @@ public static class EmbedLinkHelper
                 case "play.spotify.com":
                     //https://open.spotify.com/track/6ggP0289Y5gonpLBb8wfxB
                     //https://play.spotify.com/track/6TW0YR4oPfxbweh1RCBy94
-                    embedtype = EmbedType.spotify;
+                    embedtype = EmbedType.Spotify;
                     embedUrl = uri.OriginalString.Replace("http://", "https://");
                     return true;
 
                 case "video.nhl.com":
                     //http://video.nhl.com/videocenter/console?id=549178
-                    embedtype = EmbedType.nhl;
+                    embedtype = EmbedType.NHLVideos;
                     if (uri.Segments.Length == 3)
                     {
                         string[] urlParts = uri.OriginalString.Split(new string[] { "console?id" }, StringSplitOptions.None);
@@ -472,12 +472,12 @@ public static class EmbedLinkHelper
                 case "api.dmcloud.net":
                 case "embed.francetv.fr":
                 case "embedftv-a.akamaihd.net":
-                    embedtype = EmbedType.fr_embed_sport;
+                    embedtype = EmbedType.FranceTV;
                     embedUrl = uri.OriginalString;
                     return true;
 
                 case "cdn.knightlab.com":
-                    embedtype = EmbedType.knightlab_timeline;
+                    embedtype = EmbedType.Juxtapose;
                     embedUrl = uri.OriginalString;
                     return true;
 
@@ -489,7 +489,7 @@ public static class EmbedLinkHelper
                         var regexEPL = new Regex(@"index\/player\?record_id=\d+");
                         if (regexEPL.IsMatch(uri.PathAndQuery))
                         {
-                            embedtype = EmbedType.eagleplatform;
+                            embedtype = EmbedType.Rambler;
                             embedUrl = string.Format("https://{0}{1}", uri.Host, uri.PathAndQuery);
                             return true;
                         }
@@ -498,7 +498,7 @@ public static class EmbedLinkHelper
                 case "player.ina.fr":
                     // https://player.ina.fr/player/embed/MABE26890597/1/3870db2fe8bbf82aba284d71ead805b9/636b7343
                     {
-                        embedtype = EmbedType.ina;
+                        embedtype = EmbedType.Ina;
                         if (uri.Segments.Length >= 6)
                         {
                             if (uri.Scheme.ToLower() == "https")
@@ -518,7 +518,7 @@ public static class EmbedLinkHelper
                     }
                     break;
                 case "player.mediavitrina.ru":
-                    embedtype = EmbedType.russian_national_channel;
+                    embedtype = EmbedType.MediaVitrina;
                     embedUrl = uri.OriginalString;
                     return true;
                 default:
@@ -526,7 +526,7 @@ public static class EmbedLinkHelper
                             && uri.Segments[1].TrimEnd('/') == "google-maps")
                     {
                         // The url seems to target a dranelio website (ex: http://www.dranelio.fr/google-maps/giant&guermantes)
-                        embedtype = EmbedType.googlemap;
+                        embedtype = EmbedType.GoogleMaps;
                         embedUrl = uri.OriginalString;
                         return true;
                     }
@@ -534,7 +534,7 @@ public static class EmbedLinkHelper
                     {
                         // http://screen.yahoo.com/fetiche-coupe-italie-033-123931282.html
                         // http://screen.yahoo.com/fetiche-coupe-italie-033-123931282.html?format=embed
-                        embedtype = EmbedType.yahoo;
+                        embedtype = EmbedType.YahooScreen;
                         const string suffix = ".html";
                         var u = uri.OriginalString.IndexOf(suffix);
                         if (u >= 0)
@@ -552,7 +552,7 @@ public static class EmbedLinkHelper
                     }
                     else if (Regex.IsMatch(host, @"^e-?\d+c\d+ch\d+"))
                     {
-                        embedtype = EmbedType.minutes;
+                        embedtype = EmbedType.Program;
                         embedUrl = host;
                         return true;
                     }
@@ -561,7 +561,7 @@ public static class EmbedLinkHelper
         }
         else if (url.StartsWith("<iframe src=\"http://www.wat.tv/embedframe/"))
         {
-            embedtype = EmbedType.wat;
+            embedtype = EmbedType.Wat;
             var sub = url.Remove(0, 13);
             var i = sub.IndexOf('"');
             if (i > 0)
@@ -580,12 +580,12 @@ public static class EmbedLinkHelper
     public static bool TryParseEmbeddedUrl(string url, out string embedUrl, out EmbedType embedtype, out HighlightType highlighttype)
     {
         // default to set argument highlligttype
-        highlighttype = HighlightType.none;
+        highlighttype = HighlightType.None;
 
         if(TryParseEmbeddedUrl(url, out embedUrl, out embedtype))
         {
             // all videos recognized as highlights for now...
-            highlighttype = HighlightType.support_video;
+            highlighttype = HighlightType.EmbeddedVideo;
             return true;
         }
 
