@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Xml;
+using com.dranelio.enums;
+using com.dranelio.toolkit;
+using Xunit;
+
+namespace Enterprise.Tests.Part015
+{
+    public class ToolkitTests
+    {
+        [Fact]
+        public void EsiStringWriterDropsNamespacesFromEsiNodesOnly()
+        {
+            const string esiNs = "http://www.edge-delivery.org/esi/1.0";
+            var writer = new EsiStringWriter();
+            using (XmlWriter xml = XmlWriter.Create(writer, new XmlWriterSettings { OmitXmlDeclaration = true }))
+            {
+                xml.WriteStartElement("div", "urn:page");
+                xml.WriteStartElement("esi", "include", esiNs);
+                xml.WriteAttributeString("src", "/fragment/1");
+                xml.WriteEndElement();
+                xml.WriteStartElement("esi", "include", esiNs);
+                xml.WriteAttributeString("src", "/fragment/2");
+                xml.WriteEndElement();
+                xml.WriteEndElement();
+            }
+
+            string output = writer.ToString();
+
+            Assert.Equal("<div xmlns=\"urn:page\"><esi:include src=\"/fragment/1\"  /><esi:include src=\"/fragment/2\"  /></div>", output);
+        }
+
+        [Theory]
+        [InlineData("https://www.youtube.com/watch?v=_lV3-VotA3o", true, EmbedType.YouTube, "https://www.youtube.com/embed/_lV3-VotA3o")]
+        [InlineData("https://youtu.be/XvSAr4gi4SM#t=30", true, EmbedType.YouTube, "https://www.youtube.com/embed/XvSAr4gi4SM?start=30")]
+        [InlineData("http://www.dailymotion.com/video/x3e1cj9_voiture_news", true, EmbedType.Dailymotion, "https://www.dailymotion.com/embed/video/x3e1cj9")]
+        [InlineData("https://vimeo.com/69039195", true, EmbedType.Vimeo, "http://player.vimeo.com/video/69039195")]
+        [InlineData("https://vk.com/video_ext.php?oid=-1&id=2&autoplay=1&hash=ab", true, EmbedType.Vk, "https://vk.com/video_ext.php?oid=-1&id=2&hash=ab")]
+        [InlineData("<iframe src=\"http://www.wat.tv/embedframe/7338hd\" width=\"1\"></iframe>", true, EmbedType.Wat, "http://www.wat.tv/embedframe/7338hd")]
+        [InlineData("https://www.youtube.com/watch?list=abc", false, EmbedType.YouTube, null)]
+        [InlineData("https://www.example.com/video/1", false, EmbedType.None, null)]
+        public void TryParseEmbeddedUrl(string url, bool known, EmbedType expectedType, string expectedEmbedUrl)
+        {
+            string embedUrl;
+            EmbedType embedType;
+
+            Assert.Equal(known, EmbedLinkHelper.TryParseEmbeddedUrl(url, out embedUrl, out embedType));
+            Assert.Equal(expectedType, embedType);
+            Assert.Equal(expectedEmbedUrl, embedUrl);
+        }
+
+        [Theory]
+        [InlineData(new byte[] { 0xEF, 0xBB, 0xBF, 0x61, 0x62 }, "utf-8")]
+        [InlineData(new byte[] { 0xFF, 0xFE, 0x61, 0x00 }, "utf-16")]
+        [InlineData(new byte[] { 0xFE, 0xFF, 0x00, 0x61 }, "utf-16BE")]
+        [InlineData(new byte[] { 0x61, 0x62, 0x63, 0x64 }, null)]
+        public void GetEncodingReadsTheByteOrderMark(byte[] content, string expectedWebName)
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllBytes(file, content);
+                Encoding expected = expectedWebName == null ? Encoding.Default : Encoding.GetEncoding(expectedWebName);
+
+                Assert.Equal(expected, EncodingHelper.GetEncoding(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+    }
+}
