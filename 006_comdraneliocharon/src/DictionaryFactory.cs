@@ -20,7 +20,7 @@ namespace com.dranelio.charon
         internal Dictionary<int, T> Get(StyxCache cache)
         {
             Query query = new Query();
-            var ds = query.GetDataSetFromSP(Database.ITFMGR, SP_GET);
+            var ds = query.GetDataSetFromSP(Database.Styx, SP_GET);
 
             // A missing data set, no tables or an empty first table all give an empty dictionary
             // instead of an exception.

@@ -98,7 +98,7 @@ namespace com.dranelio.charon
         {
             base.Fill(key, row, cache, linksCollection);
 
-            Protocol defaultProtocol = Protocol.None;
+            Protocol defaultProtocol = Protocol.none;
             // The host map is rebuilt from scratch on every fill, so nothing from a previous fill
             // remains.
             this._hosts = new Dictionary<Protocol, Host>();
@@ -125,11 +125,11 @@ namespace com.dranelio.charon
             }
 
             // No default host specified, using HTTP or first host we find
-            if (defaultProtocol == Protocol.None)
+            if (defaultProtocol == Protocol.none)
             {
                 // Without a default flag HTTP is preferred; otherwise the first host found is
                 // used. If no host was loaded, First() throws an InvalidOperationException.
-                if (this._hosts.ContainsKey(Protocol.Http)) { defaultProtocol = Protocol.Http; }
+                if (this._hosts.ContainsKey(Protocol.http)) { defaultProtocol = Protocol.http; }
                 else { defaultProtocol = this._hosts.First().Key; }
             }
 
@@ -143,7 +143,7 @@ namespace com.dranelio.charon
         public override string ToString()
         {
             // Delegates with None so that the default protocol's host is used.
-            return this.ToString(Protocol.None);
+            return this.ToString(Protocol.none);
         }
 
         #region Public Methods
@@ -163,15 +163,15 @@ namespace com.dranelio.charon
         /// <summary>Returns the host corresponding to the given protocol. If protocol is equal to 0 we return the default host; if the host does not exist we return null.</summary>
         /// <param name="protocol">The protocol to get the host with.</param>
         /// <returns>The host with the given protocol.</returns>
-        private Host GetHost(Protocol protocol = Protocol.None)
+        private Host GetHost(Protocol protocol = Protocol.none)
         {
-            // Protocol.None stands for the domain's default protocol chosen during fill.
-            if (protocol == Protocol.None) { protocol = this._defaultProtocol; }
+            // Protocol.none stands for the domain's default protocol chosen during fill.
+            if (protocol == Protocol.none) { protocol = this._defaultProtocol; }
 
             Host host = null;
             // A missing protocol is only logged and returns null; every public caller turns null
             // into an empty or false value.
-            if (!this._hosts.TryGetValue(protocol, out host)) { Log.Warn("Trying to get host with protocol {0} (domain id={1}), but it does not exist"); }
+            if (!this._hosts.TryGetValue(protocol, out host)) { Log.Warn("Trying to get host with protocol {0} (domain id={1}), but it does not exist", protocol, this.Id); }
 
             return host;
         }
@@ -179,7 +179,7 @@ namespace com.dranelio.charon
         /// <summary>Returns the host name of the host corresponding to the given protocol. If protocol is equal to 0 we use the default host.</summary>
         /// <param name="protocol">The protocol to get the host with.</param>
         /// <returns>The host name, or an empty string if the host does not exist.</returns>
-        public string GetHostName(Protocol protocol = Protocol.None)
+        public string GetHostName(Protocol protocol = Protocol.none)
         {
             Host host = this.GetHost(protocol);
 
@@ -191,11 +191,11 @@ namespace com.dranelio.charon
         /// <summary>Returns the protocol of the host corresponding to the given protocol. If protocol is equal to 0 we use the default host.</summary>
         /// <param name="protocol">The protocol to get the host with.</param>
         /// <returns>The protocol of the host, or None if the host does not exist.</returns>
-        public Protocol GetProtocol(Protocol protocol = Protocol.None)
+        public Protocol GetProtocol(Protocol protocol = Protocol.none)
         {
             Host host = this.GetHost(protocol);
 
-            if (host == null) { return Protocol.None; }
+            if (host == null) { return Protocol.none; }
 
             return host.Protocol;
         }
@@ -203,7 +203,7 @@ namespace com.dranelio.charon
         /// <summary>Returns whether CORS is enabled on the host corresponding to the given protocol. If protocol is equal to 0 we use the default host.</summary>
         /// <param name="protocol">The protocol to get the host with.</param>
         /// <returns>True if CORS is enabled, false otherwise or if the host does not exist.</returns>
-        public bool HasCorsEnabled(Protocol protocol = Protocol.None)
+        public bool HasCorsEnabled(Protocol protocol = Protocol.none)
         {
             Host host = this.GetHost(protocol);
 
@@ -215,7 +215,7 @@ namespace com.dranelio.charon
         /// <summary>Returns the URL redirections of the host corresponding to the given protocol. If protocol is equal to 0 we use the default host.</summary>
         /// <param name="protocol">The protocol to get the host with.</param>
         /// <returns>The URL redirections, or an empty list if the host does not exist.</returns>
-        public List<UrlRedirection> GetUrlRedirections(Protocol protocol = Protocol.None)
+        public List<UrlRedirection> GetUrlRedirections(Protocol protocol = Protocol.none)
         {
             Host host = this.GetHost(protocol);
 
@@ -227,7 +227,7 @@ namespace com.dranelio.charon
         /// <summary>Returns the context redirections of the host corresponding to the given protocol. If protocol is equal to 0 we use the default host.</summary>
         /// <param name="protocol">The protocol to get the host with.</param>
         /// <returns>The context redirections, or an empty list if the host does not exist.</returns>
-        public List<ContextRedirection> GetContextRedirections(Protocol protocol = Protocol.None)
+        public List<ContextRedirection> GetContextRedirections(Protocol protocol = Protocol.none)
         {
             Host host = this.GetHost(protocol);
 
@@ -239,7 +239,7 @@ namespace com.dranelio.charon
         /// <summary>Returns the fragments of the host corresponding to the given protocol. If protocol is equal to 0 we use the default host.</summary>
         /// <param name="protocol">The protocol to get the host with.</param>
         /// <returns>The fragments, or an empty list if the host does not exist.</returns>
-        public List<FragmentAssociation> GetFragments(Protocol protocol = Protocol.None)
+        public List<FragmentAssociation> GetFragments(Protocol protocol = Protocol.none)
         {
             Host host = this.GetHost(protocol);
 
@@ -251,7 +251,7 @@ namespace com.dranelio.charon
         /// <summary>Obtains the URL corresponding to the given protocol.</summary>
         /// <param name="protocol">The protocol to get the URL within.</param>
         /// <returns>The URL.</returns>
-        public string GetUrl(Protocol protocol = Protocol.None)
+        public string GetUrl(Protocol protocol = Protocol.none)
         {
             Host host = this.GetHost(protocol);
 
@@ -264,7 +264,7 @@ namespace com.dranelio.charon
         /// <param name="appendTrailingSlash">Indicates whether to add the trailing slash after the host.</param>
         /// <param name="protocol">The protocol to get the URL within.</param>
         /// <returns>The URL.</returns>
-        public string GetUrl(Boolean appendTrailingSlash, Protocol protocol = Protocol.None)
+        public string GetUrl(Boolean appendTrailingSlash, Protocol protocol = Protocol.none)
         {
             Host host = this.GetHost(protocol);
 
@@ -277,7 +277,7 @@ namespace com.dranelio.charon
         /// <param name="relativeUrl">The URL to append to the root host.</param>
         /// <param name="protocol">The protocol to get the URL within.</param>
         /// <returns>The URL.</returns>
-        public string GetUrl(string relativeUrl, Protocol protocol = Protocol.None)
+        public string GetUrl(string relativeUrl, Protocol protocol = Protocol.none)
         {
             Host host = this.GetHost(protocol);
 
@@ -289,7 +289,7 @@ namespace com.dranelio.charon
         /// <summary>Returns the host without protocol nor trailing slash.</summary>
         /// <param name="protocol">The protocol to get the URL within.</param>
         /// <returns>The root host.</returns>
-        public string GetRootHost(Protocol protocol = Protocol.None)
+        public string GetRootHost(Protocol protocol = Protocol.none)
         {
             Host host = this.GetHost(protocol);
 
@@ -302,7 +302,7 @@ namespace com.dranelio.charon
         /// <param name="level">The level of the fragment.</param>
         /// <param name="protocol">The protocol to get the host within.</param>
         /// <returns>The fragment's name.</returns>
-        public string GetFragmentName(int level, Protocol protocol = Protocol.None)
+        public string GetFragmentName(int level, Protocol protocol = Protocol.none)
         {
             Host host = this.GetHost(protocol);
 

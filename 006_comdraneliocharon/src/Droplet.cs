@@ -269,37 +269,37 @@ namespace com.dranelio.charon
         /// </summary>
         public string GetLanguageCode(Language? language)
         {
-            if (language == com.dranelio.enums.Language.Deutsch)
+            if (language == com.dranelio.enums.Language.German)
             {
                 return "de";
             }
 
-            if (language == com.dranelio.enums.Language.Francais)
+            if (language == com.dranelio.enums.Language.French)
             {
                 return "fr";
             }
 
-            if (language == com.dranelio.enums.Language.Italiano)
+            if (language == com.dranelio.enums.Language.Italian)
             {
                 return "it";
             }
 
-            if (language == com.dranelio.enums.Language.Nederlands)
+            if (language == com.dranelio.enums.Language.Dutch)
             {
                 return "nl";
             }
 
-            if (language == com.dranelio.enums.Language.Suomifi)
+            if (language == com.dranelio.enums.Language.Finnish)
             {
                 return "fi";
             }
 
-            if (language == com.dranelio.enums.Language.Dansk)
+            if (language == com.dranelio.enums.Language.Danish)
             {
                 return "da";
             }
 
-            if (language == com.dranelio.enums.Language.Español)
+            if (language == com.dranelio.enums.Language.Spanish)
             {
                 return "es";
             }
@@ -314,17 +314,17 @@ namespace com.dranelio.charon
                 return "ru";
             }
 
-            if (language == com.dranelio.enums.Language.Türkçe)
+            if (language == com.dranelio.enums.Language.Turkish)
             {
                 return "tr";
             }
 
-            if (language == com.dranelio.enums.Language.Norsk)
+            if (language == com.dranelio.enums.Language.Norwegian)
             {
                 return "no";
             }
 
-            if (language == com.dranelio.enums.Language.Svenska)
+            if (language == com.dranelio.enums.Language.Swedish)
             {
                 return "sv";
             }
@@ -354,7 +354,7 @@ namespace com.dranelio.charon
                 return "sr";
             }
 
-            if (language == com.dranelio.enums.Language.Português)
+            if (language == com.dranelio.enums.Language.Portuguese)
             {
                 return "pt";
             }

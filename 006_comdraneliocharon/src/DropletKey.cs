@@ -18,13 +18,13 @@ namespace com.dranelio.charon
         
         public DropletKey()
         {
-            Language = com.dranelio.enums.Language.NA;
-            LanguageFamily = enums.LanguageFamily.NA;
-            Type = DropletType.NA;
-            ContentType = ContentType.NA;
-            ContentSubtype = ContentSubtype.NA;
-            Brand = Brand.NA;
-            Environment = Environment.NA;
+            Language = com.dranelio.enums.Language.NotSet;
+            LanguageFamily = enums.LanguageFamily.NotSet;
+            Type = DropletType.NotSet;
+            ContentType = ContentType.NotSet;
+            ContentSubtype = ContentSubtype.NotSet;
+            Brand = Brand.NotSet;
+            Environment = Environment.NotSet;
         }
 
         /// <summary>
@@ -67,31 +67,31 @@ namespace com.dranelio.charon
         /// </summary>
         public bool Contains(DropletKey key)
         {
-            if (key.Language.HasValue && key.Language != com.dranelio.enums.Language.NA && key.Language != Language)
+            if (key.Language.HasValue && key.Language != com.dranelio.enums.Language.NotSet && key.Language != Language)
             {
                 return false;
             }
-            if (key.LanguageFamily.HasValue && key.LanguageFamily != enums.LanguageFamily.NA && key.LanguageFamily != LanguageFamily)
+            if (key.LanguageFamily.HasValue && key.LanguageFamily != enums.LanguageFamily.NotSet && key.LanguageFamily != LanguageFamily)
             {
                 return false;
             }
-            if(key.Type != DropletType.NA && key.Type != Type)
+            if(key.Type != DropletType.NotSet && key.Type != Type)
             {
                 return false;
             }
-            if (key.ContentType != ContentType.NA && key.ContentType != ContentType)
+            if (key.ContentType != ContentType.NotSet && key.ContentType != ContentType)
             {
                 return false;
             }
-            if(key.ContentSubtype != ContentSubtype.NA && key.ContentSubtype != ContentSubtype)
+            if(key.ContentSubtype != ContentSubtype.NotSet && key.ContentSubtype != ContentSubtype)
             {
                 return false;
             }
-            if(key.Brand != Brand.NA && key.Brand != Brand)
+            if(key.Brand != Brand.NotSet && key.Brand != Brand)
             {
                 return false;
             }
-            if(key.Environment != Environment.NA && key.Environment != Environment)
+            if(key.Environment != Environment.NotSet && key.Environment != Environment)
             {
                 return false;
             }

@@ -113,7 +113,7 @@ namespace com.dranelio.charon
 		    string[] parts = HostName.Split('.');
 
 		    int j = parts.Length;
-		    while (j > 0 && parts[j - 1].Length < 4)
+		    while (j > 1 && parts[j - 1].Length < 4)
 		    {
 			    rootHost = "." + parts[j - 1] + rootHost;
 			    j--;

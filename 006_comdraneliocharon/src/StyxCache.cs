@@ -183,7 +183,7 @@ namespace com.dranelio.charon
         {
             // Menus are ordered by relative host name. Call this after all domains are added,
             // because later additions are appended unsorted.
-            WebsitesDomainsForMenus = WebsitesDomainsForMenus.OrderBy(domain => domain.GetHostName(Protocol.Relative)).ToList();
+            WebsitesDomainsForMenus = WebsitesDomainsForMenus.OrderBy(domain => domain.GetHostName(Protocol.none)).ToList();
         }
 
         /// <summary>
@@ -257,7 +257,7 @@ namespace com.dranelio.charon
             if (uri == null)
                 return null;
             // Any scheme other than https, compared case-insensitively, is looked up as HTTP.
-            Protocol protocol = string.Equals(uri.Scheme, Uri.UriSchemeHttps, StringComparison.OrdinalIgnoreCase) ? Protocol.HTTPS : Protocol.HTTP;
+            Protocol protocol = string.Equals(uri.Scheme, Uri.UriSchemeHttps, StringComparison.OrdinalIgnoreCase) ? Protocol.https : Protocol.http;
             return GetDomain(uri.Host, protocol);
         }
 
@@ -354,11 +354,11 @@ namespace com.dranelio.charon
                 .ToList<Service>();
         }
 
-        public Droplet GetDroplet(String partnerCode, Language language, Environment environment = Environment.Undetermined, bool withFallback = false)
+        public Droplet GetDroplet(String partnerCode, Language language, Environment environment = Environment.NotSet, bool withFallback = false)
         {
             // Undetermined means "use the configured environment". Every public lookup resolves it
             // the same way.
-            if (environment == Environment.Undetermined) environment = Properties.Settings.Default.Environment;
+            if (environment == Environment.NotSet) environment = Properties.Settings.Default.Environment;
             Droplet droplet = null;
             Partner partner;
             // An unknown partner code gives null. A null code makes TryGetValue throw.
@@ -366,27 +366,27 @@ namespace com.dranelio.charon
             {
                 PartnerKey key = new PartnerKey(partner, language, environment);
                 DropletsPerPartnerKey.TryGetValue(key, out droplet);
-                // With fallback, a missing language falls back to Language.Default for the same
+                // With fallback, a missing language falls back to the default language (English) for the same
                 // partner and environment.
                 if (withFallback && droplet == null)
                 {
-                    PartnerKey fallbacKey = new PartnerKey(partner, Language.Default, environment);
+                    PartnerKey fallbacKey = new PartnerKey(partner, Language.English, environment);
                     DropletsPerPartnerKey.TryGetValue(fallbacKey, out droplet);
                 }
             }
             return droplet;
         }
 
-        public Domain GetDomain(String partnerCode, Language language, Environment environment = Environment.Undetermined)
+        public Domain GetDomain(String partnerCode, Language language, Environment environment = Environment.NotSet)
         {
             Droplet droplet = GetDroplet(partnerCode, language, environment);
 
             return ConvertToDomain(droplet);
         }
 
-        public Droplet GetDroplet(Language? language, DropletType dropletType, ContentType contentType, ContentSubtype contentSubtype, Brand brand, Environment environment = Environment.Undetermined, LanguageFamily? languageFamily = LanguageFamily.None, String relativeUrl = null)
+        public Droplet GetDroplet(Language? language, DropletType dropletType, ContentType contentType, ContentSubtype contentSubtype, Brand brand, Environment environment = Environment.NotSet, LanguageFamily? languageFamily = LanguageFamily.NotSet, String relativeUrl = null)
         {
-            if (environment == Environment.Undetermined) environment = Properties.Settings.Default.Environment;
+            if (environment == Environment.NotSet) environment = Properties.Settings.Default.Environment;
             Droplet droplet = null;
             List<Droplet> droplets = null;
             DropletKey key = new DropletKey(language, languageFamily, dropletType, contentType, contentSubtype, brand, environment);
@@ -429,20 +429,20 @@ namespace com.dranelio.charon
             return droplet;
         }
 
-        public String GetShardedUrl(String relativeUrl, String partnerCode, Language language, DropletKey key, bool withFallback = false, Environment environment = Environment.Undetermined)
+        public String GetShardedUrl(String relativeUrl, String partnerCode, Language language, DropletKey key, bool withFallback = false, Environment environment = Environment.NotSet)
         {
             // Resolves the partner's droplet first, then the domain matching the key's properties,
             // with the droplet's values filling Undetermined fields.
             Domain domain = GetAssociatedDomain(partnerCode, language, key, withFallback, environment, relativeUrl);
 
             if (domain != null)
-                return domain.GetUrl(relativeUrl, Protocol.Relative);
+                return domain.GetUrl(relativeUrl, Protocol.none);
             // When no domain is found, the relative URL is returned unchanged, so callers always
             // get a usable path.
             return relativeUrl;
         }
 
-        public Domain GetDomain(Language? language, DropletType dropletType, ContentType contentType, ContentSubtype contentSubtype, Brand brand, Environment environment = Environment.Undetermined, LanguageFamily? languageFamily = LanguageFamily.None, String relativeUrl = null)
+        public Domain GetDomain(Language? language, DropletType dropletType, ContentType contentType, ContentSubtype contentSubtype, Brand brand, Environment environment = Environment.NotSet, LanguageFamily? languageFamily = LanguageFamily.NotSet, String relativeUrl = null)
         {
             Droplet droplet = GetDroplet(language, dropletType, contentType, contentSubtype, brand, environment, languageFamily, relativeUrl);
 
@@ -452,9 +452,9 @@ namespace com.dranelio.charon
         ///<summary>
         /// Gets the Domain Object corresponding to the provided informations.
         ///</summary>
-        public Domain GetAssociatedDomain(String partnerCode, Language language, DropletKey key, bool withFallback = false, Environment environment = Environment.Undetermined, String relativeUrl = null)
+        public Domain GetAssociatedDomain(String partnerCode, Language language, DropletKey key, bool withFallback = false, Environment environment = Environment.NotSet, String relativeUrl = null)
         {
-            if (environment == Environment.Undetermined) environment = Properties.Settings.Default.Environment;
+            if (environment == Environment.NotSet) environment = Properties.Settings.Default.Environment;
             Droplet droplet = GetDroplet(partnerCode, language, environment, withFallback);
             return GetAssociatedDomain(droplet, key, withFallback, relativeUrl);
         }
@@ -467,13 +467,13 @@ namespace com.dranelio.charon
 
         public Domain GetAssociatedDomain(
             Droplet droplet,
-            Language? language = Language.Undetermined,
-            DropletType dropletType = DropletType.Undetermined,
-            ContentType contentType = ContentType.Undetermined,
-            ContentSubtype contentSubtype = ContentSubtype.Undetermined,
-            Brand brand = Brand.Undetermined,
-            Environment environment = Environment.Undetermined,
-            LanguageFamily? languageFamily = LanguageFamily.Undetermined,
+            Language? language = Language.NotSet,
+            DropletType dropletType = DropletType.NotSet,
+            ContentType contentType = ContentType.NotSet,
+            ContentSubtype contentSubtype = ContentSubtype.NotSet,
+            Brand brand = Brand.NotSet,
+            Environment environment = Environment.NotSet,
+            LanguageFamily? languageFamily = LanguageFamily.NotSet,
             bool withFallback = false,
             String relativeUrl = null)
         {
@@ -486,14 +486,14 @@ namespace com.dranelio.charon
             // A null language is kept as null, meaning "no language". Only Undetermined is
             // replaced by the droplet's own language. The same rule applies to languageFamily
             // below.
-            if (language != null && (Language)language == Language.Undetermined) language = droplet.Language;
-            if (dropletType == DropletType.Undetermined) dropletType = droplet.Type;
-            if (contentType == ContentType.Undetermined) contentType = droplet.ContentType;
-            if (contentSubtype == ContentSubtype.Undetermined) contentSubtype = droplet.ContentSubtype;
-            if (brand == Brand.Undetermined) brand = droplet.Brand;
-            if (languageFamily != null && (LanguageFamily)languageFamily == LanguageFamily.Undetermined) languageFamily = droplet.LanguageFamily;
+            if (language != null && (Language)language == Language.NotSet) language = droplet.Language;
+            if (dropletType == DropletType.NotSet) dropletType = droplet.Type;
+            if (contentType == ContentType.NotSet) contentType = droplet.ContentType;
+            if (contentSubtype == ContentSubtype.NotSet) contentSubtype = droplet.ContentSubtype;
+            if (brand == Brand.NotSet) brand = droplet.Brand;
+            if (languageFamily != null && (LanguageFamily)languageFamily == LanguageFamily.NotSet) languageFamily = droplet.LanguageFamily;
             // Environment is resolved from settings, not from the droplet.
-            if (environment == Environment.Undetermined) environment = Properties.Settings.Default.Environment;
+            if (environment == Environment.NotSet) environment = Properties.Settings.Default.Environment;
 
             // Lookups are tried in order: the exact key, then the default language and family when
             // withFallback is set, then no language at all. The first non-null Domain wins.
@@ -502,7 +502,7 @@ namespace com.dranelio.charon
             {
                 if (withFallback)
                 {
-                    domain = GetDomain(Language.Default, dropletType, contentType, contentSubtype, brand, environment, LanguageFamily.Default, relativeUrl);
+                    domain = GetDomain(Language.English, dropletType, contentType, contentSubtype, brand, environment, LanguageFamily.Default, relativeUrl);
                 }
             }
             if (domain == null)
@@ -517,11 +517,11 @@ namespace com.dranelio.charon
             return domain;
         }
 
-        public List<Server> GetServers(int serviceId, Environment environment = Environment.Undetermined)
+        public List<Server> GetServers(int serviceId, Environment environment = Environment.NotSet)
         {
             // Returns null, not an empty list, when no server offers the service in that
             // environment. The returned list is the cached one.
-            if (environment == Environment.Undetermined) environment = Properties.Settings.Default.Environment;
+            if (environment == Environment.NotSet) environment = Properties.Settings.Default.Environment;
 
             ServiceKey key = new ServiceKey(serviceId, environment);
 

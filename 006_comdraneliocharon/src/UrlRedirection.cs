@@ -40,7 +40,7 @@ namespace com.dranelio.charon
                 this._pattern = value;
                 // The regex is built only for Match redirections and depends on Type, so Type must
                 // be set before Pattern; in any other order no regex is built.
-                if (this.Type == RedirectionType.Match)
+                if (this.Type == RedirectionType.Regex)
                 {
                     // An invalid pattern throws an ArgumentException here, which stops the fill or
                     // the copy.
