@@ -171,10 +171,10 @@ namespace com.dranelio.charon
                         return;
                     }
                     WebsitesDomainsPerHost.Add(key, domain);
-                    if (domain.UsedInMenus && domain.Environment == Environment.Production)
-                    {
-                        WebsitesDomainsForMenus.Add(domain);
-                    }
+                }
+                if (domain.UsedInMenus && domain.Environment == Environment.Production)
+                {
+                    WebsitesDomainsForMenus.Add(domain);
                 }
             }
         }
