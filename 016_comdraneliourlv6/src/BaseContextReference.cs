@@ -140,7 +140,7 @@ namespace com.dranelio.url.v6
 
             foreach (IContextReference item in NeededContextNeighbours)
             {
-                if (item.Type == TypeNu.SPO && !Neighbours.Contains(item))
+                if (item.Type == TypeNu.Sport && !Neighbours.Contains(item))
                 {
                     return false;
                 }
@@ -205,10 +205,10 @@ namespace com.dranelio.url.v6
         {
             // COM references sort before every non-COM reference regardless of Importance. Two COM
             // references fall through to Importance.
-            if (Type == TypeNu.COM && other.Type != TypeNu.COM)
+            if (Type == TypeNu.Competition && other.Type != TypeNu.Competition)
                 return -1;
 
-            if (Type != TypeNu.COM && other.Type == TypeNu.COM)
+            if (Type != TypeNu.Competition && other.Type == TypeNu.Competition)
                 return 1;
 
             if (Importance != null && other != null && other.Importance != null)

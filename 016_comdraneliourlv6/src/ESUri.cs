@@ -18,8 +18,8 @@ namespace com.dranelio.url.v6
             {
                 // With no domain the scheme is HTTPS. Otherwise the domain supplies it.
                 return Domain != null
-                               ? Domain.GetProtocol(Protocol.HTTP)
-                               : Protocol.HTTPS;
+                               ? Domain.GetProtocol(Protocol.http)
+                               : Protocol.https;
             }
             internal set
             {
@@ -43,7 +43,7 @@ namespace com.dranelio.url.v6
                 // the domain.
                 if (value != null && (value.Language == null || value.LanguageFamily == null))
                 {
-                    throw new ArgumentException(string.Format("ESUri's domains cannot have null Language or LanguageFamily ({0})", value.GetHostName(Protocol.HTTP)));
+                    throw new ArgumentException(string.Format("ESUri's domains cannot have null Language or LanguageFamily ({0})", value.GetHostName(Protocol.http)));
                 }
                 _domain = value;
             }
@@ -79,18 +79,20 @@ namespace com.dranelio.url.v6
             Extension = extension;
 
             Domain = StyxCacheManager.Cache.GetDomain(partnerCode, language, (com.dranelio.enums.Environment) (-1));
-            // Falls back to the TVResults domain and then the Photo domain for the language.
-            // Domain can still be null after both lookups.
-            if (Domain == null)
-            {
-                Domain = StyxCacheManager.Cache.GetDomain(language, DropletType.Live, ContentType.TVResults, 0, Brand.Dranelio,
-                                                          (com.dranelio.enums.Environment)(-1), LanguageFamily.OTT, null);
-                if (Domain == null)
-                {
-                    Domain = StyxCacheManager.Cache.GetDomain(language, DropletType.Live, ContentType.Photo, 0, Brand.Dranelio,
-                                                              (com.dranelio.enums.Environment) (-1), LanguageFamily.OTT, null);
-                }
-            }
+            // com.dranelio.enums has no DropletType.Live, ContentType.TVResults, ContentType.Photo
+            // nor LanguageFamily.OTT, so the two fallback lookups below wait for those members.
+            //// Falls back to the TVResults domain and then the Photo domain for the language.
+            //// Domain can still be null after both lookups.
+            //if (Domain == null)
+            //{
+            //    Domain = StyxCacheManager.Cache.GetDomain(language, DropletType.Live, ContentType.TVResults, 0, Brand.Dranelio,
+            //                                              (com.dranelio.enums.Environment)(-1), LanguageFamily.OTT, null);
+            //    if (Domain == null)
+            //    {
+            //        Domain = StyxCacheManager.Cache.GetDomain(language, DropletType.Live, ContentType.Photo, 0, Brand.Dranelio,
+            //                                                  (com.dranelio.enums.Environment) (-1), LanguageFamily.OTT, null);
+            //    }
+            //}
         }
         
         /// <summary>
@@ -124,7 +126,7 @@ namespace com.dranelio.url.v6
         {
             ContextRedirection result = null;
 
-            var redirections = Domain != null ? Domain.GetContextRedirections(Protocol.HTTP) : null;
+            var redirections = Domain != null ? Domain.GetContextRedirections(Protocol.http) : null;
             if (Domain != null && redirections != null && redirections.Count > 0)
             {
                 var pageName = PageName ?? string.Empty;

@@ -79,7 +79,7 @@ namespace com.dranelio.url.v6
             ESUri esUri = new ESUri { UrlType = UrlType.Internal, Domain = domain };
             // PublicUrl is set before any validation, so an empty relative URL returns an internal
             // ESUri with only the host URL and no page data.
-            esUri.PublicUrl = string.Format("{0}://{1}{2}", esUri.Domain.GetProtocol(Protocol.Unknown), esUri.Domain.GetHostName(Protocol.Unknown), publicRelativeUrl);
+            esUri.PublicUrl = string.Format("{0}://{1}{2}", esUri.Domain.GetProtocol(Protocol.none), esUri.Domain.GetHostName(Protocol.none), publicRelativeUrl);
 
             // The empty string returns early because the EndsWith and LastIndexOf checks below
             // would reject it as misformed.
@@ -204,7 +204,7 @@ namespace com.dranelio.url.v6
                     {
                         string partnerCode = GetPartnerCode(collection);
 
-                        esUri.Domain = StyxCacheManager.Cache.GetDomain(partnerCode, language, Environment.Unknown);
+                        esUri.Domain = StyxCacheManager.Cache.GetDomain(partnerCode, language, Environment.NotSet);
 
                         if (esUri.Domain == null)
                             Log.Warn("Domain not found partnerCode={0}, languageId={1}", partnerCode, language);
@@ -252,15 +252,15 @@ namespace com.dranelio.url.v6
         /// Variations on "langueid" key are not case sensitive.
         /// </summary>
         /// <param name="querystring">The provided query string.</param>
-        /// <returns>An Dranelio Language. Returns Language.Unknown if no key is found</returns>
+        /// <returns>An Dranelio Language. Returns Language.NotSet if no key is found</returns>
         private static Language GetLanguageId(QueryStringCollection querystring)
         {
-            Language result = Language.Unknown;
+            Language result = Language.NotSet;
             string id = querystring["langueid"];
             if (id != null)
             {
                 int langId = 0;
-                // A non-numeric langueid leaves the result at Language.Unknown. A numeric one is
+                // A non-numeric langueid leaves the result at Language.NotSet. A numeric one is
                 // cast without a range check.
                 if (Int32.TryParse(id, out langId))
                 {
@@ -412,7 +412,7 @@ namespace com.dranelio.url.v6
         /// <returns>An instance of ESUri representing the row.</returns>
         public static ESUri CreateESUri(string pageFragment, Context context, string partnerCode, Language language, string query)
         {
-            return CreateESUri(pageFragment, context, partnerCode, language, query, Environment.Unknown);
+            return CreateESUri(pageFragment, context, partnerCode, language, query, Environment.NotSet);
         }
 
         /// <summary>
@@ -575,13 +575,13 @@ namespace com.dranelio.url.v6
                     string host = ManageHostName(eSUri, context);
                     // A context redirection to another host forces an absolute URL, since a
                     // relative one would resolve against the wrong host.
-                    if (!string.Equals(host, eSUri.Domain.GetHostName(Protocol.Unknown)))
+                    if (!string.Equals(host, eSUri.Domain.GetHostName(Protocol.none)))
                     {
                         uriKind = UriKind.Absolute;
                     }
 
                     // prepare protocol and host if needed
-                    string protocolAndHost = string.Format("{0}://{1}", eSUri.Domain.GetProtocol(Protocol.Unknown), host);
+                    string protocolAndHost = string.Format("{0}://{1}", eSUri.Domain.GetProtocol(Protocol.none), host);
                     if (uriKind == UriKind.Absolute)
                     {
                         url.Insert(0, protocolAndHost);
@@ -718,7 +718,7 @@ namespace com.dranelio.url.v6
                 {
                     // Canonical query names are looked up language-neutrally so canonical URLs are
                     // the same across sites.
-                    EntitySymbol symbol = EntitySymbolFactory.PageKeys[new TypeLan(reference.Type, Language.Unknown)];
+                    EntitySymbol symbol = EntitySymbolFactory.PageKeys[new TypeLan(reference.Type, Language.NotSet)];
                     url.AppendFormat("{0}{1}={2}", separator, symbol.QueryName, reference.Id);
                     separator = "&";
                 }
@@ -797,13 +797,13 @@ namespace com.dranelio.url.v6
                         dept++;
                 }
 
-                defaultPageName = domain.GetFragmentName(dept - 1, Protocol.Unknown);
+                defaultPageName = domain.GetFragmentName(dept - 1, Protocol.none);
             }
             else
             {
                 // This branch only runs when the domain is null, so the logged host name is always
                 // empty.
-                Log.Error("Domain is empty or not found in config file. Domain : {0}", domain == null ? string.Empty : domain.GetHostName(Protocol.Unknown));
+                Log.Error("Domain is empty or not found in config file. Domain : {0}", domain == null ? string.Empty : domain.GetHostName(Protocol.none));
             }
             return defaultPageName;
         }
@@ -817,10 +817,10 @@ namespace com.dranelio.url.v6
             if (eSUri != null)
             {
                 // The domain is dereferenced without a check. Callers ensure it is non-null first.
-                string result = eSUri.Domain.GetHostName(Protocol.Unknown);
+                string result = eSUri.Domain.GetHostName(Protocol.none);
 
                 // manage redirection on host name
-                if (eSUri.Domain.GetContextRedirections(Protocol.Unknown).Count > 0)
+                if (eSUri.Domain.GetContextRedirections(Protocol.none).Count > 0)
                 {
                     // The match runs against the rebuilt full context, not against eSUri.Context,
                     // which has been reduced by translation at this point.
@@ -854,7 +854,7 @@ namespace com.dranelio.url.v6
         #region GetAliasUrlName
         public static string GetAliasUrlName(int id)
         {
-            return GetEntityName(Language.Unknown, TypeNu.Alias, id);
+            return GetEntityName(Language.NotSet, TypeNu.AliasUrl, id);
         }
         #endregion
 
@@ -909,7 +909,7 @@ namespace com.dranelio.url.v6
         /// <summary>
         /// types de contexts qui sont des strings.
         /// </summary>
-        internal static readonly List<TypeNu> stringContextTypes = new List<TypeNu>() { TypeNu.SeasonPeriod, TypeNu.ValueSortBy, TypeNu.IdentifierChannel, TypeNu.BroadcastChannel };
+        internal static readonly List<TypeNu> stringContextTypes = new List<TypeNu>() { /* SeasonPeriod, ValueSortBy: no member in com.dranelio.enums.TypeNu */ TypeNu.InFlowChannel, /* BroadcastChannel: no member */ };
 
         /// <summary>
         /// This internal static class is used to hide internal helpers used while building an ESUri object 

@@ -59,10 +59,10 @@ namespace com.dranelio.url.v6
             // SPO_ID and SPN_ID become required neighbours, which IsValid later demands from the
             // surrounding references.
             if (row.Table.Columns.Contains("SPO_ID"))
-                entity.NeededContextNeighbours.Add(new EntityContextReference(TypeNu.SPO, (int)row["SPO_ID"]));
+                entity.NeededContextNeighbours.Add(new EntityContextReference(TypeNu.Sport, (int)row["SPO_ID"]));
 
             if (row.Table.Columns.Contains("SPN_ID"))
-                entity.NeededContextNeighbours.Add(new EntityContextReference(TypeNu.SPN, (int)row["SPN_ID"]));
+                entity.NeededContextNeighbours.Add(new EntityContextReference(TypeNu.Season, (int)row["SPN_ID"]));
 
             return entity;
         }

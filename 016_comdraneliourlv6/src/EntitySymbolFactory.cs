@@ -112,7 +112,7 @@ namespace com.dranelio.url.v6
                     PS_ENTITY_SYMBOLS
                     );
 
-                if (rows == null && rows.Count == 0) return null;
+                if (rows == null || rows.Count == 0) return null;
 
                 EntitySymbol sym = null;
 

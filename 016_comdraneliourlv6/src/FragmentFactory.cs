@@ -45,7 +45,7 @@ namespace com.dranelio.url.v6
             {
 
                 //special case for untranslated
-                if (type == TypeNu.Any) { return new FragmentCacheKeyUntranslated(type, id); }
+                if (type == TypeNu.AliasUrl) { return new FragmentCacheKeyUntranslated(type, id); }
                 
                 return new FragmentCacheKey(l, type, id);
 
@@ -75,11 +75,11 @@ namespace com.dranelio.url.v6
         /// </summary>
         private class FragmentCacheKeyUntranslated : FragmentCacheKey
         {
-            internal FragmentCacheKeyUntranslated(TypeNu type, int id) : base(Language.Unknown, type, id)
+            internal FragmentCacheKeyUntranslated(TypeNu type, int id) : base(Language.NotSet, type, id)
             {
                 // Only Any-typed keys may be untranslated, so that Create stays the single place
                 // that decides which key class is used.
-                if (type != TypeNu.Any) { throw new ArgumentException("The fragment for the given type must be translated", "type"); }
+                if (type != TypeNu.AliasUrl) { throw new ArgumentException("The fragment for the given type must be translated", "type"); }
             }
             public override bool Equals(object obj)
             {
@@ -176,7 +176,7 @@ namespace com.dranelio.url.v6
                         {
                             // Aliases come from the CHARON database by id alone. All other types
                             // are looked up in META_DATA by language, type and id.
-                            case TypeNu.Any:
+                            case TypeNu.AliasUrl:
                                 dbname = Database.CHARON;
                                 SP = PS_URL_ALIAS;
                                 query.CreateParameter("URL_ID", key.Id);
@@ -265,9 +265,9 @@ namespace com.dranelio.url.v6
         {
             
             //For untranslated special case (FR937431)
-            if(type == TypeNu.Page && language == Language.Untranslated) {
-                // Untranslated pages are looked up and cached under Language.Unknown.
-                language = Language.Unknown;
+            if(type == TypeNu.AliasUrl && language == Language.NotSet) {
+                // Untranslated pages are looked up and cached under Language.NotSet.
+                language = Language.NotSet;
             }
 
             return FragmentCache.Instance[FragmentCacheKey.Create(language, type, id)];

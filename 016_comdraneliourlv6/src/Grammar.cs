@@ -63,7 +63,7 @@ namespace com.dranelio.url.v6
         /// <summary>
         /// Type of the grammar element (= Type of the entity decoded by the grammar element)
         /// </summary>
-        public TypeNu Type { get { return (EntitySymbol == null) ? TypeNu.Undefined : EntitySymbol.DataType; } }
+        public TypeNu Type { get { return (EntitySymbol == null) ? TypeNu.None : EntitySymbol.DataType; } }
                
         /// <summary>
         /// The fragment pattern of the entity this grammar node refers to
@@ -88,9 +88,9 @@ namespace com.dranelio.url.v6
             : this()
         {
             Id = id;
-            // The symbol is looked up by type alone, with Language.Undefined; localized parts of
+            // The symbol is looked up by type alone, with Language.NotSet; localized parts of
             // the pattern are resolved per request in Decode.
-            EntitySymbol = EntitySymbolFactory.PageKeys[new TypeLan(type, Language.Undefined)];
+            EntitySymbol = EntitySymbolFactory.PageKeys[new TypeLan(type, Language.NotSet)];
             IsTerminal = isTerminal;
         }
 

@@ -49,42 +49,44 @@ namespace com.dranelio.url.v6
                 case (int)TypeNu.Team:
                     switch (language)
                     {
-                        case Language.fr:
+                        case Language.French:
                             return "equipes";
-                        case Language.it:
+                        case Language.Italian:
                             return "squadre";
-                        case Language.es:
+                        case Language.Spanish:
                             return "equipos";
                         // Languages not listed get the English form.
                         default:
                             return "teams";
                     }
-                case (int)TypeNu.VideoChannel:
+                case (int)TypeNu.Channel:
                     switch (language)
                     {
-                        case Language.fr:
+                        case Language.French:
                             return "chaine-video";
-                        case Language.de:
+                        case Language.German:
                             return "videokanal";
-                        case Language.tr:
+                        case Language.Turkish:
                             return "video-kanali";
                         default:
                             return "video-channel";
                     }
-                case (int)TypeNu.Archive:
-                // Archive and FullArchives share the same prefixes.
-                case (int)TypeNu.FullArchives:
-                    switch (language)
-                    {
-                        case Language.fr:
-                            return "archives-sportives";
-                        case Language.de:
-                            return "sporter-arkiv";
-                        case Language.ru:
-                            return "sporty-archiwum";
-                        default:
-                            return "sports-archives";
-                    }
+                // com.dranelio.enums.TypeNu has no Archive nor FullArchives member, so no type
+                // takes the archive prefix until they are added there.
+                //case (int)TypeNu.Archive:
+                //// Archive and FullArchives share the same prefixes.
+                //case (int)TypeNu.FullArchives:
+                //    switch (language)
+                //    {
+                //        case Language.French:
+                //            return "archives-sportives";
+                //        case Language.German:
+                //            return "sporter-arkiv";
+                //        case Language.Russian:
+                //            return "sporty-archiwum";
+                //        default:
+                //            return "sports-archives";
+                //    }
                 // Type values not listed here have no prefix.
                 default:
                     return string.Empty;

@@ -73,7 +73,7 @@ namespace com.dranelio.url.v6
                 //v6 backoffice
                 switch (key.type)
                 {
-                    case TypeNu.Url:
+                    case TypeNu.AliasUrl:
                         database = Database.EuroU2Backoffice;
                         ps = PS_URL_ALIAS_GETID;
                         // URL aliases are looked up by name alone, without a language.
@@ -233,7 +233,7 @@ namespace com.dranelio.url.v6
                 ReferenceCacheKey result;
                 switch (t)
                 {
-                    case TypeNu.Url:
+                    case TypeNu.AliasUrl:
                     case TypeNu.SeoLetter:
                     case TypeNu.SeoDate:
                         // URL aliases, letters and dates do not depend on language, so their keys
@@ -273,10 +273,10 @@ namespace com.dranelio.url.v6
         private class ReferenceCacheKeyUntranslated : ReferenceCacheKey
         {
             internal ReferenceCacheKeyUntranslated(TypeNu t, string u, string[] fF)
-                : base(Language.Undefined, t, u, fF)
+                : base(Language.NotSet, t, u, fF)
             {
                 // Only the three language-independent types may use this key.
-                if (t != TypeNu.Url && t != TypeNu.SeoLetter && t != TypeNu.SeoDate)
+                if (t != TypeNu.AliasUrl && t != TypeNu.SeoLetter && t != TypeNu.SeoDate)
                 {
                     throw new ArgumentException("The reference for the given type must be translated", "type");
                 }

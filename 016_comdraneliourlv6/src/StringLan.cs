@@ -22,7 +22,7 @@ namespace com.dranelio.url.v6
         {
             // "aliasurlid" in any casing is stored under GLOBAL, so it matches whichever language
             // the caller passes.
-            if (s.Equals("aliasurlid", StringComparison.OrdinalIgnoreCase)) return new StringLan(s, Language.GLOBAL);
+            if (s.Equals("aliasurlid", StringComparison.OrdinalIgnoreCase)) return new StringLan(s, Language.NotSet);
 
             return new StringLan(s, l);
         }

@@ -45,7 +45,7 @@ namespace com.dranelio.url.v6.cors
             base.OnOpening();
         }
 
-        static WebHttpBinding CreateBinding(CorsOptionsAttribute options)
+        internal static WebHttpBinding CreateBinding(CorsOptionsAttribute options)
         {
             var binding = new WebHttpBinding();
 
@@ -71,12 +71,12 @@ namespace com.dranelio.url.v6.cors
             AddServiceEndpoint(typeof(IMetadataExchange), binding, "mex");
         }
 
-        static Type GetContractType(Type serviceType)
+        internal static Type GetContractType(Type serviceType)
         {
             return FindTypeByAttribute(serviceType, typeof(ServiceContractAttribute), isMandatory: true);
         }
 
-        static Type GetCorsOptionsType(Type serviceType)
+        internal static Type GetCorsOptionsType(Type serviceType)
         {
             return FindTypeByAttribute(serviceType, typeof(CorsOptionsAttribute));
         }
@@ -123,7 +123,7 @@ namespace com.dranelio.url.v6.cors
             return Attribute.IsDefined(serviceType, attributeType, false);
         }
 
-        void AddPreflightOperations(ServiceEndpoint endpoint, List<OperationDescription> corsOperations)
+        internal static void AddPreflightOperations(ServiceEndpoint endpoint, List<OperationDescription> corsOperations)
         {
             var rootOperations = new Dictionary<string, PreflightOperationBehavior>(StringComparer.OrdinalIgnoreCase);
 
@@ -196,7 +196,7 @@ namespace com.dranelio.url.v6.cors
             }
         }
 
-        string NormalizeTemplate(string uriTemplate)
+        static string NormalizeTemplate(string uriTemplate)
         {
             // OPTIONS request doesn't have any parameters - we need to replace them
             // with wildcards ("*").
