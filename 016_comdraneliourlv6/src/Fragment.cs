@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using com.dranelio.charon.Entities;
 using com.dranelio.enums;
 using com.dranelio.toolkit;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using com.dranelio.charon.Entities;
 using com.dranelio.data;
 using com.dranelio.enums;
 using com.dranelio.caching;
@@ -177,7 +176,7 @@ namespace com.dranelio.url.v6
                             // Aliases come from the CHARON database by id alone. All other types
                             // are looked up in META_DATA by language, type and id.
                             case TypeNu.AliasUrl:
-                                dbname = Database.CHARON;
+                                dbname = Database.Styx;
                                 SP = PS_URL_ALIAS;
                                 query.CreateParameter("URL_ID", key.Id);
                                 break;
