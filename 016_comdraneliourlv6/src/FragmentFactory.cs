@@ -176,7 +176,7 @@ namespace com.dranelio.url.v6
                             // Aliases come from the CHARON database by id alone. All other types
                             // are looked up in META_DATA by language, type and id.
                             case TypeNu.AliasUrl:
-                                dbname = Database.Styx;
+                                dbname = Database.EuroCharonStorage;
                                 SP = PS_URL_ALIAS;
                                 query.CreateParameter("URL_ID", key.Id);
                                 break;
