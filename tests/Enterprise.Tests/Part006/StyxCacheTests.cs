@@ -136,6 +136,9 @@ INSERT INTO CH_SERVER_SERVICE VALUES (6001, 6001);";
         public void SecondCallComesFromTheCache()
         {
             Assert.Same(Cache, Cache);
+            // The shared manager that the programs read.
+            Assert.NotNull(StyxCacheManager.Cache);
+            Assert.Same(StyxCacheManager.Cache, StyxCacheManager.Cache);
         }
 
         [Fact]
