@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using System.ServiceModel;
+using System.Threading;
+using com.dranelio.asynchronous;
+using com.dranelio.asynchronous.wcf;
 using System.Text;
 using System.Xml;
 using com.dranelio.enums;
@@ -49,6 +53,30 @@ namespace Enterprise.Tests.Part015
             Assert.Equal(known, EmbedLinkHelper.TryParseEmbeddedUrl(url, out embedUrl, out embedType));
             Assert.Equal(expectedType, embedType);
             Assert.Equal(expectedEmbedUrl, embedUrl);
+        }
+
+        [Fact]
+        public void WcfTaskEndsWithItsResultOrAFault()
+        {
+            var manager = new AsyncWcfTaskManager<string, int>(s => s.Length);
+            using (var done = new ManualResetEvent(false))
+            {
+                IAsyncResult ar = manager.CreateAsyncTask("four", Guid.NewGuid(), r => done.Set(), null);
+                Assert.True(done.WaitOne(5000));
+                Assert.Equal(4, AsyncWcfHelper.EndAsyncTask<int>(ar).Result);
+            }
+
+            // An IAsyncResult that no task manager made is answered with a fault.
+            var fault = Assert.Throws<FaultException<ExceptionFault>>(() => AsyncWcfHelper.EndAsyncTask<int>(new TaskResultStandIn()));
+            Assert.Equal(typeof(ArgumentNullException).FullName, fault.Detail.Type);
+        }
+
+        private class TaskResultStandIn : IAsyncResult
+        {
+            public object AsyncState { get { return null; } }
+            public WaitHandle AsyncWaitHandle { get { return null; } }
+            public bool CompletedSynchronously { get { return true; } }
+            public bool IsCompleted { get { return true; } }
         }
 
         [Theory]
