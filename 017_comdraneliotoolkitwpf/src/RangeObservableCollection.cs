@@ -22,12 +22,22 @@ namespace com.dranelio.toolkit.wpf
 
         public void AddRange(IEnumerable<T> items)
         {
-            if (items == null)
-                return;
+            AddRange(items, false);
+        }
 
+        /// <summary>
+        /// Adds the items, after emptying the collection when clearBefore is true.
+        /// </summary>
+        public void AddRange(IEnumerable<T> items, bool clearBefore)
+        {
             CheckReentrancy();
-            foreach (T item in items)
-                Items.Add(item);
+            if (clearBefore)
+                Items.Clear();
+            if (items != null)
+            {
+                foreach (T item in items)
+                    Items.Add(item);
+            }
 
             OnPropertyChanged(new PropertyChangedEventArgs("Count"));
             OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
