@@ -202,6 +202,9 @@ namespace com.dranelio.toolkit.wpf.dragdrop
 
         private static void StartDrag(DragCandidate candidate)
         {
+            // One advisor may serve several elements (set through a style): it answers for this one.
+            candidate.Advisor.SourceUI = candidate.Source;
+
             DependencyObject original = candidate.OriginalSource as DependencyObject;
             object dataContext = GetDataContext(original);
 
@@ -371,6 +374,9 @@ namespace com.dranelio.toolkit.wpf.dragdrop
         /// </summary>
         private static DragDropEffects Accept(FrameworkElement element, IDropTargetAdvisor advisor, DragInfo info, DragEventArgs e)
         {
+            // One advisor may serve several elements (set through a style): it answers for this one.
+            advisor.TargetUI = element;
+
             Type draggedType = info.Data.GetType();
             ItemsControl itemsControl = element as ItemsControl;
             Type collectionType = itemsControl != null ? GetItemType(GetItemsList(itemsControl)) : null;
