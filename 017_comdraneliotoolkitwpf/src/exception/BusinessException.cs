@@ -1,5 +1,6 @@
 using System;
 using System.ServiceModel;
+using com.dranelio.asynchronous.wcf;
 using com.dranelio.logging;
 
 namespace com.dranelio.toolkit.wpf.exception
@@ -12,19 +13,17 @@ namespace com.dranelio.toolkit.wpf.exception
     public class BusinessException : Exception, IFriendlyException
     {
         /// <summary>
-        /// From a server fault; for a typed fault (FaultException&lt;TDetail&gt;) the message and
-        /// type of its detail are shown, else the fault's reason.
+        /// From a server fault: the user reads the message of the fault's detail, the details
+        /// give the server exception's type and the fault.
         /// </summary>
-        public BusinessException(FaultException fault)
+        public BusinessException(FaultException<ExceptionFault> fault)
             : base(fault != null ? fault.Message : null, fault)
         {
-            object detail = GetDetail(fault);
-            string detailMessage = ReadString(detail, "Message");
-            string detailType = ReadString(detail, "Type");
+            ExceptionFault detail = fault != null ? fault.Detail : null;
 
             Title = "Server error";
-            FriendlyMessage = detailMessage ?? (fault != null ? fault.Message : string.Empty);
-            DetailedMessage = (detailType != null ? detailType + Environment.NewLine : string.Empty)
+            FriendlyMessage = detail != null && detail.Message != null ? detail.Message : (fault != null ? fault.Message : string.Empty);
+            DetailedMessage = (detail != null && detail.Type != null ? detail.Type + Environment.NewLine : string.Empty)
                 + (fault != null ? fault.ToString() : string.Empty);
         }
 
@@ -43,23 +42,6 @@ namespace com.dranelio.toolkit.wpf.exception
         public void DoLog()
         {
             Log.Error(Title + " - " + FriendlyMessage + Environment.NewLine + DetailedMessage);
-        }
-
-        private static object GetDetail(FaultException fault)
-        {
-            if (fault == null)
-                return null;
-            System.Reflection.PropertyInfo detail = fault.GetType().GetProperty("Detail");
-            return detail != null ? detail.GetValue(fault, null) : null;
-        }
-
-        private static string ReadString(object source, string propertyName)
-        {
-            if (source == null)
-                return null;
-            System.Reflection.PropertyInfo property = source.GetType().GetProperty(propertyName);
-            object value = property != null ? property.GetValue(source, null) : null;
-            return value != null ? value.ToString() : null;
         }
     }
 }

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
-using System.Runtime.Serialization;
 using System.ServiceModel;
+using com.dranelio.asynchronous.wcf;
 using com.dranelio.toolkit.wpf;
 using com.dranelio.toolkit.wpf.bug;
 using com.dranelio.toolkit.wpf.controls.generic;
@@ -65,18 +65,11 @@ namespace Enterprise.Tests.Part017
             Assert.Equal(expected, nameFilter.FilterCallback(text));
         }
 
-        [DataContract]
-        public class Fault
-        {
-            [DataMember] public string Message { get; set; }
-            [DataMember] public string Type { get; set; }
-        }
-
         // A server fault reaches the user with the message of its detail, and the type in the details.
         [Fact]
         public void BusinessExceptionShowsTheFaultDetail()
         {
-            var exception = new BusinessException(new FaultException<Fault>(new Fault { Message = "Page locked", Type = "LockException" }));
+            var exception = new BusinessException(new FaultException<ExceptionFault>(new ExceptionFault { Message = "Page locked", Type = "LockException" }));
 
             Assert.Equal("Page locked", exception.FriendlyMessage);
             Assert.StartsWith("LockException", exception.DetailedMessage);

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -20,9 +19,7 @@ namespace com.dranelio.toolkit.wpf.controls.generic
         public virtual void Parse(string text)
         {
             _filterText = text;
-            _filterTextCollection = string.IsNullOrEmpty(text)
-                ? new List<string>()
-                : text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Distinct(StringComparer.CurrentCultureIgnoreCase).ToList();
+            _filterTextCollection = StringUtil.Tokenize(text, false);
         }
 
         /// <summary>
