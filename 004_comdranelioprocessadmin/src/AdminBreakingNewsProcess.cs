@@ -84,7 +84,7 @@ namespace com.dranelio.process.admin
 
         public void SaveBreakingNews(AdminBreakingNewsEntity breakingNewsEntity, AdminLanguage adminLanguage, AdminPartner[] partners)
         {
-            Log.Info("AdminBreakingNewsProcess.SaveBreakingNews(AdminBreakingNewsEntity breakingNewsEntity {0}, AdminLanguage adminLanguage {1}, AdminPartner[] partners {2})", breakingNewsEntity, adminLanguage, partners.ArrayToString());
+            Log.Info("AdminBreakingNewsProcess.SaveBreakingNews(AdminBreakingNewsEntity breakingNewsEntity {0}, AdminLanguage adminLanguage {1}, AdminPartner[] partners {2})", breakingNewsEntity, adminLanguage, StringUtil.ArrayToString(partners));
             Stopwatch watch = Stopwatch.StartNew();
 
             try
@@ -117,7 +117,7 @@ namespace com.dranelio.process.admin
         /// </summary>
         public void DeleteBreakingNews(AdminLanguage adminLanguage, AdminPartner[] partners)
         {
-            Log.Info("AdminBreakingNewsProcess.DeleteBreakingNews(AdminLanguage adminLanguage {0}, AdminPartner[] partners {1})", adminLanguage, partners.ArrayToString());
+            Log.Info("AdminBreakingNewsProcess.DeleteBreakingNews(AdminLanguage adminLanguage {0}, AdminPartner[] partners {1})", adminLanguage, StringUtil.ArrayToString(partners));
             Stopwatch watch = Stopwatch.StartNew();
 
             try

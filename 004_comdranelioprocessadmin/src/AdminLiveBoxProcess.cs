@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using com.dranelio.business.admin;
-using com.dranelio.factory.admin.extensions;
 using com.dranelio.factory.admin.utils;
 using com.dranelio.logging;
 using System.Transactions;

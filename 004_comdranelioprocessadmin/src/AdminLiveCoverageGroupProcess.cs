@@ -296,7 +296,7 @@ namespace com.dranelio.process.admin
                     // thumbnail.
                     AdminPictureEntity picture = AdminProcessHelper.AdminPictureP.GetAdminEntity(pictures[0].Entity.NetsportId, default(AdminLanguage));
 
-                    lcgEntity.Video = new AdminLiveVideo(AdminLanguage.Undefined)
+                    lcgEntity.Video = new AdminLiveVideo(AdminLanguage.NotSet)
                     {
                         Language = AdminLanguage.French,
                         Stories =
@@ -566,7 +566,7 @@ namespace com.dranelio.process.admin
 
                 AdminPictureEntity picture = AdminProcessHelper.AdminPictureP.GetAdminEntity(pictures[0].Entity.NetsportId, default(AdminLanguage));
 
-                lcgEntity.Video = new AdminLiveVideo(AdminLanguage.Undefined)
+                lcgEntity.Video = new AdminLiveVideo(AdminLanguage.NotSet)
                 {
                     Language = AdminLanguage.French,
                     Stories =

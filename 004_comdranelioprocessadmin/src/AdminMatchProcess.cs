@@ -706,7 +706,7 @@ namespace com.dranelio.process.admin
         {
             // ArrayToString formats the whole array for the log line, so every selection is
             // written out on each call.
-            Log.Info("AdminMatchProcess.SaveLiveboxMatches(AdminMatchLivebox[] matches {0}, AdminUserListable user {1})", matches.ArrayToString(), user);
+            Log.Info("AdminMatchProcess.SaveLiveboxMatches(AdminMatchLivebox[] matches {0}, AdminUserListable user {1})", StringUtil.ArrayToString(matches), user);
             var watch = Stopwatch.StartNew();
             try
             {

@@ -332,7 +332,7 @@ namespace com.dranelio.process.admin
         public void SaveNotificationStory(AdminPublicationWizardStoryInfos[] adminPublicationWizardStoryInfos)
         {
             // A null array fails here, before the try, so it is not logged by the catch below.
-            Log.Info("AdminNotificationProcess.SaveNotificationStory(StoryPublicationInfo[] storyPublicationInfos {0})", adminPublicationWizardStoryInfos.ArrayToString());
+            Log.Info("AdminNotificationProcess.SaveNotificationStory(StoryPublicationInfo[] storyPublicationInfos {0})", StringUtil.ArrayToString(adminPublicationWizardStoryInfos));
 
             var stopwatch = Stopwatch.StartNew();
 

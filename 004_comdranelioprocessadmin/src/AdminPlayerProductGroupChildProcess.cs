@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using com.dranelio.business.admin;
-using com.dranelio.business.admin.extension;
-using com.dranelio.factory.admin.extensions;
 using com.dranelio.process.admin.utils;
 
 namespace com.dranelio.process.admin
@@ -42,7 +40,7 @@ namespace com.dranelio.process.admin
             // products are still updated.
             if (links.Count == 0)
                 //We search the PlayerPlayerProducts attached to the AdminPlayerProductGroupChild
-                links = AdminProcessHelper.AdminPlayerProductGroupChildP.GetAdminEntityAssociations(AdminDataType.PlayerProductGroupChild, adminEntity.NetsportId, AdminLanguage.None, AdminDataType.PlayerPlayerProduct).ToList();
+                links = AdminProcessHelper.AdminPlayerProductGroupChildP.GetAdminEntityAssociations(AdminDataType.PlayerProductGroupChild, adminEntity.NetsportId, AdminLanguage.NotSet, AdminDataType.PlayerPlayerProduct).ToList();
             AdminPictureEntity pic = picAssociation != null
                 ? AdminProcessHelper.AdminPictureP.GetAdminEntity(picAssociation.Entity.NetsportId, adminEntity.Language)
                 : null;
@@ -53,7 +51,7 @@ namespace com.dranelio.process.admin
                 AdminPlayerProductEntity product = AdminProcessHelper.AdminPlayerProductP.GetAdminEntity(link.Entity.NetsportId, adminEntity.Language);
 
                 //We look for the PlayerTableStat already attached to the product
-                IBaseAdminAssociationInfo[] categories = AdminProcessHelper.AdminPlayerProductP.GetAdminEntityAssociations(AdminDataType.PlayerPlayerProduct, link.Entity.NetsportId, AdminLanguage.None, AdminDataType.PlayerTableStat);
+                IBaseAdminAssociationInfo[] categories = AdminProcessHelper.AdminPlayerProductP.GetAdminEntityAssociations(AdminDataType.PlayerPlayerProduct, link.Entity.NetsportId, AdminLanguage.NotSet, AdminDataType.PlayerTableStat);
                 // The product's current table-stat link is passed as the association to remove, so
                 // it is replaced by the group's one.
                 if (categories != null && categories.Length > 0)

@@ -54,7 +54,7 @@ namespace com.dranelio.process.admin
             // With no newly added products, every product linked to the group is updated instead.
             if (adminPlayerProducts.Count == 0)
             {
-                adminPlayerProducts = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.PlayerProductGroup, adminEntity.NetsportId, AdminLanguage.None, AdminDataType.PlayerProduct).ToList();
+                adminPlayerProducts = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.PlayerProductGroup, adminEntity.NetsportId, AdminLanguage.NotSet, AdminDataType.PlayerProduct).ToList();
             }
 
             // VIGNETTE: Get Picture first format URI for Vignette 480X270
@@ -71,7 +71,7 @@ namespace com.dranelio.process.admin
                 AdminPlayerProductEntity appEntity = AdminProcessHelper.AdminPlayerProductP.GetAdminEntity(entry.Entity.NetsportId, adminEntity.Language);
 
                 // Get original Associations
-                IBaseAdminAssociationInfo[] Partners = AdminProcessHelper.AdminPlayerProductP.GetAdminEntityAssociations(AdminDataType.PlayerProduct, entry.Entity.NetsportId, AdminLanguage.None, AdminDataType.Partner);
+                IBaseAdminAssociationInfo[] Partners = AdminProcessHelper.AdminPlayerProductP.GetAdminEntityAssociations(AdminDataType.PlayerProduct, entry.Entity.NetsportId, AdminLanguage.NotSet, AdminDataType.Partner);
 
                 // Associate / replace Partner associations
                 if (Partners != null && Partners.Length > 0)

@@ -68,7 +68,7 @@ namespace com.dranelio.process.admin
         {
             // The promotions are enumerated once for the log message and again by the save, so a
             // single-pass sequence would reach the save already consumed.
-            Log.Info("AdminPromotionPublicationProcess.SaveAdminPublicationPromotions(AdminPromotionContainer container {0}, AdminPartner partnerCode {1}, AdminLanguage language {2}, IEnumerable<AdminPublicationPromotion> promotions {3})", container, partnerCode, language, promotions.ArrayToString());
+            Log.Info("AdminPromotionPublicationProcess.SaveAdminPublicationPromotions(AdminPromotionContainer container {0}, AdminPartner partnerCode {1}, AdminLanguage language {2}, IEnumerable<AdminPublicationPromotion> promotions {3})", container, partnerCode, language, StringUtil.ArrayToString(promotions));
             Stopwatch watch = Stopwatch.StartNew();
 
             try

@@ -44,14 +44,14 @@ namespace com.dranelio.process.admin
                 Dictionary<PartnerCacheKey, AdminPublicationPartner[]> partnerDictByPartnerCacheKey = null;
                 if (partnerCache.TryGetValue(language, out partnerDictByPartnerCacheKey))
                 {
-                    if (category == AdminPublicationPartnerCategory.Undefined)
+                    if (category == AdminPublicationPartnerCategory.All)
                     {
                         var partnerCacheKeyCategories = Enum.GetValues(typeof(AdminPublicationPartnerCategory));
                         AdminPublicationPartner[] partners = null;
                         List<AdminPublicationPartner> list = new List<AdminPublicationPartner>();
                         foreach (var partnerCacheKeyCategory in partnerCacheKeyCategories)
                         {
-                            if ((AdminPublicationPartnerCategory)partnerCacheKeyCategory != AdminPublicationPartnerCategory.Undefined)
+                            if ((AdminPublicationPartnerCategory)partnerCacheKeyCategory != AdminPublicationPartnerCategory.All)
                             {
                                 var cacheKey = new PartnerCacheKey(dataType, (AdminPublicationPartnerCategory)partnerCacheKeyCategory);
                                 // partners is reused across iterations; TryGetValue resets it to
@@ -140,7 +140,7 @@ namespace com.dranelio.process.admin
 
         public void SaveAdminPublicationPriorites(List<AdminPublicationPriorityModification> priorityModifications, AdminLanguage language, AdminUserListable user, AdminPublicationBlockShort[] adminPublicationBlockShorts)
         {
-            Log.Info("AdminPublicationProcess.SaveAdminPublicationPriorites(IEnumerable<AdminPublicationPriorityModification> priorityModifications {0}, AdminLanguage language {1}, AdminUserListable user {2}, AdminPublicationBlockShort[] AdminPublicationBlockShorts {3})", priorityModifications.ArrayToString(), language, user, adminPublicationBlockShorts);
+            Log.Info("AdminPublicationProcess.SaveAdminPublicationPriorites(IEnumerable<AdminPublicationPriorityModification> priorityModifications {0}, AdminLanguage language {1}, AdminUserListable user {2}, AdminPublicationBlockShort[] AdminPublicationBlockShorts {3})", StringUtil.ArrayToString(priorityModifications), language, user, adminPublicationBlockShorts);
             var stopWatch = Stopwatch.StartNew();
 
             try
@@ -193,7 +193,7 @@ namespace com.dranelio.process.admin
             // Publishes only if no story in the batch is locked by another user. Otherwise nothing
             // is written, and the returned dictionary lists each locked story with its lock. An
             // empty dictionary means the publish went through.
-            Log.Info("AdminPublicationProcess.Publish(StoryPublicationInfo[] storyPublicationInfos {0}, AdminUserListable user {1})", storyPublicationInfos.ArrayToString(), user);
+            Log.Info("AdminPublicationProcess.Publish(StoryPublicationInfo[] storyPublicationInfos {0}, AdminUserListable user {1})", StringUtil.ArrayToString(storyPublicationInfos), user);
             var stopWatch = Stopwatch.StartNew();
 
             var returns = new Dictionary<IAdminLocalized, AdminLock>();
@@ -203,7 +203,7 @@ namespace com.dranelio.process.admin
                 {
                     var currentLock = AdminFactoryHelper.AdminEntityF.GetCurrentLock(AdminDataType.Story, storyPublicationInfo.StoryId);
                     // A lock held by the calling user does not block publishing.
-                    if (currentLock.Type != AdminLockType.NoLock && currentLock.UserDate.User.NetsportId != user.NetsportId)
+                    if (currentLock.Type != AdminLockType.NotLocked && currentLock.UserDate.User.NetsportId != user.NetsportId)
                     {
                         returns.Add(new AdminEntityLocalized(AdminDataType.Story, storyPublicationInfo.Language) { NetsportId = storyPublicationInfo.StoryId }, currentLock);
                     }
@@ -469,13 +469,13 @@ namespace com.dranelio.process.admin
                     agencyNetsportId = agencies[0].Entity.NetsportId.ToString();
                 }
 
-                filterElements.Add(new FilterElement(TemplateFilterType.RecurringEventFamilly) { Key = recurringEventNetsportId });
-                filterElements.Add(new FilterElement(TemplateFilterType.Event) { Key = eventNetsportId });
-                filterElements.Add(new FilterElement(TemplateFilterType.Sport) { Key = sportNetsportId });
-                filterElements.Add(new FilterElement(TemplateFilterType.Topic) { Key = topicNetsportId });
-                filterElements.Add(new FilterElement(TemplateFilterType.Provider) { Key = provider.ToString() });
-                filterElements.Add(new FilterElement(TemplateFilterType.Agency) { Key = agencyNetsportId });
-                filterElements.Add(new FilterElement(TemplateFilterType.LanguageFilter) { Key = storyLanguage.ToString() });
+                filterElements.Add(new FilterElement(TemplateFilterType.rev) { Key = recurringEventNetsportId });
+                filterElements.Add(new FilterElement(TemplateFilterType.evt) { Key = eventNetsportId });
+                filterElements.Add(new FilterElement(TemplateFilterType.spo) { Key = sportNetsportId });
+                filterElements.Add(new FilterElement(TemplateFilterType.top) { Key = topicNetsportId });
+                filterElements.Add(new FilterElement(TemplateFilterType.pvd) { Key = provider.ToString() });
+                filterElements.Add(new FilterElement(TemplateFilterType.wag) { Key = agencyNetsportId });
+                filterElements.Add(new FilterElement(TemplateFilterType.lan) { Key = storyLanguage.ToString() });
 
                 return GetPublicationTemplates(storyLanguage, storyType, provider, filterElements, storyNetsportId, storyFamily, storyRecurringEvent, storyEvent);
             }
@@ -561,13 +561,13 @@ namespace com.dranelio.process.admin
                 }
 
 
-                filterElements.Add(new FilterElement(TemplateFilterType.RecurringEventFamilly) { Key = recurringEventNetsportId });
-                filterElements.Add(new FilterElement(TemplateFilterType.Event) { Key = eventNetsportId });
-                filterElements.Add(new FilterElement(TemplateFilterType.Sport) { Key = sportNetsportId });
-                filterElements.Add(new FilterElement(TemplateFilterType.Topic) { Key = topicNetsportId });
-                filterElements.Add(new FilterElement(TemplateFilterType.Provider) { Key = provider.ToString() });
-                filterElements.Add(new FilterElement(TemplateFilterType.Agency) { Key = agencyNetsportId });
-                filterElements.Add(new FilterElement(TemplateFilterType.LanguageFilter) { Key = storyLanguage.ToString() });
+                filterElements.Add(new FilterElement(TemplateFilterType.rev) { Key = recurringEventNetsportId });
+                filterElements.Add(new FilterElement(TemplateFilterType.evt) { Key = eventNetsportId });
+                filterElements.Add(new FilterElement(TemplateFilterType.spo) { Key = sportNetsportId });
+                filterElements.Add(new FilterElement(TemplateFilterType.top) { Key = topicNetsportId });
+                filterElements.Add(new FilterElement(TemplateFilterType.pvd) { Key = provider.ToString() });
+                filterElements.Add(new FilterElement(TemplateFilterType.wag) { Key = agencyNetsportId });
+                filterElements.Add(new FilterElement(TemplateFilterType.lan) { Key = storyLanguage.ToString() });
 
                 return GetPublicationTemplates(storyLanguage, storyType, provider, filterElements, -1, storyFamily, storyRecurringEvent, storyEvent);
             }
@@ -621,7 +621,7 @@ namespace com.dranelio.process.admin
 
                 if (templateSection != null)
                 {
-                    foreach (var templateTypeElement in templateSection.TemplatesTypes)
+                    foreach (TemplateTypeElement templateTypeElement in templateSection.TemplatesTypes)
                     {
                         if (templateTypeElement.Type == storyType)
                         {

@@ -8,7 +8,6 @@ using com.dranelio.business.admin;
 using com.dranelio.process.admin.Properties;
 using System.Transactions;
 using com.dranelio.factory.admin.utils;
-using com.dranelio.tools;
 
 namespace com.dranelio.process.admin
 {
@@ -56,7 +55,7 @@ namespace com.dranelio.process.admin
 
                             AdminFactoryHelper.AdminSitemapF.SaveSitemapStory(adminStoryEntity, lastSportId,previousSportId, priorities, oldPriorities, previousEditorialUpdate, heroVideo, previousTopicId, false);
                         }
-                        else if (AssociationHelper.GetFirstAssociation(adminVideoEntity, AdminDataType.Video).Entity.NetsportId != 740)
+                        else if (AssociationHelper.GetFirstAssociation<IBaseAdminAssociationInfo>(adminVideoEntity, AdminDataType.Video).Entity.NetsportId != 740)
                         {
                             AdminFactoryHelper.AdminSitemapF.SaveSitemapVideo(adminVideoEntity, adminStoryEntity,lastSportId,previousSportId, priorities, oldPriorities, previousEditorialUpdate, false);
                         }
@@ -84,8 +83,8 @@ namespace com.dranelio.process.admin
         /// </summary>
         public void SaveSitemapStory(AdminStoryEntity adminStoryEntity, AdminVideoEntity adminVideoEntity, List<IBaseAdminAssociationInfo> addedAssociations, List<IBaseAdminAssociationInfo> removedAssociations, AdminEntityPriority[] oldPriorities, DateTime? previousEditorialUpdate, int? lastTopicId)
         {
-            int lastSportId = AssociationHelper.GetFirstAssociationId(adminStoryEntity, AdminDataType.Sport);
-            int previousSportId = AssociationHelper.GetFirstAssociationId(removedAssociations, adminStoryEntity, AdminDataType.Sport);
+            int lastSportId = AssociationHelper.GetFirstAssociationId<IBaseAdminAssociationInfo>(adminStoryEntity, AdminDataType.Sport);
+            int previousSportId = AssociationHelper.GetFirstAssociationId<IBaseAdminAssociationInfo>(removedAssociations, adminStoryEntity, AdminDataType.Sport);
             if (previousSportId == -1)
                 previousSportId = lastSportId;
 
@@ -126,7 +125,7 @@ namespace com.dranelio.process.admin
                     if (reference != null && reference.DataType == AdminDataType.Slideshow)
                     {
                         AdminSlideshowEntity newSlideshow = AdminProcessHelper.AdminSlideshowP.GetAdminEntity(reference.NetsportId, newStory.Language);
-                        int lastSportId = AssociationHelper.GetFirstAssociationId(newStory, AdminDataType.Sport);
+                        int lastSportId = AssociationHelper.GetFirstAssociationId<IBaseAdminAssociationInfo>(newStory, AdminDataType.Sport);
 
                         int? heroVideo = null;
                         IAdminReference[] references = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Story, newStory.NetsportId, AdminDataType.Video);
@@ -144,13 +143,13 @@ namespace com.dranelio.process.admin
                         if (reference != null)
                             newVideo = AdminFactoryHelper.AdminVideoF.Get(reference.NetsportId, newStory.Language);
 
-                        int lastSportId = AssociationHelper.GetFirstAssociationId(newStory, AdminDataType.Sport);
+                        int lastSportId = AssociationHelper.GetFirstAssociationId<IBaseAdminAssociationInfo>(newStory, AdminDataType.Sport);
 
                         // -1 marks "no previous sport". An unpublished old story is treated as
                         // having had no sitemap placement to move from.
                         int previousSportId = -1;
                         if (oldStory.IsPublished)
-                            previousSportId = AssociationHelper.GetFirstAssociationId(oldStory, AdminDataType.Sport);
+                            previousSportId = AssociationHelper.GetFirstAssociationId<IBaseAdminAssociationInfo>(oldStory, AdminDataType.Sport);
 
                         int? heroVideo = null;
                         // This lookup uses the old story's id. The result goes into the
@@ -198,7 +197,7 @@ namespace com.dranelio.process.admin
                 {
                     using (var scope = new TransactionScope(TransactionScopeOption.RequiresNew))
                     {
-                        int previousSportId = AssociationHelper.GetFirstAssociationId(oldStory, AdminDataType.Sport);
+                        int previousSportId = AssociationHelper.GetFirstAssociationId<IBaseAdminAssociationInfo>(oldStory, AdminDataType.Sport);
                         if (videoId == -1)
                         {
                             int? heroVideo = null;
@@ -272,8 +271,8 @@ namespace com.dranelio.process.admin
                 {
                     // The sport ids are nullable but get cast to int below. A null would throw
                     // InvalidOperationException inside the scope and roll it back.
-                    int? lastSportId = AssociationHelper.GetFirstAssociationId(adminEntity, AdminDataType.Sport);
-                    int? previousSportId = AssociationHelper.GetFirstAssociationId(oldAssociations, adminEntity, AdminDataType.Sport);
+                    int? lastSportId = AssociationHelper.GetFirstAssociationId<IBaseAdminAssociationInfo>(adminEntity, AdminDataType.Sport);
+                    int? previousSportId = AssociationHelper.GetFirstAssociationId<IBaseAdminAssociationInfo>(oldAssociations, adminEntity, AdminDataType.Sport);
 
                     AdminFactoryHelper.AdminSitemapF.SaveSitemapReference(adminEntity.NetsportId, adminEntity.DataType, (int)lastSportId, (int)previousSportId, lastSavedDate, previousSavedDate,false);
                     scope.Complete();
@@ -299,7 +298,7 @@ namespace com.dranelio.process.admin
             {
                 using (var scope = new TransactionScope(TransactionScopeOption.RequiresNew))
                 {
-                    int? previousSportId = AssociationHelper.GetFirstAssociationId(oldEntity, AdminDataType.Sport);
+                    int? previousSportId = AssociationHelper.GetFirstAssociationId<IBaseAdminAssociationInfo>(oldEntity, AdminDataType.Sport);
                     // -1 as the last sport together with the final true flag records a removal.
                     // The old entity's modification date is kept as the previous saved date.
                     AdminFactoryHelper.AdminSitemapF.SaveSitemapReference(netsportId, dataType,-1, (int)previousSportId, null, oldEntity.ModificationInfo.Date,true);

@@ -6,7 +6,6 @@ using com.dranelio.logging;
 using com.dranelio.url.v6;
 using com.dranelio.charon;
 using com.dranelio.process.admin.utils;
-using com.dranelio.tools;
 
 namespace com.dranelio.process.admin
 {
@@ -126,7 +125,7 @@ namespace com.dranelio.process.admin
                 if (String.IsNullOrEmpty(canonicalUrl))
                     return null;
 
-                Domain charonDomain = StyxCacheManager.Cache.GetDomain(partnercode, language, com.dranelio.enums.Environment.Production);
+                Domain charonDomain = StyxCacheManager.Cache.GetDomain(partnercode, (com.dranelio.enums.Language)language, com.dranelio.enums.Environment.Production);
                 ESUri url;
                 // A canonical URL that carries its own "site=" parameter is parsed without the
                 // partner domain. The domain is still fetched above even when it is not used.

@@ -192,7 +192,7 @@ namespace com.dranelio.process.admin
         /// </summary>
         public VideoLogEntry[] GetVideoLog(int[] videoNetsportIds)
         {
-            Log.Info("AdminVideoProcess.GetVideoLog(int[] videoNetsportIds {0})", videoNetsportIds.ArrayToString());
+            Log.Info("AdminVideoProcess.GetVideoLog(int[] videoNetsportIds {0})", StringUtil.ArrayToString(videoNetsportIds));
 
             // Measure Start Time
             Stopwatch sw = Stopwatch.StartNew();

@@ -148,7 +148,7 @@ namespace com.dranelio.process.admin
                             AdminProcessHelper.AdminNotificationP.SaveNotificationStory(newStory);
                             // The previous priorities and last editorial update are passed when
                             // the story existed before the save; otherwise null.
-                            AdminProcessHelper.AdminSitemapP.SaveSitemapStory(newStory, vid, addedAssociations, removedAssociations, priorities, oldStory != null ? oldStory.LastEditorialUpdate : (DateTime?)null);
+                            AdminProcessHelper.AdminSitemapP.SaveSitemapStory(newStory, vid, addedAssociations, removedAssociations, priorities, oldStory != null ? oldStory.LastEditorialUpdate : (DateTime?)null, null);
                             // Each story still published is removed from the list, so what remains
                             // afterwards are stories that are no longer published on this group.
                             // Removing null when nothing matched leaves the list unchanged.

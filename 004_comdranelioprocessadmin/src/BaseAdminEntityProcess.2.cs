@@ -2,7 +2,6 @@ using com.dranelio.business.admin;
 using com.dranelio.logging;
 using com.dranelio.factory.admin;
 using System.Diagnostics;
-using com.dranelio.business;
 using System;
 using com.dranelio.toolkit;
 using System.Collections.Generic;
@@ -169,7 +168,7 @@ namespace com.dranelio.process.admin
         /// </summary>
         public T SaveAdminEntity(T adminEntity, List<IBaseAdminAssociationInfo> addedAssociations, List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user, bool checkModificationInfo, bool resetTranslations)
         {
-            Log.Info("AdminEntityProcess.SaveAdminEntity<{0}>(T adminEntity {1}, List<IBaseAdminAssociationInfo> addedAssociations {2}, List<IBaseAdminAssociationInfo> removedAssociations {3}, AdminUserListable user {4}, bool checkModificationInfo {5}, bool resetTranslations {6})", typeof(T).Name, adminEntity, StringUtil.ArrayToString<IBaseAdminAssociationInfo>(addedAssociations), StringUtil.ArrayToString<IBaseAdminAssociationInfo>(removedAssociations), user, checkModificationInfo, resetTranslations);
+            Log.Info("AdminEntityProcess.SaveAdminEntity<{0}>(T adminEntity {1}, List<IBaseAdminAssociationInfo> addedAssociations {2}, List<IBaseAdminAssociationInfo> removedAssociations {3}, AdminUserListable user {4}, bool checkModificationInfo {5}, bool resetTranslations {6})", typeof(T).Name, adminEntity, StringUtil.ArrayToString(addedAssociations), StringUtil.ArrayToString(removedAssociations), user, checkModificationInfo, resetTranslations);
 
             Stopwatch sw = Stopwatch.StartNew();
             T retVal = default(T);
@@ -222,7 +221,7 @@ namespace com.dranelio.process.admin
         /// </summary>
         public void SaveAdminEntityAssociations(int netsportId, AdminLanguage language, List<IBaseAdminAssociationInfo> addedAssociations, List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
         {
-            Log.Info("AdminEntityProcess.SaveAdminEntityAssociations<{0}>(int netsportId {1}, AdminLanguage language {2}, List<IBaseAdminAssociationInfo> addedAssociations {3}, List<IBaseAdminAssociationInfo> removedAssociations {4}, AdminUserListable user {5})", typeof(T).Name, netsportId, language, StringUtil.ArrayToString<IBaseAdminAssociationInfo>(addedAssociations), StringUtil.ArrayToString<IBaseAdminAssociationInfo>(removedAssociations), user);
+            Log.Info("AdminEntityProcess.SaveAdminEntityAssociations<{0}>(int netsportId {1}, AdminLanguage language {2}, List<IBaseAdminAssociationInfo> addedAssociations {3}, List<IBaseAdminAssociationInfo> removedAssociations {4}, AdminUserListable user {5})", typeof(T).Name, netsportId, language, StringUtil.ArrayToString(addedAssociations), StringUtil.ArrayToString(removedAssociations), user);
 
             Stopwatch sw = Stopwatch.StartNew();
 
@@ -255,7 +254,7 @@ namespace com.dranelio.process.admin
         /// </summary>
         public AdminExternalEntity<T> SaveAdminEntity(AdminExternalEntity<T> adminExternalEntity, List<IBaseAdminAssociationInfo> addedAssociations, List<IBaseAdminAssociationInfo> removedAssociations, bool isTranslation, AdminUserListable user)
         {
-            Log.Info("AdminEntityProcess.SaveAdminEntity<{0}>(AdminExternalEntity<T> adminExternalEntity {1}, List<IBaseAdminAssociationInfo> addedAssociations {2}, List<IBaseAdminAssociationInfo> removedAssociations {3}, bool isTranslation {4}, AdminUserListable user {5})", typeof(T).Name, adminExternalEntity, StringUtil.ArrayToString<IBaseAdminAssociationInfo>(addedAssociations), StringUtil.ArrayToString<IBaseAdminAssociationInfo>(removedAssociations), isTranslation, user);
+            Log.Info("AdminEntityProcess.SaveAdminEntity<{0}>(AdminExternalEntity<T> adminExternalEntity {1}, List<IBaseAdminAssociationInfo> addedAssociations {2}, List<IBaseAdminAssociationInfo> removedAssociations {3}, bool isTranslation {4}, AdminUserListable user {5})", typeof(T).Name, adminExternalEntity, StringUtil.ArrayToString(addedAssociations), StringUtil.ArrayToString(removedAssociations), isTranslation, user);
 
             Stopwatch sw = Stopwatch.StartNew();
             AdminExternalEntity<T> retVal = null;
@@ -337,7 +336,7 @@ namespace com.dranelio.process.admin
         /// </summary>
         public T SaveAdminEntity(T adminEntity, List<IBaseAdminAssociationInfo> addedAssociations, List<IBaseAdminAssociationInfo> removedAssociations, List<AdminAdditionalInfoValue> modifiedAddInfos, AdminUserListable user, bool checkModificationInfo, bool resetTranslations)
         {
-            Log.Info("AdminEntityProcess.SaveAdminEntity<{0}>(T adminEntity {1}, List<IBaseAdminAssociationInfo> addedAssociations {2}, List<IBaseAdminAssociationInfo> removedAssociations {3}, List<AdminAdditionalInfoValue> modifiedAddInfos {4}, AdminUserListable user {5}, bool checkModificationInfo {6}, bool resetTranslations {7})", typeof(T).Name, adminEntity, StringUtil.ArrayToString<IBaseAdminAssociationInfo>(addedAssociations), StringUtil.ArrayToString<IBaseAdminAssociationInfo>(removedAssociations), StringUtil.ArrayToString<AdminAdditionalInfoValue>(modifiedAddInfos), user, checkModificationInfo, resetTranslations);
+            Log.Info("AdminEntityProcess.SaveAdminEntity<{0}>(T adminEntity {1}, List<IBaseAdminAssociationInfo> addedAssociations {2}, List<IBaseAdminAssociationInfo> removedAssociations {3}, List<AdminAdditionalInfoValue> modifiedAddInfos {4}, AdminUserListable user {5}, bool checkModificationInfo {6}, bool resetTranslations {7})", typeof(T).Name, adminEntity, StringUtil.ArrayToString(addedAssociations), StringUtil.ArrayToString(removedAssociations), StringUtil.ArrayToString(modifiedAddInfos), user, checkModificationInfo, resetTranslations);
 
             Stopwatch sw = Stopwatch.StartNew();
             T retVal = default(T);
@@ -381,7 +380,7 @@ namespace com.dranelio.process.admin
         /// </summary>
         public AdminExternalEntity<T> SaveAdminEntity(AdminExternalEntity<T> adminExternalEntity, List<IBaseAdminAssociationInfo> addedAssociations, List<IBaseAdminAssociationInfo> removedAssociations, List<AdminAdditionalInfoValue> modifiedAddInfos, AdminUserListable user)
         {
-            Log.Info("AdminEntityProcess.SaveAdminEntity<{0}>(AdminExternalEntity<T> adminExternalEntity {1}, List<IBaseAdminAssociationInfo> addedAssociations {2}, List<IBaseAdminAssociationInfo> removedAssociations {3}, List<AdminAdditionalInfoValue> modifiedAddInfos {4}, AdminUserListable user {5})", typeof(T).Name, adminExternalEntity, StringUtil.ArrayToString<IBaseAdminAssociationInfo>(addedAssociations), StringUtil.ArrayToString<IBaseAdminAssociationInfo>(removedAssociations), StringUtil.ArrayToString<AdminAdditionalInfoValue>(modifiedAddInfos), user);
+            Log.Info("AdminEntityProcess.SaveAdminEntity<{0}>(AdminExternalEntity<T> adminExternalEntity {1}, List<IBaseAdminAssociationInfo> addedAssociations {2}, List<IBaseAdminAssociationInfo> removedAssociations {3}, List<AdminAdditionalInfoValue> modifiedAddInfos {4}, AdminUserListable user {5})", typeof(T).Name, adminExternalEntity, StringUtil.ArrayToString(addedAssociations), StringUtil.ArrayToString(removedAssociations), StringUtil.ArrayToString(modifiedAddInfos), user);
 
             Stopwatch sw = Stopwatch.StartNew();
             AdminExternalEntity<T> retVal = null;

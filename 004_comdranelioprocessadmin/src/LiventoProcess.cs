@@ -10,7 +10,6 @@ using System.Transactions;
 using com.dranelio.factory.admin;
 using com.dranelio.factory.admin.utils;
 using com.dranelio.logging;
-using com.dranelio.business.admin.extension;
 using com.dranelio.process.admin.utils;
 using com.dranelio.process.admin.Properties;
 
@@ -148,9 +147,9 @@ namespace com.dranelio.process.admin
                 }
 
                 //AGENCIES
-                AdminAgencyEntity agencyDranelio = new AdminAgencyEntity(AdminLanguage.None, userDate,
+                AdminAgencyEntity agencyDranelio = new AdminAgencyEntity(AdminLanguage.NotSet, userDate,
                                                                           AdminDataProvider.Matanz) { NetsportId = AGENCY_DRANELIO };
-                AdminAgencyEntity agencyDranelioPlayer = new AdminAgencyEntity(AdminLanguage.None, userDate,
+                AdminAgencyEntity agencyDranelioPlayer = new AdminAgencyEntity(AdminLanguage.NotSet, userDate,
                                                                                 AdminDataProvider.Matanz) { NetsportId = AGENCY_DRANELIOPLAYER };
 
                 //SPORT
@@ -204,11 +203,11 @@ namespace com.dranelio.process.admin
                 Log.Info("LiventoFactory.CreateVodGroup - Creating VodGroup...");
 
                 // The group is given the replay's language in the constructor but is stored with
-                // AdminLanguage.None.
+                // AdminLanguage.NotSet.
                 AdminVodGroupEntity adminVodGroup = new AdminVodGroupEntity(instantReplay.Language, userDate, AdminDataProvider.Matanz)
                 {
                     DataProvider = AdminDataProvider.Matanz,
-                    Language = AdminLanguage.None,
+                    Language = AdminLanguage.NotSet,
                     LocalizedName = instantReplay.LongTitle,
                     InternalName = instantReplay.LongTitle
                 };

@@ -1,6 +1,5 @@
 using System.Transactions;
 using com.dranelio.business.admin;
-using com.dranelio.factory.admin.extensions;
 using com.dranelio.factory.admin.utils;
 using com.dranelio.process.admin.utils;
 using com.dranelio.process.admin.utils.config;
