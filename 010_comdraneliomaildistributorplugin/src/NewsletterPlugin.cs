@@ -10,7 +10,7 @@ namespace com.dranelio.mail.distributor.plugins
     {
         public override PluginMode ProcessMode
         {
-            get { return PluginMode.AfterAntispam; }
+            get { return PluginMode.EachMail; }
         }
 
         public override AbstractMailMessage Transform(AbstractMailMessage message)

@@ -15,7 +15,7 @@ namespace com.dranelio.mail.distributor.plugins
 
         public override PluginMode ProcessMode
         {
-            get { return PluginMode.AfterAntispam; }
+            get { return PluginMode.EachMail; }
         }
 
 

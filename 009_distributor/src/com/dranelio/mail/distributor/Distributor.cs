@@ -102,7 +102,7 @@ namespace com.dranelio.mail.distributor
 
                 if (job != null)
                 {
-                    Log.Debug(Resources.Distributor_ProcessingJob);
+                    Log.Debug(string.Format(Resources.Distributor_ProcessingJob, job.Name, job.RecipientsCount));
                     _processing = true;
                     job.Process();
                 }
@@ -152,7 +152,7 @@ namespace com.dranelio.mail.distributor
             RemotingConfiguration.Configure(null, false);
             RemotingConfiguration.RegisterWellKnownServiceType(typeof(DistributorManagerImpl), MailConstants.DistributorUri, WellKnownObjectMode.Singleton);
 
-            Log.Info(string.Format(Resources.Distributor_ChannelRegistered, String.Format(MailConstants.DistributorUrlFormat, Dns.GetHostName(), _port, MailConstants.DistributorUri)));
+            Log.Info(string.Format(Resources.Distributor_ChannelRegistered, _port, String.Format(MailConstants.DistributorUrlFormat, Dns.GetHostName(), _port, MailConstants.DistributorUri)));
             Log.Info(string.Format(Resources.Distributor_ServiceStarted, Settings.Default.ServiceName));
             Log.Info("----------------------------------");
         }

@@ -37,15 +37,15 @@ namespace com.dranelio.mail.distributor
         public MailJob(AbstractMailMessage mail, SendOption[] Options)
         {
             _message = mail;
-            // Bulk mode is on only when the options contain SendOption.None; any other set, even
+            // Bulk mode is on only when the options contain SendOption.Broadcast; any other set, even
             // an empty one, sends one message to all recipients.
-            _bulk = (Array.IndexOf(Options, SendOption.None) >= 0);
+            _bulk = (Array.IndexOf(Options, SendOption.Broadcast) >= 0);
  
             foreach (SendOption option in Options)
             {
-                // None selects the send mode and never maps to a plugin, so it is skipped here to
+                // Broadcast selects the send mode and never maps to a plugin, so it is skipped here to
                 // avoid a spurious missing-plugin warning.
-                if (option != SendOption.None)
+                if (option != SendOption.Broadcast)
                 {
                     AbstractPlugin plugin = PluginsFactory.GetPlugin(option);
                     if (plugin != null)
@@ -63,7 +63,7 @@ namespace com.dranelio.mail.distributor
 
             // display information about job
             string optionslist = string.Empty;
-            // Builds a comma list for the log, for example "None, X" from two options.
+            // Builds a comma list for the log, for example "Broadcast, X" from two options.
             foreach (SendOption so in Options)
             {
                 if (optionslist.Length > 0) optionslist += ", ";
@@ -121,9 +121,9 @@ namespace com.dranelio.mail.distributor
                 // implement transformation plugin process
                 foreach (AbstractPlugin plugin in _plugins)
                 {
-                    // Only ByMessage plugins run per clone; ByJob plugins already ran once on the
+                    // Only EachMail plugins run per clone; Global plugins already ran once on the
                     // shared message in Process.
-                    if (plugin.ProcessMode == PluginMode.ByMessage)
+                    if (plugin.ProcessMode == PluginMode.EachMail)
                     {
                         Log.Debug(string.Format(Properties.Resources.MailJob_TransformMessage, plugin.GetType().Name));
                         clone = plugin.Transform(clone);
@@ -205,7 +205,7 @@ namespace com.dranelio.mail.distributor
                 // process transformation plugin by job
                 foreach (AbstractPlugin plugin in _plugins)
                 {
-                    if (plugin.ProcessMode == PluginMode.ByJob)
+                    if (plugin.ProcessMode == PluginMode.Global)
                     {
                         // follow info
                         Log.Info(string.Format(Properties.Resources.MailJob_TransformMessage, plugin.GetType().Name));
