@@ -74,18 +74,10 @@ namespace com.dranelio.mail.library
             message.Subject = Subject;
             message.Headers["X-Mailer"] = Mailer;
 
-            // Text alone goes in the body; with HTML or rich text each one is an alternative view.
-            bool views = !string.IsNullOrEmpty(BodyHTML) || !string.IsNullOrEmpty(BodyRich);
-            if (!views)
-            {
-                message.Body = BodyText;
-            }
-            else
-            {
-                if (!string.IsNullOrEmpty(BodyText)) message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(BodyText, null, MediaTypeNames.Text.Plain));
-                if (!string.IsNullOrEmpty(BodyRich)) message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(BodyRich, null, MediaTypeNames.Text.RichText));
-                if (!string.IsNullOrEmpty(BodyHTML)) message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(BodyHTML, null, MediaTypeNames.Text.Html));
-            }
+            // The text is the body; rich text and HTML, when given, are alternative views of it.
+            message.Body = BodyText ?? string.Empty;
+            if (!string.IsNullOrEmpty(BodyRich)) message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(BodyRich, null, MediaTypeNames.Text.RichText));
+            if (!string.IsNullOrEmpty(BodyHTML)) message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(BodyHTML, null, MediaTypeNames.Text.Html));
 
             foreach (MailAttachment attachment in Attachments)
             {
