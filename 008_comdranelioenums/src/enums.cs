@@ -91,11 +91,15 @@ namespace com.dranelio.enums {
         /// </summary>
         NotSet = -1,
         None = 0,
+        // legacy page content
+        Page_LEGACY = 1 << 0,
         // WEIGHTED flags
         // the content is vod-enabled
         Vod = 1 << 1,
         // the content is linked to an Event Traffic Sheet (football only depending on competition)
         Ets = 1 << 2,
+        // the zone is served by the ETS CDN
+        ETSCDN = 1 << 3,
         // the content is linked to a videoshop
         Videoshop = 1 << 4,
         // the content is made with components crafted by the CRM team (BCC)
@@ -131,6 +135,8 @@ namespace com.dranelio.enums {
 	/// would be negative, and a shift of 32 or more wraps. Use 1L for higher bits.
 	/// </summary>
 	Adria = 1 << 19,
+	// the zone is served by the api
+	Api = 1 << 20,
     }
 
     public enum ContentType
@@ -147,6 +153,8 @@ namespace com.dranelio.enums {
         External = 9,
         Taiga = 10,
         SingleDestination = 11,
+        TVResults = 12,
+        Photo = 13,
     }
 
     public enum DomainFamily
@@ -173,6 +181,9 @@ namespace com.dranelio.enums {
         Application = 2,
         Media = 3,
         Webservice = 4,
+        Live = 5,
+        WebDomain = 6,
+        ContentProvider = 7,
     }
 
     public enum EmbedType
@@ -307,7 +318,7 @@ namespace com.dranelio.enums {
     public enum HighlightType
     {
         /// <summary>
-        /// Each member takes one bit, up to bit 25. A document can carry several highlight types at
+        /// Each member takes one bit, up to bit 26. A document can carry several highlight types at
         /// once, and the int range allows bits up to 30 before the value goes negative.
         /// </summary>
         None = 0,
@@ -343,6 +354,10 @@ namespace com.dranelio.enums {
         Multicam = 1 << 23,
         InstantReplay = 1 << 24,
         Embed = 1 << 25,
+        /// <summary>
+        /// Stories edited as a Dranelio event
+        /// </summary>
+        DranelioEvent = 1 << 26,
     }
 
     public enum ISGPictureFormat
@@ -396,6 +411,19 @@ namespace com.dranelio.enums {
         /// Importance flag used when content is filled using "sportPage" service.
         /// </summary>
         SportPage = 1 << 4,
+        // Entity importances (team, recurring event, player), stored in the entities' IMPORTANCE_NU columns.
+        JT = 1 << 5,
+        Back = 1 << 6,
+        Image = 1 << 7,
+        Cover = 1 << 8,
+        UseForSeo = 1 << 9,
+        NewOnly = 1 << 10,
+        Breaking = 1 << 11,
+        Essential = 1 << 12,
+        HIGHLIGHTED = 1 << 13,
+        IS_ATYPICAL_IN_LANGUAGE = 1 << 14,
+        IS_INTERESTING_IN_LANGUAGE = 1 << 15,
+        IS_KEYWORD_IN_LANGUAGE = 1 << 16,
     }
 
     public enum IsgCoverageType
@@ -514,6 +542,14 @@ namespace com.dranelio.enums {
         /// The language is Arabian.
         /// </summary>
         Arabian = 24,
+        /// <summary>
+        /// Names in this language are used as they are, lowercased but not encoded.
+        /// </summary>
+        Raw = 25,
+        /// <summary>
+        /// Untranslated pages, looked up and cached without a language.
+        /// </summary>
+        Untranslated = 26,
     }
 
     public enum LanguageFamily
@@ -527,6 +563,7 @@ namespace com.dranelio.enums {
         Asia = 2,
         Australia = 3,
         Arabia = 4,
+        OTT = 5,
     }
 
     [Flags]
@@ -545,6 +582,7 @@ namespace com.dranelio.enums {
         TodayOnDranelio = 1 << 1,
         MatchOfTheDay = 1 << 2,
         Player = 1 << 3,
+        Promo = 1 << 4,
     }
 
     public enum MatchLiveType
@@ -689,6 +727,7 @@ namespace com.dranelio.enums {
         none = 0,
         http = 1,
         https = 2,
+        Relative = 3,
     }
 
     public enum RedirectionType
@@ -812,7 +851,7 @@ namespace com.dranelio.enums {
         Superstock = 305,
         SuperleagueFormula = 320,
         /// <summary>
-        /// Ids are not contiguous and go up to 25119. Do not use them as array indices.
+        /// Ids are not contiguous and go up to 25126. Do not use them as array indices.
         /// </summary>
         DTM = 10005,
         GSXRCup = 25000,
@@ -828,6 +867,13 @@ namespace com.dranelio.enums {
         WEC = 25112,
         BritishSuperbikes = 25113,
         FormulaE = 25119,
+        Karate = 25120,
+        Canoeing = 25121,
+        Rally = 25122,
+        Skiing = 25123,
+        Coursereine = 25124,
+        FUNBOARD = 25125,
+        Futsal = 25126,
     }
 
     [Flags]
@@ -871,6 +917,7 @@ namespace com.dranelio.enums {
         /// All and None are sentinels. GetImportance returns 0 for both.
         /// </summary>
         All = -42,
+        INVALID = -2,
         None = -1,
         Sport = 0,
         Player = 1,    // Doit toujours dépendre d'un teamId
@@ -929,6 +976,8 @@ namespace com.dranelio.enums {
         Ply_Channel = 88,
         Tag = 89,
         Classification = 90,
+        Universe = 91,
+        Culture = 92,
         #region Dranelio.UI
         /// <summary>
         /// Ids from 1078 onward form a separate block. Several of them (Blog, StandingCategory,
@@ -952,6 +1001,14 @@ namespace com.dranelio.enums {
         OlympicChannelVideo = 1092,
         InFlowChannel = 1093,
         ViewAll = 1094,
+        Page = 1095,
+        VideoChannel = 1096,
+        Archive = 1097,
+        FullArchives = 1098,
+        SeasonPeriod = 1099,
+        ValueSortBy = 1100,
+        IdentifierChannel = 1101,
+        BroadcastChannel = 1102,
         #endregion
     }
 

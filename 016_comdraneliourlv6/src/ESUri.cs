@@ -79,20 +79,18 @@ namespace com.dranelio.url.v6
             Extension = extension;
 
             Domain = StyxCacheManager.Cache.GetDomain(partnerCode, language, (com.dranelio.enums.Environment) (-1));
-            // com.dranelio.enums has no DropletType.Live, ContentType.TVResults, ContentType.Photo
-            // nor LanguageFamily.OTT, so the two fallback lookups below wait for those members.
-            //// Falls back to the TVResults domain and then the Photo domain for the language.
-            //// Domain can still be null after both lookups.
-            //if (Domain == null)
-            //{
-            //    Domain = StyxCacheManager.Cache.GetDomain(language, DropletType.Live, ContentType.TVResults, 0, Brand.Dranelio,
-            //                                              (com.dranelio.enums.Environment)(-1), LanguageFamily.OTT, null);
-            //    if (Domain == null)
-            //    {
-            //        Domain = StyxCacheManager.Cache.GetDomain(language, DropletType.Live, ContentType.Photo, 0, Brand.Dranelio,
-            //                                                  (com.dranelio.enums.Environment) (-1), LanguageFamily.OTT, null);
-            //    }
-            //}
+            // Falls back to the TVResults domain and then the Photo domain for the language.
+            // Domain can still be null after both lookups.
+            if (Domain == null)
+            {
+                Domain = StyxCacheManager.Cache.GetDomain(language, DropletType.Live, ContentType.TVResults, 0, Brand.Dranelio,
+                                                          (com.dranelio.enums.Environment)(-1), LanguageFamily.OTT, null);
+                if (Domain == null)
+                {
+                    Domain = StyxCacheManager.Cache.GetDomain(language, DropletType.Live, ContentType.Photo, 0, Brand.Dranelio,
+                                                              (com.dranelio.enums.Environment) (-1), LanguageFamily.OTT, null);
+                }
+            }
         }
         
         /// <summary>

@@ -909,7 +909,7 @@ namespace com.dranelio.url.v6
         /// <summary>
         /// types de contexts qui sont des strings.
         /// </summary>
-        internal static readonly List<TypeNu> stringContextTypes = new List<TypeNu>() { /* SeasonPeriod, ValueSortBy: no member in com.dranelio.enums.TypeNu */ TypeNu.InFlowChannel, /* BroadcastChannel: no member */ };
+        internal static readonly List<TypeNu> stringContextTypes = new List<TypeNu>() { TypeNu.SeasonPeriod, TypeNu.ValueSortBy, TypeNu.IdentifierChannel, TypeNu.BroadcastChannel };
 
         /// <summary>
         /// This internal static class is used to hide internal helpers used while building an ESUri object 

@@ -338,18 +338,16 @@ namespace com.dranelio.url.v6
             {
                 string theName = name.ToLowerInvariant();
 
-                // com.dranelio.enums.TypeNu has no Culture member, so no type is forced to Unknown here.
-                //if (fragment.EntityRef.Type == TypeNu.Culture)
-                //{
-                //    // Culture names are always encoded as Unknown language, and the prefix
-                //    // replacement below also receives Unknown.
-                //    language = Language.NotSet;
-                //}
+                if (fragment.EntityRef.Type == TypeNu.Culture)
+                {
+                    // Culture names are always encoded as Unknown language, and the prefix
+                    // replacement below also receives Unknown.
+                    language = Language.NotSet;
+                }
 
                 // Raw-language names are lowercased but not encoded. Latin languages get Urlize,
-                // and others are URL-encoded. com.dranelio.enums.Language has no Raw member, so
-                // every name is encoded.
-                //if (language != Language.Raw)
+                // and others are URL-encoded.
+                if (language != Language.Raw)
                 {
                     if (StringUtil.IsLatin((int)language))
                     {

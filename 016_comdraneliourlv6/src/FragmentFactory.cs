@@ -264,7 +264,7 @@ namespace com.dranelio.url.v6
         {
             
             //For untranslated special case (FR937431)
-            if(type == TypeNu.AliasUrl && language == Language.NotSet) {
+            if(type == TypeNu.Page && language == Language.Untranslated) {
                 // Untranslated pages are looked up and cached under Language.NotSet.
                 language = Language.NotSet;
             }

@@ -59,7 +59,7 @@ namespace com.dranelio.url.v6
                         default:
                             return "teams";
                     }
-                case (int)TypeNu.Channel:
+                case (int)TypeNu.VideoChannel:
                     switch (language)
                     {
                         case Language.French:
@@ -71,22 +71,20 @@ namespace com.dranelio.url.v6
                         default:
                             return "video-channel";
                     }
-                // com.dranelio.enums.TypeNu has no Archive nor FullArchives member, so no type
-                // takes the archive prefix until they are added there.
-                //case (int)TypeNu.Archive:
-                //// Archive and FullArchives share the same prefixes.
-                //case (int)TypeNu.FullArchives:
-                //    switch (language)
-                //    {
-                //        case Language.French:
-                //            return "archives-sportives";
-                //        case Language.German:
-                //            return "sporter-arkiv";
-                //        case Language.Russian:
-                //            return "sporty-archiwum";
-                //        default:
-                //            return "sports-archives";
-                //    }
+                case (int)TypeNu.Archive:
+                // Archive and FullArchives share the same prefixes.
+                case (int)TypeNu.FullArchives:
+                    switch (language)
+                    {
+                        case Language.French:
+                            return "archives-sportives";
+                        case Language.German:
+                            return "sporter-arkiv";
+                        case Language.Russian:
+                            return "sporty-archiwum";
+                        default:
+                            return "sports-archives";
+                    }
                 // Type values not listed here have no prefix.
                 default:
                     return string.Empty;
