@@ -183,7 +183,7 @@ namespace com.dranelio.charon
         {
             // Menus are ordered by relative host name. Call this after all domains are added,
             // because later additions are appended unsorted.
-            WebsitesDomainsForMenus = WebsitesDomainsForMenus.OrderBy(domain => domain.GetHostName(Protocol.none)).ToList();
+            WebsitesDomainsForMenus = WebsitesDomainsForMenus.OrderBy(domain => domain.GetHostName(Protocol.Relative)).ToList();
         }
 
         /// <summary>
@@ -436,7 +436,7 @@ namespace com.dranelio.charon
             Domain domain = GetAssociatedDomain(partnerCode, language, key, withFallback, environment, relativeUrl);
 
             if (domain != null)
-                return domain.GetUrl(relativeUrl, Protocol.none);
+                return domain.GetUrl(relativeUrl, Protocol.Relative);
             // When no domain is found, the relative URL is returned unchanged, so callers always
             // get a usable path.
             return relativeUrl;
