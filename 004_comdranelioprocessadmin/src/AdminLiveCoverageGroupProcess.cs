@@ -24,7 +24,7 @@ namespace com.dranelio.process.admin
         protected override object BeforeSaveAdminEntity(AdminLiveCoverageGroupEntity adminEntity, List<IBaseAdminAssociationInfo> addedAssociations, List<IBaseAdminAssociationInfo> removedAssociations, List<AdminAdditionalInfoValue> modifiedAddInfos, AdminUserListable user, bool checkModificationInfo, bool resetTranslations)
         {
             IBaseAdminAssociationInfo[] playerProductGroups = null;
-            playerProductGroups = AdminProcessHelper.AdminLiveCoverageGroupP.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, adminEntity.NetsportId, default(AdminLanguage), AdminDataType.PlayerProductGroup);
+            playerProductGroups = AdminProcessHelper.AdminLiveCoverageGroupP.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, adminEntity.NetsportId, default(AdminLanguage), AdminDataType.Ply_PrdGroup);
             if (playerProductGroups != null && playerProductGroups.Length > 0)
             {
                 AdminPlayerProductGroupEntity playerProductGroup = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntity(playerProductGroups[0].Entity.NetsportId, default(AdminLanguage));
@@ -114,7 +114,7 @@ namespace com.dranelio.process.admin
                     var adminLcg = GetAdminEntity(screenRelatedLive.Key, default(AdminLanguage));
 
                     foreach (var association in
-                        GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, adminLcg.NetsportId, default(AdminLanguage), AdminDataType.Product))
+                        GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, adminLcg.NetsportId, default(AdminLanguage), AdminDataType.Ply_Product))
                     {
                         adminLcg.Associations.Add(association);
                     }
@@ -156,13 +156,13 @@ namespace com.dranelio.process.admin
 
         public int GetPcProductFromLcg(int lcgId)
         {
-            IBaseAdminAssociationInfo[] pps = AdminProcessHelper.AdminLiveCoverageGroupP.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, lcgId, default(AdminLanguage), AdminDataType.PlayerProductGroup);
+            IBaseAdminAssociationInfo[] pps = AdminProcessHelper.AdminLiveCoverageGroupP.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, lcgId, default(AdminLanguage), AdminDataType.Ply_PrdGroup);
             if (pps != null && pps.Length > 0)
             {
                 // The PC product is the first product whose localized name contains "( PC )" with
                 // exactly these spaces and parentheses. Only the first product group of the live
                 // is searched.
-                return AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.PlayerProductGroup, pps[0].Entity.NetsportId, default(AdminLanguage), AdminDataType.Product).FirstOrDefault(e => e.Entity.DataType == AdminDataType.Product && e.Entity.LocalizedName.Contains("( PC )")).Entity.NetsportId;
+                return AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, pps[0].Entity.NetsportId, default(AdminLanguage), AdminDataType.Ply_Product).FirstOrDefault(e => e.Entity.DataType == AdminDataType.Ply_Product && e.Entity.LocalizedName.Contains("( PC )")).Entity.NetsportId;
             }
             // -1 is returned when the live has no product group.
             return -1;
@@ -274,11 +274,11 @@ namespace com.dranelio.process.admin
                     IBaseAdminAssociationInfo[] pictures;
                     if (IsPlayer)
                     {
-                        pictures = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.PlayerProductGroup, productGroupsID[0], default(AdminLanguage), AdminDataType.Picture);
+                        pictures = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, productGroupsID[0], default(AdminLanguage), AdminDataType.Picture);
                     }
                     else
                     {
-                        pictures = AdminProcessHelper.AdminPlayerProductGroupChildP.GetAdminEntityAssociations(AdminDataType.PlayerProductGroupChild, productGroupsID[1], default(AdminLanguage), AdminDataType.Picture);
+                        pictures = AdminProcessHelper.AdminPlayerProductGroupChildP.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroupChild, productGroupsID[1], default(AdminLanguage), AdminDataType.Picture);
                     }
                     // An empty picture list stops a creation with -2, which callers can tell apart
                     // from -1 (nothing saved or an exception was caught). A picture is required
@@ -346,11 +346,11 @@ namespace com.dranelio.process.admin
 
                     if (IsPlayer)
                     {
-                        products = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.PlayerProductGroup, productGroupsID[0], default(AdminLanguage), AdminDataType.Channel);
+                        products = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, productGroupsID[0], default(AdminLanguage), AdminDataType.Channel);
                     }
                     else
                     {
-                        products = AdminProcessHelper.AdminPlayerProductGroupChildP.GetAdminEntityAssociations(AdminDataType.PlayerProductGroupChild, productGroupsID[1], default(AdminLanguage), AdminDataType.Channel);
+                        products = AdminProcessHelper.AdminPlayerProductGroupChildP.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroupChild, productGroupsID[1], default(AdminLanguage), AdminDataType.Channel);
                     }
 
                     if (products != null && products.Length > 0)
@@ -398,7 +398,7 @@ namespace com.dranelio.process.admin
                             // The product group is swapped only when the entry already has one.
                             // All existing groups go to the removal list, and the one from
                             // productGroupsID is added.
-                            var associations = AdminProcessHelper.AdminLiveCoverageGroupP.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, lcgEntity.NetsportId, default(AdminLanguage), AdminDataType.PlayerProductGroup);
+                            var associations = AdminProcessHelper.AdminLiveCoverageGroupP.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, lcgEntity.NetsportId, default(AdminLanguage), AdminDataType.Ply_PrdGroup);
                             if (associations != null && associations.Length > 0)
                             {
                                 foreach (var association in associations)
@@ -552,7 +552,7 @@ namespace com.dranelio.process.admin
                 var direct = AdminProcessHelper.AdminTopicP.GetAdminEntity(759, default(AdminLanguage));
                 var customAssociation = new BaseAdminAssociationInfo { Entity = direct, Provider = AdminDataProvider.Api };
                 customAssociations.Add(customAssociation);
-                var pictures = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.PlayerProductGroup, productGroupID, default(AdminLanguage), AdminDataType.Picture);
+                var pictures = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, productGroupID, default(AdminLanguage), AdminDataType.Picture);
 
                 // A missing picture throws so that this emission is logged and null is returned.
                 if (pictures != null && pictures.Length == 0)
@@ -596,7 +596,7 @@ namespace com.dranelio.process.admin
                     var customAssociation2 = new BaseAdminAssociationInfo { Entity = prodGroup, Provider = AdminDataProvider.Api };
                     customAssociations.Add(customAssociation2);
                 }
-                var products = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.PlayerProductGroup, productGroupID, default(AdminLanguage), AdminDataType.Channel);
+                var products = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, productGroupID, default(AdminLanguage), AdminDataType.Channel);
 
                 if (products != null && products.Length > 0)
                 {

@@ -269,7 +269,7 @@ namespace com.dranelio.process.admin
                     transaction.Complete();
                 }
                 // Only the story's id comes back, wrapped as a story reference.
-                return new AdminEntityReference(AdminDataType.AdminStory) { NetsportId = adminStory.NetsportId };
+                return new AdminEntityReference(AdminDataType.Story) { NetsportId = adminStory.NetsportId };
             }
             catch (Exception ex)
             {

@@ -259,18 +259,18 @@ namespace com.dranelio.process.admin
                             // widens what gets stored with each notification.
                             foreach (var assocationTypeNeeded in assocationsNeededForStory)
                             {
-                                associations.AddRange(AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Article, story.NetsportId, assocationTypeNeeded));
+                                associations.AddRange(AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Story, story.NetsportId, assocationTypeNeeded));
                             }
 
                             // The association lists come back already unwrapped, so an article
                             // with no Discipline association makes FirstOrDefault return null and
                             // .NetsportId throw, which aborts the scope before anything is saved
                             // for that story.
-                            var disciplineId = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Article, story.NetsportId, AdminDataType.Discipline).FirstOrDefault().NetsportId;
+                            var disciplineId = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Story, story.NetsportId, AdminDataType.Discipline).FirstOrDefault().NetsportId;
                             // The SiteHome association supplies the value passed on as urlSetId.
                             // It is separate from the Urlset association already added to the list
                             // above, and it fails the same way when none exists.
-                            var urlSetId = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Article, story.NetsportId, AdminDataType.SiteHome).FirstOrDefault().NetsportId;
+                            var urlSetId = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Story, story.NetsportId, AdminDataType.SiteHome).FirstOrDefault().NetsportId;
 
                             AdminFactoryHelper.AdminNotificationF.SaveNotificationStory(story, associations, adminPartners, disciplineId, urlSetId);
                             // Only a Complete call commits; leaving the using block without it

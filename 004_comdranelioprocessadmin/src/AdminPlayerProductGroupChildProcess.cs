@@ -28,7 +28,7 @@ namespace com.dranelio.process.admin
                 picAssociation = addedAssociations.FirstOrDefault(e => e.Entity.DataType == AdminDataType.Picture);
                 foreach (IBaseAdminAssociationInfo assoc in addedAssociations)
                 {
-                    if (assoc.Entity.DataType == AdminDataType.PlayerPlayerProduct)
+                    if (assoc.Entity.DataType == AdminDataType.Ply_Product)
                         links.Add(assoc);
                 }
             }
@@ -40,7 +40,7 @@ namespace com.dranelio.process.admin
             // products are still updated.
             if (links.Count == 0)
                 //We search the PlayerPlayerProducts attached to the AdminPlayerProductGroupChild
-                links = AdminProcessHelper.AdminPlayerProductGroupChildP.GetAdminEntityAssociations(AdminDataType.PlayerProductGroupChild, adminEntity.NetsportId, AdminLanguage.NotSet, AdminDataType.PlayerPlayerProduct).ToList();
+                links = AdminProcessHelper.AdminPlayerProductGroupChildP.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroupChild, adminEntity.NetsportId, AdminLanguage.NotSet, AdminDataType.Ply_Product).ToList();
             AdminPictureEntity pic = picAssociation != null
                 ? AdminProcessHelper.AdminPictureP.GetAdminEntity(picAssociation.Entity.NetsportId, adminEntity.Language)
                 : null;
@@ -51,7 +51,7 @@ namespace com.dranelio.process.admin
                 AdminPlayerProductEntity product = AdminProcessHelper.AdminPlayerProductP.GetAdminEntity(link.Entity.NetsportId, adminEntity.Language);
 
                 //We look for the PlayerTableStat already attached to the product
-                IBaseAdminAssociationInfo[] categories = AdminProcessHelper.AdminPlayerProductP.GetAdminEntityAssociations(AdminDataType.PlayerPlayerProduct, link.Entity.NetsportId, AdminLanguage.NotSet, AdminDataType.PlayerTableStat);
+                IBaseAdminAssociationInfo[] categories = AdminProcessHelper.AdminPlayerProductP.GetAdminEntityAssociations(AdminDataType.Ply_Product, link.Entity.NetsportId, AdminLanguage.NotSet, AdminDataType.PlayerTableStat);
                 // The product's current table-stat link is passed as the association to remove, so
                 // it is replaced by the group's one.
                 if (categories != null && categories.Length > 0)

@@ -32,7 +32,7 @@ namespace com.dranelio.process.admin
 
                 foreach (IBaseAdminAssociationInfo association in addedAssociations)
                 {
-                    if (association.Entity.DataType == AdminDataType.PlayerProduct) //PlayerProduct
+                    if (association.Entity.DataType == AdminDataType.Ply_Product) //PlayerProduct
                     {
                         adminPlayerProducts.Add(association);
                     }
@@ -54,7 +54,7 @@ namespace com.dranelio.process.admin
             // With no newly added products, every product linked to the group is updated instead.
             if (adminPlayerProducts.Count == 0)
             {
-                adminPlayerProducts = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.PlayerProductGroup, adminEntity.NetsportId, AdminLanguage.NotSet, AdminDataType.PlayerProduct).ToList();
+                adminPlayerProducts = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, adminEntity.NetsportId, AdminLanguage.NotSet, AdminDataType.Ply_Product).ToList();
             }
 
             // VIGNETTE: Get Picture first format URI for Vignette 480X270
@@ -71,7 +71,7 @@ namespace com.dranelio.process.admin
                 AdminPlayerProductEntity appEntity = AdminProcessHelper.AdminPlayerProductP.GetAdminEntity(entry.Entity.NetsportId, adminEntity.Language);
 
                 // Get original Associations
-                IBaseAdminAssociationInfo[] Partners = AdminProcessHelper.AdminPlayerProductP.GetAdminEntityAssociations(AdminDataType.PlayerProduct, entry.Entity.NetsportId, AdminLanguage.NotSet, AdminDataType.Partner);
+                IBaseAdminAssociationInfo[] Partners = AdminProcessHelper.AdminPlayerProductP.GetAdminEntityAssociations(AdminDataType.Ply_Product, entry.Entity.NetsportId, AdminLanguage.NotSet, AdminDataType.Partner);
 
                 // Associate / replace Partner associations
                 if (Partners != null && Partners.Length > 0)

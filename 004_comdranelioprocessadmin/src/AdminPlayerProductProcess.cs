@@ -140,7 +140,7 @@ namespace com.dranelio.process.admin
             {
 
                 // Only offer associations are copied to the device products.
-                if (association.Entity.DataType == AdminDataType.Offer)
+                if (association.Entity.DataType == AdminDataType.Ply_Offer)
                 {
 
                     AddedAssoc.Add(new BaseAdminAssociationInfo { Entity = association.Entity, Provider = AdminDataProvider.NetSport });

@@ -32,7 +32,7 @@ namespace com.dranelio.process.admin
                 List<IBaseAdminAssociationInfo> associations = new List<IBaseAdminAssociationInfo>();
                 // Collects athlete profiles and teams linked to the match in the requested
                 // language.
-                associations.AddRange(AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Match, matchId, adminLanguage, AdminDataType.AthleteProfile, AdminDataType.Team));
+                associations.AddRange(AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Match, matchId, adminLanguage, new[] { AdminDataType.Player, AdminDataType.Team }));
                 // Clubs are fetched only when the match has no Team links, so matches stored with
                 // clubs still yield participants without duplicating teams.
                 if (!associations.Exists(association => association.Entity.DataType == AdminDataType.Team))

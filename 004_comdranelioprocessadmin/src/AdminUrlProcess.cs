@@ -197,7 +197,7 @@ namespace com.dranelio.process.admin
         {
             foreach (IAdminLocalized localized in uri.Context)
             {
-                if (localized.DataType == AdminDataType.Alias)
+                if (localized.DataType == AdminDataType.AliasUrl)
                 {
                     localized.LocalizedName = ESUriFactory.GetAliasUrlName(localized.NetsportId);
                 }

@@ -152,7 +152,7 @@ namespace com.dranelio.process.admin
         {
             // Replay is true only when the first topic association has the replay topic id. That
             // first topic association must exist.
-            bool isReplay = video.Associations.FirstOrDefault(asso => asso.Entity.DataType == AdminDataType.AdminTopic).Entity.NetsportId
+            bool isReplay = video.Associations.FirstOrDefault(asso => asso.Entity.DataType == AdminDataType.Topic).Entity.NetsportId
                             == TOPIC_VIDEO_REPLAY;
 
             return JsonConvert.SerializeObject(new
