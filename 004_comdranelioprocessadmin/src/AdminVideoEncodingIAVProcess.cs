@@ -302,7 +302,7 @@ namespace com.dranelio.process.admin
             Log.Debug("AdminVideoEncodingProcess.AskEncodingProcessIAV(AdminVideoEntity {0}, User {1})", video.NetsportId, user);
 
             // Setting the encoding production flag
-            AdminFactoryHelper.AdminVideoF.UpdateVideoEncodingRequest(video.NetsportId, VideoEncodingRequest.EncodingInProduction);
+            AdminFactoryHelper.AdminVideoF.UpdateVideoEncodingRequest(video.NetsportId, VideoEncodingRequest.EncodingInProduction, null);
 
             var watch = Stopwatch.StartNew();
             try
