@@ -24,7 +24,7 @@ namespace com.dranelio.process.admin.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Config\\Context.config")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Config/Context.config")]
         public string ContextConfigFile {
             get {
                 return ((string)(this["ContextConfigFile"]));
@@ -33,7 +33,7 @@ namespace com.dranelio.process.admin.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Config\\DistribSlots.xml")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Config/DistribSlots.xml")]
         public string DistribSlotsConfigFile {
             get {
                 return ((string)(this["DistribSlotsConfigFile"]));
@@ -42,7 +42,7 @@ namespace com.dranelio.process.admin.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Config\\Encoders.xml")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Config/Encoders.xml")]
         public string EncodersConfigFile {
             get {
                 return ((string)(this["EncodersConfigFile"]));
@@ -51,7 +51,7 @@ namespace com.dranelio.process.admin.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Config\\MediaLoop.xml")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Config/MediaLoop.xml")]
         public string MediaLoopConfigFile {
             get {
                 return ((string)(this["MediaLoopConfigFile"]));
@@ -60,7 +60,7 @@ namespace com.dranelio.process.admin.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Config\\Packshot.xml")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Config/Packshot.xml")]
         public string PackshotConfigFile {
             get {
                 return ((string)(this["PackshotConfigFile"]));
@@ -69,7 +69,7 @@ namespace com.dranelio.process.admin.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Config\\Partner.config")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Config/Partner.config")]
         public string PartnerConfigFile {
             get {
                 return ((string)(this["PartnerConfigFile"]));
@@ -78,7 +78,7 @@ namespace com.dranelio.process.admin.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Config\\PublicationTemplates.config")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Config/PublicationTemplates.config")]
         public string PublicationTemplatesConfigFile {
             get {
                 return ((string)(this["PublicationTemplatesConfigFile"]));
@@ -87,7 +87,7 @@ namespace com.dranelio.process.admin.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Config\\TtlStoryTemplates.config")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Config/TtlStoryTemplates.config")]
         public string TtlStoryTemplatesConfigFile {
             get {
                 return ((string)(this["TtlStoryTemplatesConfigFile"]));
