@@ -1,3 +1,4 @@
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("Enterprise.Tests")]
+[assembly: InternalsVisibleTo("com.dranelio.business.admin")]
