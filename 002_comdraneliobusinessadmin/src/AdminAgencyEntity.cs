@@ -2,13 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using Dranelio.Enums;
-using Dranelio.Model.Admin;
-using Dranelio.Urlv6;
 using System.ComponentModel;
-using com.dranelio.business.admin.communication;
-using com.dranelio.business.admin.util;
-using com.dranelio.business.admin.publishing;
 
 namespace com.dranelio.business.admin
 {

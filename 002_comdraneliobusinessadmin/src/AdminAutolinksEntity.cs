@@ -3,7 +3,6 @@ using System.ComponentModel;
 using com.dranelio.toolkit; // DataConverter
 using com.dranelio.charon;
 using com.dranelio.url.v6;
-using com.dranelio.business.admin.ws;
 
 namespace com.dranelio.business.admin
 {

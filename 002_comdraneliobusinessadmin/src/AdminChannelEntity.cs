@@ -44,7 +44,7 @@ namespace com.dranelio.business.admin
         /// SPORT only. Adding an entry here widens what every channel may link to.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[] { 
-                new AuthorizedAssociation(AdminDataType.SPORT, true, true, false),
+                new AuthorizedAssociation(AdminDataType.Sport, true, true, false),
                 
         };
 

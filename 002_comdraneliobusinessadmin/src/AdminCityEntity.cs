@@ -26,7 +26,7 @@ namespace com.dranelio.business.admin
         /// Shared by every city. The single entry allows links to COUNTRY only.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[] { 
-                new AuthorizedAssociation(AdminDataType.COUNTRY, true, true, false),
+                new AuthorizedAssociation(AdminDataType.Country, true, true, false),
                 
         };
 

@@ -1,4 +1,3 @@
-using Dranelio.ToolKit.Expressions;
 
 namespace com.dranelio.business.admin
 {

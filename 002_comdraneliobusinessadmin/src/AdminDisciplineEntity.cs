@@ -59,12 +59,12 @@ namespace com.dranelio.business.admin
         /// <summary>
         /// One shared array serves every instance through AuthorizedAssociations, so a change to
         /// its element is seen by all instances. It holds a single entry keyed on
-        /// AdminDataType.None.
+        /// AdminDataType.Sport.
         /// </summary>
         public static readonly AuthorizedAssociation[]
             EntityAuthorizedAssociations = new AuthorizedAssociation[1]
             {
-                    new AuthorizedAssociation(AdminDataType.None, true, false, false)
+                    new AuthorizedAssociation(AdminDataType.Sport, true, false, false)
             };
 
         #endregion

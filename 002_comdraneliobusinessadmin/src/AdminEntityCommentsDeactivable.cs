@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Runtime.Serialization;
-using com.dranelio.commonservices;
 
 namespace com.dranelio.business.admin {
 	/// <summary>

@@ -5,8 +5,6 @@ using System.Runtime.Serialization;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 
-using Dranelio.Business;
-using Dranelio.Charon;
 
 namespace com.dranelio.business.admin
 {
@@ -75,7 +73,7 @@ namespace com.dranelio.business.admin
         /// When no provider is given, it uses EuroponLive.
         /// </summary>
         public AdminEquinoxeProfileEntity(AdminLanguage language, AdminUserDate modificationInfo)
-            : this(language, modificationInfo, AdminDataProvider.EuroponLive)
+            : this(language, modificationInfo, AdminDataProvider.Dranelio)
         {
         }
 

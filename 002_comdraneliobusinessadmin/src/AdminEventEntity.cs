@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using com.dranelio.toolkit;
-using com.dranelio.toolkit.enums;
 
 namespace com.dranelio.business.admin
 {
@@ -100,15 +99,15 @@ namespace com.dranelio.business.admin
         /// once. Only eLiveCommentStatus is given an explicit AssocationModificationMode,
         /// OnlyUnassociate. Three entries carry an association info type: round, team and player.
         /// </summary>
-        public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[] { new AuthorizedAssociation(AdminDataType.eEventRound, typeof(EventRoundAssociationInfo), false, false, false),
-                                                                                                                    new AuthorizedAssociation(AdminDataType.eEventTeam, typeof(EventTeamAssociationInfo), false, false, false),
-                                                                                                                    new AuthorizedAssociation(AdminDataType.eMedia, true, true, false),
-                                                                                                                    new AuthorizedAssociation(AdminDataType.eMyDranelio, true, true, false),
-                                                                                                                    new AuthorizedAssociation(AdminDataType.ePlaceEvent, true, true, false),
-                                                                                                                    new AuthorizedAssociation(AdminDataType.eProduct, true, true, false),
-                                                                                                                    new AuthorizedAssociation(AdminDataType.eSport, true, true, false),
-                                                                                                                    new AuthorizedAssociation(AdminDataType.eEventPlayer, typeof(EventPlayerAssociationInfo), false, false, false),
-                                                                                                                    new AuthorizedAssociation(AdminDataType.eLiveCommentStatus, false, false, false, AssocationModificationMode.OnlyUnassociate)
+        public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[] { new AuthorizedAssociation(AdminDataType.Round, typeof(EventRoundAssociationInfo), false, false, false),
+                                                                                                                    new AuthorizedAssociation(AdminDataType.Team, typeof(EventTeamAssociationInfo), false, false, false),
+                                                                                                                    new AuthorizedAssociation(AdminDataType.Season, true, true, false),
+                                                                                                                    new AuthorizedAssociation(AdminDataType.Gender, true, true, false),
+                                                                                                                    new AuthorizedAssociation(AdminDataType.Venue, true, true, false),
+                                                                                                                    new AuthorizedAssociation(AdminDataType.Competition, true, true, false),
+                                                                                                                    new AuthorizedAssociation(AdminDataType.Sport, true, true, false),
+                                                                                                                    new AuthorizedAssociation(AdminDataType.Player, typeof(EventPlayerAssociationInfo), false, false, false),
+                                                                                                                    new AuthorizedAssociation(AdminDataType.LiveCoverageGroup, false, false, false, AssocationModificationMode.ReadOnly)
                                                                                                                 };
 
         #endregion

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using com.dranelio.toolkit;
-using com.dranelio.toolkit.enums;
 
 namespace com.dranelio.business.admin
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.Serialization;
-using com.dranelio.business.entities;
 using com.dranelio.enums;
 
 namespace com.dranelio.business.admin {
@@ -18,9 +17,9 @@ namespace com.dranelio.business.admin {
                 /// </summary>
                 public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =
                         new[] {
-						new AuthorizedAssociation(AdminDataType.Icon, false, true, false),
-						new AuthorizedAssociation(AdminDataType.AdHoc, false, true, false),
-						new AuthorizedAssociation(AdminDataType.LanguageObject, false, true, false),
+						new AuthorizedAssociation(AdminDataType.LiveIcon, false, true, false),
+						new AuthorizedAssociation(AdminDataType.Player, false, true, false),
+						new AuthorizedAssociation(AdminDataType.Team, false, true, false),
 						new AuthorizedAssociation(AdminDataType.Sport, false, true, false)
                 };
 

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Runtime.Serialization;
-using com.dranelio.business.entities;
 using com.dranelio.enums;
 
 namespace com.dranelio.business.admin {

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.Serialization;
-using com.dranelio.business.entities;
 using com.dranelio.enums;
 
 namespace com.dranelio.business.admin {

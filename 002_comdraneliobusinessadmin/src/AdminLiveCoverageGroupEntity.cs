@@ -2,29 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using Dranelio.Enums;
-using Dranelio.Model.Admin;
-using Dranelio.Urlv6;
 using System.ComponentModel;
-using com.dranelio.business.admin.communication;
-using com.dranelio.business.admin.util;
-using com.dranelio.business.admin.publishing;
 
 namespace com.dranelio.business.admin
 {
-    /// <summary>
-    /// Enumération représentant le type de live coverage
-    /// </summary>
-    public enum LiveType {
-        /// <summary>
-        /// LiveVideo is 1 and LiveVideoPremium is 0. So default(LiveType), and any zero value read
-        /// back, is LiveVideoPremium, which is also what LiveType yields when no matching topic is
-        /// linked.
-        /// </summary>
-        LiveVideo = 1,
-        LiveVideoPremium = 0
-    }
-
     /// <summary>
     /// Associations is declared as a list of IBaseAdminAssociationInfo. DataContractSerializer
     /// needs these concrete types listed to write and read the entries and the entities they carry.
@@ -567,25 +548,25 @@ namespace com.dranelio.business.admin
         /// Topic entry covers the kind of association LiveType inspects.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new[]	{
-        	new AuthorizedAssociation(AdminDataType.LiveCoverage, false, true, false, AssocationModificationMode.LinkWhenCreateOnly), // to itself (for connected)
-        	new AuthorizedAssociation(AdminDataType.LiveEvent, false, true, false, AssocationModificationMode.LinkWhenCreateOnly), 		  			 // to live event
+        	new AuthorizedAssociation(AdminDataType.LiveCoverageGroup, false, true, false, AssocationModificationMode.CreationOnly), // to itself (for connected)
+        	new AuthorizedAssociation(AdminDataType.Match, false, true, false, AssocationModificationMode.CreationOnly), 		  			 // to live event
         	new AuthorizedAssociation(AdminDataType.Tag, true, true, true), 												     					 // to tag (only new)
-        	new AuthorizedAssociation(AdminDataType.Article, true, true, false, AssocationModificationMode.LinkWhenCreateOnly), 	  	     			 // to article (only new)
-        	new AuthorizedAssociation(AdminDataType.Results, false, false, false),																 // to results
-        	new AuthorizedAssociation(AdminDataType.NewsBrief, false, false, false),														     // to newsbrief
-        	new AuthorizedAssociation(AdminDataType.Person, false, true, false),																 // to persons
-        	new AuthorizedAssociation(AdminDataType.FilmGallery, false, false, false),															 // to filmGalleries
-        	new AuthorizedAssociation(AdminDataType.Fluent, false, false, false), 																 // to fluents
+        	new AuthorizedAssociation(AdminDataType.Story, true, true, false, AssocationModificationMode.CreationOnly), 	  	     			 // to article (only new)
+        	new AuthorizedAssociation(AdminDataType.Standing, false, false, false),																 // to results
+        	new AuthorizedAssociation(AdminDataType.List, false, false, false),														     // to newsbrief
+        	new AuthorizedAssociation(AdminDataType.Player, false, true, false),																 // to persons
+        	new AuthorizedAssociation(AdminDataType.Video, false, false, false),															 // to filmGalleries
+        	new AuthorizedAssociation(AdminDataType.Team, false, false, false), 																 // to fluents
         	new AuthorizedAssociation(AdminDataType.Competition, false, false, false), 											   				 // to competitions
         	new AuthorizedAssociation(AdminDataType.Sport, false, true, false), 					 							 					 // to sports
-        	new AuthorizedAssociation(AdminDataType.StandardFolder, true, false, false),									 					 // to standard folder (only new)
-        	new AuthorizedAssociation(AdminDataType.PredefinedFolder, true, false, true), 													 	 // to predefined folder
-        	new AuthorizedAssociation(AdminDataType.Timestamp, false, false, true),								   						 // to StageStop
-        	new AuthorizedAssociation(AdminDataType.Event, false, true, false, AssocationModificationMode.LinkWhenDifferentValue),	   			 // to event
+        	new AuthorizedAssociation(AdminDataType.Family, true, false, false),									 					 // to standard folder (only new)
+        	new AuthorizedAssociation(AdminDataType.Discipline, true, false, true), 													 	 // to predefined folder
+        	new AuthorizedAssociation(AdminDataType.Round, false, false, true),								   						 // to StageStop
+        	new AuthorizedAssociation(AdminDataType.Event, false, true, false, AssocationModificationMode.FullControl),	   			 // to event
         	new AuthorizedAssociation(AdminDataType.Country, false, true, false),														   		 // to country association
-        	new AuthorizedAssociation(AdminDataType.Editorial, false, false, false),														   		 // to editorial
+        	new AuthorizedAssociation(AdminDataType.Label, false, false, false),														   		 // to editorial
             new AuthorizedAssociation(AdminDataType.Topic, false, true, false),														   		 // to topic
-            new AuthorizedAssociation(AdminDataType.Gallery, false, true, false) // to Gallery
+            new AuthorizedAssociation(AdminDataType.Slideshow, false, true, false) // to Gallery
         };
 
         #endregion Methods

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using com.dranelio.business.entities;
 
 namespace com.dranelio.business.admin {
 

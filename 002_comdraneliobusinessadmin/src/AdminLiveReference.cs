@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 
 using System.Runtime.Serialization;
-using com.dranelio.adminws;
-using com.dranelio.urlv6;
 
 namespace com.dranelio.business.admin
 {
@@ -43,7 +41,7 @@ namespace com.dranelio.business.admin
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[] 
         {
-            new AuthorizedAssociation(AdminDataType.Event, true, true, false, AssocationModificationMode.UpdateTo)
+            new AuthorizedAssociation(AdminDataType.Event, true, true, false, AssocationModificationMode.FullControl)
         };
         /// <summary>
         /// Live Reference netsport id.

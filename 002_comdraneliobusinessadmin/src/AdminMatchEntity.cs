@@ -70,11 +70,11 @@ namespace com.dranelio.business.admin
                                                                                                        new AuthorizedAssociation(AdminDataType.Competition, true, true, false),
                                                                                                        new AuthorizedAssociation(AdminDataType.Country, false, true), 
                                                                                                        new AuthorizedAssociation(AdminDataType.Venue, false, true), 
-                                                                                                       new AuthorizedAssociation(AdminDataType.VenueEvent, false, true),
-                                                                                                       new AuthorizedAssociation(AdminDataType.CountryEvent, false, true), 
+                                                                                                       new AuthorizedAssociation(AdminDataType.Event, false, true),
+                                                                                                       new AuthorizedAssociation(AdminDataType.Round, false, true), 
                                                                                                        new AuthorizedAssociation(AdminDataType.Player, typeof(MatchPlayerAssociationInfo), false), 
                                                                                                        new AuthorizedAssociation(AdminDataType.Team, typeof(MatchTeamAssociationInfo), false),
-                                                                                                       new AuthorizedAssociation(AdminDataType.CompetitionStage, false, false, false, AssocationModificationMode.Record)
+                                                                                                       new AuthorizedAssociation(AdminDataType.Group, false, false, false, AssocationModificationMode.ReadOnly)
                                                                                                    };
 
         #endregion
@@ -123,7 +123,7 @@ namespace com.dranelio.business.admin
             _wasTranslated = wasTranslated;
 
             //Initialize the livebox configuration.
-            _liveboxType = LiveboxType.None;
+            _liveboxType = LiveboxType.NotInLivebox;
             // The starting livebox order until a caller sets one. The type starts as None, so a
             // new match is neither placed nor promoted.
             _liveboxOrder = 1000;
@@ -312,15 +312,15 @@ namespace com.dranelio.business.admin
         public bool IsPromoted
         {
             // Promotion is the Promo bit inside LiveboxType, not a field of its own.
-            get { return (LiveboxType & LiveboxType.Promo) == LiveboxType.Promo; }
+            get { return (LiveboxType & LiveboxType.MatchOfTheDay) == LiveboxType.MatchOfTheDay; }
             set
             {
                 // Goes through the LiveboxType setter, so listeners see a LiveboxType change but
                 // never an IsPromoted one. Other flags in the value are left as they are.
                 if (value)
-                    LiveboxType |= LiveboxType.Promo;
+                    LiveboxType |= LiveboxType.MatchOfTheDay;
                 else
-                    LiveboxType &= ~LiveboxType.Promo;
+                    LiveboxType &= ~LiveboxType.MatchOfTheDay;
             }
         }
 

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 
 using com.dranelio.charon;
-using Urlv6Service;
 
 namespace com.dranelio.business.admin
 {

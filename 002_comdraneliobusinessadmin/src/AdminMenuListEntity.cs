@@ -3,12 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.Serialization;
-using Dranelio.Business.Admin.AdminAPI;
-using com.dranelio.business.utils;
-using com.dranelio.business.utils.localization;
 using com.dranelio.logging;
-using Dranelio.Enums;
-using Dranelio.ToolKit;
 
 namespace com.dranelio.business.admin
 {

@@ -60,15 +60,15 @@ namespace com.dranelio.business.admin
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =
             new[]
                 {
-                    new AuthorizedAssociation(AdminDataType.PICFOR, true, true, true), 
-                    new AuthorizedAssociation(AdminDataType.PICKEY, true, true, false), 
-                    new AuthorizedAssociation(AdminDataType.PICTIT, false, false, false), 
-                    new AuthorizedAssociation(AdminDataType.PICATH, false, false, false), 
-                    new AuthorizedAssociation(AdminDataType.PICLCL, false, false, false), 
-                    new AuthorizedAssociation(AdminDataType.PICGRP, false, false, false),
-                    new AuthorizedAssociation(AdminDataType.PICSPO, false, false, false), 
-                    new AuthorizedAssociation(AdminDataType.ETWNPIC, false, false, false), 
-                    new AuthorizedAssociation(AdminDataType.MAPPIC, false, false, false)
+                    new AuthorizedAssociation(AdminDataType.Agency, true, true, true), 
+                    new AuthorizedAssociation(AdminDataType.Topic, true, true, false), 
+                    new AuthorizedAssociation(AdminDataType.Competition, false, false, false), 
+                    new AuthorizedAssociation(AdminDataType.Player, false, false, false), 
+                    new AuthorizedAssociation(AdminDataType.Venue, false, false, false), 
+                    new AuthorizedAssociation(AdminDataType.Team, false, false, false),
+                    new AuthorizedAssociation(AdminDataType.Sport, false, false, false), 
+                    new AuthorizedAssociation(AdminDataType.Event, false, false, false), 
+                    new AuthorizedAssociation(AdminDataType.Country, false, false, false)
                 };
 
         #endregion

@@ -2,12 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.Serialization;
-using Dranelio.Business.Admin.AdminAPI;
-using com.dranelio.business.utils;
 using com.dranelio.logging;
-using Dranelio.Enums;
-using Dranelio.ToolKit;
-using com.dranelio.business.utils.localization;
 
 namespace com.dranelio.business.admin
 {
@@ -34,9 +29,9 @@ namespace com.dranelio.business.admin
 		/// </summary>
 		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[]
         {
-            new AuthorizedAssociation(AdminDataType.PlayerBroadcastingTarget, false, false, false),
-            new AuthorizedAssociation(AdminDataType.PlayerAccessControl, false, false, false), 
-            new AuthorizedAssociation(AdminDataType.PlayerBroadcastingType, false, false, false)
+            new AuthorizedAssociation(AdminDataType.Ply_CableOperator, false, false, false),
+            new AuthorizedAssociation(AdminDataType.Ply_Country, false, false, false), 
+            new AuthorizedAssociation(AdminDataType.Ply_Channel, false, false, false)
         };
         
         private static readonly PropertyChangedEventArgs _dataProviderPropertyChangedEventArgs = new PropertyChangedEventArgs("DataProvider");

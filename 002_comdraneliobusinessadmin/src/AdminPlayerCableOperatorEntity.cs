@@ -3,15 +3,10 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 
-using Dranelio.Business.Admin.AdminAPI;
 
-using com.dranelio.business.utils;
 
 using com.dranelio.logging;
 
-using Dranelio.Enums;
-using Dranelio.ToolKit;
-using com.dranelio.business.utils.localization;
 
 namespace com.dranelio.business.admin
 {
@@ -38,8 +33,8 @@ namespace com.dranelio.business.admin
 		/// </summary>
 		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[]
 		{
-			new AuthorizedAssociation(AdminDataType.PlayerEncodingProfile, false, false, false),
-			new AuthorizedAssociation(AdminDataType.HashDevice, false, true, false)
+			new AuthorizedAssociation(AdminDataType.Ply_BroadcastingTemplate, false, false, false),
+			new AuthorizedAssociation(AdminDataType.Ply_Country, false, true, false)
 		};
 
 		private static readonly PropertyChangedEventArgs _dataProviderPropertyChangedEventArgs = new PropertyChangedEventArgs("DataProvider");

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 
-using Dranelio.Business.Enums;
-using Dranelio.Enums;
 
 namespace com.dranelio.business.admin
 {

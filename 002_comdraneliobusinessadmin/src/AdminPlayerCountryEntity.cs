@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 
-using Dranelio.Business.Enums;
-using Dranelio.Enums;
 
-using com.dranelio.business.uloc;
 
 
 namespace com.dranelio.business.admin

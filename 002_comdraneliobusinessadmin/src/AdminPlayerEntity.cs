@@ -382,11 +382,11 @@ namespace com.dranelio.business.admin
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[]
         {
-            new AuthorizedAssociation(AdminDataType.COMPETITION, true, true, false),
-            new AuthorizedAssociation(AdminDataType.TOURNAMENT, true, true, false),
-            new AuthorizedAssociation(AdminDataType.NATION, false, false, false),
-            new AuthorizedAssociation(AdminDataType.TEAM, typeof(PlayerTeamAssociationInfo), false, false, false),
-            new AuthorizedAssociation(AdminDataType.VENUE, false, true, false)
+            new AuthorizedAssociation(AdminDataType.Sport, true, true, false),
+            new AuthorizedAssociation(AdminDataType.Country, true, true, false),
+            new AuthorizedAssociation(AdminDataType.Country, false, false, false),
+            new AuthorizedAssociation(AdminDataType.Team, typeof(PlayerTeamAssociationInfo), false, false, false),
+            new AuthorizedAssociation(AdminDataType.Venue, false, true, false)
         };
 
         /// <summary>
@@ -405,7 +405,7 @@ namespace com.dranelio.business.admin
         /// Only these four flags are listed for players; any other Importance bit is outside this
         /// set.
         /// </summary>
-        public static readonly Importance EntityAuthorizedImportances = Importance.HIGHLIGHTED | Importance.IS_ATYPICAL_IN_LANGUAGE | Importance.IS_INTERESTING_IN_LANGUAGE | Importance.IS_KEYWORD_IN_LANGUAGE;
+        public static readonly Importance EntityAuthorizedImportances = Importance.Autolink | Importance.EditorialPersonalisation | Importance.Personalisation | Importance.Gsa;
 
         /// <summary>
         /// Hidden with new as well, so a base-typed reference does not see this value.

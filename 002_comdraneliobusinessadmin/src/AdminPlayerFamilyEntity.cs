@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using com.dranelio.business.utils;
-using Dranelio.Business;
 
 namespace com.dranelio.business.admin
 {
@@ -251,7 +249,7 @@ namespace com.dranelio.business.admin
         /// Writing into it changes the rule for all family entities. PlayerFamily is the only type
         /// listed.
         /// </summary>
-        public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new[] { new AuthorizedAssociation( AdminDataType.PlayerFamily, false ) };
+        public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new[] { new AuthorizedAssociation( AdminDataType.Ply_Family, false ) };
 
         #endregion
 

@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 
-using Dranelio.Business.Enums;
-using Dranelio.Enums;
 
-using Dranelio.Business.Fca.FCA20.Bases;
 
-using FCAEntity = Dranelio.Business.Fca.FCA20.Bases.FCAEntity;
 
 
 namespace com.dranelio.business.admin
@@ -35,7 +31,7 @@ namespace com.dranelio.business.admin
 		/// Offers declare two association kinds, MediaGroup and POSProgram, each with the same
 		/// three flag values. The array is static, so every instance shares it.
 		/// </summary>
-		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =		{			new AuthorizedAssociation(AdminDataType.MediaGroup, true, false, false),				new AuthorizedAssociation(AdminDataType.POSProgram, true, false, false),		};
+		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =		{			new AuthorizedAssociation(AdminDataType.Ply_VideoPremiumGroup, true, false, false),				new AuthorizedAssociation(AdminDataType.Ply_Product, true, false, false),		};
 		private static readonly PropertyChangedEventArgs _dataProviderPropertyChangedEventArgs = new PropertyChangedEventArgs("DataProvider");
 		private static readonly PropertyChangedEventArgs _lockInfoPropertyChangedEventArgs = new PropertyChangedEventArgs("LockInfo");
 		private static readonly PropertyChangedEventArgs _associationsPropertyChangedEventArgs = new PropertyChangedEventArgs("Associations");

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Dranelio.Business;
-using com.dranelio.business.utils;
 using System.ComponentModel;
 
 namespace com.dranelio.business.admin
@@ -257,7 +255,7 @@ namespace com.dranelio.business.admin
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new[] {         
                                                                                         new AuthorizedAssociation( AdminDataType.User, false ),
-																						new AuthorizedAssociation( AdminDataType.PlayerProduct,          true,true ),
+																						new AuthorizedAssociation( AdminDataType.Ply_Family,          true,true ),
 																						new AuthorizedAssociation( AdminDataType.Picture, false )
                                                                                     };
 

@@ -3,13 +3,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 
-using Dranelio.Business.Enums;
-using Dranelio.Enums;
 
-using com.dranelio.business.media;
-using com.dranelio.business.uloc;
 
-using MediaElement = com.dranelio.business.media.MediaElement;
 
 namespace com.dranelio.business.admin
 {
@@ -36,7 +31,7 @@ namespace com.dranelio.business.admin
 		/// Eight association kinds are declared, from MediaGroup to MobileWapProgram, each with its
 		/// own flag values. The array is static, so every instance reports the same set.
 		/// </summary>
-		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =			{			new AuthorizedAssociation(AdminDataType.MediaGroup, true, false, false),						new AuthorizedAssociation(AdminDataType.GenericInfo, false, false, false),				new AuthorizedAssociation(AdminDataType.Images, true, true, false),						new AuthorizedAssociation(AdminDataType.Place, true, false, false),				new AuthorizedAssociation(AdminDataType.Video, true, true, false),						new AuthorizedAssociation(AdminDataType.Athlete, false, false, false),							new AuthorizedAssociation(AdminDataType.Team, false, false, false),				new AuthorizedAssociation(AdminDataType.MobileWapProgram, false, true, false),		};
+		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =			{			new AuthorizedAssociation(AdminDataType.Ply_PrdGroup, true, false, false),						new AuthorizedAssociation(AdminDataType.Ply_Country, false, false, false),				new AuthorizedAssociation(AdminDataType.Picture, true, true, false),						new AuthorizedAssociation(AdminDataType.Ply_Product, true, false, false),				new AuthorizedAssociation(AdminDataType.Video, true, true, false),						new AuthorizedAssociation(AdminDataType.Player, false, false, false),							new AuthorizedAssociation(AdminDataType.Team, false, false, false),				new AuthorizedAssociation(AdminDataType.Ply_Offer, false, true, false),		};
 		private static readonly PropertyChangedEventArgs _dataProviderPropertyChangedEventArgs = new PropertyChangedEventArgs("DataProvider");
 		private static readonly PropertyChangedEventArgs _lockInfoPropertyChangedEventArgs = new PropertyChangedEventArgs("LockInfo");
 		private static readonly PropertyChangedEventArgs _associationsPropertyChangedEventArgs = new PropertyChangedEventArgs("Associations");

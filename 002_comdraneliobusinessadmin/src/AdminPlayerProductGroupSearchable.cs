@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using com.dranelio.business.admin.util;
 
 namespace com.dranelio.business.admin {
     /// <summary>

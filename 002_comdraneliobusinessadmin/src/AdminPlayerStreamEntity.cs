@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.Serialization;
-using com.dranelio.business.admin.type;
 
 #endregion
 
@@ -125,7 +124,7 @@ namespace com.dranelio.business.admin
 		/// </summary>
 		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new[]
 		                                                                              {
-		                                                                              	new AuthorizedAssociation(AdminDataType.Language, true, true, false)};
+		                                                                              	new AuthorizedAssociation(AdminDataType.Ply_Product, true, true, false)};
 
 		/// <summary>
 		/// Property change event argument for DataProvider, which allow exposing the propertychange.

@@ -1,4 +1,3 @@
-using com.dranelio.business.admin.util;
 using System.Runtime.Serialization;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.Serialization;
-using com.dranelio.business.admin.type;
 
 #endregion
 
@@ -113,11 +112,11 @@ namespace com.dranelio.business.admin
 		/// </summary>
 		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new[]
 		                                                                              {
-		                                                                              	new AuthorizedAssociation(AdminDataType.Language, true, true, false),
+		                                                                              	new AuthorizedAssociation(AdminDataType.Ply_Product, true, true, false),
 				                                                                        new AuthorizedAssociation(AdminDataType.Sport, false, true, false),
 																						new AuthorizedAssociation(AdminDataType.Event, false, true, false),
-                                                                                        new AuthorizedAssociation(AdminDataType.ProductChannel, false, true, false),
-																						new AuthorizedAssociation(AdminDataType.PlayerVideo, false, true, false)};
+                                                                                        new AuthorizedAssociation(AdminDataType.Ply_Channel, false, true, false),
+																						new AuthorizedAssociation(AdminDataType.Video, false, true, false)};
 
 		/// <summary>
 		/// Property change event argument for DataProvider, which allow exposing the propertychange.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
-using Dranelio.Business;
 
 namespace com.dranelio.business.admin
 {
@@ -29,11 +28,11 @@ namespace com.dranelio.business.admin
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[]
         {
-            new AuthorizedAssociation(AdminDataType.Location, false, false, false),
-            new AuthorizedAssociation(AdminDataType.Promotion, false, false, false),
-            new AuthorizedAssociation(AdminDataType.AdContainerTemplate, false, false, false),
-            new AuthorizedAssociation(AdminDataType.AdContainer, false, false, false),
-            new AuthorizedAssociation(AdminDataType.MasterImage, false, true, false),
+            new AuthorizedAssociation(AdminDataType.Country, false, false, false),
+            new AuthorizedAssociation(AdminDataType.Story, false, false, false),
+            new AuthorizedAssociation(AdminDataType.List, false, false, false),
+            new AuthorizedAssociation(AdminDataType.Menu, false, false, false),
+            new AuthorizedAssociation(AdminDataType.Picture, false, true, false),
             new AuthorizedAssociation(AdminDataType.Video, false, false, false)
         };
         private static readonly PropertyChangedEventArgs _dataProviderPropertyChangedEventArgs = new System.ComponentModel.PropertyChangedEventArgs("DataProvider");

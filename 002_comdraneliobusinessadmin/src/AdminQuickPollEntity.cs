@@ -114,13 +114,13 @@ namespace com.dranelio.business.admin
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[]
             {
-                new AuthorizedAssociation(AdminDataType.Rubric, false, false, false),
-                new AuthorizedAssociation(AdminDataType.KeyEvent, true, false, true), 
-                new AuthorizedAssociation(AdminDataType.TeamPeopleRelation, true, true, false), 
-                new AuthorizedAssociation(AdminDataType.People, false, true, false), 
-                new AuthorizedAssociation(AdminDataType.Organization, false, false, false), 
+                new AuthorizedAssociation(AdminDataType.Topic, false, false, false),
+                new AuthorizedAssociation(AdminDataType.Event, true, false, true), 
+                new AuthorizedAssociation(AdminDataType.Sport, true, true, false), 
+                new AuthorizedAssociation(AdminDataType.Player, false, true, false), 
+                new AuthorizedAssociation(AdminDataType.Competition, false, false, false), 
                 new AuthorizedAssociation(AdminDataType.Team, false, false, false),
-                new AuthorizedAssociation(AdminDataType.Application, false, false, false)
+                new AuthorizedAssociation(AdminDataType.Story, false, false, false)
             };
 
         public AuthorizedAssociation[] AuthorizedAssociations

@@ -363,15 +363,15 @@ namespace com.dranelio.business.admin
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =
         {
             new AuthorizedAssociation(AdminDataType.Event, true, true),
-            new AuthorizedAssociation(AdminDataType.RecurringEventPhase, true, true),
-            new AuthorizedAssociation(AdminDataType.LogicalResource, false, false, false, AssocationModificationMode.ViewOnly)
+            new AuthorizedAssociation(AdminDataType.Season, true, true),
+            new AuthorizedAssociation(AdminDataType.Standing, false, false, false, AssocationModificationMode.ReadOnly)
         };
 
         /// <summary>
         /// Possibles importances for a recurring event
         /// </summary>
-        public static readonly Importance EntityAuthorizedImportances = Importance.UseForSeo | Importance.NewOnly | Importance.Breaking |
-                                                                Importance.Essential;
+        public static readonly Importance EntityAuthorizedImportances = Importance.Autolink | Importance.EditorialPersonalisation | Importance.Personalisation |
+                                                                Importance.Gsa;
 
         #endregion
 

@@ -3,10 +3,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 
-using com.dranelio.business.admin.AdminEnums;
-using com.dranelio.business.admin.AdminInterfaces;
-using com.dranelio.toolkit.toolkit;
-using com.dranelio.business.admin.overrides;
 
 namespace com.dranelio.business.admin
 {
@@ -269,7 +265,7 @@ namespace com.dranelio.business.admin
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[] 
         { 
-            new AuthorizedAssociation(AdminDataType.ContentGroup, false, false, false, AssocationModificationMode.MultiValued),
+            new AuthorizedAssociation(AdminDataType.Family, false, false, false, AssocationModificationMode.FullControl),
         };
 
         //Used to speed up OnPropertyChanged calls

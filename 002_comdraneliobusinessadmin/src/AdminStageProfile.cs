@@ -5,7 +5,6 @@ namespace com.dranelio.business.admin
   using System.Drawing;
   using System.Runtime.Serialization;
   using System.Windows;
-  using com.dranelio.urlv6;
 
   #region
 

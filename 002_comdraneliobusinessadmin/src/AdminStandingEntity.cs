@@ -251,9 +251,9 @@ namespace com.dranelio.business.admin
             new AuthorizedAssociation(AdminDataType.Sport),
             new AuthorizedAssociation(AdminDataType.Country),
             new AuthorizedAssociation(AdminDataType.City),
-            new AuthorizedAssociation(AdminDataType.Competitor),
+            new AuthorizedAssociation(AdminDataType.Team),
             new AuthorizedAssociation(AdminDataType.Gender),
-            new AuthorizedAssociation(AdminDataType.SportCategory),
+            new AuthorizedAssociation(AdminDataType.Family),
             new AuthorizedAssociation(AdminDataType.Season)
         };
         #endregion 

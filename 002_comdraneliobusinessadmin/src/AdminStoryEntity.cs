@@ -72,19 +72,19 @@ namespace com.dranelio.business.admin
                     AdminDataType.Match, 
                     true, true, true ),
                 new AuthorizedAssociation ( 
-                    AdminDataType.Live, 
+                    AdminDataType.LiveCoverageGroup, 
                     false, false, false ), // Story LIVE
                 new AuthorizedAssociation( 
                     AdminDataType.Topic, 
-                    true, true, false, AssocationModificationMode.FitToAssociationAuthorization ), // Story TOPIC
+                    true, true, false, AssocationModificationMode.FullControl ), // Story TOPIC
 	            new AuthorizedAssociation( 
-                    AdminDataType.Genre, 
+                    AdminDataType.Gender, 
                     false, true, false ), // Story Genre
                 new AuthorizedAssociation( 
                     AdminDataType.Discipline, 
                     false, true, false ), // story Discipline
 	            new AuthorizedAssociation( 
-                    AdminDataType.Category, 
+                    AdminDataType.Classification, 
                     false, false, false ), // Story Category
 	            new AuthorizedAssociation( 
                     AdminDataType.Country, 
@@ -93,28 +93,28 @@ namespace com.dranelio.business.admin
                     AdminDataType.Event, 
                     false, false, false ), // Story Event
 	            new AuthorizedAssociation( 
-                    AdminDataType.CompetitionPhase, 
+                    AdminDataType.Round, 
                     false, false, false ), // story CompetitionPhase
 	            new AuthorizedAssociation( 
-                    AdminDataType.Area, 
+                    AdminDataType.City, 
                     false, false, false ), // Story Area 
 	            new AuthorizedAssociation( 
                     AdminDataType.Video, 
                     false, true, false ), // VideoObject
                 new AuthorizedAssociation( 
-                    AdminDataType.SportEvent, 
-                    false, true, false, AssocationModificationMode.FitToTeamEventLocation ), // Story SPORT EVENT
+                    AdminDataType.Competition, 
+                    false, true, false, AssocationModificationMode.FullControl ), // Story SPORT EVENT
 	            new AuthorizedAssociation( 
-                    AdminDataType.Biography, 
+                    AdminDataType.Player, 
                     false, false, false ), // Story Person
 	            new AuthorizedAssociation( 
-                    AdminDataType.Place, 
+                    AdminDataType.Venue, 
                     false, false, false ), // Story Location 
 	            new AuthorizedAssociation( 
-                    AdminDataType.OrganisationStructure, 
+                    AdminDataType.Agency, 
                     false, false, false ), // Story Unit 
 	            new AuthorizedAssociation( 
-                    AdminDataType.Race, 
+                    AdminDataType.Group, 
                     false, true, false ), // Story RACE
                 new AuthorizedAssociation( 
                     AdminDataType.Team, 
@@ -123,10 +123,10 @@ namespace com.dranelio.business.admin
                     AdminDataType.Story, 
                     true, true, true ), // Story Story
 	            new AuthorizedAssociation( 
-                    AdminDataType.ArticleType, 
+                    AdminDataType.Label, 
                     false, false, false ), // Story To Article type
 	            new AuthorizedAssociation( 
-                    AdminDataType.YouTube, 
+                    AdminDataType.VodGroup, 
                     false, false, false ) // VideoCollection YouTube
             };
 

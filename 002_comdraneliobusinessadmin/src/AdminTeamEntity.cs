@@ -323,8 +323,8 @@ namespace com.dranelio.business.admin
             new AuthorizedAssociation(AdminDataType.Country, true, true),
             new AuthorizedAssociation(AdminDataType.Sport, true, true),
             new AuthorizedAssociation(AdminDataType.Competition, false, true),
-            new AuthorizedAssociation(AdminDataType.Language, false, false),
-            new AuthorizedAssociation(AdminDataType.RadioProvider, false, true)
+            new AuthorizedAssociation(AdminDataType.Gender, false, false),
+            new AuthorizedAssociation(AdminDataType.Venue, false, true)
         };
         /// <summary>
         /// Returns the shared static array rather than a per-instance copy.
@@ -339,10 +339,10 @@ namespace com.dranelio.business.admin
         /// OriginalImportance or TranslatedImportance holds.
         /// </summary>
         public static readonly com.dranelio.enums.Importance EntityAuthorizedImportances = 
-            com.dranelio.enums.Importance.JT |
-            com.dranelio.enums.Importance.Back |
-            com.dranelio.enums.Importance.Image |
-            com.dranelio.enums.Importance.Cover;
+            com.dranelio.enums.Importance.Autolink |
+            com.dranelio.enums.Importance.EditorialPersonalisation |
+            com.dranelio.enums.Importance.Personalisation |
+            com.dranelio.enums.Importance.Gsa;
         /// <summary>
         /// Instance access to the shared value, so an interface consumer does not need the concrete
         /// type.

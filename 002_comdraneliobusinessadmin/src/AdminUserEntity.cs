@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.Serialization;
-using Dranelio.Business.Admin.Overrides;
 
-using com.dranelio.business.admin.AdminEnums;
-using com.dranelio.business.admin.AdminInterfaces;
-using com.dranelio.toolkit.toolkit;
 
 namespace com.dranelio.business.admin
 {

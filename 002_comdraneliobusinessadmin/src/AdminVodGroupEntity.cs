@@ -2,12 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.Serialization;
-using com.dranelio.business.admin.listable;
-using com.dranelio.business.admin.Publications;
-using com.dranelio.business.admin.rightsException;
-using com.dranelio.business.admin.StatusProfile;
-using Dranelio.Enums.Administration.Connection;
-using Dranelio.Enums.Administration.Data;
 using System.Collections.ObjectModel;
 
 namespace com.dranelio.business.admin
@@ -87,21 +81,21 @@ namespace com.dranelio.business.admin
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =
              new AuthorizedAssociation[] {
                     new AuthorizedAssociation(AdminDataType.VodGroup, true, true, true),
-                    new AuthorizedAssociation(AdminDataType.VodGroupType, false, true, false), 
-                    new AuthorizedAssociation(AdminDataType.Account, true, true, false, AssocationModificationMode.Owner), 
+                    new AuthorizedAssociation(AdminDataType.Classification, false, true, false), 
+                    new AuthorizedAssociation(AdminDataType.User, true, true, false, AssocationModificationMode.CreationOnly), 
                     new AuthorizedAssociation(AdminDataType.Country, false, true, false),
                     new AuthorizedAssociation(AdminDataType.Video, false, true, false),
-                    new AuthorizedAssociation(AdminDataType.NextEvent, false, false, false),
-                    new AuthorizedAssociation(AdminDataType.EventVersion, false, false, false),
-                    new AuthorizedAssociation(AdminDataType.FormatVersion, false, false, false),
-                    new AuthorizedAssociation(AdminDataType.Publication, false, false, false),
-                    new AuthorizedAssociation(AdminDataType.ParentVodGroup, true, false, false),
-                    new AuthorizedAssociation(AdminDataType.Route, false, false, false),
-                    new AuthorizedAssociation(AdminDataType.Method, false, false, false),                    
-                    new AuthorizedAssociation(AdminDataType.EntityLog, true, false, true),
+                    new AuthorizedAssociation(AdminDataType.Match, false, false, false),
+                    new AuthorizedAssociation(AdminDataType.Round, false, false, false),
+                    new AuthorizedAssociation(AdminDataType.Label, false, false, false),
+                    new AuthorizedAssociation(AdminDataType.Story, false, false, false),
+                    new AuthorizedAssociation(AdminDataType.Sport, true, false, false),
+                    new AuthorizedAssociation(AdminDataType.Competition, false, false, false),
+                    new AuthorizedAssociation(AdminDataType.Season, false, false, false),                    
+                    new AuthorizedAssociation(AdminDataType.Topic, true, false, true),
                     new AuthorizedAssociation(AdminDataType.Event, true, false, true),
-                    new AuthorizedAssociation(AdminDataType.VideoStandby, false, true, false, AssocationModificationMode.Manual),
-                    new AuthorizedAssociation(AdminDataType.Keyword, false, true, false)
+                    new AuthorizedAssociation(AdminDataType.Picture, false, true, false, AssocationModificationMode.FullControl),
+                    new AuthorizedAssociation(AdminDataType.Tag, false, true, false)
            };
 
         #region Common Entities Properties

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using com.dranelio.business.urlv6;
 using com.dranelio.business.admin;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
@@ -144,6 +143,13 @@ namespace com.dranelio.business.admin
         [DataMember]
         string Thumbnail { get; set; }
         #endregion
+    }
+
+    /// <summary>
+    /// A searchable entity that also carries a thumbnail (pictures, slideshows, animations, live icons).
+    /// </summary>
+    public interface IAdminThumbnailSearchable : IAdminSearchable, IAdminThumbnailable
+    {
     }
 
     /// <summary>

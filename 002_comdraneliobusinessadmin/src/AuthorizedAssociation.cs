@@ -11,18 +11,33 @@ namespace com.dranelio.business.admin
         #region Constructors
 
         /// <summary>
-        /// Shorter overloads fill in defaults. The modification mode defaults to full and the
-        /// association info type defaults to BaseAdminAssociationInfo.
+        /// Shorter overloads fill in defaults. The flags not given default to false, the modification mode to
+        /// FullControl and the association info type to BaseAdminAssociationInfo.
         /// </summary>
+        public AuthorizedAssociation(AdminDataType dataType) :
+            this(dataType, false) { }
+
+        public AuthorizedAssociation(AdminDataType dataType, bool isMandatory) :
+            this(dataType, isMandatory, false) { }
+
+        public AuthorizedAssociation(AdminDataType dataType, bool isMandatory, bool isUnique) :
+            this(dataType, isMandatory, isUnique, false) { }
+
         public AuthorizedAssociation(AdminDataType dataType, bool isMandatory, bool isUnique, bool isGuiSpecific) :
-            this(dataType, isMandatory, isUnique, isGuiSpecific, AssocationModificationMode.full) { }
+            this(dataType, isMandatory, isUnique, isGuiSpecific, AssocationModificationMode.FullControl) { }
 
         public AuthorizedAssociation(AdminDataType dataType, bool isMandatory, bool isUnique, bool isGuiSpecific,
             AssocationModificationMode modificationMode) :
             this(dataType, typeof(BaseAdminAssociationInfo), isMandatory, isUnique, isGuiSpecific, modificationMode) { }
 
+        public AuthorizedAssociation(AdminDataType dataType, Type associationInfoType) :
+            this(dataType, associationInfoType, false) { }
+
+        public AuthorizedAssociation(AdminDataType dataType, Type associationInfoType, bool isMandatory) :
+            this(dataType, associationInfoType, isMandatory, false, false) { }
+
         public AuthorizedAssociation(AdminDataType dataType, Type associationInfoType, bool isMandatory, bool isUnique, bool isGuiSpecific) :
-            this(dataType, associationInfoType, isMandatory, isUnique, isGuiSpecific, AssocationModificationMode.full) { }
+            this(dataType, associationInfoType, isMandatory, isUnique, isGuiSpecific, AssocationModificationMode.FullControl) { }
 
         /// <summary>
         /// No argument is validated. A null associationInfoType is stored as given.

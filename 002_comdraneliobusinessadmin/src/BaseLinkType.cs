@@ -22,7 +22,7 @@ namespace com.dranelio.business.admin {
                     RaisePropertyChanged(_adminLinkTypePropertyChangedEventArgs);
                     // Set on the field so no EmbedType change is raised; choosing a link type
                     // clears any embed type.
-                    this._embedType = Enums.EmbedType.Undefined;
+                    this._embedType = Enums.EmbedType.None;
                 }
             }
         }
@@ -54,7 +54,7 @@ namespace com.dranelio.business.admin {
         public override string ToString() {
             // Link types render in lower case, e.g. "external", while embed types keep their
             // declared case.
-            if (this.EmbedType == Enums.EmbedType.Undefined) {
+            if (this.EmbedType == Enums.EmbedType.None) {
                 return this.AdminLinkType.ToString().ToLower();
             }
             else {

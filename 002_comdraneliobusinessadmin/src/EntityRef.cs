@@ -5,8 +5,6 @@ namespace com.dranelio.business.admin {
     using com.dranelio.toolkit;
     using com.dranelio.url.v6;
     using com.dranelio.enums;
-    using com.dranelio.toolkit.extension;
-    using com.dranelio.business.admin.ws;
     using com.dranelio.logging;
 
     /// <summary>

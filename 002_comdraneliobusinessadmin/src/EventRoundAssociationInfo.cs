@@ -4,7 +4,6 @@ namespace com.dranelio.business.admin
 	using System.ComponentModel;
 	using System.Runtime.Serialization;
 
-	using com.dranelio.toolkit.WPFControls;
 
 	using com.dranelio.enums;
 

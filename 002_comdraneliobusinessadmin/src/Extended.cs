@@ -5,13 +5,8 @@ using System.Xml.Serialization;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 
-using com.dranelio.business.admin.caching;
-using com.dranelio.business.admin.operations;
-using com.dranelio.business.admin.schema;
 using com.dranelio.charon;
-using com.dranelio.commons;
 using com.dranelio.toolkit;
-using com.dranelio.urlv6;
 
 namespace com.dranelio.business.admin
 {
@@ -256,8 +251,8 @@ namespace com.dranelio.business.admin
         /// A venue may associate with a country, a photo or a webpage. The array is static and
         /// writable, so replacing an entry changes it for every venue.
         /// </summary>
-        public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[] { new AuthorizedAssociation(AdminDataType.Country, true, true, false),new AuthorizedAssociation(AdminDataType.Photo, false, false, false),
-            new AuthorizedAssociation(AdminDataType.Webpage, false, true, false) };
+        public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[] { new AuthorizedAssociation(AdminDataType.Country, true, true, false),new AuthorizedAssociation(AdminDataType.Picture, false, false, false),
+            new AuthorizedAssociation(AdminDataType.City, false, true, false) };
 
         /// <summary>
         /// Shorthand for an untranslated record that passes false for wasTranslated.

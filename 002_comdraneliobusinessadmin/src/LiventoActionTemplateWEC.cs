@@ -3,7 +3,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
-using com.dranelio.adminws;
 
 
 

@@ -5,22 +5,9 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Collections.ObjectModel;
 
-using PropertyChanged;
 
-using com.dranelio.create.generated;
 
-using Dranelio.Charon;
-using Dranelio.ToolKit;
-using Dranelio.Logging;
-using Dranelio.Enums.Map;
-using com.dranelio.store.admin;
-using com.dranelio.store.admin.logmgr;
 
-using com.dranelio.business.date;
-using Dranelio.Creation.Contract.Enums;
-using Dranelio.Creation.Contract.Interfaces;
-using Dranelio.Creation.Contract.DataContracts;
-using com.dranelio.business.media;
 
 #endregion
 
@@ -37,7 +24,7 @@ namespace com.dranelio.business.admin.AdminOffers
 		private string _originalNetsportCode = null;
 		private string _translatedNetsportName = null;
 		private string _translatedNetsportCode = null;
-		private AdminDataProvider _dataProvider = null;
+		private AdminDataProvider _dataProvider = AdminDataProvider.None;
 		private AdminLock _lockInfo = null;
         private List<IBaseAdminAssociationInfo> _associations = null;
         private ObservableCollection<AdminKeyword> _keywords = null;

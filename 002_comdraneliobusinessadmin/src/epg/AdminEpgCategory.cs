@@ -1,5 +1,3 @@
-using com.dranelio.business.dataloader;
-using com.dranelio.business.utils;
 
 namespace com.dranelio.business.admin.epg
 {
