@@ -92,7 +92,7 @@ namespace com.dranelio.business.admin
                 {
                     return obj;
                 }
-                BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | 
+                BindingFlags flags = BindingFlags.Instance | 
                                      BindingFlags.Public | BindingFlags.NonPublic;
                 // The copy is built by CreateInstanceOfType, so constructor side effects such as
                 // the collections a story constructor creates take place before the values are
@@ -125,14 +125,18 @@ namespace com.dranelio.business.admin
                                 {
                                     int i = 0;
                                     // Items are written by index into the list held by the new
-                                    // object. If that list is null or shorter than the source, the
-                                    // indexer throws, and the outer catch then returns the
-                                    // original object.
+                                    // object; items beyond its length are added, and a null list
+                                    // is first replaced by a new one of the source's type.
                                     IList list = (IList)propertyInfo.GetValue(o, null);
+                                    if (list == null)
+                                    {
+                                        list = (IList)CreateInstanceOfType(value.GetType());
+                                        propertyInfo.SetValue(o, list, null);
+                                    }
                                     foreach (object item in en)
                                     {
                                         //Set the element by index
-                                        list[i] = Clone(item);
+                                        if (i < list.Count) list[i] = Clone(item); else list.Add(Clone(item));
                                         i++;
                                     }
                                 }
@@ -156,8 +160,8 @@ namespace com.dranelio.business.admin
                     }
                 }
                
-                // Static fields are included by these flags, so static readonly values are visited
-                // as well.
+                // Only instance fields are copied; static fields are shared by every instance and
+                // are left as they are.
                 foreach (FieldInfo fieldInfo in o.GetType().GetFields(flags))
                 {
                     object value = fieldInfo.GetValue(obj);
@@ -179,9 +183,14 @@ namespace com.dranelio.business.admin
                             {
                                 int i = 0;
                                 IList list = (IList)fieldInfo.GetValue(o);
+                                if (list == null)
+                                {
+                                    list = (IList)CreateInstanceOfType(value.GetType());
+                                    fieldInfo.SetValue(o, list);
+                                }
                                 foreach (object item in en)
                                 {
-                                    list[(i)] = Clone(item);
+                                    if (i < list.Count) list[(i)] = Clone(item); else list.Add(Clone(item));
                                     i++;
                                 }
                             }
@@ -215,6 +224,13 @@ namespace com.dranelio.business.admin
         private object CreateInstanceOfType(Type type)
         {
           object result = null;
+
+          // A string parameter gets the empty string, built here rather than through a string
+          // constructor called with a null pointer.
+          if (type == _stringType)
+          {
+            return STR_NOT_SET;
+          }
 
           // The parameterless constructor is preferred. Otherwise only the first public
           // constructor is used, with placeholder arguments.

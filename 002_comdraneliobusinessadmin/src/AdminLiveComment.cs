@@ -36,7 +36,7 @@ namespace com.dranelio.business.admin {
                 private static readonly PropertyChangedEventArgs _associationsPropertyChangedEventArgs = new PropertyChangedEventArgs("Associations");
                 private static readonly PropertyChangedEventArgs _importancePropertyChangedEventArgs = new PropertyChangedEventArgs("Importance");
                 private static readonly PropertyChangedEventArgs _cleaningTextPropertyChangedEventArgs = new PropertyChangedEventArgs("CleaningText");
-                private static readonly PropertyChangedEventArgs _actionIdTextPropertyChangedEventArgs = new PropertyChangedEventArgs("Action");
+                private static readonly PropertyChangedEventArgs _actionIdTextPropertyChangedEventArgs = new PropertyChangedEventArgs("ActionId");
                 
                 private int _netsportId;
                 private short _position;

@@ -29,7 +29,7 @@ namespace com.dranelio.business.admin
         private static readonly PropertyChangedEventArgs _geoBlockingFolderPropertyChangedEventArgs = new PropertyChangedEventArgs("GeoBlockingFolder");
         private static readonly PropertyChangedEventArgs _autoStartEnabledPropertyChangedEventArgs = new PropertyChangedEventArgs("AutoStartEnabled");
         private static readonly PropertyChangedEventArgs _autoStopEnabledPropertyChangedEventArgs = new PropertyChangedEventArgs("AutoStopEnabled");
-        private static readonly PropertyChangedEventArgs _slotPropertyChangedEventArgs = new PropertyChangedEventArgs("Slot");
+        private static readonly PropertyChangedEventArgs _slotPropertyChangedEventArgs = new PropertyChangedEventArgs("SlotID");
         private static readonly PropertyChangedEventArgs _isBroadcastedPropertyChangedEventArgs = new PropertyChangedEventArgs("IsBroadcasted");
         private static readonly PropertyChangedEventArgs _partnersPropertyChangedEventArgs = new PropertyChangedEventArgs("Partners");
         private static readonly PropertyChangedEventArgs _productGroupNamePropertyChangedEventArgs = new PropertyChangedEventArgs("ProductGroupName");

@@ -232,13 +232,13 @@ namespace com.dranelio.business.admin
         private static readonly PropertyChangedEventArgs _originalLabelPropertyChangedEventArgs = new PropertyChangedEventArgs("OriginalNetsportLabel");
         private static readonly PropertyChangedEventArgs _pfmNamePropertyChangedEventArgs = new PropertyChangedEventArgs("PfmName");
         private static readonly PropertyChangedEventArgs _pfmIdPropertyChangedEventArgs = new PropertyChangedEventArgs("PfmId");
-        private static readonly PropertyChangedEventArgs _addedPrdDefaultsPropertyChangedEventArgs = new PropertyChangedEventArgs("AddedPrdDefaults");
+        private static readonly PropertyChangedEventArgs _addedPrdDefaultsPropertyChangedEventArgs = new PropertyChangedEventArgs("ChangedPrdDefaults");
         private static readonly PropertyChangedEventArgs _exLblChoicePropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblChoice");
         private static readonly PropertyChangedEventArgs _exLblTeaserPropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblTeaser");
         private static readonly PropertyChangedEventArgs _exLblTitlePropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblTitle");
-        private static readonly PropertyChangedEventArgs _exLblChoiceIdPropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblChoiceId");
-        private static readonly PropertyChangedEventArgs _exLblTeaserIdPropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblTeaserId");
-        private static readonly PropertyChangedEventArgs _exLblTitleIdPropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblTitleId");
+        private static readonly PropertyChangedEventArgs _exLblChoiceIdPropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblChoiceID");
+        private static readonly PropertyChangedEventArgs _exLblTeaserIdPropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblTeaserID");
+        private static readonly PropertyChangedEventArgs _exLblTitleIdPropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblTitleID");
 
         #endregion
 

@@ -390,7 +390,7 @@ namespace com.dranelio.business.admin
         private static readonly PropertyChangedEventArgs _passwordPropertyChangedEventArgs = new PropertyChangedEventArgs("Password");
         private static readonly PropertyChangedEventArgs _emailAddressPropertyChangedEventArgs = new PropertyChangedEventArgs("EmailAddress");
         private static readonly PropertyChangedEventArgs _ProfilesPropertyChangedEventArgs = new PropertyChangedEventArgs("Profiles");
-        private static readonly PropertyChangedEventArgs _denyVpnAccessPropertyChangedEventArgs = new PropertyChangedEventArgs("CanAccessVpn");
+        private static readonly PropertyChangedEventArgs _denyVpnAccessPropertyChangedEventArgs = new PropertyChangedEventArgs("DenyVpnAccess");
         private static readonly PropertyChangedEventArgs _twitterPropertyChangedEventArgs = new PropertyChangedEventArgs("Twitter");
         private static readonly PropertyChangedEventArgs _googleplusPropertyChangedEventArgs = new PropertyChangedEventArgs("Googleplus");
         private static readonly PropertyChangedEventArgs _endDatePropertyChangedEventArgs = new PropertyChangedEventArgs("EndDate");

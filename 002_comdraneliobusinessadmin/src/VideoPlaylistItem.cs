@@ -22,7 +22,7 @@ namespace com.dranelio.business.admin {
         /// PropertyChangedEventArgs related to Uri <see cref="PropertyChangedEventArgs"/>.
         /// </summary>
         private static readonly PropertyChangedEventArgs _urlPropertyChangedEventArgs =
-            new PropertyChangedEventArgs("Url");
+            new PropertyChangedEventArgs("Uri");
 
         /// <summary>
         /// Private member corresponding to Uri <see cref="Uri"/>.
