@@ -74,27 +74,6 @@ namespace com.dranelio.business.admin {
         public string CanonicalUrl { get; set; }
 
         /// <summary>
-        /// The <see cref="UrlType"/>.
-        /// </summary>
-        public enum UrlType
-        {
-            /// <summary>
-            /// None.
-            /// </summary>
-            None,
-
-            /// <summary>
-            /// Internal link.
-            /// </summary>
-            Internal,
-
-            /// <summary>
-            /// External link.
-            /// </summary>
-            External,
-        }
-
-        /// <summary>
         /// Initializes a new instance of the <see cref="ESUriInfo"/> class.
         /// </summary>
         public ESUriInfo()
@@ -103,7 +82,7 @@ namespace com.dranelio.business.admin {
             // without a source still has a usable list. The copying constructor later overwrites
             // Scheme.
             Context = new List<IAdminLocalized>();
-            Scheme = enums::Protocol.HTTP;
+            Scheme = enums::Protocol.http;
         }
 
         /// <summary>
@@ -122,11 +101,11 @@ namespace com.dranelio.business.admin {
             if (eSUri != null) {
                 foreach (IContextReference context in eSUri.Context) {
                     // Each context reference becomes a localized entity in the domain's language,
-                    // with its type cast straight to AdminDataType. This only holds if the two
-                    // enums share the same numeric values.
+                    // with its type cast straight to AdminDataType; TypeNu and AdminDataType, and
+                    // Language and AdminLanguage, share their numeric values.
                     AdminEntityLocalized ctx = new AdminEntityLocalized(
                         (AdminDataType)context.Type,
-                        eSUri.Domain.Language.Value);
+                        (AdminLanguage)eSUri.Domain.Language.Value);
                     ctx.NetsportId = context.Id;
                     Context.Add(ctx);
                 }
@@ -160,7 +139,7 @@ namespace com.dranelio.business.admin {
             {
                 foreach (IAdminLocalized ctx in Context)
                 {
-                    EntityContextReference newCtx = new EntityContextReference(ctx.DataType, ctx.NetsportId);
+                    EntityContextReference newCtx = new EntityContextReference((enums::TypeNu)ctx.DataType, ctx.NetsportId);
                     result.Context.Add(newCtx);
                 }
             }
@@ -170,7 +149,7 @@ namespace com.dranelio.business.admin {
                 // The domain is looked up from the cache by partner code and language with an
                 // Unknown environment. A null DnsDomain leaves Domain at whatever the new ESUri
                 // holds by default.
-                result.Domain = StyxCacheManager.Cache.GetDomain(this.DnsDomain.PartnerCode, (enums::Language)this.DnsDomain.Language, enums::Environment.Unknown);
+                result.Domain = StyxCacheManager.Cache.GetDomain(this.DnsDomain.PartnerCode, (enums::Language)this.DnsDomain.Language, enums::Environment.NotSet);
             }
 
             if (this.UnknownFragments != null) {
