@@ -11,7 +11,7 @@ namespace com.dranelio.business.admin
     /// notifications through its base.
     /// </summary>
     [DataContract]
-    public class AdminLabelEntity : AdminLabelSearchable
+    public class AdminLabelEntity : AdminLabelSearchable, IAdminEntity
     {
         #region 3.0 Reference
 

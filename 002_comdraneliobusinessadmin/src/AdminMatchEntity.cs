@@ -15,7 +15,7 @@ namespace com.dranelio.business.admin
     /// Represents an Admin Match Data
     /// </summary>
     [DataContract]
-    public class AdminMatchEntity : AdminMatchSearchable, IAdminLivable, IMatchTranslated
+    public class AdminMatchEntity : AdminMatchSearchable, IAdminLivable, IMatchTranslated, IAdminEntity
     {
         #region Field(s)
 

@@ -13,7 +13,7 @@ namespace com.dranelio.business.admin
     /// if the payload carries them; otherwise they stay null.
     /// </summary>
     [DataContract]
-    public class AdminPictureEntity : AdminPictureSearchable
+    public class AdminPictureEntity : AdminPictureSearchable, IAdminEntity
     {
         #region property changed
 

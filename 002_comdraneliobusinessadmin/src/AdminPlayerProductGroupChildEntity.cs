@@ -17,7 +17,7 @@ namespace com.dranelio.business.admin
 	[KnownType(typeof(AdminEntityReference))]
 	[KnownType(typeof(BaseAdminAssociationInfo))]
 	[KnownType(typeof(AdminEntityLocalized))]
-    public class AdminPlayerProductGroupChildEntity : AdminPlayerProductGroupChildSearchable, IAdminPlayerProductGroupEntity
+    public class AdminPlayerProductGroupChildEntity : AdminPlayerProductGroupChildSearchable, IAdminPlayerProductGroupEntity, IAdminEntity
     {
 		/// <summary>
 		/// Built once per type and shared. Each string has to match the property name that bindings

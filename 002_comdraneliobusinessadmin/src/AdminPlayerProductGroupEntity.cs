@@ -17,7 +17,7 @@ namespace com.dranelio.business.admin
 	[KnownType(typeof(AdminEntityReference))]
 	[KnownType(typeof(BaseAdminAssociationInfo))]
 	[KnownType(typeof(AdminEntityLocalized))]
-	public class AdminPlayerProductGroupEntity : AdminPlayerProductGroupSearchable, IAdminPlayerProductGroupEntity
+	public class AdminPlayerProductGroupEntity : AdminPlayerProductGroupSearchable, IAdminPlayerProductGroupEntity, IAdminEntity
 	{
 		/// <summary>
 		/// Property change event argument for Translated Label, which allow exposing the propertychange.

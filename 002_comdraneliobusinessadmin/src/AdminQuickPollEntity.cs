@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 namespace com.dranelio.business.admin
 {
     [DataContract]
-    public class AdminQuickPollEntity : AdminQuickPollSearchable, IAdminListable
+    public class AdminQuickPollEntity : AdminQuickPollSearchable, IAdminListable, IAdminEntity
     {
         #region Variables Privées
 

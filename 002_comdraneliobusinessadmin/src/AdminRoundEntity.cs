@@ -11,7 +11,7 @@ namespace com.dranelio.business.admin
     /// payload carries them.
     /// </summary>
     [DataContract]
-    public class AdminRoundEntity : AdminRoundSearchable
+    public class AdminRoundEntity : AdminRoundSearchable, IAdminEntity
     {
         #region property changed
 

@@ -10,7 +10,7 @@ namespace com.dranelio.business.admin
     /// deserialization, so the collections and lock are null unless the payload supplies them.
     /// </summary>
     [DataContract]
-    public class AdminSeasonEntity : AdminSeasonSearchable
+    public class AdminSeasonEntity : AdminSeasonSearchable, IAdminEntity
     {
         #region property changed
 

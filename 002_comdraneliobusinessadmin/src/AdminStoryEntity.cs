@@ -12,7 +12,7 @@ namespace com.dranelio.business.admin
     /// Metadata, type, associated objects hierarchically, priority information
     /// </summary>
     [DataContract]
-    public class AdminStoryEntity : AdminStorySearchable, IAdminWizardStory
+    public class AdminStoryEntity : AdminStorySearchable, IAdminWizardStory, IAdminEntity
     {
         /// <summary>
         /// Each property keeps one static PropertyChangedEventArgs so a raised change allocates

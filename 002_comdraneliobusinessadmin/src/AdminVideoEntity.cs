@@ -14,7 +14,7 @@ namespace com.dranelio.business.admin
     /// cached event-args instance, so notifications allocate nothing.
     /// </summary>
     [DataContract()]
-    public class AdminVideoEntity : AdminVideoSearchable
+    public class AdminVideoEntity : AdminVideoSearchable, IAdminEntity
     {
         public const string MP4DOMAIN = "https://vod-media.example";
         /// <summary>
