@@ -70,7 +70,7 @@ namespace com.dranelio.business.admin
         }
 
         /// <summary>
-        /// When no provider is given, it uses EuroponLive.
+        /// When no provider is given, it uses Dranelio.
         /// </summary>
         public AdminEquinoxeProfileEntity(AdminLanguage language, AdminUserDate modificationInfo)
             : this(language, modificationInfo, AdminDataProvider.Dranelio)

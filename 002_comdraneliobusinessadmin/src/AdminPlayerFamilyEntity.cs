@@ -45,6 +45,11 @@ namespace com.dranelio.business.admin
 
         #endregion
         /// <summary>
+        /// Shorthand for an entity of the Dranelio provider that was not translated.
+        /// </summary>
+        public AdminPlayerFamilyEntity( AdminLanguage language, AdminUserDate modificationInfo ) : this( language, modificationInfo, AdminDataProvider.Dranelio ) {}
+
+        /// <summary>
         /// Shorthand for an entity that was not translated.
         /// </summary>
         public AdminPlayerFamilyEntity( AdminLanguage language, AdminUserDate modificationInfo, AdminDataProvider dataProvider ) : this( language, modificationInfo, dataProvider, false ) {}
