@@ -41,7 +41,7 @@ namespace com.dranelio.business.admin
         private static readonly PropertyChangedEventArgs _isSponsoredPropertyChangedEventArgs = new PropertyChangedEventArgs("IsSponsored");
         /// <summary>
         /// Shared by every channel through AuthorizedAssociations. The single entry allows links to
-        /// SPORT only. Adding an entry here widens what every channel may link to.
+        /// Sport only. Adding an entry here widens what every channel may link to.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[] { 
                 new AuthorizedAssociation(AdminDataType.Sport, true, true, false),

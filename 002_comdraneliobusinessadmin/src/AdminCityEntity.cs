@@ -23,7 +23,7 @@ namespace com.dranelio.business.admin
         private static readonly PropertyChangedEventArgs _originalNetsportNamePropertyChangedEventArgs = new PropertyChangedEventArgs("OriginalNetsportName");
         private static readonly PropertyChangedEventArgs _translatedNetsportNamePropertyChangedEventArgs = new PropertyChangedEventArgs("TranslatedNetsportName");
         /// <summary>
-        /// Shared by every city. The single entry allows links to COUNTRY only.
+        /// Shared by every city. The single entry allows links to Country only.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[] { 
                 new AuthorizedAssociation(AdminDataType.Country, true, true, false),

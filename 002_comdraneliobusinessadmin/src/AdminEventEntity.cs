@@ -96,8 +96,8 @@ namespace com.dranelio.business.admin
         /// <summary>
         /// This one static array is shared by every event instance, because AuthorizedAssociations
         /// returns it without copying. Writing to an element changes the rule for all events at
-        /// once. Only eLiveCommentStatus is given an explicit AssocationModificationMode,
-        /// OnlyUnassociate. Three entries carry an association info type: round, team and player.
+        /// once. Only LiveCoverageGroup is given an explicit AssocationModificationMode,
+        /// ReadOnly. Three entries carry an association info type: round, team and player.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[] { new AuthorizedAssociation(AdminDataType.Round, typeof(EventRoundAssociationInfo), false, false, false),
                                                                                                                     new AuthorizedAssociation(AdminDataType.Team, typeof(EventTeamAssociationInfo), false, false, false),

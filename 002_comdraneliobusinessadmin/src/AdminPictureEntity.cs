@@ -54,7 +54,7 @@ namespace com.dranelio.business.admin
 
         /// <summary>
         /// Associations a picture may take part in, returned to every instance through
-        /// AuthorizedAssociations. PICFOR is the only type with all three flags set and PICKEY the
+        /// AuthorizedAssociations. Agency is the only type with all three flags set and Topic the
         /// only one with two; the other seven have none.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =

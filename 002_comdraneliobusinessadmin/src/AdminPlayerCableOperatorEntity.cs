@@ -239,7 +239,7 @@ namespace com.dranelio.business.admin
 		public AuthorizedAssociation[] AuthorizedAssociations
 		{
 			// Returns the shared static array of the two association kinds allowed for a cable
-			// operator, where only the HashDevice entry sets its second flag. Replacing an element
+			// operator, where only the Ply_Country entry sets its second flag. Replacing an element
 			// of it affects every instance.
 			get { return EntityAuthorizedAssociations; }
 		}

@@ -251,7 +251,7 @@ namespace com.dranelio.business.admin
 
         /// <summary>
         /// Every instance shares this array, and AuthorizedAssociations returns the same instance.
-        /// Writing into it changes the rule for all family entities. PlayerFamily is the only type
+        /// Writing into it changes the rule for all family entities. Ply_Family is the only type
         /// listed.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new[] { new AuthorizedAssociation( AdminDataType.Ply_Family, false ) };

@@ -255,7 +255,7 @@ namespace com.dranelio.business.admin
         /// <summary>
         /// This one static array is shared by all product entities and returned as is by
         /// AuthorizedAssociations, so changing an element affects every instance. User,
-        /// PlayerProduct and Picture are allowed, and only the PlayerProduct entry passes a third
+        /// Ply_Family and Picture are allowed, and only the Ply_Family entry passes a third
         /// argument.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new[] {         

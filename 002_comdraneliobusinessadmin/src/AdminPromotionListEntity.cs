@@ -23,7 +23,7 @@ namespace com.dranelio.business.admin
         private static readonly PropertyChangedEventArgs _itemsPropertyChangedEventArgs = new PropertyChangedEventArgs("Items");
 
         /// <summary>
-        /// Six association types are allowed. Only MasterImage differs, in its second flag. Every
+        /// Six association types are allowed. Only Picture differs, in its second flag. Every
         /// instance shares this array through AuthorizedAssociations.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[]

@@ -268,7 +268,7 @@ namespace com.dranelio.business.admin
 
         /// <summary>
         /// Always returns the shared static array, not a copy, so writing to its elements would
-        /// change the rules for every recurring event. LogicalResource is the one type authorized
+        /// change the rules for every recurring event. Standing is the one type authorized
         /// as view only.
         /// </summary>
         public AuthorizedAssociation[] AuthorizedAssociations

@@ -259,7 +259,7 @@ namespace com.dranelio.business.admin
         #endregion
 
         /// <summary>
-        /// Only ContentGroup associations are authorized for a sport, and several can be held at
+        /// Only Family associations are authorized for a sport, and several can be held at
         /// once. Static readonly fixes only the array reference; its elements can still be
         /// replaced.
         /// </summary>

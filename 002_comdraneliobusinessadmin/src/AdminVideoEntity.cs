@@ -596,7 +596,7 @@ namespace com.dranelio.business.admin
         /// <summary>
         /// One array shared by every video entity and handed out as is by AuthorizedAssociations.
         /// Readonly fixes only the reference, so writing into an element changes the rules for all
-        /// instances. Embedded and SportTag name an AssocationModificationMode explicitly; the
+        /// instances. Agency and Tag name an AssocationModificationMode explicitly; the
         /// others use the four-argument constructor.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[]
