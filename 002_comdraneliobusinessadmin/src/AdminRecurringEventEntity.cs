@@ -268,7 +268,7 @@ namespace com.dranelio.business.admin
 
         /// <summary>
         /// Always returns the shared static array, not a copy, so writing to its elements would
-        /// change the rules for every recurring event. Standing is the one type authorized
+        /// change the rules for every recurring event. Discipline is the one type authorized
         /// as view only.
         /// </summary>
         public AuthorizedAssociation[] AuthorizedAssociations
@@ -363,8 +363,8 @@ namespace com.dranelio.business.admin
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =
         {
             new AuthorizedAssociation(AdminDataType.Event, true, true),
-            new AuthorizedAssociation(AdminDataType.Season, true, true),
-            new AuthorizedAssociation(AdminDataType.Standing, false, false, false, AssocationModificationMode.ReadOnly)
+            new AuthorizedAssociation(AdminDataType.Sport, true, true),
+            new AuthorizedAssociation(AdminDataType.Discipline, false, false, false, AssocationModificationMode.ReadOnly)
         };
 
         /// <summary>

@@ -253,7 +253,7 @@ namespace com.dranelio.business.admin
             new AuthorizedAssociation(AdminDataType.City),
             new AuthorizedAssociation(AdminDataType.Team),
             new AuthorizedAssociation(AdminDataType.Gender),
-            new AuthorizedAssociation(AdminDataType.Family),
+            new AuthorizedAssociation(AdminDataType.Competition),
             new AuthorizedAssociation(AdminDataType.Season)
         };
         #endregion 

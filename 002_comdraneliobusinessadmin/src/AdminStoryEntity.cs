@@ -102,7 +102,7 @@ namespace com.dranelio.business.admin
                     AdminDataType.Video, 
                     false, true, false ), // VideoObject
                 new AuthorizedAssociation( 
-                    AdminDataType.Competition, 
+                    AdminDataType.Sport, 
                     false, true, false, AssocationModificationMode.FullControl ), // Story SPORT EVENT
 	            new AuthorizedAssociation( 
                     AdminDataType.Player, 
