@@ -268,7 +268,7 @@ namespace com.dranelio.business.admin
 
         /// <summary>
         /// Always returns the shared static array, not a copy, so writing to its elements would
-        /// change the rules for every recurring event. LogicalResource is the one type authorized
+        /// change the rules for every recurring event. Discipline is the one type authorized
         /// as view only.
         /// </summary>
         public AuthorizedAssociation[] AuthorizedAssociations
@@ -363,15 +363,15 @@ namespace com.dranelio.business.admin
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =
         {
             new AuthorizedAssociation(AdminDataType.Event, true, true),
-            new AuthorizedAssociation(AdminDataType.RecurringEventPhase, true, true),
-            new AuthorizedAssociation(AdminDataType.LogicalResource, false, false, false, AssocationModificationMode.ViewOnly)
+            new AuthorizedAssociation(AdminDataType.Sport, true, true),
+            new AuthorizedAssociation(AdminDataType.Discipline, false, false, false, AssocationModificationMode.ReadOnly)
         };
 
         /// <summary>
         /// Possibles importances for a recurring event
         /// </summary>
-        public static readonly Importance EntityAuthorizedImportances = Importance.UseForSeo | Importance.NewOnly | Importance.Breaking |
-                                                                Importance.Essential;
+        public static readonly Importance EntityAuthorizedImportances = Importance.Autolink | Importance.EditorialPersonalisation | Importance.Personalisation |
+                                                                Importance.Gsa;
 
         #endregion
 
