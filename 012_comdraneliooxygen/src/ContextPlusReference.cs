@@ -13,7 +13,7 @@ namespace com.dranelio.oxygen {
         [DataMember]
         public override int Id { get { return -1; } set { } }
 
-		public override Importance Importance {
+		public override com.dranelio.url.v6.Importance Importance {
 			get { return new LowLevelImportance(TypeNuHelper.GetImportance(Type)); }
 		}
 

@@ -3,16 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using com.dranelio.business.admin;
-using com.dranelio.business.admin.LocalizationProviderService;
-using com.dranelio.charon.Serialization;
 using com.dranelio.data;
 using com.dranelio.enums;
-using com.dranelio.logger;
 using com.dranelio.toolkit;
-using Dranelio.Business.Admin.VersionProviderService;
-using Dranelio.Oxygen.Admin.Urlv6ModelViewProviderService;
-using Dranelio.Urlv6.Model;
-using Dranelio.Urlv6.Xml;
 using System.Xml.Serialization;
 
 namespace com.dranelio.oxygen.admin

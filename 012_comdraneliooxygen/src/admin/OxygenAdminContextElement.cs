@@ -18,16 +18,16 @@ namespace com.dranelio.oxygen.admin
         /// </summary>
         public override int CompareTo(object obj)
         {
-            var importance = obj as Importance;
+            var importance = obj as com.dranelio.url.v6.Importance;
             if(importance != null)
             {
-                if(Type == TypeNu.Url && 
-                    importance.Value < TypeNuHelper.GetImportance(TypeNu.Url))
+                if(Type == TypeNu.AliasUrl && 
+                    importance.Value < TypeNuHelper.GetImportance(TypeNu.AliasUrl))
                 {
                     return -1;
                 }
-                if (Type != TypeNu.Url &&
-                    importance.Value >= TypeNuHelper.GetImportance(TypeNu.Url))
+                if (Type != TypeNu.AliasUrl &&
+                    importance.Value >= TypeNuHelper.GetImportance(TypeNu.AliasUrl))
                 {
                     return 1; 
                 }

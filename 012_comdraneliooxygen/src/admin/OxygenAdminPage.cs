@@ -4,7 +4,7 @@ using System.Data;
 using System.Runtime.Serialization;
 using com.dranelio.business.admin;
 using com.dranelio.data;
-using com.dranelio.oxygen.Interface;
+using com.dranelio.oxygen.common;
 using com.dranelio.url.v6;
 
 namespace com.dranelio.oxygen.admin

@@ -105,9 +105,9 @@ namespace com.dranelio.oxygen.admin
                 {
                     string valueFromOtherZone = aggregatedProperty.PropertyAggregatorHelper.GetPropertyValue(otherZone);
 
-                    // With EnumerableByComma, "a,b" yields two values; a null value is kept as a
+                    // With Flatten, "a,b" yields two values; a null value is kept as a
                     // single null element.
-                    if (valueFromOtherZone != null && ((aggregatedProperty.AggregatedPropertyType & AggregatedPropertyType.EnumerableByComma) == AggregatedPropertyType.EnumerableByComma))
+                    if (valueFromOtherZone != null && ((aggregatedProperty.AggregatedPropertyType & AggregatedPropertyType.Flatten) == AggregatedPropertyType.Flatten))
                     {
                         enumerableValues = valueFromOtherZone.Split(',');
                     }
@@ -119,9 +119,9 @@ namespace com.dranelio.oxygen.admin
                     foreach (string valueToAggregate in enumerableValues)
                     {
                         // no really null, but presenting empty or really null value as counting as one element, no more, no less
-                        if (((aggregatedProperty.AggregatedPropertyType & AggregatedPropertyType.EmptyValuesCountAsOneElement) == AggregatedPropertyType.EmptyValuesCountAsOneElement) || !String.IsNullOrEmpty(valueFromOtherZone))
+                        if (((aggregatedProperty.AggregatedPropertyType & AggregatedPropertyType.KeepNullAndEmpty) == AggregatedPropertyType.KeepNullAndEmpty) || !String.IsNullOrEmpty(valueFromOtherZone))
                         {
-                            if ((aggregatedProperty.AggregatedPropertyType & AggregatedPropertyType.DistinctOnly) == AggregatedPropertyType.DistinctOnly)
+                            if ((aggregatedProperty.AggregatedPropertyType & AggregatedPropertyType.FilterDuplicates) == AggregatedPropertyType.FilterDuplicates)
                             {
                                 // Distinct-only ignores case: after "News", "news" is skipped.
                                 if (!alreadyAggregatedValues.Contains(valueToAggregate, StringComparer.OrdinalIgnoreCase))

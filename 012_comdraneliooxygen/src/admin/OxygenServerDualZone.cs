@@ -4,12 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using com.dranelio.logging;
-using OxygenInterface.Data;
 using System.Xml;
-using OxygenInterface.Images;
 using com.dranelio.charon;
-using OxygenInterface;
-using Dranelio.Business.Admin;
 
 namespace com.dranelio.oxygen.admin
 {

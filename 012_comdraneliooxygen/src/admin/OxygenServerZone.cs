@@ -11,7 +11,6 @@ using com.dranelio.logging;
 using com.dranelio.url;
 using com.dranelio.toolkit;
 using com.dranelio.enums;
-using com.dranelio.url.v6.xml;
 using com.dranelio.oxygen.server;
 
 namespace com.dranelio.oxygen.admin
@@ -135,7 +134,7 @@ namespace com.dranelio.oxygen.admin
                 var toSerialize = new QueryStringCollection();
                 // ExternalZone must be set before this is read. The parameterless constructor
                 // leaves it null, so reading it then throws NullReferenceException.
-                if (ExternalZone.Key.Provider == ZoneProvider.Google)
+                if (ExternalZone.Key.Provider == ZoneProvider.Twilight)
                 {
                     toSerialize.Add("O2", "1");
                     if (Domain != null)
@@ -150,7 +149,7 @@ namespace com.dranelio.oxygen.admin
                         toSerialize.Add("siteoverride", PartnerCodeOverride == string.Empty ? "eso" : PartnerCodeOverride);
                     }
                     toSerialize.Add("domainid", OxygenDomainId.ToString());
-                    if (ExternalZone.ZoneType.HasFlag(ExternalZoneSources.NavPage))
+                    if (ExternalZone.ZoneType.HasFlag(ZoneType.NeedsPageUrl))
                     {
                         toSerialize.Add("pageurl", PageUrl);
                     }
@@ -195,7 +194,7 @@ namespace com.dranelio.oxygen.admin
                 url.Append(QueryStringToSerialize);                
                 
                 // akamai option                
-                if (ExternalZone.ZoneType.HasFlag(ExternalZoneSources.Image) && GetPropertyValue("IsGeolocalized").Equals("true", StringComparison.OrdinalIgnoreCase))
+                if (ExternalZone.ZoneType.HasFlag(ZoneType.MayBeGeolocalized) && GetPropertyValue("IsGeolocalized").Equals("true", StringComparison.OrdinalIgnoreCase))
                 {
                     url.Append("&akacnt=$(akacnt)");
                 }
@@ -406,14 +405,14 @@ namespace com.dranelio.oxygen.admin
                 // if not defined from Settings, search an dranelio domain (ie : charon domain)
                 DropletKey key = new DropletKey()
                 {
-                    Type = DropletType.WebDomain,
+                    Type = DropletType.Website,
                     ContentSubtype = GetZoneContentSubtype()
                 };
                 Domain droplet = global::com.dranelio.charon.StyxCacheManager.Cache.GetDomain(Domain.Id);
                 Domain associateDomain = global::com.dranelio.charon.StyxCacheManager.Cache.GetAssociatedDomain(droplet, key);
                 if (associateDomain != null)
                 {
-                    host = associateDomain.GetUrl(Protocol.HTTP);
+                    host = associateDomain.GetUrl(Protocol.http);
                 }
                 else
                 {
@@ -433,7 +432,7 @@ namespace com.dranelio.oxygen.admin
         {
             switch (ExternalZone.Key.Provider)
             {
-                case ZoneProvider.ETS:
+                case ZoneProvider.Ets:
                     return global::com.dranelio.oxygen.admin.Properties.Settings.Default.EtsZoneHost;
                 default:
                     return global::com.dranelio.oxygen.admin.Properties.Settings.Default.TwilightZoneHost;
@@ -448,14 +447,14 @@ namespace com.dranelio.oxygen.admin
         {
             // The subtype combines one dynamic or static flag with one provider flag. For example,
             // a dynamic ETS zone yields Dynamic | ETSCDN.
-            ContentSubtype subType = (IsDynamic ? ContentSubtype.Dynamic : ContentSubtype.Static);
+            ContentSubtype subType = (IsDynamic ? ContentSubtype.DynamicZones : ContentSubtype.StaticZones);
             switch (ExternalZone.Key.Provider)
             {
-                case ZoneProvider.ETS:
-                    subType |= ContentSubtype.ETSCDN;
+                case ZoneProvider.Ets:
+                    subType |= ContentSubtype.Ets;
                     break;
                 default:
-                    subType |= ContentSubtype.Api;
+                    subType |= ContentSubtype.Twilight;
                     break;
             }
             return subType;

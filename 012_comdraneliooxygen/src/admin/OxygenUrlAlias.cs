@@ -15,7 +15,7 @@ namespace com.dranelio.oxygen.admin
         {
             // Always marks the element as a URL context, including when it is built from a data
             // row.
-            Type = TypeNu.Url;
+            Type = TypeNu.AliasUrl;
         }
 
         public OxygenUrlAlias(DataRow row) : this()

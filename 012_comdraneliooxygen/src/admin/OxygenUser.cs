@@ -115,7 +115,7 @@ namespace com.dranelio.oxygen.admin
             base(OxygenDataType.User, modificationInfo)
         {
             // Set through the field, so no change notification is raised during construction.
-            this._Profile = new OxygenProfileEntity();
+            this._Profile = new OxygenProfileEntity(modificationInfo);
         }
 
     }

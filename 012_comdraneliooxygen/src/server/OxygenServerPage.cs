@@ -105,8 +105,8 @@ namespace com.dranelio.oxygen.server {
         // it must be a charon domain to be serialized in xml
         public Domain GetLayoutDomain(Domain domain) {
             var dropletKey = new DropletKey {
-                Type = DropletType.ContentProvider,
-                ContentSubtype = ContentSubtype.Page_LEGACY | ContentSubtype.Layout_LEGACY };
+                Type = DropletType.Webservice,
+                ContentSubtype = ContentSubtype.Layout };
             return StyxCacheManager.Cache.GetAssociatedDomain(domain, dropletKey);
         }
 
@@ -119,7 +119,7 @@ namespace com.dranelio.oxygen.server {
             //compute layoutdomain
             var layout = GetLayoutDomain(domain);
             //compute string values
-            _layoutDomain = layout != null ? layout.GetUrl(Protocol.Http) : string.Empty;
+            _layoutDomain = layout != null ? layout.GetUrl(Protocol.http) : string.Empty;
             // Uses the current culture's format, so the string depends on the server locale.
             _lastupdate = lastupdate.ToString();
 			// serialize
@@ -166,7 +166,7 @@ namespace com.dranelio.oxygen.server {
                 writer.WriteEndElement();
 
                 writer.WriteStartElement("ishttps");
-                writer.WriteString((Domain.Protocol == Protocol.Https).ToString());
+                writer.WriteString((Domain.Protocol == Protocol.https).ToString());
                 writer.WriteEndElement();
 
                 writer.WriteStartElement("parcode");

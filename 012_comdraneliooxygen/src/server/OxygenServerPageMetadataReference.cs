@@ -27,14 +27,14 @@ namespace com.dranelio.oxygen.server {
 				
 		#region Builders
 
-		protected OxygenServerPageMetadataReference() : base(OxygenDataType.PAGE_METADATA) {
+		protected OxygenServerPageMetadataReference() : base(OxygenDataType.PageMetadata) {
 		}
 
 		/// <summary>
 		/// This constructor tags the entity as PAGE, while the protected and copy constructors use
 		/// PAGE_METADATA.
 		/// </summary>
-		public OxygenServerPageMetadataReference(int domainId, string fragment) : base(OxygenDataType.PAGE) {
+		public OxygenServerPageMetadataReference(int domainId, string fragment) : base(OxygenDataType.Page) {
 			Context = new Context();
 			DomainId = domainId;
 			Fragment = fragment;
@@ -69,7 +69,7 @@ namespace com.dranelio.oxygen.server {
 		/// Context and Domain are shared with the source, not copied. TechnicalFragmentId is not
 		/// carried over.
 		/// </summary>
-		public OxygenServerPageMetadataReference(OxygenServerPageMetadataReference other) : base(OxygenDataType.PAGE_METADATA) {
+		public OxygenServerPageMetadataReference(OxygenServerPageMetadataReference other) : base(OxygenDataType.PageMetadata) {
 			Id = other.Id;
 			Name = other.Name;
 			DomainId = other.DomainId;

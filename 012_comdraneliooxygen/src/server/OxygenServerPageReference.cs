@@ -30,14 +30,14 @@ namespace com.dranelio.oxygen.server {
 
         #region Builders
 
-        protected OxygenServerPageReference() : base(OxygenDataType.PAGE) {
+        protected OxygenServerPageReference() : base(OxygenDataType.Page) {
 		}
 
         /// <summary>
         /// The lists and Context are initialized here, so pages built through this path never hold
         /// null collections.
         /// </summary>
-        public OxygenServerPageReference(int domainId, string fragment) : base(OxygenDataType.PAGE) {
+        public OxygenServerPageReference(int domainId, string fragment) : base(OxygenDataType.Page) {
 			InheritedPropertyDefinitionIds = new List<int>();
 			FixedProperties = new List<OxygenServerPageFixedProperty>();
 			Context = new Context();
@@ -76,7 +76,7 @@ namespace com.dranelio.oxygen.server {
        /// Domain are shared with the source. Editing those lists affects both pages.
        /// TechnicalFragmentId is not copied.
        /// </summary>
-       public OxygenServerPageReference(OxygenServerPageReference other) : base(OxygenDataType.PAGE) {
+       public OxygenServerPageReference(OxygenServerPageReference other) : base(OxygenDataType.Page) {
 			Id = other.Id;
 			Name = other.Name;
 	       DomainId = other.DomainId;

@@ -33,7 +33,7 @@ namespace com.dranelio.oxygen.server {
 
         #region Builders
 
-        protected OxygenServerProperty() : base(OxygenDataType.DOMAIN_PROPERTY) {
+        protected OxygenServerProperty() : base(OxygenDataType.Property) {
         }
 
         /// <summary>

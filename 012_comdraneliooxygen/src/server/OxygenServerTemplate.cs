@@ -14,7 +14,7 @@ namespace com.dranelio.oxygen.server {
 
         #region Builders
 
-        public OxygenServerTemplate() : base(OxygenDataType.TEMPLATE) {
+        public OxygenServerTemplate() : base(OxygenDataType.Template) {
             HeaderZones = new List<OxygenServerZone>();
         }
 
