@@ -69,6 +69,18 @@ namespace com.dranelio.oxygen
         PageMetadata = 8,
 
         /// <summary>
+        /// Page fragment datatype
+        /// </summary>
+        [EnumMember]
+        Fragment = 9,
+
+        /// <summary>
+        /// Fragment translation datatype (the translated names of the technical fragments)
+        /// </summary>
+        [EnumMember]
+        FragmentTraduction = 10,
+
+        /// <summary>
         /// User datatype
         /// </summary>
         [EnumMember]
