@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using com.dranelio.charon.Entities;
 using com.dranelio.enums;
 using com.dranelio.toolkit;
 
@@ -343,7 +342,7 @@ namespace com.dranelio.url.v6
                 {
                     // Culture names are always encoded as Unknown language, and the prefix
                     // replacement below also receives Unknown.
-                    language = Language.Unknown;
+                    language = Language.NotSet;
                 }
 
                 // Raw-language names are lowercased but not encoded. Latin languages get Urlize,

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using com.dranelio.charon.Entities;
 using com.dranelio.data;
 using com.dranelio.enums;
 using com.dranelio.caching;
@@ -45,7 +44,7 @@ namespace com.dranelio.url.v6
             {
 
                 //special case for untranslated
-                if (type == TypeNu.Any) { return new FragmentCacheKeyUntranslated(type, id); }
+                if (type == TypeNu.AliasUrl) { return new FragmentCacheKeyUntranslated(type, id); }
                 
                 return new FragmentCacheKey(l, type, id);
 
@@ -75,11 +74,11 @@ namespace com.dranelio.url.v6
         /// </summary>
         private class FragmentCacheKeyUntranslated : FragmentCacheKey
         {
-            internal FragmentCacheKeyUntranslated(TypeNu type, int id) : base(Language.Unknown, type, id)
+            internal FragmentCacheKeyUntranslated(TypeNu type, int id) : base(Language.NotSet, type, id)
             {
                 // Only Any-typed keys may be untranslated, so that Create stays the single place
                 // that decides which key class is used.
-                if (type != TypeNu.Any) { throw new ArgumentException("The fragment for the given type must be translated", "type"); }
+                if (type != TypeNu.AliasUrl) { throw new ArgumentException("The fragment for the given type must be translated", "type"); }
             }
             public override bool Equals(object obj)
             {
@@ -176,8 +175,8 @@ namespace com.dranelio.url.v6
                         {
                             // Aliases come from the CHARON database by id alone. All other types
                             // are looked up in META_DATA by language, type and id.
-                            case TypeNu.Any:
-                                dbname = Database.CHARON;
+                            case TypeNu.AliasUrl:
+                                dbname = Database.EuroCharonStorage;
                                 SP = PS_URL_ALIAS;
                                 query.CreateParameter("URL_ID", key.Id);
                                 break;
@@ -266,8 +265,8 @@ namespace com.dranelio.url.v6
             
             //For untranslated special case (FR937431)
             if(type == TypeNu.Page && language == Language.Untranslated) {
-                // Untranslated pages are looked up and cached under Language.Unknown.
-                language = Language.Unknown;
+                // Untranslated pages are looked up and cached under Language.NotSet.
+                language = Language.NotSet;
             }
 
             return FragmentCache.Instance[FragmentCacheKey.Create(language, type, id)];
