@@ -405,7 +405,7 @@ namespace com.dranelio.oxygen.admin
                 // if not defined from Settings, search an dranelio domain (ie : charon domain)
                 DropletKey key = new DropletKey()
                 {
-                    Type = DropletType.Website,
+                    Type = DropletType.WebDomain,
                     ContentSubtype = GetZoneContentSubtype()
                 };
                 Domain droplet = global::com.dranelio.charon.StyxCacheManager.Cache.GetDomain(Domain.Id);
@@ -451,10 +451,10 @@ namespace com.dranelio.oxygen.admin
             switch (ExternalZone.Key.Provider)
             {
                 case ZoneProvider.Ets:
-                    subType |= ContentSubtype.Ets;
+                    subType |= ContentSubtype.ETSCDN;
                     break;
                 default:
-                    subType |= ContentSubtype.Twilight;
+                    subType |= ContentSubtype.Api;
                     break;
             }
             return subType;

@@ -105,8 +105,8 @@ namespace com.dranelio.oxygen.server {
         // it must be a charon domain to be serialized in xml
         public Domain GetLayoutDomain(Domain domain) {
             var dropletKey = new DropletKey {
-                Type = DropletType.Webservice,
-                ContentSubtype = ContentSubtype.Layout };
+                Type = DropletType.ContentProvider,
+                ContentSubtype = ContentSubtype.Page_LEGACY | ContentSubtype.Layout };
             return StyxCacheManager.Cache.GetAssociatedDomain(domain, dropletKey);
         }
 
