@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using com.dranelio.business.utils;
-using Dranelio.Business;
 
 namespace com.dranelio.business.admin
 {
@@ -46,6 +44,11 @@ namespace com.dranelio.business.admin
         }
 
         #endregion
+        /// <summary>
+        /// Shorthand for an entity of the Dranelio provider that was not translated.
+        /// </summary>
+        public AdminPlayerFamilyEntity( AdminLanguage language, AdminUserDate modificationInfo ) : this( language, modificationInfo, AdminDataProvider.Dranelio ) {}
+
         /// <summary>
         /// Shorthand for an entity that was not translated.
         /// </summary>
@@ -234,13 +237,13 @@ namespace com.dranelio.business.admin
         private static readonly PropertyChangedEventArgs _originalLabelPropertyChangedEventArgs = new PropertyChangedEventArgs("OriginalNetsportLabel");
         private static readonly PropertyChangedEventArgs _pfmNamePropertyChangedEventArgs = new PropertyChangedEventArgs("PfmName");
         private static readonly PropertyChangedEventArgs _pfmIdPropertyChangedEventArgs = new PropertyChangedEventArgs("PfmId");
-        private static readonly PropertyChangedEventArgs _addedPrdDefaultsPropertyChangedEventArgs = new PropertyChangedEventArgs("AddedPrdDefaults");
+        private static readonly PropertyChangedEventArgs _addedPrdDefaultsPropertyChangedEventArgs = new PropertyChangedEventArgs("ChangedPrdDefaults");
         private static readonly PropertyChangedEventArgs _exLblChoicePropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblChoice");
         private static readonly PropertyChangedEventArgs _exLblTeaserPropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblTeaser");
         private static readonly PropertyChangedEventArgs _exLblTitlePropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblTitle");
-        private static readonly PropertyChangedEventArgs _exLblChoiceIdPropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblChoiceId");
-        private static readonly PropertyChangedEventArgs _exLblTeaserIdPropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblTeaserId");
-        private static readonly PropertyChangedEventArgs _exLblTitleIdPropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblTitleId");
+        private static readonly PropertyChangedEventArgs _exLblChoiceIdPropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblChoiceID");
+        private static readonly PropertyChangedEventArgs _exLblTeaserIdPropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblTeaserID");
+        private static readonly PropertyChangedEventArgs _exLblTitleIdPropertyChangedEventArgs = new PropertyChangedEventArgs("ExLblTitleID");
 
         #endregion
 
@@ -248,10 +251,10 @@ namespace com.dranelio.business.admin
 
         /// <summary>
         /// Every instance shares this array, and AuthorizedAssociations returns the same instance.
-        /// Writing into it changes the rule for all family entities. PlayerFamily is the only type
+        /// Writing into it changes the rule for all family entities. Ply_Family is the only type
         /// listed.
         /// </summary>
-        public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new[] { new AuthorizedAssociation( AdminDataType.PlayerFamily, false ) };
+        public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new[] { new AuthorizedAssociation( AdminDataType.Ply_Family, false ) };
 
         #endregion
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
-using Dranelio.Business;
 
 namespace com.dranelio.business.admin
 {
@@ -24,16 +23,16 @@ namespace com.dranelio.business.admin
         private static readonly PropertyChangedEventArgs _itemsPropertyChangedEventArgs = new PropertyChangedEventArgs("Items");
 
         /// <summary>
-        /// Six association types are allowed. Only MasterImage differs, in its second flag. Every
+        /// Six association types are allowed. Only Picture differs, in its second flag. Every
         /// instance shares this array through AuthorizedAssociations.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[]
         {
-            new AuthorizedAssociation(AdminDataType.Location, false, false, false),
-            new AuthorizedAssociation(AdminDataType.Promotion, false, false, false),
-            new AuthorizedAssociation(AdminDataType.AdContainerTemplate, false, false, false),
-            new AuthorizedAssociation(AdminDataType.AdContainer, false, false, false),
-            new AuthorizedAssociation(AdminDataType.MasterImage, false, true, false),
+            new AuthorizedAssociation(AdminDataType.Country, false, false, false),
+            new AuthorizedAssociation(AdminDataType.Story, false, false, false),
+            new AuthorizedAssociation(AdminDataType.List, false, false, false),
+            new AuthorizedAssociation(AdminDataType.Menu, false, false, false),
+            new AuthorizedAssociation(AdminDataType.Picture, false, true, false),
             new AuthorizedAssociation(AdminDataType.Video, false, false, false)
         };
         private static readonly PropertyChangedEventArgs _dataProviderPropertyChangedEventArgs = new System.ComponentModel.PropertyChangedEventArgs("DataProvider");

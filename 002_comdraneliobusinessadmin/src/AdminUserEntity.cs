@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.Serialization;
-using Dranelio.Business.Admin.Overrides;
 
-using com.dranelio.business.admin.AdminEnums;
-using com.dranelio.business.admin.AdminInterfaces;
-using com.dranelio.toolkit.toolkit;
 
 namespace com.dranelio.business.admin
 {
@@ -394,7 +390,7 @@ namespace com.dranelio.business.admin
         private static readonly PropertyChangedEventArgs _passwordPropertyChangedEventArgs = new PropertyChangedEventArgs("Password");
         private static readonly PropertyChangedEventArgs _emailAddressPropertyChangedEventArgs = new PropertyChangedEventArgs("EmailAddress");
         private static readonly PropertyChangedEventArgs _ProfilesPropertyChangedEventArgs = new PropertyChangedEventArgs("Profiles");
-        private static readonly PropertyChangedEventArgs _denyVpnAccessPropertyChangedEventArgs = new PropertyChangedEventArgs("CanAccessVpn");
+        private static readonly PropertyChangedEventArgs _denyVpnAccessPropertyChangedEventArgs = new PropertyChangedEventArgs("DenyVpnAccess");
         private static readonly PropertyChangedEventArgs _twitterPropertyChangedEventArgs = new PropertyChangedEventArgs("Twitter");
         private static readonly PropertyChangedEventArgs _googleplusPropertyChangedEventArgs = new PropertyChangedEventArgs("Googleplus");
         private static readonly PropertyChangedEventArgs _endDatePropertyChangedEventArgs = new PropertyChangedEventArgs("EndDate");
