@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Dranelio.Business;
-using com.dranelio.business.utils;
 using System.ComponentModel;
 
 namespace com.dranelio.business.admin
@@ -42,6 +40,11 @@ namespace com.dranelio.business.admin
         private int _exTvScheduleChannelId = -1;
 
 		#endregion
+
+        /// <summary>
+        /// Shorthand for an entity of the Dranelio provider that was not translated.
+        /// </summary>
+        public AdminPlayerProductEntity( AdminLanguage language, AdminUserDate modificationInfo ) : this( language, modificationInfo, AdminDataProvider.Dranelio ) {}
 
         /// <summary>
         /// Shorthand for an entity that was not translated.
@@ -252,12 +255,12 @@ namespace com.dranelio.business.admin
         /// <summary>
         /// This one static array is shared by all product entities and returned as is by
         /// AuthorizedAssociations, so changing an element affects every instance. User,
-        /// PlayerProduct and Picture are allowed, and only the PlayerProduct entry passes a third
+        /// Ply_Family and Picture are allowed, and only the Ply_Family entry passes a third
         /// argument.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new[] {         
                                                                                         new AuthorizedAssociation( AdminDataType.User, false ),
-																						new AuthorizedAssociation( AdminDataType.PlayerProduct,          true,true ),
+																						new AuthorizedAssociation( AdminDataType.Ply_Family,          true,true ),
 																						new AuthorizedAssociation( AdminDataType.Picture, false )
                                                                                     };
 
