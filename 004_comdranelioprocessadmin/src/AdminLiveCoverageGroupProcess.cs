@@ -37,20 +37,20 @@ namespace com.dranelio.process.admin
                         foreach (IBaseAdminAssociationInfo association in playerProductGroup.Associations)
                         {
                             if (association.Entity.DataType == AdminDataType.Channel)
-                                addedAssociations.Add(new BaseAdminAssociationInfo { Entity = association.Entity, Provider = AdminDataProvider.Api });
+                                addedAssociations.Add(new BaseAdminAssociationInfo { Entity = association.Entity, Provider = AdminDataProvider.Dranelio });
                         }
                     }
                     foreach (IBaseAdminAssociationInfo association in playerProductGroup.Associations)
                     {
                         if (association.Entity.DataType == AdminDataType.Player ||
                             association.Entity.DataType == AdminDataType.Event)
-                            addedAssociations.Add(new BaseAdminAssociationInfo { Entity = association.Entity, Provider = AdminDataProvider.Api });
+                            addedAssociations.Add(new BaseAdminAssociationInfo { Entity = association.Entity, Provider = AdminDataProvider.Dranelio });
                     }
                     foreach (IBaseAdminAssociationInfo association in adminEntity.Associations)
                     {
                         if (association.Entity.DataType == AdminDataType.Player ||
                             association.Entity.DataType == AdminDataType.Event)
-                            removedAssociations.Add(new BaseAdminAssociationInfo { Entity = association.Entity, Provider = AdminDataProvider.Api });
+                            removedAssociations.Add(new BaseAdminAssociationInfo { Entity = association.Entity, Provider = AdminDataProvider.Dranelio });
                     }
                 }
             }
@@ -247,7 +247,7 @@ namespace com.dranelio.process.admin
                 // with that id. If that entry is not found, nothing is saved and -1 is returned.
                 if (liveCoverageID == -1)
                 {
-                    var lcgEntity = new AdminLiveCoverageGroupEntity(default(AdminLanguage), userDate, AdminDataProvider.Api, false);
+                    var lcgEntity = new AdminLiveCoverageGroupEntity(default(AdminLanguage), userDate, AdminDataProvider.Dranelio, false);
 
 
                     // Only section 1 gets the "(gratuit)" suffix, appended with no space, and only
@@ -270,7 +270,7 @@ namespace com.dranelio.process.admin
                     // Section 0 links topic 759, and any other section value links topic 727. The
                     // update branch uses the same rule when it replaces the topic.
                     var topic = AdminProcessHelper.AdminTopicP.GetAdminEntity(sectionId == 0 ? 759 : 727, default(AdminLanguage));
-                    customAssociations.Add(new BaseAdminAssociationInfo { Entity = topic, Provider = AdminDataProvider.Api });
+                    customAssociations.Add(new BaseAdminAssociationInfo { Entity = topic, Provider = AdminDataProvider.Dranelio });
                     IBaseAdminAssociationInfo[] pictures;
                     if (IsPlayer)
                     {
@@ -330,7 +330,7 @@ namespace com.dranelio.process.admin
                         AdminPlayerProductGroupEntity prodGroup = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntity(productGroupsID[0], default(AdminLanguage));
                         if (prodGroup != null)
                         {
-                            var customAssociation = new BaseAdminAssociationInfo { Entity = prodGroup, Provider = AdminDataProvider.Api };
+                            var customAssociation = new BaseAdminAssociationInfo { Entity = prodGroup, Provider = AdminDataProvider.Dranelio };
                             customAssociations.Add(customAssociation);
                         }
                     }
@@ -339,7 +339,7 @@ namespace com.dranelio.process.admin
                         AdminPlayerProductGroupChildEntity prodGroup = AdminProcessHelper.AdminPlayerProductGroupChildP.GetAdminEntity(productGroupsID[1], default(AdminLanguage));
                         if (prodGroup != null)
                         {
-                            var customAssociation = new BaseAdminAssociationInfo { Entity = prodGroup, Provider = AdminDataProvider.Api };
+                            var customAssociation = new BaseAdminAssociationInfo { Entity = prodGroup, Provider = AdminDataProvider.Dranelio };
                             customAssociations.Add(customAssociation);
                         }
                     }
@@ -384,8 +384,8 @@ namespace com.dranelio.process.admin
                         {
                             if (assoc.Entity.DataType == AdminDataType.Topic)
                             {
-                                var customAssociation = new BaseAdminAssociationInfo { Entity = AdminProcessHelper.AdminTopicP.GetAdminEntity(sectionId == 0 ? 759 : 727, default(AdminLanguage)), Provider = AdminDataProvider.Api };
-                                var customAssociation2 = new BaseAdminAssociationInfo { Entity = assoc.Entity, Provider = AdminDataProvider.Api }; 
+                                var customAssociation = new BaseAdminAssociationInfo { Entity = AdminProcessHelper.AdminTopicP.GetAdminEntity(sectionId == 0 ? 759 : 727, default(AdminLanguage)), Provider = AdminDataProvider.Dranelio };
+                                var customAssociation2 = new BaseAdminAssociationInfo { Entity = assoc.Entity, Provider = AdminDataProvider.Dranelio }; 
 
                                 customAssociations.Add(customAssociation);
                                 customWrittenAssociations.Add(customAssociation2);
@@ -403,19 +403,19 @@ namespace com.dranelio.process.admin
                             {
                                 foreach (var association in associations)
                                 {
-                                    var customAssociation = new BaseAdminAssociationInfo { Entity = association.Entity, Provider = AdminDataProvider.Api };
+                                    var customAssociation = new BaseAdminAssociationInfo { Entity = association.Entity, Provider = AdminDataProvider.Dranelio };
                                     customWrittenAssociations.Add(customAssociation);
                                 }
 
                                 if (IsPlayer)
                                 {
                                     var prodGroup = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntity(productGroupsID[0], default(AdminLanguage));
-                                    customAssociations.Add(new BaseAdminAssociationInfo { Entity = prodGroup, Provider = AdminDataProvider.Api });
+                                    customAssociations.Add(new BaseAdminAssociationInfo { Entity = prodGroup, Provider = AdminDataProvider.Dranelio });
                                 }
                                 else
                                 {
                                     var prodGroup = AdminProcessHelper.AdminPlayerProductGroupChildP.GetAdminEntity(productGroupsID[1], default(AdminLanguage));
-                                    customAssociations.Add(new BaseAdminAssociationInfo { Entity = prodGroup, Provider = AdminDataProvider.Api });
+                                    customAssociations.Add(new BaseAdminAssociationInfo { Entity = prodGroup, Provider = AdminDataProvider.Dranelio });
                                 }
                             }
                         }
@@ -536,7 +536,7 @@ namespace com.dranelio.process.admin
 
             try
             {
-                var lcgEntity = new AdminLiveCoverageGroupEntity(default(AdminLanguage), userDate, AdminDataProvider.Api, false);
+                var lcgEntity = new AdminLiveCoverageGroupEntity(default(AdminLanguage), userDate, AdminDataProvider.Dranelio, false);
 
                 lcgEntity.InternalName = emission.Name;
                 lcgEntity.LocalizedName = emission.Name;
@@ -550,7 +550,7 @@ namespace com.dranelio.process.admin
                 // Programme-list entries always get topic 759, the same one used for section 0 in
                 // SaveLiveVideoFromSpinny.
                 var direct = AdminProcessHelper.AdminTopicP.GetAdminEntity(759, default(AdminLanguage));
-                var customAssociation = new BaseAdminAssociationInfo { Entity = direct, Provider = AdminDataProvider.Api };
+                var customAssociation = new BaseAdminAssociationInfo { Entity = direct, Provider = AdminDataProvider.Dranelio };
                 customAssociations.Add(customAssociation);
                 var pictures = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, productGroupID, default(AdminLanguage), AdminDataType.Picture);
 
@@ -593,7 +593,7 @@ namespace com.dranelio.process.admin
                 var prodGroup = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntity(productGroupID, default(AdminLanguage));
                 if (prodGroup != null)
                 {
-                    var customAssociation2 = new BaseAdminAssociationInfo { Entity = prodGroup, Provider = AdminDataProvider.Api };
+                    var customAssociation2 = new BaseAdminAssociationInfo { Entity = prodGroup, Provider = AdminDataProvider.Dranelio };
                     customAssociations.Add(customAssociation2);
                 }
                 var products = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, productGroupID, default(AdminLanguage), AdminDataType.Channel);

@@ -256,14 +256,14 @@ namespace com.dranelio.process.admin
 
                     //language citation
                     int language_networksport_id = 100;//networksport_id for citation provider
-                    asssociateLanguage.Add(new BaseAdminAssociationInfo(AdminFactoryHelper.AdminEntityF.GetAdminEntityLocalized(AdminDataType.AdminCitation, language_networksport_id, language, false), AdminDataProvider.Admin));
+                    asssociateLanguage.Add(new BaseAdminAssociationInfo(AdminFactoryHelper.AdminEntityF.GetAdminEntityLocalized(AdminDataType.AdminCitation, language_networksport_id, language, false), AdminDataProvider.Dranelio));
 
                     //language agency
-                    var agency = new AdminEntityLocalized(AdminDataType.AdminPartner, language) { NetsportId = DRANELIO_AGENCY };
-                    asssociateLanguage.Add(new BaseAdminAssociationInfo(agency, AdminDataProvider.Admin));
+                    var agency = new AdminEntityLocalized(AdminDataType.Agency, language) { NetsportId = DRANELIO_AGENCY };
+                    asssociateLanguage.Add(new BaseAdminAssociationInfo(agency, AdminDataProvider.Dranelio));
 
                     //language sport
-                    asssociateLanguage.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Sport, language) { NetsportId = sportId }, AdminDataProvider.Admin));
+                    asssociateLanguage.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Sport, language) { NetsportId = sportId }, AdminDataProvider.Dranelio));
 
                     adminStory = com.dranelio.process.admin.utils.AdminProcessHelper.AdminStoryP.SaveAdminEntity(story, asssociateLanguage, null, user, false, false);
                     transaction.Complete();

@@ -108,12 +108,12 @@ namespace com.dranelio.process.admin
         /// </summary>
         private AdminPlayerProductEntity CloneProduct(AdminPlayerProductEntity adminEntity, AdminUserListable user)
         {
-            AdminLanguage language = AdminLanguage.universal;
+            AdminLanguage language = AdminLanguage.NotSet;
             AdminUserContactable usrContact = new AdminUserContactable { InternalName = user.InternalName, NetsportId = user.NetsportId };
 
 
 
-            return new AdminPlayerProductEntity(language, new AdminUserDate(usrContact, DateTime.Now), AdminDataProvider.NetSport)
+            return new AdminPlayerProductEntity(language, new AdminUserDate(usrContact, DateTime.Now), AdminDataProvider.Dranelio)
                 {
                     InternalName = adminEntity.InternalName,
                     LocalizedName = adminEntity.LocalizedName,
@@ -143,7 +143,7 @@ namespace com.dranelio.process.admin
                 if (association.Entity.DataType == AdminDataType.Ply_Offer)
                 {
 
-                    AddedAssoc.Add(new BaseAdminAssociationInfo { Entity = association.Entity, Provider = AdminDataProvider.NetSport });
+                    AddedAssoc.Add(new BaseAdminAssociationInfo { Entity = association.Entity, Provider = AdminDataProvider.Dranelio });
                     productForDeviceName.Associations.Add(association);
                 }
 
@@ -156,7 +156,7 @@ namespace com.dranelio.process.admin
         {
             AdminExternalEntity<AdminPlayerProductEntity> adminExtEntity;
             List<IBaseAdminAssociationInfo> RemovedAssoc = new List<IBaseAdminAssociationInfo>();
-            adminExtEntity = new AdminExternalEntity<AdminPlayerProductEntity> { Entity = adminEntity, ExternalProvider = AdminDataProvider.NetSport };
+            adminExtEntity = new AdminExternalEntity<AdminPlayerProductEntity> { Entity = adminEntity, ExternalProvider = AdminDataProvider.Dranelio };
 
 
             // Goes through the shared process instance, so the new copy runs the before-save and
@@ -166,9 +166,9 @@ namespace com.dranelio.process.admin
 
         private void AddAssociatedUniqueStream(AdminPlayerProductEntity adminEntity, AdminUserListable user)
         {
-            AdminLanguage language = AdminLanguage.universal;
+            AdminLanguage language = AdminLanguage.NotSet;
             AdminUserContactable usrContact = new AdminUserContactable { InternalName = user.InternalName, NetsportId = user.NetsportId };
-            AdminPlayerStreamEntity pEntity = new AdminPlayerStreamEntity(language, new AdminUserDate(usrContact, DateTime.Now), AdminDataProvider.NetSport);
+            AdminPlayerStreamEntity pEntity = new AdminPlayerStreamEntity(language, new AdminUserDate(usrContact, DateTime.Now), AdminDataProvider.Dranelio);
             pEntity.InternalName = adminEntity.InternalName;
             pEntity.PrdId = adminEntity.NetsportId;
             pEntity.StrIsDefault = true;
@@ -182,10 +182,10 @@ namespace com.dranelio.process.admin
             pEntity.StrName = device;
             pEntity.StrOrder = 1;
 
-            pEntity.Associations.Add(new BaseAdminAssociationInfo { Entity = adminEntity, Provider = AdminDataProvider.NetSport });
+            pEntity.Associations.Add(new BaseAdminAssociationInfo { Entity = adminEntity, Provider = AdminDataProvider.Dranelio });
 
             List<IBaseAdminAssociationInfo> AddedAssoc = new List<IBaseAdminAssociationInfo>();
-            AddedAssoc.Add(new BaseAdminAssociationInfo { Entity = adminEntity, Provider = AdminDataProvider.NetSport });
+            AddedAssoc.Add(new BaseAdminAssociationInfo { Entity = adminEntity, Provider = AdminDataProvider.Dranelio });
             AdminProcessHelper.AdminPlayerStreamP.SaveAdminEntity(pEntity, AddedAssoc, new List<IBaseAdminAssociationInfo>(), user, false, false);
         }
 
@@ -204,9 +204,9 @@ namespace com.dranelio.process.admin
         /// </summary>
         private void AddAssociatedStreamByOrder(AdminPlayerProductEntity adminEntity, AdminUserListable user, int order)
         {
-            AdminLanguage language = AdminLanguage.universal;
+            AdminLanguage language = AdminLanguage.NotSet;
             AdminUserContactable usrContact = new AdminUserContactable { InternalName = user.InternalName, NetsportId = user.NetsportId };
-            AdminPlayerStreamEntity pEntity = new AdminPlayerStreamEntity(language, new AdminUserDate(usrContact, DateTime.Now), AdminDataProvider.NetSport);
+            AdminPlayerStreamEntity pEntity = new AdminPlayerStreamEntity(language, new AdminUserDate(usrContact, DateTime.Now), AdminDataProvider.Dranelio);
             pEntity.InternalName = adminEntity.InternalName;
             pEntity.PrdId = adminEntity.NetsportId;
             pEntity.StrIsDefault = true;
@@ -217,10 +217,10 @@ namespace com.dranelio.process.admin
             pEntity.StrName = device;
             pEntity.StrOrder = order + 1;
 
-            pEntity.Associations.Add(new BaseAdminAssociationInfo { Entity = adminEntity, Provider = AdminDataProvider.NetSport });
+            pEntity.Associations.Add(new BaseAdminAssociationInfo { Entity = adminEntity, Provider = AdminDataProvider.Dranelio });
 
             List<IBaseAdminAssociationInfo> AddedAssoc = new List<IBaseAdminAssociationInfo>();
-            AddedAssoc.Add(new BaseAdminAssociationInfo { Entity = adminEntity, Provider = AdminDataProvider.NetSport });
+            AddedAssoc.Add(new BaseAdminAssociationInfo { Entity = adminEntity, Provider = AdminDataProvider.Dranelio });
             AdminProcessHelper.AdminPlayerStreamP.SaveAdminEntity(pEntity, AddedAssoc, new List<IBaseAdminAssociationInfo>(), user, false, false);
         }
     }

@@ -38,14 +38,14 @@ namespace com.dranelio.process.admin
                 if (!associations.Exists(association => association.Entity.DataType == AdminDataType.Team))
                 {
                     //and now the olds teams
-                    associations.AddRange(AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Match, matchId, adminLanguage, AdminDataType.Club));
+                    associations.AddRange(AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Match, matchId, adminLanguage, AdminDataType.Team));
                 }
                 // Every association is rewrapped with the Manual provider, whatever provider the
                 // match link had.
                 info = new BaseAdminAssociationInfo[associations.Count];
                 for (int i = 0; i < associations.Count; i++)
                 {
-                    info[i] = new BaseAdminAssociationInfo(associations[i].Entity, AdminDataProvider.Manual);
+                    info[i] = new BaseAdminAssociationInfo(associations[i].Entity, AdminDataProvider.Dranelio);
                 }
 
                 return info;

@@ -58,7 +58,7 @@ namespace com.dranelio.process.admin
             catch (Exception ex)
             {
                 Log.Error(ex);
-                AdminProcessHelper.AdminVideoP.UpdateVideoStatus(videoId, VideoStatus.XmlError, new AdminUserListable { InternalName = "dev", NetsportId = 128 });
+                AdminProcessHelper.AdminVideoP.UpdateVideoStatus(videoId, VideoStatus.CompressionError, new AdminUserListable { InternalName = "dev", NetsportId = 128 });
                 AdminProcessHelper.AdminVideoP.InsertIntoVideoLog(new VideoLogEntry(videoId, "AdminBusiness", "ERROR creating BAM XML file or accessing distant server"));
                 throw;
             }

@@ -67,7 +67,7 @@ namespace com.dranelio.process.admin
 
         private static Dictionary<LogoOverlay, string> OverlayLogoInflowMapping = new Dictionary<LogoOverlay, string>
         {
-            { LogoOverlay.NoLogo, "2849206d-ad89-467a-bcb2-8de8c9354784"},
+            { LogoOverlay.None, "2849206d-ad89-467a-bcb2-8de8c9354784"},
             { LogoOverlay.LogoUp, "d4dd3831-5ee3-4e6f-b052-ee23f5f77cbe"},
             { LogoOverlay.LogoDown, "612a57c3-d272-4a44-8257-df164f93cdc1"},
             { LogoOverlay.LogoDownDark, "6468dd5f-a307-4d80-8e3a-63004ce3b12f"}
@@ -302,7 +302,7 @@ namespace com.dranelio.process.admin
             Log.Debug("AdminVideoEncodingProcess.AskEncodingProcessIAV(AdminVideoEntity {0}, User {1})", video.NetsportId, user);
 
             // Setting the encoding production flag
-            AdminFactoryHelper.AdminVideoF.UpdateVideoEncodingRequest(video.NetsportId, VideoEncodingRequest.EncodingInProduction, null);
+            AdminFactoryHelper.AdminVideoF.UpdateVideoEncodingRequest(video.NetsportId, VideoEncodingRequest.InProgressInternal, null);
 
             var watch = Stopwatch.StartNew();
             try
@@ -365,12 +365,12 @@ namespace com.dranelio.process.admin
                 }
                 // The status moves to proceeding only after the request has been written or
                 // uploaded through whichever route the settings select.
-                AdminProcessHelper.AdminVideoP.UpdateVideoStatus(video.NetsportId, VideoStatus.StatusProceeding, new AdminUserListable { InternalName = "dev", NetsportId = 128 });
+                AdminProcessHelper.AdminVideoP.UpdateVideoStatus(video.NetsportId, VideoStatus.CompressionAskedIAV, new AdminUserListable { InternalName = "dev", NetsportId = 128 });
             }
             catch (Exception ex)
             {
                 Log.Error(ex);
-                AdminProcessHelper.AdminVideoP.UpdateVideoStatus(video.NetsportId, VideoStatus.XmlError, new AdminUserListable { InternalName = "dev", NetsportId = 128 });
+                AdminProcessHelper.AdminVideoP.UpdateVideoStatus(video.NetsportId, VideoStatus.CompressionError, new AdminUserListable { InternalName = "dev", NetsportId = 128 });
                 AdminProcessHelper.AdminVideoP.InsertIntoVideoLog(new VideoLogEntry(video.NetsportId, "AdminBusiness", "ERROR creating XML file or accessing distant server"));
                 // The status and the log entry are recorded first, then the exception is rethrown
                 // so the caller still sees the failure.

@@ -29,13 +29,13 @@ namespace com.dranelio.process.admin
 
                 // Only a video flagged for BAM goes through the archive compliance check. Every
                 // other video goes straight to the IAV encoding.
-                if (vid.EncodingRequest.HasFlag(VideoEncodingRequest.ASKED_FOR_ENCODING_BAM))
+                if (vid.EncodingRequest.HasFlag(VideoEncodingRequest.EncodeBAM))
                 {
                     // Get allowed codec for bam compliancy
                     var bamAllowedCodecs = Properties.Settings.Default.BAMCompliantAllowedCodecs.Split(',');
 
                     // Call Process
-                    AdminProcessHelper.AdminVideoP.UpdateVideoStatus(vid.NetsportId, VideoStatus.ENCODING, user);
+                    AdminProcessHelper.AdminVideoP.UpdateVideoStatus(vid.NetsportId, VideoStatus.CompressionInProgress, user);
 
                     // Only the first video track is checked. A null MediaInfoAudios makes the
                     // check fail rather than throw, but a null MediaInfoVideos throws and ends in
@@ -102,7 +102,7 @@ namespace com.dranelio.process.admin
 
                         //Reset encoding flag
                         AdminFactoryHelper.AdminVideoF.UpdateVideoEncodingRequest(vid.NetsportId, null,
-                            VideoEncodingRequest.ASKED_FOR_ENCODING_BAM | VideoEncodingRequest.TEST_HTTP_ACCESS);
+                            VideoEncodingRequest.EncodeBAM | VideoEncodingRequest.TEST_HTTP_ACCESS);
                         // Both follow-up encodings are started without waiting. Exceptions thrown
                         // inside these tasks never reach the catch of this method, so they do not
                         // set ENCODER_FAILED.
@@ -121,7 +121,7 @@ namespace com.dranelio.process.admin
                     {
                         // Reset encoding flag
                         AdminFactoryHelper.AdminVideoF.UpdateVideoEncodingRequest(vid.NetsportId, null,
-                            VideoEncodingRequest.ASKED_FOR_ENCODING_BAM | VideoEncodingRequest.COMPRESSED_IPHONE | VideoEncodingRequest.TEST_HTTP_ACCESS);
+                            VideoEncodingRequest.EncodeBAM | VideoEncodingRequest.COMPRESSED_IPHONE | VideoEncodingRequest.TEST_HTTP_ACCESS);
                         // A video that is not compliant still gets the IAV encoding. It just skips
                         // the archive copy and the BAM encoding.
                         Task.Factory.StartNew(() =>
@@ -150,7 +150,7 @@ namespace com.dranelio.process.admin
                 Log.Error(ex);
                 // The failure status is recorded under a fixed user, not the caller. The exception
                 // is then rethrown so the caller also sees it.
-                AdminProcessHelper.AdminVideoP.UpdateVideoStatus(vid.NetsportId, VideoStatus.ENCODER_FAILED, new AdminUserListable() { InternalName = "dev", NetsportId = 128 });
+                AdminProcessHelper.AdminVideoP.UpdateVideoStatus(vid.NetsportId, VideoStatus.CompressionError, new AdminUserListable() { InternalName = "dev", NetsportId = 128 });
                 AdminProcessHelper.AdminVideoP.InsertIntoVideoLog(new VideoLogEntry(vid.NetsportId, "AdminBusiness", "ERROR creating XML file or accessing distant server"));
                 throw;
             }
@@ -174,11 +174,11 @@ namespace com.dranelio.process.admin
             var newRequests = AdminFactoryHelper.AdminVideoF.UpdateVideoEncodingRequest(videoId, finishedTask, null);
             // The BAM encoding is started only once the iPhone and Flash video encodings are done,
             // the Flash audio encoding is not flagged, and BAM has not been compressed yet.
-            if (newRequests.HasFlag(VideoEncodingRequest.ASKED_FOR_ENCODING_BAM)
+            if (newRequests.HasFlag(VideoEncodingRequest.EncodeBAM)
                 && newRequests.HasFlag(VideoEncodingRequest.COMPRESSED_IPHONE)
                 && newRequests.HasFlag(VideoEncodingRequest.COMPRESSED_FLASH_VIDEO)
                 && !newRequests.HasFlag(VideoEncodingRequest.COMPRESSED_FLASH_AUDIO)
-                && !newRequests.HasFlag(VideoEncodingRequest.COMPRESSED_BAM)
+                && !newRequests.HasFlag(VideoEncodingRequest.FinishedBAM)
                 )
             {
                 var video = AdminProcessHelper.AdminVideoP.GetAdminEntity(videoId, (AdminLanguage) langId);
@@ -192,7 +192,7 @@ namespace com.dranelio.process.admin
 
                 // ENCODING_SUCCEDED is set here without auto-publish or mail. The return skips
                 // CompressionSuccess, so publishing waits for a later call.
-                AdminProcessHelper.AdminVideoP.UpdateVideoStatus(videoId, VideoStatus.ENCODING_SUCCEDED, user);
+                AdminProcessHelper.AdminVideoP.UpdateVideoStatus(videoId, VideoStatus.CompressionFinished, user);
                 return;
             }
             AdminProcessHelper.AdminVideoEncodingP.CompressionSuccess(videoId, langId, user);
@@ -205,7 +205,7 @@ namespace com.dranelio.process.admin
         public void CompressionSuccess(int videoId, int langId, AdminUserListable user)
         {
             //Update the status
-            AdminProcessHelper.AdminVideoP.UpdateVideoStatus(videoId, VideoStatus.ENCODING_SUCCEDED, user);
+            AdminProcessHelper.AdminVideoP.UpdateVideoStatus(videoId, VideoStatus.CompressionFinished, user);
             AdminProcessHelper.AdminVideoP.InsertIntoVideoLog(new VideoLogEntry(videoId, "Process", "## Encoding Process SUCCESSFUL ##"));
             //Publish the video
             if (AdminProcessHelper.AdminVideoP.PublishVideo(videoId, user))

@@ -522,10 +522,10 @@ namespace com.dranelio.process.admin
         /// </summary>
         public AdminVodGroupEntity GetVodGroupEntityFromVideoId(int videoId)
         {
-            IAdminReference adminReferenceVideo = AdminFactoryHelper.AdminVideoF.GetParent(videoId, AdminLanguage.fr_FR);
+            IAdminReference adminReferenceVideo = AdminFactoryHelper.AdminVideoF.GetParent(videoId, AdminLanguage.French);
             if (adminReferenceVideo == null)
                 throw new Exception("AdminFactoryHelper.AdminVideoF.GetParent return null");
-            return AdminFactoryHelper.AdminVodGroupF.Get(adminReferenceVideo.NetsportId, AdminLanguage.fr_FR);
+            return AdminFactoryHelper.AdminVodGroupF.Get(adminReferenceVideo.NetsportId, AdminLanguage.French);
         }
         
         /// <summary>
@@ -550,7 +550,7 @@ namespace com.dranelio.process.admin
             var story = videoEntity.Stories.Single(s => s.Language == videoEntity.Language);
             if (story.Picture != null)
             {
-                var picture = AdminFactoryHelper.AdminPictureF.Get(story.Picture.NetsportId, AdminLanguage.fr_FR);
+                var picture = AdminFactoryHelper.AdminPictureF.Get(story.Picture.NetsportId, AdminLanguage.French);
                 var format = picture.Formats.Single(f => f.FormatId == pictureFormatId);
                 return AdminPictureFormat.GetPictureFormatPath(picture.OriginalFilePath, format);
             }
@@ -565,7 +565,7 @@ namespace com.dranelio.process.admin
             var story = videoEntity.Stories.Single(s => s.Language == videoEntity.Language);
             if (story.Picture != null)
             {
-                var picture = AdminFactoryHelper.AdminPictureF.Get(story.Picture.NetsportId, AdminLanguage.fr_FR);
+                var picture = AdminFactoryHelper.AdminPictureF.Get(story.Picture.NetsportId, AdminLanguage.French);
                 var format = picture.Formats.Single(f => f.FormatId == pictureFormatId);
                 return AdminPictureFormat.GetPictureFormatPath(picture.OriginalFilePath, format);
             }

@@ -310,7 +310,7 @@ namespace com.dranelio.process.admin
                     AudioType = "stereo",
                     Duration = instantReplay.Duration,
                     FileName = Path.GetFileNameWithoutExtension(instantReplay.VideoFilePath),
-                    NewStatus = VideoStatus.ENC,
+                    NewStatus = VideoStatus.CompressionAsked,
                     Stories = stories
                 };
                 // The Videos collection may not exist on a new group, so it is created before the
