@@ -312,15 +312,15 @@ namespace com.dranelio.business.admin
         public bool IsPromoted
         {
             // Promotion is the Promo bit inside LiveboxType, not a field of its own.
-            get { return (LiveboxType & LiveboxType.MatchOfTheDay) == LiveboxType.MatchOfTheDay; }
+            get { return (LiveboxType & LiveboxType.Promo) == LiveboxType.Promo; }
             set
             {
                 // Goes through the LiveboxType setter, so listeners see a LiveboxType change but
                 // never an IsPromoted one. Other flags in the value are left as they are.
                 if (value)
-                    LiveboxType |= LiveboxType.MatchOfTheDay;
+                    LiveboxType |= LiveboxType.Promo;
                 else
-                    LiveboxType &= ~LiveboxType.MatchOfTheDay;
+                    LiveboxType &= ~LiveboxType.Promo;
             }
         }
 

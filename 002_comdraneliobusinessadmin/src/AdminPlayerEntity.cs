@@ -405,7 +405,7 @@ namespace com.dranelio.business.admin
         /// Only these four flags are listed for players; any other Importance bit is outside this
         /// set.
         /// </summary>
-        public static readonly Importance EntityAuthorizedImportances = Importance.Autolink | Importance.EditorialPersonalisation | Importance.Personalisation | Importance.Gsa;
+        public static readonly Importance EntityAuthorizedImportances = Importance.HIGHLIGHTED | Importance.IS_ATYPICAL_IN_LANGUAGE | Importance.IS_INTERESTING_IN_LANGUAGE | Importance.IS_KEYWORD_IN_LANGUAGE;
 
         /// <summary>
         /// Hidden with new as well, so a base-typed reference does not see this value.

@@ -370,8 +370,8 @@ namespace com.dranelio.business.admin
         /// <summary>
         /// Possibles importances for a recurring event
         /// </summary>
-        public static readonly Importance EntityAuthorizedImportances = Importance.Autolink | Importance.EditorialPersonalisation | Importance.Personalisation |
-                                                                Importance.Gsa;
+        public static readonly Importance EntityAuthorizedImportances = Importance.UseForSeo | Importance.NewOnly | Importance.Breaking |
+                                                                Importance.Essential;
 
         #endregion
 

@@ -339,10 +339,10 @@ namespace com.dranelio.business.admin
         /// OriginalImportance or TranslatedImportance holds.
         /// </summary>
         public static readonly com.dranelio.enums.Importance EntityAuthorizedImportances = 
-            com.dranelio.enums.Importance.Autolink |
-            com.dranelio.enums.Importance.EditorialPersonalisation |
-            com.dranelio.enums.Importance.Personalisation |
-            com.dranelio.enums.Importance.Gsa;
+            com.dranelio.enums.Importance.JT |
+            com.dranelio.enums.Importance.Back |
+            com.dranelio.enums.Importance.Image |
+            com.dranelio.enums.Importance.Cover;
         /// <summary>
         /// Instance access to the shared value, so an interface consumer does not need the concrete
         /// type.
