@@ -54,9 +54,9 @@ namespace com.dranelio.business.admin
             new AuthorizedAssociation(AdminDataType.Topic, true, true, false),
             new AuthorizedAssociation(AdminDataType.Competition, false, true, false),
             new AuthorizedAssociation(AdminDataType.Event, false, true, false),
-            new AuthorizedAssociation(AdminDataType.Season, false, true, false),
+            new AuthorizedAssociation(AdminDataType.Calendar, false, true, false),
             new AuthorizedAssociation(AdminDataType.Player, false, false, false),
-            new AuthorizedAssociation(AdminDataType.Sport, false, false, false),
+            new AuthorizedAssociation(AdminDataType.Activity, false, false, false),
             new AuthorizedAssociation(AdminDataType.Discipline, false, false, false)
         };
         private static readonly PropertyChangedEventArgs _dataProviderPropertyChangedEventArgs = new PropertyChangedEventArgs("DataProvider");

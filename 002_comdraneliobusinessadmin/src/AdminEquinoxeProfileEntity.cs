@@ -70,10 +70,10 @@ namespace com.dranelio.business.admin
         }
 
         /// <summary>
-        /// When no provider is given, it uses Dranelio.
+        /// When no provider is given, it uses EuroponLive.
         /// </summary>
         public AdminEquinoxeProfileEntity(AdminLanguage language, AdminUserDate modificationInfo)
-            : this(language, modificationInfo, AdminDataProvider.Dranelio)
+            : this(language, modificationInfo, AdminDataProvider.EuroponLive)
         {
         }
 

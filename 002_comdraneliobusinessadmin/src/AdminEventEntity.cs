@@ -96,18 +96,18 @@ namespace com.dranelio.business.admin
         /// <summary>
         /// This one static array is shared by every event instance, because AuthorizedAssociations
         /// returns it without copying. Writing to an element changes the rule for all events at
-        /// once. Only LiveCoverageGroup is given an explicit AssocationModificationMode,
-        /// ReadOnly. Three entries carry an association info type: round, team and player.
+        /// once. Only eLiveCommentStatus is given an explicit AssocationModificationMode,
+        /// OnlyUnassociate. Three entries carry an association info type: round, team and player.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[] { new AuthorizedAssociation(AdminDataType.Round, typeof(EventRoundAssociationInfo), false, false, false),
                                                                                                                     new AuthorizedAssociation(AdminDataType.Team, typeof(EventTeamAssociationInfo), false, false, false),
-                                                                                                                    new AuthorizedAssociation(AdminDataType.Season, true, true, false),
-                                                                                                                    new AuthorizedAssociation(AdminDataType.Gender, true, true, false),
+                                                                                                                    new AuthorizedAssociation(AdminDataType.eMedia, true, true, false),
+                                                                                                                    new AuthorizedAssociation(AdminDataType.eMyDranelio, true, true, false),
                                                                                                                     new AuthorizedAssociation(AdminDataType.Venue, true, true, false),
-                                                                                                                    new AuthorizedAssociation(AdminDataType.Competition, true, true, false),
+                                                                                                                    new AuthorizedAssociation(AdminDataType.eProduct, true, true, false),
                                                                                                                     new AuthorizedAssociation(AdminDataType.Sport, true, true, false),
                                                                                                                     new AuthorizedAssociation(AdminDataType.Player, typeof(EventPlayerAssociationInfo), false, false, false),
-                                                                                                                    new AuthorizedAssociation(AdminDataType.LiveCoverageGroup, false, false, false, AssocationModificationMode.ReadOnly)
+                                                                                                                    new AuthorizedAssociation(AdminDataType.eLiveCommentStatus, false, false, false, AssocationModificationMode.OnlyUnassociate)
                                                                                                                 };
 
         #endregion

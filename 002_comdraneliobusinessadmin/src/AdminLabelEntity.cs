@@ -57,9 +57,9 @@ namespace com.dranelio.business.admin
             //Permet d'initialiser un label net sport pour chaque langue
             foreach (AdminLanguage value in Enum.GetValues(typeof(AdminLanguage)))
             {
-                // NotSet is a placeholder, not a real language, so it gets no translation entry.
+                // NotSet and All are placeholders, not real languages, so they get no translation entry.
                 // Each entry starts with an empty translation and IsExport false.
-                if (value != AdminLanguage.NotSet)
+                if (value != AdminLanguage.NotSet && value != AdminLanguage.All)
                 {
                     TranslatedLabel tmpNetsportLabel = new TranslatedLabel();
                     tmpNetsportLabel.AdmLanguage = value;
@@ -88,7 +88,7 @@ namespace com.dranelio.business.admin
             //Permet d'initialiser un label net sport pour chaque langue
             foreach (AdminLanguage value in Enum.GetValues(typeof(AdminLanguage)))
             {
-                if (value != AdminLanguage.NotSet)
+                if (value != AdminLanguage.NotSet && value != AdminLanguage.All)
                 {
                     TranslatedLabel tmpNetsportLabel = new TranslatedLabel();
                     tmpNetsportLabel.AdmLanguage = value;

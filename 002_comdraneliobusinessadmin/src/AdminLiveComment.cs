@@ -18,8 +18,8 @@ namespace com.dranelio.business.admin {
                 public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =
                         new[] {
 						new AuthorizedAssociation(AdminDataType.LiveIcon, false, true, false),
-						new AuthorizedAssociation(AdminDataType.Player, false, true, false),
-						new AuthorizedAssociation(AdminDataType.Team, false, true, false),
+						new AuthorizedAssociation(AdminDataType.AdHoc, false, true, false),
+						new AuthorizedAssociation(AdminDataType.LanguageObject, false, true, false),
 						new AuthorizedAssociation(AdminDataType.Sport, false, true, false)
                 };
 

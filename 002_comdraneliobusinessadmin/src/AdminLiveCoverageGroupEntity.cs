@@ -549,22 +549,22 @@ namespace com.dranelio.business.admin
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new[]	{
         	new AuthorizedAssociation(AdminDataType.LiveCoverageGroup, false, true, false, AssocationModificationMode.CreationOnly), // to itself (for connected)
-        	new AuthorizedAssociation(AdminDataType.Match, false, true, false, AssocationModificationMode.CreationOnly), 		  			 // to live event
+        	new AuthorizedAssociation(AdminDataType.LiveEvent, false, true, false, AssocationModificationMode.CreationOnly), 		  			 // to live event
         	new AuthorizedAssociation(AdminDataType.Tag, true, true, true), 												     					 // to tag (only new)
         	new AuthorizedAssociation(AdminDataType.Story, true, true, false, AssocationModificationMode.CreationOnly), 	  	     			 // to article (only new)
-        	new AuthorizedAssociation(AdminDataType.Standing, false, false, false),																 // to results
-        	new AuthorizedAssociation(AdminDataType.List, false, false, false),														     // to newsbrief
+        	new AuthorizedAssociation(AdminDataType.Results, false, false, false),																 // to results
+        	new AuthorizedAssociation(AdminDataType.NewsBrief, false, false, false),														     // to newsbrief
         	new AuthorizedAssociation(AdminDataType.Player, false, true, false),																 // to persons
-        	new AuthorizedAssociation(AdminDataType.Video, false, false, false),															 // to filmGalleries
-        	new AuthorizedAssociation(AdminDataType.Team, false, false, false), 																 // to fluents
+        	new AuthorizedAssociation(AdminDataType.FilmGallery, false, false, false),															 // to filmGalleries
+        	new AuthorizedAssociation(AdminDataType.Fluent, false, false, false), 																 // to fluents
         	new AuthorizedAssociation(AdminDataType.Competition, false, false, false), 											   				 // to competitions
         	new AuthorizedAssociation(AdminDataType.Sport, false, true, false), 					 							 					 // to sports
-        	new AuthorizedAssociation(AdminDataType.Family, true, false, false),									 					 // to standard folder (only new)
-        	new AuthorizedAssociation(AdminDataType.Discipline, true, false, true), 													 	 // to predefined folder
-        	new AuthorizedAssociation(AdminDataType.Round, false, false, true),								   						 // to StageStop
-        	new AuthorizedAssociation(AdminDataType.Event, false, true, false, AssocationModificationMode.FullControl),	   			 // to event
+        	new AuthorizedAssociation(AdminDataType.StandardFolder, true, false, false),									 					 // to standard folder (only new)
+        	new AuthorizedAssociation(AdminDataType.PredefinedFolder, true, false, true), 													 	 // to predefined folder
+        	new AuthorizedAssociation(AdminDataType.Timestamp, false, false, true),								   						 // to StageStop
+        	new AuthorizedAssociation(AdminDataType.Event, false, true, false, AssocationModificationMode.LinkWhenDifferentValue),	   			 // to event
         	new AuthorizedAssociation(AdminDataType.Country, false, true, false),														   		 // to country association
-        	new AuthorizedAssociation(AdminDataType.Label, false, false, false),														   		 // to editorial
+        	new AuthorizedAssociation(AdminDataType.Editorial, false, false, false),														   		 // to editorial
             new AuthorizedAssociation(AdminDataType.Topic, false, true, false),														   		 // to topic
             new AuthorizedAssociation(AdminDataType.Slideshow, false, true, false) // to Gallery
         };

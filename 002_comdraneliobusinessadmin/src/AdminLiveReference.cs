@@ -41,7 +41,7 @@ namespace com.dranelio.business.admin
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[] 
         {
-            new AuthorizedAssociation(AdminDataType.Event, true, true, false, AssocationModificationMode.FullControl)
+            new AuthorizedAssociation(AdminDataType.Event, true, true, false, AssocationModificationMode.UpdateTo)
         };
         /// <summary>
         /// Live Reference netsport id.

@@ -74,7 +74,7 @@ namespace com.dranelio.business.admin
                                                                                                        new AuthorizedAssociation(AdminDataType.Round, false, true), 
                                                                                                        new AuthorizedAssociation(AdminDataType.Player, typeof(MatchPlayerAssociationInfo), false), 
                                                                                                        new AuthorizedAssociation(AdminDataType.Team, typeof(MatchTeamAssociationInfo), false),
-                                                                                                       new AuthorizedAssociation(AdminDataType.Group, false, false, false, AssocationModificationMode.ReadOnly)
+                                                                                                       new AuthorizedAssociation(AdminDataType.Group, false, false, false, AssocationModificationMode.Record)
                                                                                                    };
 
         #endregion

@@ -62,13 +62,13 @@ namespace com.dranelio.business.admin
                 {
                     new AuthorizedAssociation(AdminDataType.Agency, true, true, true), 
                     new AuthorizedAssociation(AdminDataType.Topic, true, true, false), 
-                    new AuthorizedAssociation(AdminDataType.Competition, false, false, false), 
+                    new AuthorizedAssociation(AdminDataType.PICTIT, false, false, false), 
                     new AuthorizedAssociation(AdminDataType.Player, false, false, false), 
-                    new AuthorizedAssociation(AdminDataType.Venue, false, false, false), 
-                    new AuthorizedAssociation(AdminDataType.Team, false, false, false),
+                    new AuthorizedAssociation(AdminDataType.PICLCL, false, false, false), 
+                    new AuthorizedAssociation(AdminDataType.PICGRP, false, false, false),
                     new AuthorizedAssociation(AdminDataType.Sport, false, false, false), 
-                    new AuthorizedAssociation(AdminDataType.Event, false, false, false), 
-                    new AuthorizedAssociation(AdminDataType.Country, false, false, false)
+                    new AuthorizedAssociation(AdminDataType.ETWNPIC, false, false, false), 
+                    new AuthorizedAssociation(AdminDataType.MAPPIC, false, false, false)
                 };
 
         #endregion

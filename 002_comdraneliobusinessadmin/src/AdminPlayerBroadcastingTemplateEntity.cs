@@ -29,9 +29,9 @@ namespace com.dranelio.business.admin
 		/// </summary>
 		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[]
         {
-            new AuthorizedAssociation(AdminDataType.Ply_CableOperator, false, false, false),
-            new AuthorizedAssociation(AdminDataType.Ply_Country, false, false, false), 
-            new AuthorizedAssociation(AdminDataType.Ply_Channel, false, false, false)
+            new AuthorizedAssociation(AdminDataType.PlayerBroadcastingTarget, false, false, false),
+            new AuthorizedAssociation(AdminDataType.PlayerAccessControl, false, false, false), 
+            new AuthorizedAssociation(AdminDataType.PlayerBroadcastingType, false, false, false)
         };
         
         private static readonly PropertyChangedEventArgs _dataProviderPropertyChangedEventArgs = new PropertyChangedEventArgs("DataProvider");

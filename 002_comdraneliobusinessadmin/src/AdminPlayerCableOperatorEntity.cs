@@ -33,8 +33,8 @@ namespace com.dranelio.business.admin
 		/// </summary>
 		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[]
 		{
-			new AuthorizedAssociation(AdminDataType.Ply_BroadcastingTemplate, false, false, false),
-			new AuthorizedAssociation(AdminDataType.Ply_Country, false, true, false)
+			new AuthorizedAssociation(AdminDataType.PlayerEncodingProfile, false, false, false),
+			new AuthorizedAssociation(AdminDataType.HashDevice, false, true, false)
 		};
 
 		private static readonly PropertyChangedEventArgs _dataProviderPropertyChangedEventArgs = new PropertyChangedEventArgs("DataProvider");
@@ -239,7 +239,7 @@ namespace com.dranelio.business.admin
 		public AuthorizedAssociation[] AuthorizedAssociations
 		{
 			// Returns the shared static array of the two association kinds allowed for a cable
-			// operator, where only the Ply_Country entry sets its second flag. Replacing an element
+			// operator, where only the HashDevice entry sets its second flag. Replacing an element
 			// of it affects every instance.
 			get { return EntityAuthorizedAssociations; }
 		}

@@ -384,7 +384,7 @@ namespace com.dranelio.business.admin
         {
             new AuthorizedAssociation(AdminDataType.Sport, true, true, false),
             new AuthorizedAssociation(AdminDataType.Country, true, true, false),
-            new AuthorizedAssociation(AdminDataType.Country, false, false, false),
+            new AuthorizedAssociation(AdminDataType.Nationality, false, false, false),
             new AuthorizedAssociation(AdminDataType.Team, typeof(PlayerTeamAssociationInfo), false, false, false),
             new AuthorizedAssociation(AdminDataType.Venue, false, true, false)
         };

@@ -28,10 +28,10 @@ namespace com.dranelio.business.admin
 		private static readonly PropertyChangedEventArgs _offDescriptionPropertyChangedEventArgs = new PropertyChangedEventArgs("OffDescription");
 		private static readonly PropertyChangedEventArgs _offServicePropertyChangedEventArgs = new PropertyChangedEventArgs("OffService");
 		/// <summary>
-		/// Offers declare two association kinds, Ply_VideoPremiumGroup and Ply_Product, each with the same
+		/// Offers declare two association kinds, MediaGroup and POSProgram, each with the same
 		/// three flag values. The array is static, so every instance shares it.
 		/// </summary>
-		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =		{			new AuthorizedAssociation(AdminDataType.Ply_VideoPremiumGroup, true, false, false),				new AuthorizedAssociation(AdminDataType.Ply_Product, true, false, false),		};
+		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =		{			new AuthorizedAssociation(AdminDataType.MediaGroup, true, false, false),				new AuthorizedAssociation(AdminDataType.POSProgram, true, false, false),		};
 		private static readonly PropertyChangedEventArgs _dataProviderPropertyChangedEventArgs = new PropertyChangedEventArgs("DataProvider");
 		private static readonly PropertyChangedEventArgs _lockInfoPropertyChangedEventArgs = new PropertyChangedEventArgs("LockInfo");
 		private static readonly PropertyChangedEventArgs _associationsPropertyChangedEventArgs = new PropertyChangedEventArgs("Associations");

@@ -255,12 +255,12 @@ namespace com.dranelio.business.admin
         /// <summary>
         /// This one static array is shared by all product entities and returned as is by
         /// AuthorizedAssociations, so changing an element affects every instance. User,
-        /// Ply_Family and Picture are allowed, and only the Ply_Family entry passes a third
+        /// Ply_Product and Picture are allowed, and only the Ply_Product entry passes a third
         /// argument.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new[] {         
                                                                                         new AuthorizedAssociation( AdminDataType.User, false ),
-																						new AuthorizedAssociation( AdminDataType.Ply_Family,          true,true ),
+																						new AuthorizedAssociation( AdminDataType.Ply_Product,          true,true ),
 																						new AuthorizedAssociation( AdminDataType.Picture, false )
                                                                                     };
 

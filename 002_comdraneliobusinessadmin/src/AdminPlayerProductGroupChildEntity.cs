@@ -28,10 +28,10 @@ namespace com.dranelio.business.admin
 		private static readonly PropertyChangedEventArgs _grpNamePropertyChangedEventArgs = new PropertyChangedEventArgs("GrpName");
 		private static readonly PropertyChangedEventArgs _grpClassificationPropertyChangedEventArgs = new PropertyChangedEventArgs("GrpClassification");
 		/// <summary>
-		/// Eight association kinds are declared, from Ply_PrdGroup to Ply_Offer, each with its
+		/// Eight association kinds are declared, from MediaGroup to MobileWapProgram, each with its
 		/// own flag values. The array is static, so every instance reports the same set.
 		/// </summary>
-		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =			{			new AuthorizedAssociation(AdminDataType.Ply_PrdGroup, true, false, false),						new AuthorizedAssociation(AdminDataType.Ply_Country, false, false, false),				new AuthorizedAssociation(AdminDataType.Picture, true, true, false),						new AuthorizedAssociation(AdminDataType.Ply_Product, true, false, false),				new AuthorizedAssociation(AdminDataType.Video, true, true, false),						new AuthorizedAssociation(AdminDataType.Player, false, false, false),							new AuthorizedAssociation(AdminDataType.Team, false, false, false),				new AuthorizedAssociation(AdminDataType.Ply_Offer, false, true, false),		};
+		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =			{			new AuthorizedAssociation(AdminDataType.MediaGroup, true, false, false),						new AuthorizedAssociation(AdminDataType.GenericInfo, false, false, false),				new AuthorizedAssociation(AdminDataType.Picture, true, true, false),						new AuthorizedAssociation(AdminDataType.Venue, true, false, false),				new AuthorizedAssociation(AdminDataType.Video, true, true, false),						new AuthorizedAssociation(AdminDataType.Player, false, false, false),							new AuthorizedAssociation(AdminDataType.Team, false, false, false),				new AuthorizedAssociation(AdminDataType.MobileWapProgram, false, true, false),		};
 		private static readonly PropertyChangedEventArgs _dataProviderPropertyChangedEventArgs = new PropertyChangedEventArgs("DataProvider");
 		private static readonly PropertyChangedEventArgs _lockInfoPropertyChangedEventArgs = new PropertyChangedEventArgs("LockInfo");
 		private static readonly PropertyChangedEventArgs _associationsPropertyChangedEventArgs = new PropertyChangedEventArgs("Associations");

@@ -51,15 +51,15 @@ namespace com.dranelio.business.admin
 		/// </summary>
 		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new[]
 		                                                                              {
-		                                                                              	new AuthorizedAssociation(AdminDataType.Ply_Family, true, false, false),
-		                                                                              	new AuthorizedAssociation(AdminDataType.Ply_Country, false, false, false),
+		                                                                              	new AuthorizedAssociation(AdminDataType.Language, true, false, false),
+		                                                                              	new AuthorizedAssociation(AdminDataType.Practice, false, false, false),
 		                                                                              	new AuthorizedAssociation(AdminDataType.Ply_Product, true, true, false),
 		                                                                              	new AuthorizedAssociation(AdminDataType.Ply_Stream, true, false, false),
 																						new AuthorizedAssociation(AdminDataType.Sport, true, true, false),
 		                                                                              	new AuthorizedAssociation(AdminDataType.Event, false, false, false),
 																						new AuthorizedAssociation(AdminDataType.Ply_Channel, false, false, false),
-		                                                                              	new AuthorizedAssociation(AdminDataType.Ply_BroadcastingTemplate, false, true, false),
-		                                                                              	new AuthorizedAssociation(AdminDataType.Ply_CableOperator, false, false, false),
+		                                                                              	new AuthorizedAssociation(AdminDataType.ReportTemplate, false, true, false),
+		                                                                              	new AuthorizedAssociation(AdminDataType.File, false, false, false),
 		                                                                              };
 
 		/// <summary>

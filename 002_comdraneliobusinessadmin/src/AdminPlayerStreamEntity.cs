@@ -124,7 +124,7 @@ namespace com.dranelio.business.admin
 		/// </summary>
 		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new[]
 		                                                                              {
-		                                                                              	new AuthorizedAssociation(AdminDataType.Ply_Product, true, true, false)};
+		                                                                              	new AuthorizedAssociation(AdminDataType.Language, true, true, false)};
 
 		/// <summary>
 		/// Property change event argument for DataProvider, which allow exposing the propertychange.

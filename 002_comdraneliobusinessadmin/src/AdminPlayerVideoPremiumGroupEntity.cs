@@ -112,10 +112,10 @@ namespace com.dranelio.business.admin
 		/// </summary>
 		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new[]
 		                                                                              {
-		                                                                              	new AuthorizedAssociation(AdminDataType.Ply_Product, true, true, false),
+		                                                                              	new AuthorizedAssociation(AdminDataType.Language, true, true, false),
 				                                                                        new AuthorizedAssociation(AdminDataType.Sport, false, true, false),
 																						new AuthorizedAssociation(AdminDataType.Event, false, true, false),
-                                                                                        new AuthorizedAssociation(AdminDataType.Competition, false, true, false),
+                                                                                        new AuthorizedAssociation(AdminDataType.Ply_Channel, false, true, false),
 																						new AuthorizedAssociation(AdminDataType.Video, false, true, false)};
 
 		/// <summary>

@@ -28,10 +28,10 @@ namespace com.dranelio.business.admin
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[]
         {
-            new AuthorizedAssociation(AdminDataType.Country, false, false, false),
-            new AuthorizedAssociation(AdminDataType.Story, false, false, false),
-            new AuthorizedAssociation(AdminDataType.List, false, false, false),
-            new AuthorizedAssociation(AdminDataType.Menu, false, false, false),
+            new AuthorizedAssociation(AdminDataType.Location, false, false, false),
+            new AuthorizedAssociation(AdminDataType.Promotion, false, false, false),
+            new AuthorizedAssociation(AdminDataType.AdContainerTemplate, false, false, false),
+            new AuthorizedAssociation(AdminDataType.AdContainer, false, false, false),
             new AuthorizedAssociation(AdminDataType.Picture, false, true, false),
             new AuthorizedAssociation(AdminDataType.Video, false, false, false)
         };

@@ -118,9 +118,9 @@ namespace com.dranelio.business.admin
                 new AuthorizedAssociation(AdminDataType.Event, true, false, true), 
                 new AuthorizedAssociation(AdminDataType.Sport, true, true, false), 
                 new AuthorizedAssociation(AdminDataType.Player, false, true, false), 
-                new AuthorizedAssociation(AdminDataType.Competition, false, false, false), 
+                new AuthorizedAssociation(AdminDataType.Organization, false, false, false), 
                 new AuthorizedAssociation(AdminDataType.Team, false, false, false),
-                new AuthorizedAssociation(AdminDataType.Story, false, false, false)
+                new AuthorizedAssociation(AdminDataType.Application, false, false, false)
             };
 
         public AuthorizedAssociation[] AuthorizedAssociations

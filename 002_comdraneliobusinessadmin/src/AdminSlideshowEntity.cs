@@ -150,9 +150,9 @@ namespace com.dranelio.business.admin
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = {
                 new AuthorizedAssociation(AdminDataType.Player, false, false, false),
                 new AuthorizedAssociation(AdminDataType.Event, true, false, true),
-                new AuthorizedAssociation(AdminDataType.Sport, true, true, false),
-                new AuthorizedAssociation(AdminDataType.Competition, false, true, false),
-                new AuthorizedAssociation(AdminDataType.Video, false, false, false),
+                new AuthorizedAssociation(AdminDataType.Page, true, true, false),
+                new AuthorizedAssociation(AdminDataType.Pool, false, true, false),
+                new AuthorizedAssociation(AdminDataType.Playlist, false, false, false),
                 new AuthorizedAssociation(AdminDataType.Picture, false, false, false),
                 new AuthorizedAssociation(AdminDataType.Slideshow, false, false, false),
                 new AuthorizedAssociation(AdminDataType.Story, false, true, false),

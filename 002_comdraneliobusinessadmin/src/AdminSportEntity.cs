@@ -259,13 +259,13 @@ namespace com.dranelio.business.admin
         #endregion
 
         /// <summary>
-        /// Only Family associations are authorized for a sport, and several can be held at
+        /// Only ContentGroup associations are authorized for a sport, and several can be held at
         /// once. Static readonly fixes only the array reference; its elements can still be
         /// replaced.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[] 
         { 
-            new AuthorizedAssociation(AdminDataType.Family, false, false, false, AssocationModificationMode.FullControl),
+            new AuthorizedAssociation(AdminDataType.ContentGroup, false, false, false, AssocationModificationMode.MultiValued),
         };
 
         //Used to speed up OnPropertyChanged calls

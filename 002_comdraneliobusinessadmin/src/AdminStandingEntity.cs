@@ -251,7 +251,7 @@ namespace com.dranelio.business.admin
             new AuthorizedAssociation(AdminDataType.Sport),
             new AuthorizedAssociation(AdminDataType.Country),
             new AuthorizedAssociation(AdminDataType.City),
-            new AuthorizedAssociation(AdminDataType.Team),
+            new AuthorizedAssociation(AdminDataType.Competitor),
             new AuthorizedAssociation(AdminDataType.Gender),
             new AuthorizedAssociation(AdminDataType.Competition),
             new AuthorizedAssociation(AdminDataType.Season)

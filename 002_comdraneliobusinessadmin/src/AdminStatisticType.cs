@@ -108,7 +108,7 @@ namespace com.dranelio.business.admin
     public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =
       new[]
         {
-          new AuthorizedAssociation(AdminDataType.Sport, true, true, false)
+          new AuthorizedAssociation(AdminDataType.Participant, true, true, false)
         };
 
     public AuthorizedAssociation[] AuthorizedAssociations

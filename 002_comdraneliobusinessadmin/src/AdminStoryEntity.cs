@@ -72,11 +72,11 @@ namespace com.dranelio.business.admin
                     AdminDataType.Match, 
                     true, true, true ),
                 new AuthorizedAssociation ( 
-                    AdminDataType.LiveCoverageGroup, 
+                    AdminDataType.Live, 
                     false, false, false ), // Story LIVE
                 new AuthorizedAssociation( 
                     AdminDataType.Topic, 
-                    true, true, false, AssocationModificationMode.FullControl ), // Story TOPIC
+                    true, true, false, AssocationModificationMode.FitToAssociationAuthorization ), // Story TOPIC
 	            new AuthorizedAssociation( 
                     AdminDataType.Gender, 
                     false, true, false ), // Story Genre
@@ -84,7 +84,7 @@ namespace com.dranelio.business.admin
                     AdminDataType.Discipline, 
                     false, true, false ), // story Discipline
 	            new AuthorizedAssociation( 
-                    AdminDataType.Classification, 
+                    AdminDataType.Category, 
                     false, false, false ), // Story Category
 	            new AuthorizedAssociation( 
                     AdminDataType.Country, 
@@ -93,17 +93,17 @@ namespace com.dranelio.business.admin
                     AdminDataType.Event, 
                     false, false, false ), // Story Event
 	            new AuthorizedAssociation( 
-                    AdminDataType.Round, 
+                    AdminDataType.Phase, 
                     false, false, false ), // story CompetitionPhase
 	            new AuthorizedAssociation( 
-                    AdminDataType.City, 
+                    AdminDataType.Area, 
                     false, false, false ), // Story Area 
 	            new AuthorizedAssociation( 
                     AdminDataType.Video, 
                     false, true, false ), // VideoObject
                 new AuthorizedAssociation( 
                     AdminDataType.Sport, 
-                    false, true, false, AssocationModificationMode.FullControl ), // Story SPORT EVENT
+                    false, true, false, AssocationModificationMode.FitToTeamEventLocation ), // Story SPORT EVENT
 	            new AuthorizedAssociation( 
                     AdminDataType.Player, 
                     false, false, false ), // Story Person
@@ -114,7 +114,7 @@ namespace com.dranelio.business.admin
                     AdminDataType.Agency, 
                     false, false, false ), // Story Unit 
 	            new AuthorizedAssociation( 
-                    AdminDataType.Group, 
+                    AdminDataType.Race, 
                     false, true, false ), // Story RACE
                 new AuthorizedAssociation( 
                     AdminDataType.Team, 
@@ -123,7 +123,7 @@ namespace com.dranelio.business.admin
                     AdminDataType.Story, 
                     true, true, true ), // Story Story
 	            new AuthorizedAssociation( 
-                    AdminDataType.Label, 
+                    AdminDataType.ArticleType, 
                     false, false, false ), // Story To Article type
 	            new AuthorizedAssociation( 
                     AdminDataType.VodGroup, 

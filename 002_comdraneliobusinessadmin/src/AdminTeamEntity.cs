@@ -323,7 +323,7 @@ namespace com.dranelio.business.admin
             new AuthorizedAssociation(AdminDataType.Country, true, true),
             new AuthorizedAssociation(AdminDataType.Sport, true, true),
             new AuthorizedAssociation(AdminDataType.Competition, false, true),
-            new AuthorizedAssociation(AdminDataType.Gender, false, false),
+            new AuthorizedAssociation(AdminDataType.Language, false, false),
             new AuthorizedAssociation(AdminDataType.Venue, false, true)
         };
         /// <summary>

@@ -596,27 +596,27 @@ namespace com.dranelio.business.admin
         /// <summary>
         /// One array shared by every video entity and handed out as is by AuthorizedAssociations.
         /// Readonly fixes only the reference, so writing into an element changes the rules for all
-        /// instances. Agency and Tag name an AssocationModificationMode explicitly; the
+        /// instances. Embedded and Tag name an AssocationModificationMode explicitly; the
         /// others use the four-argument constructor.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[]
         {
             new AuthorizedAssociation(AdminDataType.Picture, true, true, true),
-            new AuthorizedAssociation(AdminDataType.Agency, true, true, false, AssocationModificationMode.FullControl),
+            new AuthorizedAssociation(AdminDataType.Embedded, true, true, false, AssocationModificationMode.Append),
             new AuthorizedAssociation(AdminDataType.Competition, false, true, false),
             new AuthorizedAssociation(AdminDataType.Event, false, false, false),
             new AuthorizedAssociation(AdminDataType.Team, false, false, false),
             new AuthorizedAssociation(AdminDataType.Player, false, false, false),
             new AuthorizedAssociation(AdminDataType.Sport, false, false, false),
             new AuthorizedAssociation(AdminDataType.Discipline, false, false, false),
-            new AuthorizedAssociation(AdminDataType.VodGroup, false, true, false),
-            new AuthorizedAssociation(AdminDataType.Topic, true, false, false),
-            new AuthorizedAssociation(AdminDataType.Venue, false, true, true),
+            new AuthorizedAssociation(AdminDataType.Dossier, false, true, false),
+            new AuthorizedAssociation(AdminDataType.Scene, true, false, false),
+            new AuthorizedAssociation(AdminDataType.Region, false, true, true),
             new AuthorizedAssociation(AdminDataType.Country, false, true, true),
             new AuthorizedAssociation(AdminDataType.City, true, false, true),
-            new AuthorizedAssociation(AdminDataType.Tag, false, true, false, AssocationModificationMode.FullControl),
+            new AuthorizedAssociation(AdminDataType.Tag, false, true, false, AssocationModificationMode.Replace),
             new AuthorizedAssociation(AdminDataType.Story, false, true, false),
-            new AuthorizedAssociation(AdminDataType.Label, false, true, false)
+            new AuthorizedAssociation(AdminDataType.InformationScene, false, true, false)
         };
         static readonly PropertyChangedEventArgs _keywordsPropertyChangedEventArgs = new PropertyChangedEventArgs("Keywords");
         private ObservableCollection<AdminKeyword> _keywords;

@@ -81,20 +81,20 @@ namespace com.dranelio.business.admin
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =
              new AuthorizedAssociation[] {
                     new AuthorizedAssociation(AdminDataType.VodGroup, true, true, true),
-                    new AuthorizedAssociation(AdminDataType.Classification, false, true, false), 
-                    new AuthorizedAssociation(AdminDataType.User, true, true, false, AssocationModificationMode.CreationOnly), 
+                    new AuthorizedAssociation(AdminDataType.VodGroupType, false, true, false), 
+                    new AuthorizedAssociation(AdminDataType.User, true, true, false, AssocationModificationMode.Owner), 
                     new AuthorizedAssociation(AdminDataType.Country, false, true, false),
                     new AuthorizedAssociation(AdminDataType.Video, false, true, false),
-                    new AuthorizedAssociation(AdminDataType.Match, false, false, false),
-                    new AuthorizedAssociation(AdminDataType.Round, false, false, false),
-                    new AuthorizedAssociation(AdminDataType.Label, false, false, false),
-                    new AuthorizedAssociation(AdminDataType.Story, false, false, false),
+                    new AuthorizedAssociation(AdminDataType.NextEvent, false, false, false),
+                    new AuthorizedAssociation(AdminDataType.EventVersion, false, false, false),
+                    new AuthorizedAssociation(AdminDataType.FormatVersion, false, false, false),
+                    new AuthorizedAssociation(AdminDataType.Publication, false, false, false),
                     new AuthorizedAssociation(AdminDataType.Sport, true, false, false),
-                    new AuthorizedAssociation(AdminDataType.Competition, false, false, false),
-                    new AuthorizedAssociation(AdminDataType.Season, false, false, false),                    
+                    new AuthorizedAssociation(AdminDataType.Route, false, false, false),
+                    new AuthorizedAssociation(AdminDataType.Method, false, false, false),                    
                     new AuthorizedAssociation(AdminDataType.Topic, true, false, true),
                     new AuthorizedAssociation(AdminDataType.Event, true, false, true),
-                    new AuthorizedAssociation(AdminDataType.Picture, false, true, false, AssocationModificationMode.FullControl),
+                    new AuthorizedAssociation(AdminDataType.Picture, false, true, false, AssocationModificationMode.Manual),
                     new AuthorizedAssociation(AdminDataType.Tag, false, true, false)
            };
 

@@ -70,7 +70,12 @@ namespace com.dranelio.business.admin
 
         Serbian = 23,
 
-        Arabic = 24
+        Arabic = 24,
+
+        /// <summary>
+        /// Every language at once (language-neutral content, or an operation on all languages); not a language of its own.
+        /// </summary>
+        All = 27
 
     }
 

@@ -252,7 +252,7 @@ namespace com.dranelio.business.admin
         /// writable, so replacing an entry changes it for every venue.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations = new AuthorizedAssociation[] { new AuthorizedAssociation(AdminDataType.Country, true, true, false),new AuthorizedAssociation(AdminDataType.Picture, false, false, false),
-            new AuthorizedAssociation(AdminDataType.City, false, true, false) };
+            new AuthorizedAssociation(AdminDataType.Page, false, true, false) };
 
         /// <summary>
         /// Shorthand for an untranslated record that passes false for wasTranslated.

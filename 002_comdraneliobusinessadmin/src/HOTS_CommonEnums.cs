@@ -23,7 +23,18 @@ namespace com.dranelio.business.admin
         /// </summary>
         FullControl = 0,
         CreationOnly = 1,
-        ReadOnly = 2
+        ReadOnly = 2,
+        OnlyUnassociate = 3,
+        LinkWhenDifferentValue = 4,
+        UpdateTo = 5,
+        Record = 6,
+        Owner = 7,
+        MultiValued = 8,
+        FitToAssociationAuthorization = 9,
+        FitToTeamEventLocation = 10,
+        Append = 11,
+        Replace = 12,
+        Manual = 13
     }
 
     /// <summary>
@@ -117,7 +128,10 @@ namespace com.dranelio.business.admin
         Event = 4,
         Slideshow = 13,
         RecurringEvent = 15,
-        Competition = 16
+        Competition = 16,
+        MAIN_STORY_MULTIPLE_SPORTS = 17,
+        CMS = 18,
+        Minor = 19
     }
 
     public enum AdminPublicationPartnerCategory
@@ -302,7 +316,8 @@ namespace com.dranelio.business.admin
         FIS = 105,
         IOC = 107,
         Bwin = 109,
-        Winamax = 110
+        Winamax = 110,
+        EuroponLive = 111
     }
 
     #endregion
@@ -368,6 +383,73 @@ namespace com.dranelio.business.admin
         Tag = 89,
         Classification = 90,
         AliasUrl = 1086,
+        Page = 1095,
+        // Association types with no TypeNu id: numbered from 1103, after the last TypeNu id.
+        Calendar = 1103,
+        Activity = 1104,
+        PICTIT = 1105,
+        PICLCL = 1106,
+        PICGRP = 1107,
+        ETWNPIC = 1108,
+        MAPPIC = 1109,
+        eMedia = 1110,
+        eMyDranelio = 1111,
+        eProduct = 1112,
+        eLiveCommentStatus = 1113,
+        AdHoc = 1114,
+        LanguageObject = 1115,
+        LiveEvent = 1116,
+        Results = 1117,
+        NewsBrief = 1118,
+        FilmGallery = 1119,
+        Fluent = 1120,
+        StandardFolder = 1121,
+        PredefinedFolder = 1122,
+        Timestamp = 1123,
+        Editorial = 1124,
+        Nationality = 1125,
+        PlayerBroadcastingTarget = 1126,
+        PlayerAccessControl = 1127,
+        PlayerBroadcastingType = 1128,
+        PlayerEncodingProfile = 1129,
+        HashDevice = 1130,
+        MediaGroup = 1131,
+        POSProgram = 1132,
+        GenericInfo = 1133,
+        MobileWapProgram = 1134,
+        Language = 1135,
+        Practice = 1136,
+        ReportTemplate = 1137,
+        File = 1138,
+        Location = 1139,
+        Promotion = 1140,
+        AdContainerTemplate = 1141,
+        AdContainer = 1142,
+        Organization = 1143,
+        Application = 1144,
+        Pool = 1145,
+        Playlist = 1146,
+        ContentGroup = 1147,
+        Competitor = 1148,
+        Participant = 1149,
+        Live = 1150,
+        Phase = 1151,
+        Category = 1152,
+        Area = 1153,
+        Race = 1154,
+        ArticleType = 1155,
+        Embedded = 1156,
+        Dossier = 1157,
+        Scene = 1158,
+        Region = 1159,
+        InformationScene = 1160,
+        VodGroupType = 1161,
+        NextEvent = 1162,
+        EventVersion = 1163,
+        FormatVersion = 1164,
+        Publication = 1165,
+        Route = 1166,
+        Method = 1167,
     }
     #endregion
 
@@ -389,7 +471,15 @@ namespace com.dranelio.business.admin
         InProgressInternal = 16,
         InProgressBAM = 32,
         FinishedInternal = 64,
-        FinishedBAM = 128
+        FinishedBAM = 128,
+        COMPRESSED_IPHONE = 256,
+        COMPRESSED_FLASH_VIDEO = 512,
+        COMPRESSED_FLASH_AUDIO = 1024,
+        COMPRESSION_NOT_NECESSARY = 2048,
+        TEST_HTTP_ACCESS = 4096,
+        HD1080 = 8192,
+        HD720 = 16384,
+        SD2 = 32768
     }
 
  
@@ -432,6 +522,7 @@ namespace com.dranelio.business.admin
         CompressionError,
         CompressionFinished,
         Emergency,
+        New,
     }
 
     /// <summary>

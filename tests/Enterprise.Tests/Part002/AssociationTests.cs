@@ -62,5 +62,26 @@ namespace Enterprise.Tests.Part002
             Assert.True(AssociationHelper.IsAssociationPossible(AdminDataType.Player, AdminDataType.Team));
             Assert.True(AssociationHelper.IsAssociationPossible(AdminDataType.All, AdminDataType.Menu));
         }
+
+        // Links that the factories and processes save: event rounds, teams and players (event factory),
+        // picture sport and agency, VOD group sport, topic and picture (instant-replay process),
+        // player nationality (player factory), a video's stories (video factory).
+        [Theory]
+        [InlineData(AdminDataType.Event, AdminDataType.Round, typeof(EventRoundAssociationInfo))]
+        [InlineData(AdminDataType.Event, AdminDataType.Team, typeof(EventTeamAssociationInfo))]
+        [InlineData(AdminDataType.Event, AdminDataType.Player, typeof(EventPlayerAssociationInfo))]
+        [InlineData(AdminDataType.Picture, AdminDataType.Sport, typeof(BaseAdminAssociationInfo))]
+        [InlineData(AdminDataType.Picture, AdminDataType.Agency, typeof(BaseAdminAssociationInfo))]
+        [InlineData(AdminDataType.VodGroup, AdminDataType.Sport, typeof(BaseAdminAssociationInfo))]
+        [InlineData(AdminDataType.VodGroup, AdminDataType.Topic, typeof(BaseAdminAssociationInfo))]
+        [InlineData(AdminDataType.VodGroup, AdminDataType.Picture, typeof(BaseAdminAssociationInfo))]
+        [InlineData(AdminDataType.Player, AdminDataType.Nationality, typeof(BaseAdminAssociationInfo))]
+        [InlineData(AdminDataType.Video, AdminDataType.Story, typeof(BaseAdminAssociationInfo))]
+        public void TheLinksThatJobsSaveAreAuthorized(AdminDataType entity, AdminDataType linked, System.Type infoType)
+        {
+            var rule = AssociationHelper.GetSpecificAuthorizedAssociation(entity, linked);
+            Assert.NotNull(rule);
+            Assert.Equal(infoType, rule.AssociationInfoType);
+        }
     }
 }

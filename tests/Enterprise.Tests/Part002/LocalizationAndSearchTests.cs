@@ -12,7 +12,7 @@ namespace Enterprise.Tests.Part002
         public void ALabelHasOneNamePerLanguageAndALanguageWithoutTextGivesNullUntilRestored()
         {
             var label = new AdminLabelEntity(AdminLanguage.French, EntityEditingTests.Stamp(), AdminDataProvider.Dranelio);
-            var languages = Enum.GetValues(typeof(AdminLanguage)).Cast<AdminLanguage>().Where(l => l != AdminLanguage.NotSet);
+            var languages = Enum.GetValues(typeof(AdminLanguage)).Cast<AdminLanguage>().Where(l => l != AdminLanguage.NotSet && l != AdminLanguage.All);
             Assert.Equal(languages, label.TranslatedNetsportLabels.Select(t => t.AdmLanguage));
 
             label.TranslatedNetsportLabels.Single(t => t.AdmLanguage == AdminLanguage.French).LabelTranslation = "Ligue des champions";
