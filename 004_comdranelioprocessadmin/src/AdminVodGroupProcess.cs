@@ -118,7 +118,7 @@ namespace com.dranelio.process.admin
                 {
                     // Encoding is requested only for videos whose original status is Inserted, so
                     // existing videos are not re-encoded.
-                    if (vid.OriginalStatus != null && vid.OriginalStatus == VideoStatus.Inserted)
+                    if (vid.OriginalStatus != null && vid.OriginalStatus == VideoStatus.New)
                     {
                         if (internationalAvidVideosToCreate.Contains(vid.Language))
                         {
