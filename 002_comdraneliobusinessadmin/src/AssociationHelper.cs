@@ -113,7 +113,7 @@ namespace com.dranelio.business.admin
         /// <param name="associations">The list of associations</param>
         /// <param name="typesToFilter">The datatypes of the association to filter</param>
         /// <returns>The association that does not belong to the list defined</returns>
-        public static IEnumerable<IBaseAdminAssociationInfo> FilterAssociations(IEnumerable<IBaseAdminAssociationInfo> associations, ICollection<AdminDataType> typesToFilter)
+        public static IEnumerable<IBaseAdminAssociationInfo> FilterAssociations(this IEnumerable<IBaseAdminAssociationInfo> associations, ICollection<AdminDataType> typesToFilter)
         {
             if (associations != null)
             {
@@ -148,7 +148,7 @@ namespace com.dranelio.business.admin
         /// <param name="associations">The list of associations</param>
         /// <param name="typesToKeep">The type of associations to extract</param>
         /// <returns>The association that belong to the list defined</returns>
-        public static IEnumerable<IBaseAdminAssociationInfo> ExtractAssociations(IEnumerable<IBaseAdminAssociationInfo> associations, ICollection<AdminDataType> typesToKeep)
+        public static IEnumerable<IBaseAdminAssociationInfo> ExtractAssociations(this IEnumerable<IBaseAdminAssociationInfo> associations, ICollection<AdminDataType> typesToKeep)
         {
             if (associations != null)
             {

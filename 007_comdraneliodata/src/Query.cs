@@ -64,6 +64,27 @@ namespace com.dranelio.data
         }
 
         /// <summary>
+        /// The parameters as "name=value" pairs, for logs.
+        /// </summary>
+        public string LogAsAdminDump
+        {
+            get { return string.Join(", ", _queryParameters.ConvertAll(p => p.ParameterName + "=" + (p.Value ?? "null"))); }
+        }
+
+        /// <summary>
+        /// The parameters as the argument list of an EXEC statement, for logs.
+        /// </summary>
+        public string LogAsSQLDump
+        {
+            get
+            {
+                return string.Join(", ", _queryParameters.ConvertAll(p => p.ParameterName + " = " +
+                    (p.Value == null || p.Value == DBNull.Value ? "NULL" : "'" + p.Value.ToString().Replace("'", "''") + "'") +
+                    (p.Direction == ParameterDirection.Input ? string.Empty : " OUTPUT")));
+            }
+        }
+
+        /// <summary>
         /// Null after a MySQL execution, because outputs are never collected for MySQL.
         /// </summary>
         public IDictionary<string, IDataParameter> OutputParams

@@ -33,7 +33,7 @@ namespace com.dranelio.toolkit
         /// <summary>
         /// Cuts the text to at most maxLength characters, at the end of a whole word when there is one.
         /// </summary>
-        public static string TrimCompleteWordsToLength(string text, int maxLength)
+        public static string TrimCompleteWordsToLength(this string text, int maxLength)
         {
             if (text == null || text.Length <= maxLength)
             {

@@ -7,7 +7,7 @@ namespace com.dranelio.toolkit
         /// <summary>
         /// Value of the element's attribute, or null when the element or the attribute is missing.
         /// </summary>
-        public static string GetAttributeValue(XElement element, string attributeName)
+        public static string GetAttributeValue(this XElement element, string attributeName)
         {
             if (element == null)
             {
