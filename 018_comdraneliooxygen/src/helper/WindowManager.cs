@@ -13,7 +13,6 @@ using com.dranelio.business.admin;
 using com.dranelio.logging;
 using com.dranelio.oxygen.admin;
 using com.dranelio.oxygen.tools;
-using com.dranelio.oxygen.tools.comparer;
 using com.dranelio.oxygen.tools.helper;
 using com.dranelio.oxygen.viewmodel;
 using com.dranelio.oxygen.viewmodel.publication;

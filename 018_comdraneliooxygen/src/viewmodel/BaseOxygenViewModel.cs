@@ -399,7 +399,7 @@ namespace com.dranelio.oxygen.viewmodel
         /// <param name="propertyName">
         /// The name of the property that changed.
         /// </param>
-        protected override void RaisePropertyChanged(string propertyName)
+        public override void RaisePropertyChanged(string propertyName)
         {
             // Every ordinary property change, from any derived class, marks the view model dirty;
             // setters that must not dirty it have to call the two-argument overload.

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using com.dranelio.oxygen.admin;
-using com.dranelio.oxygen.model;
-using com.dranelio.oxygen.tools.utils.extension;
 
 namespace com.dranelio.oxygen.viewmodel
 {

@@ -5,22 +5,17 @@ using System.Windows;
 using System.Windows.Threading;
 using com.dranelio.asynchronous.wcf;
 using com.dranelio.business.admin;
-using com.dranelio.business.admin.enums;
-using com.dranelio.guiservices.enums;
 using com.dranelio.logging;
 using com.dranelio.oxygen.admin;
-using com.dranelio.oxygen.businessRules;
 using com.dranelio.oxygen.helper;
-using com.dranelio.oxygen.service.oxygenDatasets;
 using com.dranelio.oxygen.tools.helper;
 using com.dranelio.oxygen.view;
 using com.dranelio.toolkit.wpf.exception;
 using com.dranelio.wcf.oxygen.admin;
 using com.dranelio.wcf.oxygen.admin.clients;
-using com.dranelio.oxygen.tools.Dispatcher;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using OxygenHelper = com.dranelio.oxygen.tools.helper.OxygenHelper;
+using Visibility = System.Windows.Visibility;
 
 namespace com.dranelio.oxygen.viewmodel
 {

@@ -4,12 +4,9 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using com.dranelio.oxygen.helper;
 using com.dranelio.oxygen.admin;
-using com.dranelio.oxygen.common.helper;
 using GalaSoft.MvvmLight.Command;
 using System.Windows.Controls;
 using com.dranelio.oxygen.windows;
-using com.dranelio.oxygen.columns;
-using com.dranelio.oxygen.columns.control;
 using com.dranelio.oxygen.common;
 
 namespace com.dranelio.oxygen.viewmodel

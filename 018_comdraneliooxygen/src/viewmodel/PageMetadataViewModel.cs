@@ -29,7 +29,6 @@ namespace com.dranelio.oxygen.viewmodel
 	using com.dranelio.oxygen.windows;
 	using com.dranelio.oxygen.view.tools;
 	using com.dranelio.logging;
-	using factory;
 
 	/// <summary>
 	/// see <see cref="OxygenAdminPageMetadata"/>

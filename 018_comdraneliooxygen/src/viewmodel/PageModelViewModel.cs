@@ -14,7 +14,6 @@ using com.dranelio.wcf.oxygen.admin.clients;
 using System.ServiceModel;
 using com.dranelio.asynchronous.wcf;
 using com.dranelio.toolkit.wpf.exception;
-using com.dranelio.wcf.oxygen.admin.messages;
 using com.dranelio.oxygen.windows;
 using com.dranelio.oxygen.tools.helper;
 using com.dranelio.oxygen.view.tools;

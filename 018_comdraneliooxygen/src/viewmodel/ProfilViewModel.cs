@@ -1,10 +1,10 @@
-using Dranelio.Asynchronous.Wcf;
-using Dranelio.Business.Admin;
-using Dranelio.Logging;
-using Dranelio.Oxygen.Admin;
-using Dranelio.Toolkit.Wpf.Exception;
-using Dranelio.Wcf.Oxygen.Admin;
-using Dranelio.Wcf.Oxygen.Admin.Clients;
+using com.dranelio.asynchronous.wcf;
+using com.dranelio.business.admin;
+using com.dranelio.logging;
+using com.dranelio.oxygen.admin;
+using com.dranelio.toolkit.wpf.exception;
+using com.dranelio.wcf.oxygen.admin;
+using com.dranelio.wcf.oxygen.admin.clients;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
@@ -15,8 +15,8 @@ using System.Linq;
 using System.ServiceModel;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Dranelio.Oxygen.Tools.Helper;
-using Dranelio.Oxygen.Helper;
+using com.dranelio.oxygen.tools.helper;
+using com.dranelio.oxygen.helper;
 
 namespace com.dranelio.oxygen.viewmodel
 {

@@ -6,7 +6,6 @@ using com.dranelio.logging;
 using com.dranelio.oxygen.admin;
 using com.dranelio.oxygen.helper;
 using com.dranelio.oxygen.tools.helper;
-using com.dranelio.toolkit.asynchronous;
 using com.dranelio.toolkit.wpf.exception;
 using com.dranelio.wcf.oxygen.admin.clients;
 using System.Collections.ObjectModel;

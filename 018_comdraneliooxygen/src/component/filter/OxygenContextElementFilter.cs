@@ -1,6 +1,7 @@
 using System;
 using com.dranelio.oxygen.admin;
 using com.dranelio.enums;
+using com.dranelio.toolkit.wpf.controls.generic;
 
 
 namespace com.dranelio.oxygen.component.filter

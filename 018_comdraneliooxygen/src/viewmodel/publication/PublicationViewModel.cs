@@ -522,6 +522,14 @@ namespace com.dranelio.oxygen.viewmodel.publication
             }
         }
 
+        /// <summary>
+        /// The publication screen loads the entities of a domain through LoadEntities; it holds no
+        /// single entity to get by id.
+        /// </summary>
+        public override void GetEntity(int id)
+        {
+        }
+
         public void LoadEntities(int idDomain)
         {
             Log.Info("PublicationViewModel - Begin LoadEntities");

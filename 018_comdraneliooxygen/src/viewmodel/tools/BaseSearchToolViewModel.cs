@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ServiceModel;
 using System.Windows.Threading;
 using com.dranelio.oxygen.admin;
-using com.dranelio.oxygen.enums;
 using com.dranelio.oxygen.helper;
 using com.dranelio.oxygen.tools.helper;
 using com.dranelio.oxygen.view.tools;

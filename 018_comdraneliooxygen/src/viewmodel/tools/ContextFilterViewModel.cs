@@ -15,7 +15,6 @@ using com.dranelio.toolkit.wpf.exception;
 using com.dranelio.oxygen.admin;
 using com.dranelio.oxygen.helper;
 using com.dranelio.oxygen.tools.helper;
-using com.dranelio.oxygen.toolkit;
 using com.dranelio.wcf.oxygen.admin;
 using com.dranelio.asynchronous.wcf;
 using com.dranelio.wcf.oxygen.admin.clients;

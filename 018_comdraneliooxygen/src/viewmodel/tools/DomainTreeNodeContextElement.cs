@@ -8,6 +8,7 @@ using com.dranelio.asynchronous;
 using com.dranelio.oxygen.tools.helper;
 using com.dranelio.url.v6;
 using com.dranelio.business.admin;
+using Visibility = System.Windows.Visibility;
 
 namespace com.dranelio.oxygen.viewmodel.tools
 {

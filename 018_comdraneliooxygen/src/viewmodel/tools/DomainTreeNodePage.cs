@@ -1,9 +1,7 @@
 using System;
 using com.dranelio.oxygen.admin;
-using com.dranelio.toolkit.wpf.commands;
 using System.Windows;
 using com.dranelio.oxygen.message;
-using com.dranelio.oxygen.viewmodel.viewhandler;
 using GalaSoft.MvvmLight.Messaging;
 using com.dranelio.oxygen.view.tools;
 using com.dranelio.oxygen.helper;

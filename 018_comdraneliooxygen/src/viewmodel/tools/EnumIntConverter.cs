@@ -1,4 +1,3 @@
-using com.dranelio.oxygen.viewmodel.container.tab;
 using System;
 using System.Windows.Data;
 

@@ -5,8 +5,6 @@ using com.dranelio.oxygen.admin;
 using com.dranelio.oxygen.common;
 using com.dranelio.oxygen.tools;
 using com.dranelio.oxygen.tools.helper;
-using com.dranelio.oxygen.viewmodel.common;
-using com.dranelio.oxygen.viewmodel.container.tab;
 using com.dranelio.toolkit.wpf.exception;
 using com.dranelio.url.v6;
 using com.dranelio.wcf.oxygen.admin;

@@ -8,11 +8,8 @@ using System.Windows.Input;
 using com.dranelio.asynchronous.wcf;
 using GalaSoft.MvvmLight.Command;
 using com.dranelio.toolkit.wpf.exception;
-using com.dranelio.oxygen.viewmodel.filter.tools;
 using com.dranelio.oxygen.view.tools;
-using com.dranelio.oxygen.tools.command;
 using com.dranelio.oxygen.tools;
-using com.dranelio.oxygen.tools.extension;
 
 namespace com.dranelio.oxygen.viewmodel.tools
 {

@@ -1,6 +1,5 @@
 using System.ServiceModel;
 using com.dranelio.oxygen.admin;
-using com.dranelio.oxygen.enums;
 using com.dranelio.oxygen.helper;
 using com.dranelio.oxygen.tools.helper;
 using com.dranelio.oxygen.view.tools;

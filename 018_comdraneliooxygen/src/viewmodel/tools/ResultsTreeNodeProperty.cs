@@ -2,7 +2,7 @@ using System.Windows;
 using com.dranelio.business.admin;
 using GalaSoft.MvvmLight;
 using com.dranelio.oxygen.admin;
-using factory = com.dranelio.business.admin.OxygenAdminServiceFactory;
+using Visibility = System.Windows.Visibility;
 
 namespace com.dranelio.oxygen.viewmodel.tools
 {

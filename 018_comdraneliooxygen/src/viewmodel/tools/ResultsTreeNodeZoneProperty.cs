@@ -1,6 +1,7 @@
 using System.Windows;
 using com.dranelio.business.admin;
 using GalaSoft.MvvmLight;
+using Visibility = System.Windows.Visibility;
 namespace com.dranelio.oxygen.viewmodel.tools
 {
     /// <summary>

@@ -9,7 +9,6 @@ using com.dranelio.asynchronous.wcf;
 using com.dranelio.oxygen.admin;
 using com.dranelio.oxygen.tools.helper;
 using com.dranelio.wcf.oxygen.admin.clients;
-using com.dranelio.oxygen.view.oxygen;
 using com.dranelio.oxygen.view.tools;
 using com.dranelio.enums;
 

@@ -5,7 +5,6 @@ using com.dranelio.oxygen.tools.helper;
 using com.dranelio.oxygen.view.tools;
 using com.dranelio.toolkit.wpf;
 using com.dranelio.toolkit.wpf.exception;
-using com.dranelio.toolkit.wpf.helpers;
 using com.dranelio.wcf.oxygen.admin;
 using com.dranelio.wcf.oxygen.admin.clients;
 using GalaSoft.MvvmLight.Command;
@@ -87,6 +86,14 @@ namespace com.dranelio.oxygen.viewmodel.tools
             getEntitiesParameters.DomainType = SelectedDomainType;
 
             wcfClient.BeginGetEntities(getEntitiesParameters, _currentSearchTask, OnAdminServiceClientEndGetEntities, wcfClient);
+        }
+
+        /// <summary>
+        /// The URL search overrides Search and asks GetEntities, not FindOxygenEntities.
+        /// </summary>
+        protected override FindOxygenEntitiesParameters CreateParameters()
+        {
+            throw new NotSupportedException();
         }
 
         private void OnAdminServiceClientEndGetEntities(IAsyncResult asyncResult)

@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using com.dranelio.oxygen.admin;
+using com.dranelio.oxygen.viewmodel.tools;
+using com.dranelio.wcf.oxygen.admin;
+
+namespace com.dranelio.oxygen.message
+{
+    /// <summary>
+    /// A sub view of the page metadata opened under IdTask changed something: it becomes dirty.
+    /// </summary>
+    public class SetDirtyPageMetadataEvent
+    {
+        public SetDirtyPageMetadataEvent(Guid idTask)
+        {
+            IdTask = idTask;
+        }
+
+        public Guid IdTask { get; private set; }
+    }
+}
