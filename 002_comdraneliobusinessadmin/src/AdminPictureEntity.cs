@@ -13,7 +13,7 @@ namespace com.dranelio.business.admin
     /// if the payload carries them; otherwise they stay null.
     /// </summary>
     [DataContract]
-    public class AdminPictureEntity : AdminPictureSearchable
+    public class AdminPictureEntity : AdminPictureSearchable, IAdminEntity
     {
         #region property changed
 
@@ -54,21 +54,21 @@ namespace com.dranelio.business.admin
 
         /// <summary>
         /// Associations a picture may take part in, returned to every instance through
-        /// AuthorizedAssociations. PICFOR is the only type with all three flags set and PICKEY the
+        /// AuthorizedAssociations. Agency is the only type with all three flags set and Topic the
         /// only one with two; the other seven have none.
         /// </summary>
         public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =
             new[]
                 {
-                    new AuthorizedAssociation(AdminDataType.PICFOR, true, true, true), 
-                    new AuthorizedAssociation(AdminDataType.PICKEY, true, true, false), 
-                    new AuthorizedAssociation(AdminDataType.PICTIT, false, false, false), 
-                    new AuthorizedAssociation(AdminDataType.PICATH, false, false, false), 
-                    new AuthorizedAssociation(AdminDataType.PICLCL, false, false, false), 
-                    new AuthorizedAssociation(AdminDataType.PICGRP, false, false, false),
-                    new AuthorizedAssociation(AdminDataType.PICSPO, false, false, false), 
-                    new AuthorizedAssociation(AdminDataType.ETWNPIC, false, false, false), 
-                    new AuthorizedAssociation(AdminDataType.MAPPIC, false, false, false)
+                    new AuthorizedAssociation(AdminDataType.Agency, true, true, true), 
+                    new AuthorizedAssociation(AdminDataType.Topic, true, true, false), 
+                    new AuthorizedAssociation(AdminDataType.Competition, false, false, false), 
+                    new AuthorizedAssociation(AdminDataType.Player, false, false, false), 
+                    new AuthorizedAssociation(AdminDataType.Venue, false, false, false), 
+                    new AuthorizedAssociation(AdminDataType.Team, false, false, false),
+                    new AuthorizedAssociation(AdminDataType.Sport, false, false, false), 
+                    new AuthorizedAssociation(AdminDataType.Event, false, false, false), 
+                    new AuthorizedAssociation(AdminDataType.Country, false, false, false)
                 };
 
         #endregion

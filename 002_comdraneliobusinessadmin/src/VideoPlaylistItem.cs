@@ -8,8 +8,6 @@ namespace com.dranelio.business.admin {
     using com.dranelio.toolkit;
     using com.dranelio.url.v6;
     using com.dranelio.enums;
-    using com.dranelio.toolkit.extension;
-    using com.dranelio.business.admin.ws;
     using com.dranelio.logging;
 
     /// <summary>
@@ -24,7 +22,7 @@ namespace com.dranelio.business.admin {
         /// PropertyChangedEventArgs related to Uri <see cref="PropertyChangedEventArgs"/>.
         /// </summary>
         private static readonly PropertyChangedEventArgs _urlPropertyChangedEventArgs =
-            new PropertyChangedEventArgs("Url");
+            new PropertyChangedEventArgs("Uri");
 
         /// <summary>
         /// Private member corresponding to Uri <see cref="Uri"/>.
