@@ -66,8 +66,8 @@ namespace com.dranelio.oxygen.helper
 
 					// Create_Or_None survives only when it is the sole flag; alongside other bits
 					// it is cleared.
-					if (action != ProfileAction.Create_Or_None)
-						action &= ~ProfileAction.Create_Or_None;
+					if (action != ProfileAction.ReadOnly)
+						action &= ~ProfileAction.ReadOnly;
 				}
 			}
 
@@ -91,7 +91,7 @@ namespace com.dranelio.oxygen.helper
 		{
 			ProfileAction action = GetRightByFeature(feature);
 			// True with all of Create, Update and Delete, or with every bit of Exec_And_None.
-			return (((action & ProfileAction.Create) == ProfileAction.Create) && ((action & ProfileAction.Update) == ProfileAction.Update) && ((action & ProfileAction.Delete) == ProfileAction.Delete)) || (((action & ProfileAction.Exec_And_None) == ProfileAction.Exec_And_None));
+			return (((action & ProfileAction.Create) == ProfileAction.Create) && ((action & ProfileAction.Update) == ProfileAction.Update) && ((action & ProfileAction.Delete) == ProfileAction.Delete)) || (((action & ProfileAction.Execute) == ProfileAction.Execute));
 		}
 
 		public bool CanCreateFeature(OxygenAdminFeature feature)

@@ -13,6 +13,7 @@ using com.dranelio.business.admin;
 using com.dranelio.logging;
 using com.dranelio.oxygen.admin;
 using com.dranelio.oxygen.tools;
+using com.dranelio.oxygen.tools.comparer;
 using com.dranelio.oxygen.tools.helper;
 using com.dranelio.oxygen.viewmodel;
 using com.dranelio.oxygen.viewmodel.publication;
@@ -27,6 +28,7 @@ using Infragistics.Windows.DockManager.Events;
 using com.dranelio.toolkit.wpf.helper;
 using com.dranelio.toolkit.wpf.exception;
 using System.ServiceModel;
+using Visibility = System.Windows.Visibility;
 
 #endregion
 
@@ -715,10 +717,10 @@ namespace com.dranelio.oxygen.helper
                 case OxygenDataType.User:
                     entityWindow = new UserView();
                     break;
-                case OxygenDataType.Page_Model:
+                case OxygenDataType.PageModel:
                     entityWindow = new PageModelView();
                     break;
-                case OxygenDataType.Page_Metadata:
+                case OxygenDataType.PageMetadata:
                     entityWindow = new PageMetadataView();
                     break;
                 case OxygenDataType.Fragment:

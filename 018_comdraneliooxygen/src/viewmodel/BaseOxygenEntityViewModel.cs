@@ -19,7 +19,7 @@ namespace com.dranelio.oxygen.viewmodel
         #region Public
 
         public BaseOxygenEntityViewModel()
-            : this(OxygenDataType.Unknown)
+            : this(OxygenDataType.NotSet)
         {
 
         }

@@ -732,7 +732,7 @@ namespace com.dranelio.oxygen.viewmodel
                     string InCompletMessage = (string.IsNullOrEmpty(Name) ? "- Le nom de domaine est vide\n" : "")
                                         + ((OxygenEntity.DomainPreprod == null || OxygenEntity.DomainProd == null) ? "- Le domaine Urlv6 est vide \n" : "")
                                         + ((OxygenEntity.Category == null || OxygenEntity.Category.Id == -1) ? "- La catégorie n'a pas été définie\n" : "")
-                                        + ((OxygenEntity.Type == DomainType.None) ? "- Le type n'a pas été défini\n" : "")
+                                        + ((OxygenEntity.Type == DomainType.NotSet) ? "- Le type n'a pas été défini\n" : "")
                                         + ((OxygenEntity.DefaultTemplates[MimeType.Html] == null) ? "- le template HTML est vide\n" : "")
                                         + ((OxygenEntity.DefaultTemplates[MimeType.Xml] == null) ? "- le template XML est vide\n" : "")
                                         + ((OxygenEntity.DefaultTemplates[MimeType.Rss] == null) ? "- le template RSS est vide\n" : "")

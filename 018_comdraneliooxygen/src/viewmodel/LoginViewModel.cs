@@ -688,9 +688,9 @@ namespace com.dranelio.oxygen.viewmodel
 
                 webServiceClient = OxygenClientHelper<OxygenUserServiceClient>.GetClient();
 
-                // The plain Password property is passed in the parameter named passwordSha. The
+                // The plain Password property is passed as the password. The
                 // running application version is sent along with it.
-                webServiceClient.BeginLogin(new LoginParameters(userName: this.UserName, passwordSha: this.Password, version: ((OxygenApplication)System.Windows.Application.Current).AppVersion.ToString()), _currentUserValidationTask, OnAdminUserServiceClientEndLogin, webServiceClient);
+                webServiceClient.BeginLogin(new LoginParameters(login: this.UserName, password: this.Password, version: ((OxygenApplication)System.Windows.Application.Current).AppVersion.ToString()), _currentUserValidationTask, OnAdminUserServiceClientEndLogin, webServiceClient);
             }
             catch (System.ServiceModel.Security.MessageSecurityException exp)
             {
@@ -779,7 +779,7 @@ namespace com.dranelio.oxygen.viewmodel
                     {
                         
                         webServiceClient = OxygenClientHelper<OxygenUserServiceClient>.GetClient();
-                        webServiceClient.BeginRecoverUserPassword(new RecoverUserPasswordParameters(userLogin: UserLoginRevover, userEmail: EmailRevover), _currentUserTask, OnEndRecoverUserPassword, webServiceClient);
+                        webServiceClient.BeginRecoverUserPassword(new RecoverUserPasswordParameters(login: UserLoginRevover, mail: EmailRevover), _currentUserTask, OnEndRecoverUserPassword, webServiceClient);
                     }
                     catch (System.ServiceModel.Security.MessageSecurityException )
                     {

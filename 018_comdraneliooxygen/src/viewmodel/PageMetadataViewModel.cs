@@ -708,7 +708,7 @@ namespace com.dranelio.oxygen.viewmodel
 
 		protected override void NewEntity()
 		{
-			WindowManager.OpenNewEntityWindow(OxygenDataType.OxygenAdminPageMetadata, -1);
+			WindowManager.OpenNewEntityWindow(OxygenDataType.PageMetadata, -1);
 		}
 
 		#endregion

@@ -847,7 +847,7 @@ namespace com.dranelio.oxygen.viewmodel
         protected override void NewEntity()
         {
             // Définir le type de la page à l'aide du OxygenDataType Enum
-            WindowManager.OpenNewEntityWindow(OxygenDataType.OxygenAdminPage, -1);
+            WindowManager.OpenNewEntityWindow(OxygenDataType.Page, -1);
         }
 
         #endregion
@@ -1206,7 +1206,7 @@ namespace com.dranelio.oxygen.viewmodel
                 bool askedToSave = true;
 
                 // A page without a type cannot be saved. No other rule is checked in that case.
-                if (OxygenEntity.Type == MimeType.Undefined)
+                if (OxygenEntity.Type == MimeType.NotSet)
                 {
                     MsgBoxService.ShowWarning("Type of page not available.");
                     return false;
@@ -1501,7 +1501,7 @@ namespace com.dranelio.oxygen.viewmodel
 
                     OxygenTemplateServiceClient client = OxygenClientHelper<OxygenTemplateServiceClient>.GetClient();
                     _currentTaskId = Guid.NewGuid();
-                    GetTemplateParameters parameters = new GetTemplateParameters(OxygenDataType.OxygenAdminTemplate, idPageToCopy, OxygenApplication.Current.AppClient.CurrentUserDate);
+                    GetTemplateParameters parameters = new GetTemplateParameters(OxygenDataType.Template, idPageToCopy, OxygenApplication.Current.AppClient.CurrentUserDate);
                     // The template is read from the source page because the copy has no Id yet.
                     // WindowManager.AfterPaste runs only when this call returns.
                     client.BeginGetTemplateByPage(parameters, _currentTaskId, OnOxygenEndGetTemplateByPage, client);

@@ -396,13 +396,13 @@ namespace com.dranelio.oxygen.viewmodel
         {
             RightManager rightManager = OxygenApplication.Current.AppClient.AppRightsManager;
 
-            OxygenAdminFeature entityFeature = rightManager.GetFeatureByAdminDataType(OxygenDataType.AccessGroup);
+            OxygenAdminFeature entityFeature = rightManager.GetFeatureByAdminDataType(OxygenDataType.Profile);
 
             if (!rightManager.CanCreateFeature(entityFeature) && !rightManager.CanUpdateFeature(entityFeature))
             {
                 String title = "Not enough right";
 
-                String message = String.Format("You don't have enough right to modify entity of type '{0}'.", OxygenDataType.AccessGroup);
+                String message = String.Format("You don't have enough right to modify entity of type '{0}'.", OxygenDataType.Profile);
 
                 MsgBoxService.ShowWarning(title, message);
 

@@ -477,7 +477,7 @@ namespace com.dranelio.oxygen.viewmodel
 				{
 					foreach (var sharedprop in _sharedZoneProperties)
 					{
-						if (sharedprop.DisplayOption == PropertyDisplayOption.Default)
+						if (sharedprop.DisplayOption == PropertyDisplayOption.None)
 						{
 							ZoneProperties.Add(sharedprop);
 						}
@@ -490,7 +490,7 @@ namespace com.dranelio.oxygen.viewmodel
 				// Default display option are shown.
 				foreach (var shared in ExternalZone.Properties)
 				{
-					if (shared.IsShared && shared.DisplayOption == PropertyDisplayOption.Default)
+					if (shared.IsShared && shared.DisplayOption == PropertyDisplayOption.None)
 					{
 						ZoneProperties.Add(shared);
 					}
@@ -498,7 +498,7 @@ namespace com.dranelio.oxygen.viewmodel
 
 				foreach (var normal in ExternalZone.Properties)
 				{
-					if (!normal.IsShared && normal.DisplayOption == PropertyDisplayOption.Default)
+					if (!normal.IsShared && normal.DisplayOption == PropertyDisplayOption.None)
 					{
 						ZoneProperties.Add(normal);
 					}

@@ -259,7 +259,7 @@ namespace com.dranelio.oxygen.viewmodel
                     {
                         // The page type is checked only after the other checks pass, so the user
                         // sees at most one kind of warning per save attempt.
-                        if (OxygenEntity.PageType != MimeType.Undefined)
+                        if (OxygenEntity.PageType != MimeType.NotSet)
 
                         {
                             return true;

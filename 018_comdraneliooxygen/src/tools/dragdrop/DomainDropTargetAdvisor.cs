@@ -75,7 +75,7 @@ namespace com.dranelio.oxygen.tools.dragdrop
             {
                 OxygenAdminDomain dom = obj as OxygenAdminDomain;
                 if (dom != null)
-                    return new DomainItemViewModel(dom, expandChildren: false, allowDrop: true);
+                    return new DomainItemViewModel(dom, isLegacy: false, canRemove: true);
             }
 
             return obj;

@@ -122,7 +122,7 @@ namespace com.dranelio.oxygen.viewmodel.publication
         #region Constructor
 
         public PublicationViewModel()
-            : base(OxygenDataType.Publication)
+            : base(OxygenDataType.Publish)
         {
             try
             {

@@ -409,12 +409,12 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 }
             }
 
-            if (entity.DataType == OxygenDataType.BasicPage)
+            if (entity.DataType == OxygenDataType.Page)
             {
                 result = new DomainTreeNodePage(Domain, entity, filterSettings);
             }
 
-            if (entity.DataType == OxygenDataType.HeadWord)
+            if (entity.DataType == OxygenDataType.PageMetadata)
             {
                 result = new DomainTreeNodePageMetadata(Domain, entity, filterSettings);
             }
@@ -446,12 +446,12 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 }
             }
 
-            if (entity.DataType == OxygenDataType.BasicPage)
+            if (entity.DataType == OxygenDataType.Page)
             {
                 result = new ResultsTreeNodePage(Domain, entity, filterSettings);
             }
 
-            if (entity.DataType == OxygenDataType.HeadWord)
+            if (entity.DataType == OxygenDataType.PageMetadata)
             {
                 result = new ResultTreeNodePageMetadata(Domain, entity, filterSettings);
             }
@@ -731,7 +731,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
                     {
                         _currentTaskId = Guid.NewGuid();
                         var client = OxygenClientHelper<OxygenPublicationRestoreServiceClient>.GetClient();
-                        var parameters = new RestoreEntitiesParameters(entities, OxygenApplication.Current.AppClient.CurrentUserDate, RestoreType.Backup);
+                        var parameters = new RestoreEntitiesParameters(entities, OxygenApplication.Current.AppClient.CurrentUserDate, RestoreType.BackupProd);
                         client.BeginRestoreEntities(parameters, _currentTaskId, this.OnRestoreBackupInitialized, client);
 
                         WindowManager.ShowPublicationAdorner();
@@ -814,7 +814,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
                     {
                         _currentTaskId = Guid.NewGuid();
                         var client = OxygenClientHelper<OxygenPublicationRestoreServiceClient>.GetClient();
-                        var parameters = new RestoreEntitiesParameters(entities, OxygenApplication.Current.AppClient.CurrentUserDate, RestoreType.Production);
+                        var parameters = new RestoreEntitiesParameters(entities, OxygenApplication.Current.AppClient.CurrentUserDate, RestoreType.Prod);
                         client.BeginRestoreEntities(parameters, _currentTaskId, this.OnRestoreProdInitialized, client);
 
                         WindowManager.ShowPublicationAdorner();

@@ -91,13 +91,13 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 newPage.Context = new Context(Context);
             newPage.Domains.Add(Domain);
 
-            var VM = (PageViewModel)WindowManager.OpenNewEntityWindow(OxygenDataType.PAGE);
+            var VM = (PageViewModel)WindowManager.OpenNewEntityWindow(OxygenDataType.Page);
             VM.OxygenEntity = newPage;
         }
 
         private void AddProperty()
         {
-            var VM = (PropertyViewModel)WindowManager.OpenNewEntityWindow(OxygenDataType.PROPERTY);
+            var VM = (PropertyViewModel)WindowManager.OpenNewEntityWindow(OxygenDataType.Property);
 
             // Each context reference is cast to IOxygenAdminContextElement. A reference of another
             // type throws here.

@@ -123,11 +123,11 @@ namespace com.dranelio.oxygen.viewmodel.tools
                     }
                 }
 
-                // The placeholder uses TypeNu.NONE and Id 1, so the rename and delete handlers,
+                // The placeholder uses TypeNu.None and Id 1, so the rename and delete handlers,
                 // which match on DOMAIN, PAGE or PROPERTY, never match it.
                 IBookMarkEntity bookmark = new BookMarkEqxEntity(new com.dranelio.oxygen.admin.OxygenAdminContextElement()
                 {
-                    Type = com.dranelio.enums.TypeNu.NONE,
+                    Type = com.dranelio.enums.TypeNu.None,
                     Id = 1,
                 }, true, NEWGROUPDEFAULTNAME);
                 BookmarkCollection.Add(bookmark);
@@ -152,7 +152,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 {
                     // Matches on both id and data type, since ids can repeat across types; only
                     // the first match is renamed.
-                    IBookMarkEntity bookmark = BookmarkCollection.Where<IBookMarkEntity>(b => b.Id == evt.Domain.Id && b.BookMarkDataType == OxygenDataType.DOMAIN.ToString()).FirstOrDefault();
+                    IBookMarkEntity bookmark = BookmarkCollection.Where<IBookMarkEntity>(b => b.Id == evt.Domain.Id && b.BookMarkDataType == OxygenDataType.Domain.ToString()).FirstOrDefault();
                     if (bookmark != null)
                     {
                         bookmark.Name = evt.Domain.Name;
@@ -165,7 +165,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             {
                 this._dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action(() =>
                 {
-                    IBookMarkEntity bookmark = BookmarkCollection.Where<IBookMarkEntity>(b => b.Id == evt.Page.Id && b.BookMarkDataType == OxygenDataType.PAGE.ToString()).FirstOrDefault();
+                    IBookMarkEntity bookmark = BookmarkCollection.Where<IBookMarkEntity>(b => b.Id == evt.Page.Id && b.BookMarkDataType == OxygenDataType.Page.ToString()).FirstOrDefault();
                     if (bookmark != null)
                     {
                         bookmark.Name = evt.Page.Name;
@@ -178,7 +178,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             {
                 this._dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action(() =>
                 {
-                    IBookMarkEntity bookmark = BookmarkCollection.Where<IBookMarkEntity>(b => b.Id == evt.Id && b.BookMarkDataType == OxygenDataType.PAGE.ToString()).FirstOrDefault();
+                    IBookMarkEntity bookmark = BookmarkCollection.Where<IBookMarkEntity>(b => b.Id == evt.Id && b.BookMarkDataType == OxygenDataType.Page.ToString()).FirstOrDefault();
                     if (bookmark != null)
                     {
                         // Removes only the first bookmark that matches; a duplicate bookmark of
@@ -193,7 +193,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             {
                 this._dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action(() =>
                 {
-                    IBookMarkEntity bookmark = BookmarkCollection.Where<IBookMarkEntity>(b => b.Id == evt.Property.Id && b.BookMarkDataType == OxygenDataType.PROPERTY.ToString()).FirstOrDefault();
+                    IBookMarkEntity bookmark = BookmarkCollection.Where<IBookMarkEntity>(b => b.Id == evt.Property.Id && b.BookMarkDataType == OxygenDataType.Property.ToString()).FirstOrDefault();
                     if (bookmark != null)
                     {
                         bookmark.Name = evt.Property.Name;
@@ -207,7 +207,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             {
                 this._dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action(() =>
                 {
-                    IBookMarkEntity bookmark = BookmarkCollection.Where<IBookMarkEntity>(b => b.Id == evt.Id && b.BookMarkDataType == OxygenDataType.PROPERTY.ToString()).FirstOrDefault();
+                    IBookMarkEntity bookmark = BookmarkCollection.Where<IBookMarkEntity>(b => b.Id == evt.Id && b.BookMarkDataType == OxygenDataType.Property.ToString()).FirstOrDefault();
                     if (bookmark != null)
                     {
                         BookmarkCollection.Remove(bookmark);
@@ -227,7 +227,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             OxygenApplication oxygenApplication = OxygenApplication.Current as OxygenApplication;
             // Loads only when the profile holds bookmark XML and the user has a language other
             // than NONE; otherwise the collection stays empty.
-            if (!string.IsNullOrEmpty(oxygenApplication.AppClient.AppUser.OxygenBookmarks) && oxygenApplication.AppClient.AppUser.AdminEquinoxeUser.AppLanguage != com.dranelio.business.admin.AdminLanguage.NONE)
+            if (!string.IsNullOrEmpty(oxygenApplication.AppClient.AppUser.OxygenBookmarks) && oxygenApplication.AppClient.AppUser.AdminEquinoxeUser.AppLanguage != com.dranelio.business.admin.AdminLanguage.NotSet)
             {
                 // Malformed XML throws here, outside the try in LoadFromXml, so the exception
                 // reaches the constructor's caller.

@@ -79,7 +79,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 }
                 _SelectedDataType = value;
                 RaisePropertyChanged(SelectedDataTypePropertyName);
-                if (_SelectedDataType != TypeNu.UNDEFINED)
+                if (_SelectedDataType != TypeNu.None)
                 {
                     FillValues();
                 }

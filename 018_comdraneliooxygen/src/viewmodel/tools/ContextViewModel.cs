@@ -230,7 +230,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             {
               // Drops the first Undefined-typed element before inserting, so at most one such
               // element is replaced per result.
-              ContextViewModel.ContextRemoveEntity(ContextCollection, TypeNu.Undefined);
+              ContextViewModel.ContextRemoveEntity(ContextCollection, TypeNu.None);
 
               // insert the found sport object to context collection
               ContextCollection.Insert(0, result.Result);

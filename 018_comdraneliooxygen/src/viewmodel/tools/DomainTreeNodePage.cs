@@ -22,12 +22,12 @@ namespace com.dranelio.oxygen.viewmodel.tools
             {
                 switch (((OxygenAdminPage)Entity).Type)
                 {
-                    case MimeType.rss: return "/resources/icons/18/rss.png";
-                    case MimeType.xml: return "/resources/icons/18/xml.png";
-                    case MimeType.js: return "/resources/icons/18/js.png";
-                    case MimeType.html: return "/resources/icons/18/html.png";
-                    case MimeType.react: return "/resources/icons/18/react.png";
-                    case MimeType.graphql: return "/resources/icons/18/graphql.png";
+                    case MimeType.Rss: return "/resources/icons/18/rss.png";
+                    case MimeType.Xml: return "/resources/icons/18/xml.png";
+                    case MimeType.Json: return "/resources/icons/18/js.png";
+                    case MimeType.Html: return "/resources/icons/18/html.png";
+                    case MimeType.React: return "/resources/icons/18/react.png";
+                    case MimeType.Graphql: return "/resources/icons/18/graphql.png";
                     // A Type with no icon throws when the binding reads this property. It does not
                     // fall back to a default.
                     default: throw new ApplicationException("This page has a wrong PageType");

@@ -111,11 +111,11 @@ namespace com.dranelio.oxygen.viewmodel.tools
               foreach (ExternalZone entity in result.Result)
               {
                 // Zones from other providers land only in the all-zones list.
-                if (entity.Key.Provider == ZoneProvider.ScenarioTwilight)
+                if (entity.Key.Provider == ZoneProvider.Twilight)
                   ZonesTwilightList.Add(entity);
-                else if (entity.Key.Provider == ZoneProvider.ETS)
+                else if (entity.Key.Provider == ZoneProvider.Ets)
                   ZonesEtsList.Add(entity);
-                else if (entity.Key.Provider == ZoneProvider.ScenarioGraphql)
+                else if (entity.Key.Provider == ZoneProvider.Graphql)
                   ZonesGraphqlList.Add(entity);
 
                 // A zone key already present is not added again, so ZonesAllList holds one entry
@@ -204,8 +204,8 @@ namespace com.dranelio.oxygen.viewmodel.tools
         foreach (XElement element in zones.Elements("ZoneBookmark"))
         {
           // A missing or non-numeric attribute throws here and stops the whole load.
-          int zoneId = Convert.ToInt32(element.GetAttributeValue("Id"));
-          int zoneProvider = Convert.ToInt32(element.GetAttributeValue("Provider"));
+          int zoneId = Convert.ToInt32(XmlUtils.GetAttributeValue(element, "Id"));
+          int zoneProvider = Convert.ToInt32(XmlUtils.GetAttributeValue(element, "Provider"));
           zonesValues.Add(new ExternalZoneKey((ZoneProvider)zoneProvider, zoneId));
         }
       }

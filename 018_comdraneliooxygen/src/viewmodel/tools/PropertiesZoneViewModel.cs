@@ -443,11 +443,11 @@ namespace com.dranelio.oxygen.viewmodel.tools
 			ObservableCollection<PropertyZoneVM> result = new ObservableCollection<PropertyZoneVM>();
 
 			// We get properties that are shared with page AND not dynamic
-			foreach (ExternalZonePropertyDefinition propDef in zone.ExternalZone.Properties.Where(p => p.IsShared && (p.DisplayOption & DisplayOptionsMask.DynamicOnly) == 0))
+			foreach (ExternalZonePropertyDefinition propDef in zone.ExternalZone.Properties.Where(p => p.IsShared && (p.DisplayOption & PropertyDisplayOption.Invisible) == 0))
 			{
 				// Properties marked AlwaysShow are shown but never editable; the others follow the
 				// zone's enabled state.
-				bool _isEnabled = (((propDef.DisplayOption & DisplayOptionsMask.AlwaysShow) != DisplayOptionsMask.AlwaysShow) && IsEnabled);
+				bool _isEnabled = (((propDef.DisplayOption & PropertyDisplayOption.NotEditable) != PropertyDisplayOption.NotEditable) && IsEnabled);
 				result.Add(new PropertyZoneVM(propDef, zone.FixedPropertiesValues, _idTask, zone.ExternalZone.Key, _isEnabled));
 			}
 
@@ -456,7 +456,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
 			result.Add(new PropertyZoneVM());
 
 			// We get properties that are not shared with page  AND  not dynamic
-			List<ExternalZonePropertyDefinition> childPropDefs = zone.ExternalZone.Properties.Where(p => p.IsShared == false && (p.DisplayOption & DisplayOptionsMask.DynamicOnly) == 0).ToList();
+			List<ExternalZonePropertyDefinition> childPropDefs = zone.ExternalZone.Properties.Where(p => p.IsShared == false && (p.DisplayOption & PropertyDisplayOption.Invisible) == 0).ToList();
 
 			if (childPropDefs != null && childPropDefs.Count > 0)
 			{
@@ -464,7 +464,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
 				// order.
 				foreach (ExternalZonePropertyDefinition propDef in childPropDefs.OrderBy(p => p.NameInZone))
 				{
-					bool _isEnabled = (((propDef.DisplayOption & DisplayOptionsMask.AlwaysShow) != DisplayOptionsMask.AlwaysShow) && IsEnabled);
+					bool _isEnabled = (((propDef.DisplayOption & PropertyDisplayOption.NotEditable) != PropertyDisplayOption.NotEditable) && IsEnabled);
 					result.Add(new PropertyZoneVM(propDef, zone.FixedPropertiesValues, _idTask, zone.ExternalZone.Key, _isEnabled));
 				}
 			}

@@ -361,7 +361,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 _currentTaskId = taskId;
 
                 OxygenPropertyDefinitionServiceClient client = OxygenClientHelper<OxygenPropertyDefinitionServiceClient>.GetClient();
-                client.BeginGetListPropertyDefinitionType((object)taskId, OnPropertyDefinitionTypeListInitialized, (object)client);
+                client.BeginGetListPropertyDefinitionType(taskId, OnPropertyDefinitionTypeListInitialized, (object)client);
             }
             catch (Exception ex)
             {
@@ -418,7 +418,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 _currentTaskId = taskId;
 
                 OxygenPropertyDefinitionServiceClient client = OxygenClientHelper<OxygenPropertyDefinitionServiceClient>.GetClient();
-                client.BeginGetOxygenListEntity((object)taskId, OnPropertyDefinitionListInitialized, (object)client);
+                client.BeginGetOxygenListEntity(taskId, OnPropertyDefinitionListInitialized, (object)client);
             }
             catch (Exception ex)
             {

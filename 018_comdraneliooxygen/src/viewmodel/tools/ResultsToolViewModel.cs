@@ -178,7 +178,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
         {
             // When opening is not generally allowed, only context elements of user type can be
             // opened; any other kind of item makes the cast yield null and the Type access throw.
-            return SelectedItem != null && (canOpen || (SelectedItem as OxygenAdminContextElement).Type == com.dranelio.enums.TypeNu.user);
+            return SelectedItem != null && (canOpen || (SelectedItem as OxygenAdminContextElement).Type == com.dranelio.enums.TypeNu.User);
         }
         #endregion
     }

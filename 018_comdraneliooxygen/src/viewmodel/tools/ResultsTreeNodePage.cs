@@ -15,17 +15,17 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 // entry.
                 switch (((OxygenAdminPageSearchable)Entity).Type)
                 {
-                    case common.MimeType.HTML:
+                    case common.MimeType.Rss:
                         return "/resources/icons/18/rss.png";
-                    case common.MimeType.XML:
+                    case common.MimeType.Xml:
                         return "/resources/icons/18/xml.png";
-                    case common.MimeType.JS:
+                    case common.MimeType.Json:
                         return "/resources/icons/18/js.png";
-                    case common.MimeType.TXT:
+                    case common.MimeType.Html:
                         return "/resources/icons/18/html.png";
-                    case common.MimeType.REACT:
+                    case common.MimeType.React:
                         return "/resources/icons/18/react.png";
-                    case common.MimeType.GRAPHQL:
+                    case common.MimeType.Graphql:
                         return "/resources/icons/18/graphql.png";
                     default:
                         throw new ApplicationException("This page has a wrong PageType");

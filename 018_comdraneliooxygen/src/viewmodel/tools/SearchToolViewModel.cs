@@ -11,6 +11,7 @@ using com.dranelio.oxygen.tools.helper;
 using com.dranelio.wcf.oxygen.admin.clients;
 using com.dranelio.oxygen.view.tools;
 using com.dranelio.enums;
+using Visibility = System.Windows.Visibility;
 
 namespace com.dranelio.oxygen.viewmodel.tools
 {
@@ -60,7 +61,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
         private int _SearchId = -1;
 
         public const string SelectedDataTypePropertyName = "SelectedDataType";
-        private TypeNu _SelectedDataType = TypeNu.ALL;
+        private TypeNu _SelectedDataType = TypeNu.All;
 
         public const string SelectedCountPropertyName = "SelectedCount";
         private short _SelectedCount = 10;
