@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Threading;
 using com.dranelio.logging;
 using com.dranelio.oxygen.common;
-using com.dranelio.oxygen.Properties;
 using com.dranelio.oxygen.view;
 using com.dranelio.toolkit.wpf.exception;
 using com.dranelio.oxygen.View;
@@ -57,7 +56,7 @@ namespace com.dranelio.oxygen
         /// </summary>
         public string GetWindowTitle(Window window)
         {
-            string title = window is LoginWindow ? Resources.LoginWindow_Title : Resources.MainWindowView_Title;
+            string title = window is LoginWindow ? com.dranelio.oxygen.Properties.Resources.LoginWindow_Title : com.dranelio.oxygen.Properties.Resources.MainWindowView_Title;
 
             if (!(window is LoginWindow) && AppClient.AppUser != null && AppClient.AppUser.AdminEquinoxeUser != null)
                 return string.Format("{0} {1} - {2}", title, AppVersion, AppClient.AppUser.AdminEquinoxeUser.InternalName);

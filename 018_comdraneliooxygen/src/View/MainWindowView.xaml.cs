@@ -1,5 +1,4 @@
 using com.dranelio.oxygen.controls.header;
-using com.dranelio.oxygen.enums;
 using com.dranelio.oxygen.helper;
 using com.dranelio.oxygen.tools.helper;
 using com.dranelio.oxygen.viewmodel;

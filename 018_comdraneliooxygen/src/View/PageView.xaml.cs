@@ -1,9 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using com.dranelio.toolkit.wpf.behavior;
-using com.dranelio.oxygen.model;
 using com.dranelio.oxygen.viewmodel;
-using com.dranelio.toolkit.wpf.adapter;
 
 namespace com.dranelio.oxygen.view
 {

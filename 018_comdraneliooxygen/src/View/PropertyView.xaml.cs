@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using com.dranelio.oxygen.viewmodel;
-using com.dranelio.oxygen.model;
 
 namespace com.dranelio.oxygen.view
 {

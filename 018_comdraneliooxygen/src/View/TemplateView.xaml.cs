@@ -1,4 +1,3 @@
-using com.dranelio.oxygen.enums;
 using com.dranelio.oxygen.viewmodel;
 using System.Windows;
 

@@ -6,7 +6,6 @@ using com.dranelio.oxygen.viewmodel.tools;
 using System.Windows.Media.Animation;
 using com.dranelio.toolkit.wpf.helper;
 using com.dranelio.oxygen.common;
-using com.dranelio.oxygen.enums;
 using com.dranelio.oxygen.controls;
 
 namespace com.dranelio.oxygen.view.tools

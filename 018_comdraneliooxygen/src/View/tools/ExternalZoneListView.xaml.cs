@@ -1,5 +1,4 @@
 using com.dranelio.oxygen.component.filter;
-using com.dranelio.oxygen.messages;
 using com.dranelio.oxygen.viewmodel;
 using com.dranelio.oxygen.viewmodel.tools;
 using com.dranelio.toolkit.wpf.controls.generic;

@@ -1,5 +1,4 @@
 using com.dranelio.oxygen.common;
-using com.dranelio.oxygen.enums;
 using System;
 using System.Globalization;
 using System.Windows.Data;
