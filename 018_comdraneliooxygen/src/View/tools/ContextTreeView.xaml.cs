@@ -21,11 +21,15 @@ namespace com.dranelio.oxygen.view.tools
             // The view model receives this view only once it is loaded, so it is not set during
             // construction.
             Loaded += ContextTreeView_Loaded;
+            // The view model is bound from the domain view and replaced when the domain reloads,
+            // so each new one receives this view as well.
+            DataContextChanged += (s, e) => ContextTreeView_Loaded(s, null);
         }
 
         private void ContextTreeView_Loaded(object sender, RoutedEventArgs e)
         {
-            ViewModel._view = this;
+            if (ViewModel != null)
+                ViewModel._view = this;
         }
         /// <summary>
         /// This view does not supply an adorner container; calling this throws.

@@ -1,5 +1,4 @@
 using System.Windows;
-using com.dranelio.oxygen.viewmodel.tools;
 
 namespace com.dranelio.oxygen.view.tools
 {
@@ -7,7 +6,7 @@ namespace com.dranelio.oxygen.view.tools
     /// Translation of the technical fragments per domain, over FragmentTraductionViewModel (opened
     /// by WindowManager.OpenOtherWindow, which sets its view model).
     /// </summary>
-    public partial class FragmentTraductionView : BaseOxygenView<FragmentTraductionViewModel>
+    public partial class FragmentTraductionView : BaseOxygenView
     {
         public FragmentTraductionView()
         {
