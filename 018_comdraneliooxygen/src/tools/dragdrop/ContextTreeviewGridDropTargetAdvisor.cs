@@ -17,7 +17,7 @@ namespace com.dranelio.oxygen.tools.dragdrop
         public override bool IsValidDataObject(object obj)
         {
             BaseDomainTreeNodeEntity existing = (BaseDomainTreeNodeEntity)obj;
-            BaseDomainTreeNodeWithChildren target = (BaseDomainTreeNodeWithChildren)TargetUI.DataContext;
+            BaseDomainTreeNodeWithChildren target = (BaseDomainTreeNodeWithChildren)((IDropTargetAdvisor)this).TargetUI.DataContext;
 
             return areSame(target.Context, existing.Entity.Context);
         }

@@ -149,10 +149,10 @@ namespace com.dranelio.oxygen.tools.dragdrop
             }
             catch (Exception ex)
             {
-                OxygenApplication.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Action<com.dranelio.asynchronous.wcf.ExceptionFault>)(error =>
+                OxygenApplication.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Action<Exception>)(error =>
                 {
-                    throw new com.dranelio.toolkit.wpf.exception.BusinessException(new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(error));
-                }), ex.Message);
+                    throw new com.dranelio.toolkit.wpf.exception.GuiException(error);
+                }), ex);
             }
         }
     }
