@@ -192,6 +192,7 @@ namespace com.dranelio.oxygen.viewmodel
         {
             base.InitializeCommands();
             NewCommand = new RelayCommand(NewEntity, CanCreateNewEntity);
+            GetCommand = new RelayCommand(() => GetEntity(_idSearched), CanGetEntity);
             // The toolbar save asks the service to check modification info and does not force the
             // write. The forced save happens only after the user agrees to overwrite a conflict.
             SaveCommand = new RelayCommand(() => SaveEntity(true, false), CanSaveEntity);

@@ -152,10 +152,10 @@ namespace com.dranelio.oxygen.viewmodel
             catch (Exception ex)
             {
                 // Exceptions are rethrown on the dispatcher so they surface through the UI
-                // thread's exception handling instead of being lost on this thread. Only the
-                // message survives, as the ExceptionFault argument.
+                // thread's exception handling instead of being lost on this thread. The exception
+                // goes as the ExceptionFault argument.
                 _dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle,
-                                        new Action<ExceptionFault>(error => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), ex.Message);
+                                        new Action<ExceptionFault>(error => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), new ExceptionFault(ex));
             }
         }
 
@@ -198,7 +198,7 @@ namespace com.dranelio.oxygen.viewmodel
             catch (Exception ex)
             {
                 _dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle,
-                                        new Action<ExceptionFault>(error => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), ex.Message);
+                                        new Action<ExceptionFault>(error => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), new ExceptionFault(ex));
             }
         }
 
@@ -229,7 +229,7 @@ namespace com.dranelio.oxygen.viewmodel
             catch (Exception ex)
             {
                 _dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle,
-                                        new Action<ExceptionFault>(error => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), ex.Message);
+                                        new Action<ExceptionFault>(error => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), new ExceptionFault(ex));
             }
         }
 

@@ -788,8 +788,8 @@ namespace com.dranelio.oxygen.viewmodel
             }
             catch (Exception e)
             {
-                // The exception text is wrapped as a fault and raised on the UI thread.
-                _dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action<ExceptionFault>((error) => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), e.Message);
+                // The exception is wrapped as a fault and raised on the UI thread.
+                _dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action<ExceptionFault>((error) => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), new ExceptionFault(e));
             }
         }
 

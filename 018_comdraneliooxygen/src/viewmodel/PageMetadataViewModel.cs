@@ -940,7 +940,7 @@ namespace com.dranelio.oxygen.viewmodel
 		protected override void AfterSaveEntity()
 		{
 			base.AfterSaveEntity();
-			Messenger.Default.Send<ModifyPageMetadataEvent, DomainViewModel>(new ModifyPageMetadataEvent(OxygenEntity));
+			Messenger.Default.Send<ModifyPageMetadataEvent, PageMetadataViewModel>(new ModifyPageMetadataEvent(OxygenEntity));
 			Messenger.Default.Send<ModifyPageMetadataEvent, BookmarkToolViewModel>(new ModifyPageMetadataEvent(OxygenEntity));
 		}
 

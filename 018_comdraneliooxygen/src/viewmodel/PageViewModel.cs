@@ -1429,7 +1429,7 @@ namespace com.dranelio.oxygen.viewmodel
             }
 
          
-            Messenger.Default.Send<ModifyPageEvent, DomainViewModel>(new ModifyPageEvent(OxygenEntity));
+            Messenger.Default.Send<ModifyPageEvent, PageViewModel>(new ModifyPageEvent(OxygenEntity));
             Messenger.Default.Send<ModifyPageEvent, PublicationViewModel>(new ModifyPageEvent(OxygenEntity));
             Messenger.Default.Send<ModifyPageEvent, BookmarkToolViewModel>(new ModifyPageEvent(OxygenEntity));
 

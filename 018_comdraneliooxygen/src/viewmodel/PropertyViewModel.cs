@@ -769,7 +769,7 @@ namespace com.dranelio.oxygen.viewmodel
 				_dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action<ExceptionFault>((error) =>
 				{
 					throw new BusinessException(new FaultException<ExceptionFault>(error));
-				}), ex.Message);
+				}), new ExceptionFault(ex));
 			}
 		}
 

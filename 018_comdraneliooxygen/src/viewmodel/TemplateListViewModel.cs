@@ -113,11 +113,11 @@ namespace com.dranelio.oxygen.viewmodel
             catch (Exception ex)
             {
                 // The exception is rethrown on the dispatcher so it surfaces on the UI thread's
-                // error handling rather than being lost; only its message is passed on.
+                // error handling rather than being lost; it goes as an ExceptionFault.
                 _dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, (Action<ExceptionFault>)delegate(ExceptionFault error)
                 {
                     throw new BusinessException(new FaultException<ExceptionFault>(error));
-                }, ex.Message);
+                }, new ExceptionFault(ex));
             }
         }
 

@@ -213,7 +213,7 @@ namespace com.dranelio.oxygen.viewmodel
                    {
                        throw new BusinessException(new FaultException<ExceptionFault>(error));
                    }),
-                   ex.Message);
+                   new ExceptionFault(ex));
             }
         }
 
@@ -404,7 +404,7 @@ namespace com.dranelio.oxygen.viewmodel
                     {
                         throw new BusinessException(new System.ServiceModel.FaultException<ExceptionFault>(error));
                     }),
-                    ex.Message);
+                    new ExceptionFault(ex));
             }
 
         }

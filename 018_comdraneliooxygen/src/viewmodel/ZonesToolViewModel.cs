@@ -500,7 +500,7 @@ namespace com.dranelio.oxygen.viewmodel
                 _dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action<ExceptionFault>(error =>
                 {
                     throw new BusinessException(new FaultException<ExceptionFault>(error));
-                }), ex.Message);
+                }), new ExceptionFault(ex));
             }
         }
         private void OnOxygenTemplateListInitialized(IAsyncResult asyncResult)
@@ -597,7 +597,7 @@ namespace com.dranelio.oxygen.viewmodel
                 _dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action<ExceptionFault>(error =>
                 {
                     throw new BusinessException(new FaultException<ExceptionFault>(error));
-                }), ex.Message);
+                }), new ExceptionFault(ex));
             }
         }
         private void OnOxygenPageModelsListInitialized(IAsyncResult asyncResult)

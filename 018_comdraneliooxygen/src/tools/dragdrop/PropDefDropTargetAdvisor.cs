@@ -149,10 +149,10 @@ namespace com.dranelio.oxygen.tools.dragdrop
             }
             catch (Exception ex)
             {
-                OxygenApplication.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Action<Exception>)(error =>
+                OxygenApplication.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Action<com.dranelio.asynchronous.wcf.ExceptionFault>)(error =>
                 {
-                    throw new com.dranelio.toolkit.wpf.exception.GuiException(error);
-                }), ex);
+                    throw new com.dranelio.toolkit.wpf.exception.BusinessException(new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(error));
+                }), new com.dranelio.asynchronous.wcf.ExceptionFault(ex));
             }
         }
     }

@@ -367,7 +367,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             {
                 // Rethrowing inside a dispatcher callback raises the error on the UI thread, where
                 // the app's exception handling shows it.
-                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>((ExceptionFault)error)); }), (object)ex.Message);
+                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>((ExceptionFault)error)); }), new ExceptionFault(ex));
             }
         }
 
@@ -422,7 +422,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             }
             catch (Exception ex)
             {
-                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>((ExceptionFault)error)); }), (object)ex.Message);
+                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>((ExceptionFault)error)); }), new ExceptionFault(ex));
             }
         }
 
