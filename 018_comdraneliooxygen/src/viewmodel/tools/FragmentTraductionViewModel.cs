@@ -89,7 +89,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
 
 		#region Builder
 
-		public FragmentTraductionViewModel( )
+		public FragmentTraductionViewModel( ) : base( OxygenDataType.FragmentTraduction )
 		{
 			_Init = true;
 
