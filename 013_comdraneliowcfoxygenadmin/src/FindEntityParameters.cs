@@ -23,8 +23,8 @@ namespace com.dranelio.wcf.oxygen.admin
         {
             // Only the parameterless constructor applies these defaults, including the 500 result
             // limit.
-            this.DataTypeFilter = TypeNu.UNSET;
-            this.Language = AdminLanguage.unset;
+            this.DataTypeFilter = TypeNu.None;
+            this.Language = AdminLanguage.NotSet;
             this.NumberOfResult = RESULT_NUMBER;
         }
 

@@ -57,7 +57,7 @@ namespace com.dranelio.wcf.oxygen.admin
         /// <summary>
         /// Initializes a new instance of the <see cref="FindPageMetadataParameters"/> class.
         /// </summary>
-        public FindPageMetadataParameters() : base(OxygenDataType.PageMetadatas)
+        public FindPageMetadataParameters() : base(OxygenDataType.PageMetadata)
         {
         }
     }

@@ -119,7 +119,7 @@ namespace com.dranelio.wcf.oxygen.admin
         /// <summary>
         /// Initializes a new instance of the <see cref="FindPageParameters"/> class.
         /// </summary>
-        public FindPageParameters() : base(OxygenDataType.Pages)
+        public FindPageParameters() : base(OxygenDataType.Page)
         {
         }
 

@@ -13,7 +13,7 @@ namespace com.dranelio.wcf.oxygen.admin
         /// <summary>
         /// Initializes a new instance of the <see cref="FindTemplateParameters"/> class.
         /// </summary>
-        public FindTemplateParameters() : base(OxygenDataType.Templates)
+        public FindTemplateParameters() : base(OxygenDataType.Template)
         {   
         }
 

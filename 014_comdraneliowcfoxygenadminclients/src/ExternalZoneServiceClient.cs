@@ -3,8 +3,6 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 	using System;
 	using System.ServiceModel;
 	using com.dranelio.oxygen.common;
-	using com.dranelio.urlv6;
-	using com.dranelio.urlv6.components;
 	using com.dranelio.asynchronous;
 	using com.dranelio.asynchronous.wcf;
 	using System.ServiceModel.Channels;

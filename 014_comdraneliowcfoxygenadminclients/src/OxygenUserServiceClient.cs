@@ -5,7 +5,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Dranelio.WcfClientsGeneratorTool", "1.0.1.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    public class OxygenUserServiceClient : System.ServiceModel.ClientBase<com.dranelio.wcf.oxygen.admin.IOxygenUserService>, com.dranelio.wcf.oxygen.admin.IOxygenUserService, com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>, com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService, com.dranelio.oxygen.admin.clients.ISecuredClient {
+    public class OxygenUserServiceClient : System.ServiceModel.ClientBase<com.dranelio.wcf.oxygen.admin.IOxygenUserService>, com.dranelio.wcf.oxygen.admin.IOxygenUserService, com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>, com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService, com.dranelio.wcf.oxygen.admin.clients.ISecuredClient {
         private com.dranelio.asynchronous.AsyncTaskManager<System.Guid, bool> _managerCancelLogin;
         private com.dranelio.asynchronous.AsyncTaskManager<System.Guid, bool> _managerCancelGet;
         private com.dranelio.asynchronous.AsyncTaskManager<System.Guid, bool> _managerCancelSave;
@@ -15,7 +15,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         private com.dranelio.asynchronous.AsyncTaskManager<System.Guid, bool> _managerCancelSaveOxygenEntity;
         private com.dranelio.asynchronous.AsyncTaskManager<System.Guid, bool> _managerCancelDeleteAdminEntity;
         private com.dranelio.asynchronous.AsyncTaskManager<System.Guid, bool> _managerCancelGetOxygenListEntity;
-        private com.dranelio.asynchronous.AsyncTaskManager<com.dranelio.oxygen.admin.CheckVersionEntityParameters, bool> _managerIsLastVersion;
+        private com.dranelio.asynchronous.AsyncTaskManager<com.dranelio.wcf.oxygen.admin.CheckVersionEntityParameters, bool> _managerIsLastVersion;
         private com.dranelio.asynchronous.AsyncTaskManager<System.Guid, bool> _managerCancelFindOxygenEntities;
     
         public OxygenUserServiceClient() {
@@ -52,11 +52,11 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
             _managerCancelSaveOxygenEntity = new com.dranelio.asynchronous.AsyncTaskManager<System.Guid, bool>(CancelSaveOxygenEntity);
             _managerCancelDeleteAdminEntity = new com.dranelio.asynchronous.AsyncTaskManager<System.Guid, bool>(CancelDeleteAdminEntity);
             _managerCancelGetOxygenListEntity = new com.dranelio.asynchronous.AsyncTaskManager<System.Guid, bool>(CancelGetOxygenListEntity);
-            _managerIsLastVersion = new com.dranelio.asynchronous.AsyncTaskManager<com.dranelio.oxygen.admin.CheckVersionEntityParameters, bool>(IsLastVersion);
+            _managerIsLastVersion = new com.dranelio.asynchronous.AsyncTaskManager<com.dranelio.wcf.oxygen.admin.CheckVersionEntityParameters, bool>(IsLastVersion);
             _managerCancelFindOxygenEntities = new com.dranelio.asynchronous.AsyncTaskManager<System.Guid, bool>(CancelFindOxygenEntities);
         }
     
-        public System.IAsyncResult BeginLogin(com.dranelio.oxygen.admin.LoginParameters parameters, System.Guid taskId, System.AsyncCallback callback, object state) {
+        public System.IAsyncResult BeginLogin(com.dranelio.wcf.oxygen.admin.LoginParameters parameters, System.Guid taskId, System.AsyncCallback callback, object state) {
             return Channel.BeginLogin(parameters, taskId, callback, state);
         }
     
@@ -64,7 +64,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
             return Channel.EndLogin(ar);
         }
         
-        public com.dranelio.oxygen.admin.OxygenUser Login(com.dranelio.oxygen.admin.LoginParameters parameters) {
+        public com.dranelio.oxygen.admin.OxygenUser Login(com.dranelio.wcf.oxygen.admin.LoginParameters parameters) {
             System.IAsyncResult ar = this.BeginLogin(parameters, System.Guid.NewGuid(), null, null);
             if (ar.AsyncWaitHandle.WaitOne(InnerChannel.OperationTimeout, false))
             {
@@ -72,7 +72,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
                 if (result.Error != null) throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(result.Error);
                 return result.Result;
             }
-            throw new System.TimeoutException(string.Format(com.dranelio.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
+            throw new System.TimeoutException(string.Format(com.dranelio.wcf.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
         }
     
         public bool CancelLogin(System.Guid taskId){
@@ -105,7 +105,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
                 if (result.Error != null) throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(result.Error);
                 return result.Result;
             }
-            throw new System.TimeoutException(string.Format(com.dranelio.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
+            throw new System.TimeoutException(string.Format(com.dranelio.wcf.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
         }
     
         public bool CancelGet(System.Guid taskId){
@@ -138,7 +138,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
                 if (result.Error != null) throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(result.Error);
                 return result.Result;
             }
-            throw new System.TimeoutException(string.Format(com.dranelio.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
+            throw new System.TimeoutException(string.Format(com.dranelio.wcf.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
         }
     
         public bool CancelSave(System.Guid taskId){
@@ -171,7 +171,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
                 if (result.Error != null) throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(result.Error);
                 return result.Result;
             }
-            throw new System.TimeoutException(string.Format(com.dranelio.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
+            throw new System.TimeoutException(string.Format(com.dranelio.wcf.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
         }
     
         public bool CancelSavePreferences(System.Guid taskId){
@@ -188,7 +188,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
             return new com.dranelio.asynchronous.wcf.AsyncWcfResult<bool>(internalResult);
         }
 
-        public System.IAsyncResult BeginRecoverUserPassword(com.dranelio.oxygen.admin.RecoverUserPasswordParameters parameters, System.Guid taskId, System.AsyncCallback callback, object state) {
+        public System.IAsyncResult BeginRecoverUserPassword(com.dranelio.wcf.oxygen.admin.RecoverUserPasswordParameters parameters, System.Guid taskId, System.AsyncCallback callback, object state) {
             return Channel.BeginRecoverUserPassword(parameters, taskId, callback, state);
         }
     
@@ -196,7 +196,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
             return Channel.EndRecoverUserPassword(ar);
         }
         
-        public bool RecoverUserPassword(com.dranelio.oxygen.admin.RecoverUserPasswordParameters parameters) {
+        public bool RecoverUserPassword(com.dranelio.wcf.oxygen.admin.RecoverUserPasswordParameters parameters) {
             System.IAsyncResult ar = this.BeginRecoverUserPassword(parameters, System.Guid.NewGuid(), null, null);
             if (ar.AsyncWaitHandle.WaitOne(InnerChannel.OperationTimeout, false))
             {
@@ -204,7 +204,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
                 if (result.Error != null) throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(result.Error);
                 return result.Result;
             }
-            throw new System.TimeoutException(string.Format(com.dranelio.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
+            throw new System.TimeoutException(string.Format(com.dranelio.wcf.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
         }
     
         public bool CancelRecoverUserPassword(System.Guid taskId){
@@ -221,7 +221,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
             return new com.dranelio.asynchronous.wcf.AsyncWcfResult<bool>(internalResult);
         }
 
-        public System.IAsyncResult BeginGetOxygenEntity(com.dranelio.oxygen.admin.GetEntityParameters param, System.Guid taskId, System.AsyncCallback callback, object state) {
+        public System.IAsyncResult BeginGetOxygenEntity(com.dranelio.wcf.oxygen.admin.GetEntityParameters param, System.Guid taskId, System.AsyncCallback callback, object state) {
             return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).BeginGetOxygenEntity(param, taskId, callback, state);
         }
         
@@ -229,7 +229,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
             return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).EndGetOxygenEntity(ar);
         }
         
-        public com.dranelio.oxygen.admin.OxygenUser GetOxygenEntity(com.dranelio.oxygen.admin.GetEntityParameters param) {
+        public com.dranelio.oxygen.admin.OxygenUser GetOxygenEntity(com.dranelio.wcf.oxygen.admin.GetEntityParameters param) {
             System.IAsyncResult ar = this.BeginGetOxygenEntity(param, System.Guid.NewGuid(), null, null);
             if (ar.AsyncWaitHandle.WaitOne(InnerChannel.OperationTimeout, false))
             {
@@ -237,7 +237,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
                 if (result.Error != null) throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(result.Error);
                 return result.Result;
             }
-            throw new System.TimeoutException(string.Format(com.dranelio.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
+            throw new System.TimeoutException(string.Format(com.dranelio.wcf.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
         }
 
         public bool CancelGetOxygenEntity(System.Guid taskId){
@@ -254,23 +254,23 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
             return new com.dranelio.asynchronous.wcf.AsyncWcfResult<bool>(internalResult);
         }
 
-        public System.IAsyncResult BeginSaveOxygenEntity(com.dranelio.oxygen.admin.SaveOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenUser> parameters, System.Guid taskId, System.AsyncCallback callback, object state) {
+        public System.IAsyncResult BeginSaveOxygenEntity(com.dranelio.wcf.oxygen.admin.SaveOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenUser> parameters, System.Guid taskId, System.AsyncCallback callback, object state) {
             return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).BeginSaveOxygenEntity(parameters, taskId, callback, state);
         }
     
-        public com.dranelio.asynchronous.wcf.AsyncWcfResult<com.dranelio.oxygen.admin.SaveOxygenEntityResult<com.dranelio.oxygen.admin.OxygenUser>> EndSaveOxygenEntity(System.IAsyncResult ar) {
+        public com.dranelio.asynchronous.wcf.AsyncWcfResult<com.dranelio.wcf.oxygen.admin.SaveOxygenEntityResult<com.dranelio.oxygen.admin.OxygenUser>> EndSaveOxygenEntity(System.IAsyncResult ar) {
             return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).EndSaveOxygenEntity(ar);
         }
         
-        public com.dranelio.oxygen.admin.SaveOxygenEntityResult<com.dranelio.oxygen.admin.OxygenUser> SaveOxygenEntity(com.dranelio.oxygen.admin.SaveOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenUser> parameters) {
+        public com.dranelio.wcf.oxygen.admin.SaveOxygenEntityResult<com.dranelio.oxygen.admin.OxygenUser> SaveOxygenEntity(com.dranelio.wcf.oxygen.admin.SaveOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenUser> parameters) {
             System.IAsyncResult ar = this.BeginSaveOxygenEntity(parameters, System.Guid.NewGuid(), null, null);
             if (ar.AsyncWaitHandle.WaitOne(InnerChannel.OperationTimeout, false))
             {
-                com.dranelio.asynchronous.wcf.AsyncWcfResult<com.dranelio.oxygen.admin.SaveOxygenEntityResult<com.dranelio.oxygen.admin.OxygenUser>> result = this.EndSaveOxygenEntity(ar);
+                com.dranelio.asynchronous.wcf.AsyncWcfResult<com.dranelio.wcf.oxygen.admin.SaveOxygenEntityResult<com.dranelio.oxygen.admin.OxygenUser>> result = this.EndSaveOxygenEntity(ar);
                 if (result.Error != null) throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(result.Error);
                 return result.Result;
             }
-            throw new System.TimeoutException(string.Format(com.dranelio.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
+            throw new System.TimeoutException(string.Format(com.dranelio.wcf.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
         }
     
         public bool CancelSaveOxygenEntity(System.Guid taskId){
@@ -287,23 +287,23 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
             return new com.dranelio.asynchronous.wcf.AsyncWcfResult<bool>(internalResult);
         }
 
-        public System.IAsyncResult BeginDeleteAdminEntity(com.dranelio.oxygen.admin.DeleteOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenUser> parameters, System.Guid taskId, System.AsyncCallback callback, object state) {
+        public System.IAsyncResult BeginDeleteAdminEntity(com.dranelio.wcf.oxygen.admin.DeleteOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenUser> parameters, System.Guid taskId, System.AsyncCallback callback, object state) {
             return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).BeginDeleteAdminEntity(parameters, taskId, callback, state);
         }
     
-        public com.dranelio.asynchronous.wcf.AsyncWcfResult<com.dranelio.oxygen.admin.DeleteOxygenEntityResult> EndDeleteAdminEntity(System.IAsyncResult ar) {
+        public com.dranelio.asynchronous.wcf.AsyncWcfResult<com.dranelio.wcf.oxygen.admin.DeleteOxygenEntityResult> EndDeleteAdminEntity(System.IAsyncResult ar) {
             return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).EndDeleteAdminEntity(ar);
         }
         
-        public com.dranelio.oxygen.admin.DeleteOxygenEntityResult DeleteAdminEntity(com.dranelio.oxygen.admin.DeleteOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenUser> parameters) {
+        public com.dranelio.wcf.oxygen.admin.DeleteOxygenEntityResult DeleteAdminEntity(com.dranelio.wcf.oxygen.admin.DeleteOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenUser> parameters) {
             System.IAsyncResult ar = this.BeginDeleteAdminEntity(parameters, System.Guid.NewGuid(), null, null);
             if (ar.AsyncWaitHandle.WaitOne(InnerChannel.OperationTimeout, false))
             {
-                com.dranelio.asynchronous.wcf.AsyncWcfResult<com.dranelio.oxygen.admin.DeleteOxygenEntityResult> result = this.EndDeleteAdminEntity(ar);
+                com.dranelio.asynchronous.wcf.AsyncWcfResult<com.dranelio.wcf.oxygen.admin.DeleteOxygenEntityResult> result = this.EndDeleteAdminEntity(ar);
                 if (result.Error != null) throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(result.Error);
                 return result.Result;
             }
-            throw new System.TimeoutException(string.Format(com.dranelio.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
+            throw new System.TimeoutException(string.Format(com.dranelio.wcf.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
         }
     
         public bool CancelDeleteAdminEntity(System.Guid taskId){
@@ -336,7 +336,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
                 if (result.Error != null) throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(result.Error);
                 return result.Result;
             }
-            throw new System.TimeoutException(string.Format(com.dranelio.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
+            throw new System.TimeoutException(string.Format(com.dranelio.wcf.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
         }
     
         public bool CancelGetOxygenListEntity(System.Guid taskId){
@@ -353,11 +353,11 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
             return new com.dranelio.asynchronous.wcf.AsyncWcfResult<bool>(internalResult);
         }
 
-        public bool IsLastVersion(com.dranelio.oxygen.admin.CheckVersionEntityParameters parameters){
+        public bool IsLastVersion(com.dranelio.wcf.oxygen.admin.CheckVersionEntityParameters parameters){
             return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).IsLastVersion(parameters);
         }
 
-        public System.IAsyncResult BeginIsLastVersion(com.dranelio.oxygen.admin.CheckVersionEntityParameters parameters, System.Guid taskId, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginIsLastVersion(com.dranelio.wcf.oxygen.admin.CheckVersionEntityParameters parameters, System.Guid taskId, System.AsyncCallback callback, object asyncState) {
            return _managerIsLastVersion.CreateAsyncTask(parameters, taskId, callback, asyncState);
         }
         
@@ -367,7 +367,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
             return new com.dranelio.asynchronous.wcf.AsyncWcfResult<bool>(internalResult);
         }
 
-        public System.IAsyncResult BeginFindOxygenEntities(com.dranelio.oxygen.admin.FindOxygenEntitiesParameters parameters, System.Guid taskId, System.AsyncCallback callback, object state) {
+        public System.IAsyncResult BeginFindOxygenEntities(com.dranelio.wcf.oxygen.admin.FindOxygenEntitiesParameters parameters, System.Guid taskId, System.AsyncCallback callback, object state) {
             return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService)(Channel)).BeginFindOxygenEntities(parameters, taskId, callback, state);
         }
         
@@ -375,7 +375,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
             return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService)(Channel)).EndFindOxygenEntities(ar);
         }
         
-        public System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminEntitySearchable> FindOxygenEntities(com.dranelio.oxygen.admin.FindOxygenEntitiesParameters parameters) {
+        public System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminEntitySearchable> FindOxygenEntities(com.dranelio.wcf.oxygen.admin.FindOxygenEntitiesParameters parameters) {
             System.IAsyncResult ar = this.BeginFindOxygenEntities(parameters, System.Guid.NewGuid(), null, null);
             if (ar.AsyncWaitHandle.WaitOne(InnerChannel.OperationTimeout, false))
             {
@@ -383,7 +383,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
                 if (result.Error != null) throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(result.Error);
                 return result.Result;
             }
-            throw new System.TimeoutException(string.Format(com.dranelio.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
+            throw new System.TimeoutException(string.Format(com.dranelio.wcf.oxygen.admin.clients.Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
         }
 
         public bool CancelFindOxygenEntities(System.Guid taskId){
@@ -400,7 +400,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
             return new com.dranelio.asynchronous.wcf.AsyncWcfResult<bool>(internalResult);
         }
 
-        System.ServiceModel.Description.ClientCredentials com.dranelio.oxygen.admin.clients.ISecuredClient.ClientCredentials
+        System.ServiceModel.Description.ClientCredentials com.dranelio.wcf.oxygen.admin.clients.ISecuredClient.ClientCredentials
         {
             get { return ClientCredentials; }
         }
