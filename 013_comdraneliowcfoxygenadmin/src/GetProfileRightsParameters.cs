@@ -24,7 +24,7 @@ namespace com.dranelio.wcf.oxygen.admin
         /// <param name="featureId">
         /// The feature id.
         /// </param>
-        public GetProfileRightsParameters(int profileId, int? featureId)
+        public GetProfileRightsParameters(int profileId, int? featureId = null)
         {
             // Neither id is validated; any value, negative included, is stored.
             this.ProfileId = profileId;
