@@ -5,8 +5,6 @@ using System.Runtime.Serialization;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 
-using Dranelio.Business;
-using Dranelio.Charon;
 
 namespace com.dranelio.business.admin
 {
@@ -72,10 +70,10 @@ namespace com.dranelio.business.admin
         }
 
         /// <summary>
-        /// When no provider is given, it uses EuroponLive.
+        /// When no provider is given, it uses Dranelio.
         /// </summary>
         public AdminEquinoxeProfileEntity(AdminLanguage language, AdminUserDate modificationInfo)
-            : this(language, modificationInfo, AdminDataProvider.EuroponLive)
+            : this(language, modificationInfo, AdminDataProvider.Dranelio)
         {
         }
 

@@ -3,13 +3,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 
-using Dranelio.Business.Enums;
-using Dranelio.Enums;
 
-using com.dranelio.business.media;
-using com.dranelio.business.uloc;
 
-using MediaElement = com.dranelio.business.media.MediaElement;
 
 namespace com.dranelio.business.admin
 {
@@ -22,7 +17,7 @@ namespace com.dranelio.business.admin
 	[KnownType(typeof(AdminEntityReference))]
 	[KnownType(typeof(BaseAdminAssociationInfo))]
 	[KnownType(typeof(AdminEntityLocalized))]
-    public class AdminPlayerProductGroupChildEntity : AdminPlayerProductGroupChildSearchable, IAdminPlayerProductGroupEntity
+    public class AdminPlayerProductGroupChildEntity : AdminPlayerProductGroupChildSearchable, IAdminPlayerProductGroupEntity, IAdminEntity
     {
 		/// <summary>
 		/// Built once per type and shared. Each string has to match the property name that bindings
@@ -33,10 +28,10 @@ namespace com.dranelio.business.admin
 		private static readonly PropertyChangedEventArgs _grpNamePropertyChangedEventArgs = new PropertyChangedEventArgs("GrpName");
 		private static readonly PropertyChangedEventArgs _grpClassificationPropertyChangedEventArgs = new PropertyChangedEventArgs("GrpClassification");
 		/// <summary>
-		/// Eight association kinds are declared, from MediaGroup to MobileWapProgram, each with its
+		/// Eight association kinds are declared, from Ply_PrdGroup to Ply_Offer, each with its
 		/// own flag values. The array is static, so every instance reports the same set.
 		/// </summary>
-		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =			{			new AuthorizedAssociation(AdminDataType.MediaGroup, true, false, false),						new AuthorizedAssociation(AdminDataType.GenericInfo, false, false, false),				new AuthorizedAssociation(AdminDataType.Images, true, true, false),						new AuthorizedAssociation(AdminDataType.Place, true, false, false),				new AuthorizedAssociation(AdminDataType.Video, true, true, false),						new AuthorizedAssociation(AdminDataType.Athlete, false, false, false),							new AuthorizedAssociation(AdminDataType.Team, false, false, false),				new AuthorizedAssociation(AdminDataType.MobileWapProgram, false, true, false),		};
+		public static readonly AuthorizedAssociation[] EntityAuthorizedAssociations =			{			new AuthorizedAssociation(AdminDataType.Ply_PrdGroup, true, false, false),						new AuthorizedAssociation(AdminDataType.Ply_Country, false, false, false),				new AuthorizedAssociation(AdminDataType.Picture, true, true, false),						new AuthorizedAssociation(AdminDataType.Ply_Product, true, false, false),				new AuthorizedAssociation(AdminDataType.Video, true, true, false),						new AuthorizedAssociation(AdminDataType.Player, false, false, false),							new AuthorizedAssociation(AdminDataType.Team, false, false, false),				new AuthorizedAssociation(AdminDataType.Ply_Offer, false, true, false),		};
 		private static readonly PropertyChangedEventArgs _dataProviderPropertyChangedEventArgs = new PropertyChangedEventArgs("DataProvider");
 		private static readonly PropertyChangedEventArgs _lockInfoPropertyChangedEventArgs = new PropertyChangedEventArgs("LockInfo");
 		private static readonly PropertyChangedEventArgs _associationsPropertyChangedEventArgs = new PropertyChangedEventArgs("Associations");
