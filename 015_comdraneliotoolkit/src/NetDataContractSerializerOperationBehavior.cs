@@ -12,12 +12,12 @@ namespace com.dranelio.toolkit
 
 		public override XmlObjectSerializer CreateSerializer(Type type, string name, string ns, System.Collections.Generic.IList<Type> knownTypes)
 		{
-			return new NetDataContractSerializer();
+			return new NetDataContractSerializer(name, ns);
 		}
 
 		public override XmlObjectSerializer CreateSerializer(Type type, XmlDictionaryString name, XmlDictionaryString ns, IList<Type> knownTypes)
 		{
-			return new NetDataContractSerializer();
+			return new NetDataContractSerializer(name, ns);
 		}
 	}
 }
