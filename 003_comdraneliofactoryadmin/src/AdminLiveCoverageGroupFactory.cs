@@ -4,11 +4,9 @@ using System.Collections.ObjectModel;
 using System.Data;
 using com.dranelio.business.admin;
 using com.dranelio.data;
-using com.dranelio.factory.admin.Helpers;
 using com.dranelio.factory.admin.PSGService;
 using com.dranelio.factory.admin.utils;
 using com.dranelio.logging;
-using com.dranelio.serializing;
 using System.Linq;
 using System.Transactions;
 

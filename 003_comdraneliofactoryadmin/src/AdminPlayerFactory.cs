@@ -1,6 +1,5 @@
 using com.dranelio.business.admin;
 using com.dranelio.data;
-using com.dranelio.datamodelling;
 using com.dranelio.enums;
 using com.dranelio.factory.admin.utils;
 using com.dranelio.toolkit;

@@ -5,9 +5,7 @@ using System.Linq;
 using com.dranelio.business.admin;
 using com.dranelio.data;
 using com.dranelio.factory.admin.utils;
-using com.dranelio.factory.action;
 using com.dranelio.logging;
-using Dranelio.ToolKit;
 using static com.dranelio.factory.admin.utils.AdminFactoryHelper;
 
 namespace com.dranelio.factory.admin

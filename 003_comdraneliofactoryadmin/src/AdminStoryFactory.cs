@@ -1,4 +1,3 @@
-using Dranelio.Business.Admin.Contracts.Notification;
 using com.dranelio.business.admin;
 using com.dranelio.business.admin.epg;
 using com.dranelio.data;

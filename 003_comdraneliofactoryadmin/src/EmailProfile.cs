@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using com.dranelio.business.admin;
 using com.dranelio.data;
-using Slack.Webhooks;
 using com.dranelio.factory.admin.utils;
 using System.Xml.Linq;
 using com.dranelio.toolkit;
