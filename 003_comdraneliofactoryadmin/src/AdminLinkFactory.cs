@@ -177,7 +177,7 @@ namespace com.dranelio.factory.admin
             if (fragments.Count > 0)
             {
                 //first we check if there is a family in the URL
-                IAdminReference reference = GetEntityFromUrlFragments(fragments, AdminDataType.ADM_FAM, -1, linkContext.Language);
+                IAdminReference reference = GetEntityFromUrlFragments(fragments, AdminDataType.Family, -1, linkContext.Language);
                 
                 if (reference != null)
                 {
@@ -186,7 +186,7 @@ namespace com.dranelio.factory.admin
                 else
                 {
                     //Continue with check of additional (optional) entities
-                    reference = GetEntityFromUrlFragments(fragments, AdminDataType.ADM_SPO, -1, linkContext.Language);
+                    reference = GetEntityFromUrlFragments(fragments, AdminDataType.Sport, -1, linkContext.Language);
 
                     if (reference != null)
                     {
@@ -195,7 +195,7 @@ namespace com.dranelio.factory.admin
                         int sportId = reference.NetsportId;
                         linkContext.AddElement(reference);
 
-                        reference = GetEntityFromUrlFragments(fragments, AdminDataType.ADM_EVT, sportId, linkContext.Language);
+                        reference = GetEntityFromUrlFragments(fragments, AdminDataType.Event, sportId, linkContext.Language);
 
                         if (reference != null)
                         {
@@ -203,19 +203,19 @@ namespace com.dranelio.factory.admin
                         }
                         else
                         {
-                            reference = GetEntityFromUrlFragments(fragments, AdminDataType.ADM_COM, sportId, linkContext.Language);
+                            reference = GetEntityFromUrlFragments(fragments, AdminDataType.Competition, sportId, linkContext.Language);
                             if (reference != null)
                             {
                                 linkContext.AddElement(reference);
                             }
                             else
                             {
-                                reference = GetEntityFromUrlFragments(fragments, AdminDataType.ADM_ERX, sportId, linkContext.Language);
+                                reference = GetEntityFromUrlFragments(fragments, AdminDataType.RecurringEvent, sportId, linkContext.Language);
                                 if (reference != null)
                                 {
                                     linkContext.AddElement(reference);
                                 }
-                                reference = GetEntityFromUrlFragments(fragments, AdminDataType.ADM_SEA, sportId, linkContext.Language);
+                                reference = GetEntityFromUrlFragments(fragments, AdminDataType.Season, sportId, linkContext.Language);
                                 if (reference != null)
                                 {
                                     linkContext.AddElement(reference);
@@ -224,7 +224,7 @@ namespace com.dranelio.factory.admin
                         }
 
                         // A team is tried whether or not an event, competition or season matched.
-                        reference = GetEntityFromUrlFragments(fragments, AdminDataType.ADM_MAT, sportId, linkContext.Language);
+                        reference = GetEntityFromUrlFragments(fragments, AdminDataType.Team, sportId, linkContext.Language);
 
                         if (reference != null)
                         {
@@ -287,22 +287,22 @@ namespace com.dranelio.factory.admin
 
             switch (fragmentDataType)
             {
-                case AdminDataType.ADM_FAM:
+                case AdminDataType.Family:
                     fragmentId = AdminFactoryHelper.AdminFamilyF.GetEntityByUrlFragment(fragment, language);
                     break;
-                case AdminDataType.ADM_SPO:
+                case AdminDataType.Sport:
                     fragmentId = AdminFactoryHelper.AdminSportF.GetEntityByUrlFragment(fragment, language);
                     break;
-                case AdminDataType.ADM_COM:
+                case AdminDataType.Competition:
                     fragmentId = AdminFactoryHelper.AdminCompetitionF.GetEntityByUrlFragment(fragment, language);
                     break;
-                case AdminDataType.ADM_ERX:
+                case AdminDataType.RecurringEvent:
                     fragmentId = AdminFactoryHelper.AdminRecurringEventF.GetEntityByUrlFragment(urlFragments[0], sportId, language);
                     break;
-                case AdminDataType.ADM_SEA:
+                case AdminDataType.Season:
                     fragmentId = AdminFactoryHelper.AdminSeasonF.GetEntityByUrlFragment(urlFragments[0]);
                     break;
-                case AdminDataType.ADM_EVT:
+                case AdminDataType.Event:
                     // An event needs two fragments: the event name, then a season that must
                     // resolve first, since the event lookup is scoped to that season.
                     if (urlFragments.Count > 1)
@@ -314,7 +314,7 @@ namespace com.dranelio.factory.admin
                         }
                     }
                     break;
-                case AdminDataType.ADM_MAT:
+                case AdminDataType.Team:
                     // A team is written as a language-specific prefix fragment followed by the
                     // team fragment.
                     if (urlFragments.Count > 1 && AdminFactoryHelper.AdminTeamF.GetTeamUrlPrefix(language).Equals(urlFragments[0], StringComparison.InvariantCultureIgnoreCase))
@@ -330,15 +330,15 @@ namespace com.dranelio.factory.admin
                 refEntity = new AdminEntityReference(fragmentDataType){NetsportId = fragmentId};
                 switch (fragmentDataType)
                 {
-                    case AdminDataType.ADM_FAM:
-                    case AdminDataType.ADM_SPO:
-                    case AdminDataType.ADM_COM:
-                    case AdminDataType.ADM_ERX:
-                    case AdminDataType.ADM_SEA:
+                    case AdminDataType.Family:
+                    case AdminDataType.Sport:
+                    case AdminDataType.Competition:
+                    case AdminDataType.RecurringEvent:
+                    case AdminDataType.Season:
                         urlFragments.RemoveAt(0);
                         break;
-                    case AdminDataType.ADM_MAT:
-                    case AdminDataType.ADM_EVT:
+                    case AdminDataType.Team:
+                    case AdminDataType.Event:
                         urlFragments.RemoveRange(0, 2);
                         break;
                 }
