@@ -112,5 +112,55 @@ namespace com.dranelio.factory.admin.Properties {
                 return ((bool)(this["UseCachedPicturesInSearch"]));
             }
         }
+        
+        /// <summary>Folder where the video encoding requests are written for the encoder.</summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("encoding/requests/")]
+        public string EncodingRequestsPath {
+            get {
+                return ((string)(this["EncodingRequestsPath"]));
+            }
+        }
+        
+        /// <summary>Server the encoding mails are sent through (smtp://host:port, or tcp://host:port/DistributorManager for the mail distributor).</summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("smtp://localhost:2525")]
+        public string MailServerUri {
+            get {
+                return ((string)(this["MailServerUri"]));
+            }
+        }
+        
+        /// <summary>Host of the pictures on the internet; a stored picture path follows it.</summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://i.dranelio.com")]
+        public string PicturesInternetUrl {
+            get {
+                return ((string)(this["PicturesInternetUrl"]));
+            }
+        }
+        
+        /// <summary>Host of the cached pictures shown in search results.</summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://i.dranelio.com/cache")]
+        public string PicturesCachedInternetUrl {
+            get {
+                return ((string)(this["PicturesCachedInternetUrl"]));
+            }
+        }
+        
+        /// <summary>Folder of the picture files on the local filer.</summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("pictures")]
+        public string PicturesLocalFilerPath {
+            get {
+                return ((string)(this["PicturesLocalFilerPath"]));
+            }
+        }
     }
 }

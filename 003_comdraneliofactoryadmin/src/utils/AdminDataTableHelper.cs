@@ -35,8 +35,8 @@ namespace com.dranelio.factory.admin.utils
         }
 
         /// <summary>
-        /// One row (type, id) per association of the given types (every type when null); null when
-        /// no association is left.
+        /// One row (type, id) per association of the given types (every type when the list is null
+        /// or empty); null when no association is left.
         /// </summary>
         public static DataTable CreateNetsportAssociationsDataTable(List<IBaseAdminAssociationInfo> associations, ICollection<AdminDataType> dataTypes)
         {
@@ -44,7 +44,7 @@ namespace com.dranelio.factory.admin.utils
                 return null;
 
             var values = associations
-                .Where(a => dataTypes == null || dataTypes.Contains(a.Entity.DataType))
+                .Where(a => dataTypes == null || dataTypes.Count == 0 || dataTypes.Contains(a.Entity.DataType))
                 .Select(a => new object[] { (int)a.Entity.DataType, a.Entity.NetsportId })
                 .ToArray();
             if (values.Length == 0)

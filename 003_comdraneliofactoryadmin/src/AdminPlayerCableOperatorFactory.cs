@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using com.dranelio.business.admin;
+using com.dranelio.data;
+using com.dranelio.factory.admin.utils;
+using com.dranelio.toolkit;
+
+namespace com.dranelio.factory.admin
+{
+    /// <summary>
+    /// Reads and saves the player cable operators, with their broadcasting templates and country (procedures of the Data_Broker database).
+    /// </summary>
+    public class AdminPlayerCableOperatorFactory : BaseAdminEntityFactory<AdminPlayerCableOperatorEntity>
+    {
+        private const string PS_ADMIN_CABLE_OPERATOR = "V6PS_ADMIN_PLY_CABLE_OPERATOR";
+        private const string PI_ADMIN_CABLE_OPERATOR = "V6PI_ADMIN_PLY_CABLE_OPERATOR";
+        private const string PU_ADMIN_CABLE_OPERATOR_ASSOCIATIONS = "V6PU_ADMIN_PLY_CABLE_OPERATOR_ASSOCIATIONS";
+        private const string PD_ADMIN_CABLE_OPERATOR = "V6PD_ADMIN_PLY_CABLE_OPERATOR";
+
+        /// <summary>
+        /// Association types stored with the cable operator (those its entity authorizes).
+        /// </summary>
+        private static readonly List<AdminDataType> AssociationTypes = new List<AdminDataType> { AdminDataType.Ply_BroadcastingTemplate, AdminDataType.Ply_Country };
+
+        public override AdminDataType DataType
+        {
+            get { return AdminDataType.Ply_CableOperator; }
+        }
+
+        protected override AdminPlayerCableOperatorEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo, AdminDataProvider dataProvider, bool wasTranslated)
+        {
+            return new AdminPlayerCableOperatorEntity(language, modificationInfo, dataProvider, wasTranslated);
+        }
+
+        protected override void FillAdminObject(AdminPlayerCableOperatorEntity adminObject)
+        {
+            Query query = new Query();
+            query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), adminObject.NetsportId);
+            query.CreateParameter("@LAN_ID", (int)adminObject.Language);
+
+            DataRowCollection rows = query.GetRowsFromSP(Database.Data_Broker, PS_ADMIN_CABLE_OPERATOR);
+            if (rows != null && rows.Count > 0)
+                FillFromDataRow(adminObject, rows[0]);
+        }
+
+        /// <summary>
+        /// Copies the columns of one cable operator row into the entity: the original name (language-free
+        /// column) and the translated one (column of the entity's language, the original when it
+        /// is NULL).
+        /// </summary>
+        internal static void FillFromDataRow(AdminPlayerCableOperatorEntity adminObject, DataRow row)
+        {
+            adminObject.OriginalNetsportLabel = row["PCO_NAME_CH"] == DBNull.Value ? null : (string)row["PCO_NAME_CH"];
+            adminObject.TranslatedNetsportLabel = row["ELN_LOCALIZED_NAME"] == DBNull.Value ? adminObject.OriginalNetsportLabel : (string)row["ELN_LOCALIZED_NAME"];
+        }
+
+        protected override AdminPlayerCableOperatorEntity SaveAdminObject(AdminPlayerCableOperatorEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
+        {
+            adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportLabel, DB_LENGTH_ENTITY_NAME);
+            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportLabel, DB_LENGTH_ENTITY_NAME);
+
+            Query query = new Query();
+            query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), Query.GetSqlValue(adminObject.NetsportId));
+            query.CreateOutputParameter("@OUTPUT_" + QueryHelper.GetTypeString(DataType), DbType.Int32);
+            query.CreateParameter("@TVP_LOCALIZED_NAMES", AdminDataTableHelper.CreateTranslationsDataTable(isUpdate, adminObject.Language, DataType,
+                new object[] { adminObject.OriginalNetsportLabel }, new object[] { adminObject.TranslatedNetsportLabel }, DataTableHelper.TVP_INT_CHAR));
+            AddAssociationTables(query, addedAssociations, removedAssociations);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
+
+            query.ExecuteProcedure(Database.Data_Broker, PI_ADMIN_CABLE_OPERATOR);
+
+            adminObject.NetsportId = (int)query.OutputParams["@OUTPUT_" + QueryHelper.GetTypeString(DataType)].Value;
+            return adminObject;
+        }
+
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            Query query = new Query();
+            query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
+            if (AddAssociationTables(query, addedAssociations, removedAssociations))
+            {
+                query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
+                query.ExecuteProcedure(Database.Data_Broker, PU_ADMIN_CABLE_OPERATOR_ASSOCIATIONS);
+            }
+        }
+
+        protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
+        {
+            Query query = new Query();
+            query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
+            query.ExecuteProcedure(Database.Data_Broker, PD_ADMIN_CABLE_OPERATOR);
+        }
+
+        /// <summary>
+        /// Adds the tables of the added and removed associations of the stored types; false when
+        /// there is none.
+        /// </summary>
+        private static bool AddAssociationTables(Query query, List<IBaseAdminAssociationInfo> addedAssociations, List<IBaseAdminAssociationInfo> removedAssociations)
+        {
+            if (AssociationTypes.Count == 0)
+                return false;
+            DataTable added = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations, AssociationTypes);
+            if (added != null)
+                query.CreateParameter("@TVP_ASSOCIATIONS_ADDED", added);
+            DataTable removed = AdminDataTableHelper.CreateNetsportAssociationsDataTable(removedAssociations, AssociationTypes);
+            if (removed != null)
+                query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
+            return added != null || removed != null;
+        }
+    }
+}
