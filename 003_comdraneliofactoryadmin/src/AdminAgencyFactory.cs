@@ -60,6 +60,11 @@ namespace com.dranelio.factory.admin
             return adminObject;
         }
 
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            // An agency holds no association of its own: its generic associations are saved by the base class.
+        }
+
         protected override void DeleteAdminObject(Int32 netsportId, AdminUserListable user)
         {
 

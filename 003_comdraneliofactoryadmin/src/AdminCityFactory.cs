@@ -129,6 +129,11 @@ namespace com.dranelio.factory.admin
             return adminObject;
         }
 
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            // The country of a city is a column saved with the city; the generic associations are saved by the base class.
+        }
+
         /// <summary>
         /// Deletes a city from the database.
         /// </summary>

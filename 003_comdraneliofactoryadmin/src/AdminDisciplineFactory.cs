@@ -95,6 +95,11 @@ namespace com.dranelio.factory.admin
             return adminObject;
         }
 
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref System.Collections.Generic.List<IBaseAdminAssociationInfo> addedAssociations, ref System.Collections.Generic.List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            // A discipline holds no association of its own: its generic associations are saved by the base class.
+        }
+
         /// <summary>
         /// Marks as deleted the discipline entity with given netsport id
         /// </summary>

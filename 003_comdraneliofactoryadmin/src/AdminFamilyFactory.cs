@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using com.dranelio.data;
 using System.Data;
 using com.dranelio.business.admin;
@@ -70,6 +72,60 @@ namespace com.dranelio.factory.admin
             {
                 return null;
             }
+        }
+
+        #endregion
+
+        #region Persistence
+
+        /// <summary>
+        /// Reads the family's own name in the entity's language (the entity name stays when the
+        /// family has no row or no name in that language).
+        /// </summary>
+        protected override void FillAdminObject(AdminFamilyEntity adminObject)
+        {
+            Query q = new Query();
+            q.CreateParameter("@" + QueryHelper.GetTypeString(DataType), adminObject.NetsportId);
+            q.CreateParameter("@LAN_ID", (int)adminObject.Language);
+            DataRowCollection rows = q.GetRowsFromSP(Database.Admin, PS_ADMIN_FAMILY);
+            if (rows != null && rows.Count > 0 && rows[0]["FAI_NAME_CH"] != DBNull.Value)
+            {
+                adminObject.LocalizedName = (string)rows[0]["FAI_NAME_CH"];
+            }
+        }
+
+        /// <summary>
+        /// Saves the family's names and its URL fragment in the entity's language; the procedure
+        /// returns the family id (new for a creation).
+        /// </summary>
+        protected override AdminFamilyEntity SaveAdminObject(AdminFamilyEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
+        {
+            adminObject.InternalName = com.dranelio.toolkit.StringUtil.TrimCompleteWordsToLength(adminObject.InternalName, DB_LENGTH_ENTITY_NAME);
+            adminObject.LocalizedName = com.dranelio.toolkit.StringUtil.TrimCompleteWordsToLength(adminObject.LocalizedName, DB_LENGTH_ENTITY_NAME);
+
+            Query q = new Query();
+            q.CreateParameter("@" + QueryHelper.GetTypeString(DataType), Query.GetSqlValue(adminObject.NetsportId));
+            q.CreateOutputParameter("@OUTPUT_" + QueryHelper.GetTypeString(DataType), DbType.Int32);
+            q.CreateParameter("@TVP_LOCALIZED_NAMES", AdminDataTableHelper.CreateTranslationsDataTable(isUpdate, adminObject.Language, DataType,
+                new object[] { adminObject.InternalName }, new object[] { adminObject.LocalizedName }, DataTableHelper.TVP_INT_CHAR));
+            q.CreateParameter("@FAI_URLNAME_CH", AdminKeywordHelper.BuildUrlFragment(adminObject.LocalizedName, adminObject.InternalName, adminObject.Language));
+            q.CreateParameter("@LAN_ID", (int)adminObject.Language);
+            q.ExecuteProcedure(Database.Admin, PI_ADMIN_FAMILY);
+
+            adminObject.NetsportId = (int)q.OutputParams["@OUTPUT_" + QueryHelper.GetTypeString(DataType)].Value;
+            return adminObject;
+        }
+
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            // A family authorizes no association: nothing of its own to save.
+        }
+
+        protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
+        {
+            Query q = new Query();
+            q.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
+            q.ExecuteProcedure(Database.Admin, PD_ADMIN_FAMILY);
         }
 
         #endregion

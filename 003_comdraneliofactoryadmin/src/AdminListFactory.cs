@@ -225,6 +225,11 @@ namespace com.dranelio.factory.admin
 			}
 		}	
 
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            // The items of a list are saved with the list; its generic associations are saved by the base class.
+        }
+
 		/// <summary>
 		/// Deletes a list from the database.
 		/// </summary>

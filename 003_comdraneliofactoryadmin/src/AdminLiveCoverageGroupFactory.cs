@@ -344,6 +344,11 @@ namespace com.dranelio.factory.admin
 
         }
 
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            // The family of a live coverage group is kept in step with its sport when it is saved; the generic associations are saved by the base class.
+        }
+
         /// <summary>
         /// Deletes every live video linked to the group, then deletes the group row itself.
         /// </summary>

@@ -163,6 +163,11 @@ namespace com.dranelio.factory.admin
 			return adminObject;
 		}
 
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            // A live icon holds no association of its own: its generic associations are saved by the base class.
+        }
+
 		/// <summary>
 		/// Deletes AdminLiveIconEntity Object from the Admin Database with PD_ADMIN_LIVEICON
 		/// </summary>

@@ -213,6 +213,28 @@ namespace com.dranelio.factory.admin
             return adminObject;
         }
 
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            // every association type goes through the playerfamily's own association procedure
+            addedAssociations = new List<IBaseAdminAssociationInfo>(addedAssociations ?? new List<IBaseAdminAssociationInfo>());
+            removedAssociations = new List<IBaseAdminAssociationInfo>(removedAssociations ?? new List<IBaseAdminAssociationInfo>());
+            if (addedAssociations.Count == 0 && removedAssociations.Count == 0)
+                return;
+
+            var query = new Query();
+            query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
+            DataTable added = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations);
+            if (added != null)
+                query.CreateParameter("@TVP_ASSOCIATIONS_ADDED", added);
+            DataTable removed = AdminDataTableHelper.CreateNetsportAssociationsDataTable(removedAssociations);
+            if (removed != null)
+                query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
+            query.ExecuteProcedure(Database.Data_Broker, "V6PI_ADMIN_PLY_PRODUCTS_FAMILY_ASSOC");
+
+            AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);
+        }
+
         protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
         {
             Query query = new Query();

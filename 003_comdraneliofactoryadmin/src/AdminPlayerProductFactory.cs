@@ -191,6 +191,28 @@ namespace com.dranelio.factory.admin
             return adminObject;
         }
 
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            var associationTypes = new[] { AdminDataType.AdminPlayerFamilyEntity };
+            addedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(addedAssociations, associationTypes));
+            removedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(removedAssociations, associationTypes));
+            if (addedAssociations.Count == 0 && removedAssociations.Count == 0)
+                return;
+
+            var query = new Query();
+            query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
+            DataTable added = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations);
+            if (added != null)
+                query.CreateParameter("@TVP_ASSOCIATIONS_ADDED", added);
+            DataTable removed = AdminDataTableHelper.CreateNetsportAssociationsDataTable(removedAssociations);
+            if (removed != null)
+                query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
+            query.ExecuteProcedure(Database.Data_Broker, "V6PI_ADMIN_PRD_PRODUCTS_ASSOC");
+
+            AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);
+        }
+
         protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
         {
             Query query = new Query();
@@ -257,6 +279,35 @@ namespace com.dranelio.factory.admin
             }
 
             return vignettesConfig;
+        }
+
+        protected override bool IsAddInfoDisabledIfNotDranelioEntity(int addInfoId, int sportId)
+        {
+            throw new System.NotSupportedException();
+        }
+
+        public override int AddInfoDomainId
+        {
+            get
+            {
+                throw new System.NotSupportedException();
+            }
+        }
+
+        public override string PS_ADMIN_ENTITY_ADD_INFO
+        {
+            get 
+            {
+                throw new System.NotSupportedException();
+            }
+        }
+
+        public override string PU_ADMIN_ENTITY_ADD_INFO
+        {
+            get
+            {
+                throw new System.NotSupportedException();
+            }
         }
     }
 }

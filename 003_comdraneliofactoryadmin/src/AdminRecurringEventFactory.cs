@@ -158,6 +158,11 @@ namespace com.dranelio.factory.admin
             return adminObject;
         }
 
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            // The sport and discipline of a recurring event are columns saved with it; the generic associations are saved by the base class.
+        }
+
         /// <summary>
         /// Deletes an AdminRecurringEventEntity from the database
         /// </summary>

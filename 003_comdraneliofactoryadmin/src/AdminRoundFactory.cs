@@ -99,6 +99,11 @@ namespace com.dranelio.factory.admin
             return adminObject;
         }
 
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            // A round holds no association of its own: its generic associations are saved by the base class.
+        }
+
         protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
         {
             var query = new Query();

@@ -369,6 +369,29 @@ namespace com.dranelio.factory.admin
             }
         }
 
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            var associationTypes = new[] { AdminDataType.Sport, AdminDataType.AdminTextTopic, AdminDataType.Editor };
+            // these types are columns of the story, saved with it; the others go through its association procedure
+            addedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.FilterAssociations(addedAssociations, associationTypes));
+            removedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.FilterAssociations(removedAssociations, associationTypes));
+            if (addedAssociations.Count == 0 && removedAssociations.Count == 0)
+                return;
+
+            var query = new Query();
+            query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
+            DataTable added = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations);
+            if (added != null)
+                query.CreateParameter("@TVP_ASSOCIATIONS_ADDED", added);
+            DataTable removed = AdminDataTableHelper.CreateNetsportAssociationsDataTable(removedAssociations);
+            if (removed != null)
+                query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
+            query.ExecuteProcedure(Database.Logstream, "V6PI_ADMIN_STORY_ASSOC");
+
+            AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);
+        }
+
         protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
         {
             var query = new Query();

@@ -158,6 +158,11 @@ namespace com.dranelio.factory.admin
             return adminObject;
         }
 
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            // The family and videos of a VOD group are saved with it; the generic associations are saved by the base class.
+        }
+
         /// <summary>
         /// Deletes every video that belongs to the group, one for each row the select procedure
         /// returns, using each row's language. Nothing happens when no rows come back.
