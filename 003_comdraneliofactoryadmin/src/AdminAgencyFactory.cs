@@ -43,10 +43,10 @@ namespace com.dranelio.factory.admin
             // read back after execution.
             query.CreateOutputParameter("@OUTPUT_" + utils.QueryHelper.GetTypeString(adminObject.DataType), DbType.Int32);
             query.CreateParameter("@WAG_NAME_CH", adminObject.InternalName);
-            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.USER), user.NetsportId);
+            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
             // With no picture, -1 is sent as the picture id; when loading, only ids above zero are
             // resolved back into a picture.
-            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.PICTURE), Query.GetSqlValue(adminObject.Picture == null ? -1 : adminObject.Picture.NetsportId));
+            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.Picture), Query.GetSqlValue(adminObject.Picture == null ? -1 : adminObject.Picture.NetsportId));
             // Both arrays must keep the same order (provider flag, description, URL, label)
             // because they are laid out by position into the TVP_INT_INT_CHAR_CHAR_CHAR table.
             Object[] originalInfos = new object[] { adminObject.OriginalPhotoProvider, StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportDescription, DB_LENGTH_WAT_DESCRIPTION_CH), adminObject.OriginalNetsportLinkUrl == null ? null : adminObject.OriginalNetsportLinkUrl.AbsoluteUri, StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportLinkLabel, DB_LENGTH_WAT_URLLABEL_CH) };
@@ -69,14 +69,14 @@ namespace com.dranelio.factory.admin
         {
 
             Query query = new Query();
-            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.AGENCY), netsportId);
+            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.Agency), netsportId);
             query.ExecuteProcedure(Database.INFO, PD_ADMIN_AGENCY);
         }
 
         protected override void FillAdminObject(AdminAgencyEntity adminObject)
         {
             Query query = new Query();
-            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.AGENCY), adminObject.NetsportId);
+            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.Agency), adminObject.NetsportId);
             query.CreateParameter("@LAN_ID", (Int32)adminObject.Language);
             DataRowCollection rows = query.GetRowsFromSP(Database.INFO, PS_ADMIN_AGENCY);
             // If no row exists for this id and language the entity is left unchanged.
@@ -85,8 +85,8 @@ namespace com.dranelio.factory.admin
                 DataRow row = rows[0];
                 // The name is cast without a DBNull check, so a null name column throws.
                 adminObject.Name = (String)row["WAG_NAME_CH"];
-                if (row[utils.QueryHelper.GetTypeString(AdminDataType.PICTURE)] != DBNull.Value && ((Int32)row[utils.QueryHelper.GetTypeString(AdminDataType.PICTURE)]) > 0)
-                    adminObject.Picture = utils.AdminFactoryHelper.AdminEntityF.GetAdminEntityThumbnailable<AdminPictureThumbnail>((int)row[utils.QueryHelper.GetTypeString(AdminDataType.PICTURE)]);
+                if (row[utils.QueryHelper.GetTypeString(AdminDataType.Picture)] != DBNull.Value && ((Int32)row[utils.QueryHelper.GetTypeString(AdminDataType.Picture)]) > 0)
+                    adminObject.Picture = utils.AdminFactoryHelper.AdminEntityF.GetAdminEntityThumbnailable<AdminPictureThumbnail>((int)row[utils.QueryHelper.GetTypeString(AdminDataType.Picture)]);
                 if (row["ORIGINAL_DESCRIPTION_CH"] != DBNull.Value) adminObject.OriginalNetsportDescription = (String)row["ORIGINAL_DESCRIPTION_CH"];
                 // Stored URLs must be absolute; a relative or malformed value throws a
                 // UriFormatException here.
@@ -102,7 +102,7 @@ namespace com.dranelio.factory.admin
 
         public override AdminDataType DataType
         {
-            get { return AdminDataType.AGENCY; }
+            get { return AdminDataType.Agency; }
         }
 
         protected override AdminAgencyEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo, AdminDataProvider dataProvider, Boolean wasTranslated)

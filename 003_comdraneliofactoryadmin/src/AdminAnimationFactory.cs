@@ -46,7 +46,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@" + utils.QueryHelper.GetTypeString(adminObject.DataType), Query.GetSqlValue(adminObject.NetsportId));
             query.CreateParameter("@LAN_ID", Query.GetSqlValue((Int32)adminObject.Language));
             query.CreateParameter("@ANI_DESCRIPTION_CH", Query.GetSqlValue(StringUtil.TrimCompleteWordsToLength(adminObject.Description, DB_LENGTH_DESCRIPTION_CH)));
-            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.USER), user.NetsportId);
+            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
             query.CreateParameter("@ANI_FILE_SIZE_NU", adminObject.Size);
             query.CreateParameter("@ANI_WIDTH_NU", adminObject.Width);
             query.CreateParameter("@ANI_HEIGHT_NU", adminObject.Height);
@@ -62,15 +62,15 @@ namespace com.dranelio.factory.admin
             }
             query.CreateParameter("@ANI_URLNAME_CH", adminObject.UrlFilePath);
             query.CreateOutputParameter("@OUTPUT_" + utils.QueryHelper.GetTypeString(adminObject.DataType), DbType.Int32);
-            utils.QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.KEYWORD, adminObject, addedAssociations, removedAssociations, isUpdate);
-            utils.QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.AGENCY, adminObject, addedAssociations, removedAssociations, isUpdate);
+            utils.QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.Topic, adminObject, addedAssociations, removedAssociations, isUpdate);
+            utils.QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.Agency, adminObject, addedAssociations, removedAssociations, isUpdate);
             // Must run before @STO_ID is set, because it may create or replace the story element
             // whose id is sent.
             adminObject.Story = utils.AdminFactoryHelper.AdminStoryF.ManageAssociatedStoryElement(adminObject, adminObject.Story, ref addedAssociations, ref removedAssociations, isUpdate, user);
             query.CreateParameter("@STO_ID", adminObject.Story.NetsportId);
             List<AdminDataType> askedAssociationTypes = new List<AdminDataType>();
             // We have to manage only the keywords. The Main Entity is always mandatory.
-            askedAssociationTypes.Add(AdminDataType.KEYWORD);
+            askedAssociationTypes.Add(AdminDataType.Topic);
             DataTable addedAssociationsDataTable = utils.AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations, askedAssociationTypes);
             if (addedAssociationsDataTable != null)
                 query.CreateParameter("@TVP_ASSOCIATIONS_ADDED", addedAssociationsDataTable);
@@ -86,7 +86,7 @@ namespace com.dranelio.factory.admin
                     GenerateAnimation(adminObject);
                     //Update animation Url
                     query = new Query();
-                    query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.ANIMATION), Query.GetSqlValue(adminObject.NetsportId));
+                    query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.Animation), Query.GetSqlValue(adminObject.NetsportId));
                     query.CreateParameter("@ANI_URLNAME_CH", Query.GetSqlValue(adminObject.UrlFilePath));
                     query.ExecuteProcedure(Database.INFO, PU_ADMIN_ANIMATION_URL);
             }
@@ -97,7 +97,7 @@ namespace com.dranelio.factory.admin
 
         protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
         {
-            var associationTypes = new[] { AdminDataType.KEYWORD };
+            var associationTypes = new[] { AdminDataType.Topic };
             addedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(addedAssociations, associationTypes));
             removedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(removedAssociations, associationTypes));
             if (addedAssociations.Count == 0 && removedAssociations.Count == 0)
@@ -124,15 +124,15 @@ namespace com.dranelio.factory.admin
             if (adminStoryElement != null)
                 utils.AdminFactoryHelper.AdminStoryF.Delete(adminStoryElement.NetsportId, adminStoryElement.Language, user);
             Query query = new Query();
-            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.ANIMATION), netsportId);
-            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.USER), user.NetsportId);
+            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.Animation), netsportId);
+            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
             query.ExecuteProcedure(Database.INFO, PD_ADMIN_ANIMATION);
         }
 
         protected override void FillAdminObject(AdminAnimationEntity adminObject)
         {
             Query query = new Query();
-            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.ANIMATION), adminObject.NetsportId);
+            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.Animation), adminObject.NetsportId);
             query.CreateParameter("@LAN_ID", Query.GetSqlValue((Int32)adminObject.Language));
             DataRowCollection rows = query.GetRowsFromSP(Database.INFO, PS_ADMIN_ANIMATION);
             if (rows != null && rows.Count > 0)
@@ -150,7 +150,7 @@ namespace com.dranelio.factory.admin
 
         public override AdminDataType DataType
         {
-            get { return AdminDataType.ANIMATION; }
+            get { return AdminDataType.Animation; }
         }
 
         protected override AdminAnimationEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo, AdminDataProvider dataProvider, Boolean wasTranslated)

@@ -47,7 +47,7 @@ namespace com.dranelio.factory.admin
 
 			// Western channels use the translated name as internal name; other languages keep the
 			// original name, so the internal name stays in the source script.
-			if (adminObject.Language == AdminLanguage.Western)
+			if (adminObject.Language == AdminLanguage.English)
             {   // set the internal name  
 				adminObject.InternalName = adminObject.LocalizedName;
 			}
@@ -77,7 +77,7 @@ namespace com.dranelio.factory.admin
 				// On insert both fragments are generated; the original one is always built as
 				// Western so it comes out of the original name regardless of the channel language.
 				adminObject.TranslatedUrlName = GenerateUniqueChannelUrlFragment(adminObject.NetsportId, translatedName, originalName, sportId, adminObject.Language);
-				adminObject.OriginalUrlFragment = GenerateUniqueChannelUrlFragment(adminObject.NetsportId, originalName, originalName, sportId, AdminLanguage.Western);
+				adminObject.OriginalUrlFragment = GenerateUniqueChannelUrlFragment(adminObject.NetsportId, originalName, originalName, sportId, AdminLanguage.English);
 			}
 			else
 			{   // existing channel (update)
@@ -174,7 +174,7 @@ namespace com.dranelio.factory.admin
 			var rowCol = query.GetRowsFromSP(Database.NewsDb, PS_ADMIN_CHANNEL_URL);
 			if (rowCol != null && rowCol.Count > 0)
 			{
-				return (int)rowCol[0][QueryHelper.GetTypeString(AdminDataType.AdminChannel)];
+				return (int)rowCol[0][QueryHelper.GetTypeString(AdminDataType.Channel)];
 
 			}
 			else return -1;
@@ -195,7 +195,7 @@ namespace com.dranelio.factory.admin
 		protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
 		{
 			Query query = new Query();
-			query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminChannel), netsportId);
+			query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Channel), netsportId);
 			query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
 
 			query.ExecuteProcedure(Database.NewsDb, PD_ADMIN_VIDEO_CHANNEL);
@@ -211,7 +211,7 @@ namespace com.dranelio.factory.admin
 		protected override void FillAdminObject(AdminChannelEntity adminObject)
 		{
 			Query query = new Query();
-			query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminChannel), adminObject.NetsportId);
+			query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Channel), adminObject.NetsportId);
 			query.CreateParameter("@LAN_ID", Query.GetSqlValue((int)adminObject.Language));
 
 			var rowCol = query.GetRowsFromSP(Database.NewsDb, PS_ADMIN_VIDEO_CHANNEL);
@@ -243,7 +243,7 @@ namespace com.dranelio.factory.admin
 
 		public override AdminDataType DataType
 		{
-			get { return AdminDataType.AdminChannel; }
+			get { return AdminDataType.Channel; }
 		}
 
 		protected override AdminChannelEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo, AdminDataProvider dataProvider, bool wasTranslated)

@@ -56,7 +56,7 @@ namespace com.dranelio.factory.admin
 
             // For the original language the translated and original names are the same text, so
             // the internal name reuses the trimmed localized name instead of trimming again.
-            if (adminObject.Language == AdminLanguage.ORIGINAL)
+            if (adminObject.Language == AdminLanguage.NotSet)
             {
                 adminObject.InternalName = adminObject.LocalizedName;
             }
@@ -81,7 +81,7 @@ namespace com.dranelio.factory.admin
                 DbType.Int32);
 
             query.CreateParameter(
-                "@" + QueryHelper.GetTypeString(AdminDataType.USER),
+                "@" + QueryHelper.GetTypeString(AdminDataType.User),
                 user.NetsportId);
 
 
@@ -112,7 +112,7 @@ namespace com.dranelio.factory.admin
          
             // A city must belong to exactly one country; this adds that association to the query
             // and records it in the added or removed lists passed by reference.
-            QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.COUNTRY, adminObject, addedAssociations, removedAssociations, isUpdate);
+            QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.Country, adminObject, addedAssociations, removedAssociations, isUpdate);
 
             
 
@@ -144,11 +144,11 @@ namespace com.dranelio.factory.admin
             Query query = new Query();
 
             query.CreateParameter(
-                "@" + QueryHelper.GetTypeString(AdminDataType.CITY),
+                "@" + QueryHelper.GetTypeString(AdminDataType.City),
                 netsportId);
 
             query.CreateParameter(
-                "@" + QueryHelper.GetTypeString(AdminDataType.USER),
+                "@" + QueryHelper.GetTypeString(AdminDataType.User),
                 user.NetsportId);
 
             query.ExecuteProcedure(Database.PROD, PD_ADMIN_CITY);
@@ -163,7 +163,7 @@ namespace com.dranelio.factory.admin
             Query query = new Query();
 
             query.CreateParameter(
-                "@" + QueryHelper.GetTypeString(AdminDataType.CITY),
+                "@" + QueryHelper.GetTypeString(AdminDataType.City),
                 adminObject.NetsportId);
 
             query.CreateParameter(
@@ -197,7 +197,7 @@ namespace com.dranelio.factory.admin
         /// </summary>
         public override AdminDataType DataType
         {
-            get { return AdminDataType.CITY; }
+            get { return AdminDataType.City; }
         }
 
         /// <summary>

@@ -100,7 +100,7 @@ namespace com.dranelio.factory.admin
             }
             #endregion
 
-            query.ExecuteProcedure(Database.NOLOGINETSPORTPREPROD, PI_ADMIN_COMPETITION);
+            query.ExecuteProcedure(Database.Netsport, PI_ADMIN_COMPETITION);
 
             // The procedure returns the competition id. On insert, this gives the new entity its
             // id.
@@ -126,7 +126,7 @@ namespace com.dranelio.factory.admin
             if (removed != null)
                 query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
-            query.ExecuteProcedure(Database.NOLOGINETSPORTPREPROD, "V6PI_ADMIN_COMPETITION_ASSOC");
+            query.ExecuteProcedure(Database.Netsport, "V6PI_ADMIN_COMPETITION_ASSOC");
 
             AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);
         }
@@ -135,7 +135,7 @@ namespace com.dranelio.factory.admin
         {
             Query query = new Query();
             query.CreateParameter("@" + AdminDataType.Competition.GetTypeString(), netsportId);
-            query.ExecuteProcedure(Database.NOLOGINETSPORTPREPROD, PD_ADMIN_COMPETITION);
+            query.ExecuteProcedure(Database.Netsport, PD_ADMIN_COMPETITION);
         }
 
         protected override void FillAdminObject(AdminCompetitionEntity adminObject)
@@ -143,7 +143,7 @@ namespace com.dranelio.factory.admin
             Query query = new Query();
             query.CreateParameter("@" + AdminDataType.Competition.GetTypeString(), adminObject.NetsportId);
             query.CreateParameter("@LAN_ID", Query.GetSqlValue((int)adminObject.Language));
-            DataRowCollection drc = query.GetRowsFromSP(Database.NOLOGINETSPORTPREPROD, PS_ADMIN_COMPETITION);
+            DataRowCollection drc = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_COMPETITION);
             // When no row is returned, the object is left as it was.
             if (drc != null && drc.Count > 0)
             {
@@ -222,7 +222,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@COMP_URLNAME_CH", competitionFragment);
             query.CreateParameter("@LAN_ID", (int)language);
 
-            DataRowCollection drc = query.GetRowsFromSP(Database.NOLOGINETSPORTPREPROD, PS_ADMIN_COMPETITION_URL);
+            DataRowCollection drc = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_COMPETITION_URL);
             if (drc != null && drc.Count > 0)
             {
                 // Reads the id column of the first row only. Returns -1 when no competition uses
@@ -242,7 +242,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Competition), competitionId);
             query.CreateParameter("@LAN_ID", (int)language);
 
-            DataRowCollection drc = query.GetRowsFromSP(Database.NOLOGINETSPORTPREPROD, PS_ADMIN_COMPETITION_URL);
+            DataRowCollection drc = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_COMPETITION_URL);
             if (drc != null && drc.Count > 0)
             {
                 return (string)drc[0]["COMP_URLNAME_CH"];

@@ -44,7 +44,7 @@ namespace com.dranelio.factory.admin
 
             // For international tournaments the InternalName is the one that will appear in the yoddid
             // Same for countries
-            if (adminObject.Language == AdminLanguage.UK)
+            if (adminObject.Language == AdminLanguage.British)
             {
                 // For UK the internal name equals the localized name, both cut to 150 whole-word
                 // characters.
@@ -64,7 +64,7 @@ namespace com.dranelio.factory.admin
 
             // The requesting user's id is passed only to the country procedure, not to the
             // discipline or group ones.
-            queryObject.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.USER_DATA), user.NetsportId);
+            queryObject.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
 
             // UpdateCodes tells the procedure whether the code parameters below should be applied.
             queryObject.CreateParameter("@UPDATE_CODES_BL", adminObject.UpdateCodes);
@@ -111,7 +111,7 @@ namespace com.dranelio.factory.admin
             Query queryObject = new Query();
 
             // Only the id is passed; the user argument is not used by the delete call.
-            queryObject.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.COUNTRY), netsportId);
+            queryObject.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Country), netsportId);
 
             // Need database 2
             queryObject.ExecuteProcedure(Database.OASIS, PD_ADMIN_COUNTRY);
@@ -125,7 +125,7 @@ namespace com.dranelio.factory.admin
         {
             Query queryObject = new Query();
 
-            queryObject.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.COUNTRY), adminObject.NetsportId);
+            queryObject.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Country), adminObject.NetsportId);
             queryObject.CreateParameter("@LAN_ID", Query.GetSqlValue((int)adminObject.Language));
 
             DataRowCollection resultCollection = queryObject.GetRowsFromSP(Database.OASIS, PS_ADMIN_COUNTRY) as DataRowCollection;
@@ -160,7 +160,7 @@ namespace com.dranelio.factory.admin
         /// <summary>
         /// Type of data of entities created by this admin factory.
         /// </summary>
-        public override AdminDataType DataType { get { return AdminDataType.COUNTRY; } }
+        public override AdminDataType DataType { get { return AdminDataType.Country; } }
 
         /// <summary>
         /// Gets the specific instance for the factory of the given language and modification information.

@@ -45,7 +45,7 @@ namespace com.dranelio.factory.admin
 
             // For international tournaments the InternalName is the one that will appear in the yoddid
             // Same for countries
-            if (adminObject.Language == AdminLanguage.UK)
+            if (adminObject.Language == AdminLanguage.British)
             {
                 // For UK the internal name is the translated name already trimmed to 150, not the
                 // original name.
@@ -109,7 +109,7 @@ namespace com.dranelio.factory.admin
         {
             Query queryObject = new Query();
 
-            queryObject.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.DISCIPLINE), netsportId);
+            queryObject.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Discipline), netsportId);
 
             queryObject.ExecuteProcedure(Database.OASIS, PD_ADMIN_DISCIPLINE);
         }
@@ -122,7 +122,7 @@ namespace com.dranelio.factory.admin
         {
             Query queryObject = new Query();
 
-            queryObject.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.DISCIPLINE), adminObject.NetsportId);
+            queryObject.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Discipline), adminObject.NetsportId);
             queryObject.CreateParameter("@LAN_ID", Query.GetSqlValue((int)adminObject.Language));
 
             // Only the first row is used; if no row comes back the entity keeps its current
@@ -151,7 +151,7 @@ namespace com.dranelio.factory.admin
         /// <summary>
         /// Type of data of entities created by this admin factory
         /// </summary>
-        public override AdminDataType DataType { get { return AdminDataType.DISCIPLINE; } }
+        public override AdminDataType DataType { get { return AdminDataType.Discipline; } }
 
         /// <summary>
         /// Gets the specific instance for the factory of the given language and modification information

@@ -69,7 +69,7 @@ namespace com.dranelio.factory.admin
 
             query.CreateParameter("@LAN_ID", Query.GetSqlValue((int)language));
             // NONE means no type filter, so the parameter is left out.
-            if (dataTypeFilter != AdminDataType.NONE)
+            if (dataTypeFilter != AdminDataType.All)
             {
                 query.CreateParameter("@TYP_ID_FILTER", Query.GetSqlValue((short)dataTypeFilter));
             }
@@ -95,7 +95,7 @@ namespace com.dranelio.factory.admin
         {
             Query query = new Query();
             query.CreateParameter("@LAN_ID", Query.GetSqlValue((int)language));
-            if (dataTypeFilter != AdminDataType.NONE)
+            if (dataTypeFilter != AdminDataType.All)
             {
                 query.CreateParameter("@TYP_ID_FILTER", Query.GetSqlValue((short)dataTypeFilter));
             }
@@ -135,7 +135,7 @@ namespace com.dranelio.factory.admin
             }
 
             query.CreateParameter("@LAN_ID", Query.GetSqlValue((int)language));
-            if (dataTypeFilter != AdminDataType.NONE)
+            if (dataTypeFilter != AdminDataType.All)
             {
                 query.CreateParameter("@TYP_ID_FILTER", Query.GetSqlValue((short)dataTypeFilter));
             }
@@ -176,9 +176,9 @@ namespace com.dranelio.factory.admin
         {
             // A concrete type is required because every returned item is built with this type;
             // NONE is rejected.
-            if (dataTypeFilter == AdminDataType.NONE)
+            if (dataTypeFilter == AdminDataType.All)
             {
-                throw new ArgumentOutOfRangeException("DataTypeFilter", AdminDataType.NONE, "Specify a dataTypeFilter (other then all)");
+                throw new ArgumentOutOfRangeException("DataTypeFilter", AdminDataType.All, "Specify a dataTypeFilter (other then all)");
             }
 
             Query query = new Query();
@@ -356,7 +356,7 @@ namespace com.dranelio.factory.admin
             {
                 // A picture with no localized row yields null. The other cases below do not check
                 // for null.
-                case AdminDataType.PICTURE:
+                case AdminDataType.Picture:
                     IAdminLocalized adminLocalized = GetAdminEntityLocalized(dataType, netsportId, language);
                     if (adminLocalized != null)
                     {
@@ -370,13 +370,13 @@ namespace com.dranelio.factory.admin
                         adminEmbedded.Thumbnail = GetAdminEntityThumbnailable(dataType, netsportId).Thumbnail;
                     }
                     break;
-                case AdminDataType.VIDEO:
-                case AdminDataType.VIDEO_PROMO:
+                case AdminDataType.Video:
+                case AdminDataType.Story_Free:
                     adminEmbedded = AdminFactoryHelper.AdminVideoF.GetVideoEmbeded(dataType, netsportId, language);
                     break;
-                case AdminDataType.ORGANIZED_EVENT:
-                case AdminDataType.CUP_STAGE:
-                case AdminDataType.PRO_TEAM:
+                case AdminDataType.Competition:
+                case AdminDataType.Round:
+                case AdminDataType.Team:
                     // This case dereferences adminLocalized directly, so a missing localized row
                     // throws here.
                     adminLocalized = GetAdminEntityLocalized(dataType, netsportId, language);
@@ -478,11 +478,11 @@ namespace com.dranelio.factory.admin
             AdminLock lastLock = GetCurrentLock(dataType, netsportId);
             // The lock is refused only when someone else holds it. The same user locking again
             // just refreshes the lock date, so this works as a renewal.
-            if (lastLock.Type != AdminLockType.NONE && lastLock.UserDate.User.NetsportId != user.NetsportId)
+            if (lastLock.Type != AdminLockType.NotLocked && lastLock.UserDate.User.NetsportId != user.NetsportId)
             {
                 throw new AdminEntityLockedException(lastLock);
             }
-            AdminLock newLock = UpdateLock(dataType, netsportId, AdminLockType.WRITE, DateTime.Now, user);
+            AdminLock newLock = UpdateLock(dataType, netsportId, AdminLockType.LockedByUser, DateTime.Now, user);
             return newLock;
         }
 
@@ -491,14 +491,14 @@ namespace com.dranelio.factory.admin
             AdminLock lastLock = GetCurrentLock(dataType, netsportId);
             // PROVIDER entities may be unlocked by any user, even when another user holds the
             // lock; every other type needs the holder or no lock.
-            if (lastLock.Type != AdminLockType.NONE && lastLock.UserDate.User.NetsportId != user.NetsportId && dataType != AdminDataType.PROVIDER)
+            if (lastLock.Type != AdminLockType.NotLocked && lastLock.UserDate.User.NetsportId != user.NetsportId && dataType != AdminDataType.DataProvider)
             {
                 throw new AdminEntityLockedException(lastLock);
             }
 
             // Clearing a lock sends nulls for status, user and date, so the stored row goes back
             // to the "no lock" state that GetCurrentLock reads as a plain AdminLock.
-            AdminLock newLock = UpdateLock(dataType, netsportId, AdminLockType.NONE, null, null);
+            AdminLock newLock = UpdateLock(dataType, netsportId, AdminLockType.NotLocked, null, null);
             return newLock;
         }
 
@@ -717,7 +717,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@TYP_ID", Query.GetSqlValue((short)dataType));
             // NONE is stored as a database null, not as its enum value, which matches how
             // GetCurrentLock decides whether a lock exists.
-            query.CreateParameter("@LOCK_STATUS", lockType == AdminLockType.NONE ? (object)DBNull.Value : Query.GetSqlValue((int)lockType));
+            query.CreateParameter("@LOCK_STATUS", lockType == AdminLockType.NotLocked ? (object)DBNull.Value : Query.GetSqlValue((int)lockType));
             query.CreateParameter("@LOCK_USL_ID", lockUser == null ? (object)DBNull.Value : Query.GetSqlValue(lockUser.NetsportId));
             query.CreateParameter("@LOCK_DATE", lockDate == null ? (object)DBNull.Value : Query.GetSqlValue((DateTime)lockDate));
             query.ExecuteProcedure(Database.DRANELIO_REPORTING_ADMIN_DB, PU_ADMIN_LOCK);
@@ -748,10 +748,10 @@ namespace com.dranelio.factory.admin
                     AdminEntitySearchable adminSearchable = AdminFactoryHelper.GetAdminEntitySearchableFromDataType((AdminDataType)rows[i]["TYP_ID"], language, userDate);
                     FillIAdminSearchableFromDataRow(rows[i], adminSearchable);
 
-                    if (adminSearchable.DataType == AdminDataType.STORY)
+                    if (adminSearchable.DataType == AdminDataType.Story)
                     {
                         ((AdminStorySearchable)adminSearchable).AssociatedEntity = AdminFactoryHelper.AdminStoryF.GetAssociatedEntity(adminSearchable.NetsportId);
-                        IAdminReference[] topics = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(adminSearchable.DataType, adminSearchable.NetsportId, AdminDataType.TOPIC);
+                        IAdminReference[] topics = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(adminSearchable.DataType, adminSearchable.NetsportId, AdminDataType.Topic);
                         // Only the first topic association is kept when a story has several.
                         if (topics != null && topics.Length > 0)
                         {
@@ -759,25 +759,25 @@ namespace com.dranelio.factory.admin
                         }
                     }
 
-                    if (adminSearchable.DataType == AdminDataType.PICTURE)
+                    if (adminSearchable.DataType == AdminDataType.Picture)
                     {
                         sPicture.Add(adminSearchable.NetsportId, adminSearchable as AdminPictureSearchable);
                     }
 
-                    if (adminSearchable.DataType == AdminDataType.TEAM)
+                    if (adminSearchable.DataType == AdminDataType.Team)
                     {
-                        IBaseAdminAssociationInfo[] competitionName = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(adminSearchable.DataType, adminSearchable.NetsportId, language, AdminDataType.COMPETITION);
+                        IBaseAdminAssociationInfo[] competitionName = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(adminSearchable.DataType, adminSearchable.NetsportId, language, AdminDataType.Competition);
                         // Only the first competition association is shown for a team.
                         if ((competitionName != null) && (competitionName.Length > 0))
                             ((AdminTeamSearchable)adminSearchable).AssociatedEntityValue = competitionName[0];
                     }
-                    if (adminSearchable.DataType == AdminDataType.EVENT)
+                    if (adminSearchable.DataType == AdminDataType.Event)
                     {
-                        IBaseAdminAssociationInfo[] orgaEventName = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(adminSearchable.DataType, adminSearchable.NetsportId, language, AdminDataType.ORGANIZED_EVENT);
+                        IBaseAdminAssociationInfo[] orgaEventName = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(adminSearchable.DataType, adminSearchable.NetsportId, language, AdminDataType.Competition);
                         if ((orgaEventName != null) && (orgaEventName.Length > 0))
                             ((AdminEventSearchable)adminSearchable).AssociatedEntityValue = orgaEventName[0];
                     }
-                    if(adminSearchable.DataType == AdminDataType.PROMOTION_LIST)
+                    if(adminSearchable.DataType == AdminDataType.PromotionList)
                     {
                         AdminPromotionContainer adminPromotionContainer = AdminFactoryHelper.AdminPromotionListF.GetAdminPromotionListContainer(adminSearchable.NetsportId);
                         ((AdminPromotionListSearchable)adminSearchable).AssociatedContainer = adminPromotionContainer;

@@ -35,7 +35,7 @@ namespace com.dranelio.factory.admin
 		protected override void FillAdminObject(AdminEquinoxeProfileEntity adminObject)
 		{
 			var query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.EquinoxeProfile), adminObject.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Profile), adminObject.NetsportId);
 
 			DataRowCollection resultTable = query.GetRowsFromSP(Database.Admin, PS_ADMIN_EQX_PROFILE);
 
@@ -162,14 +162,14 @@ namespace com.dranelio.factory.admin
 		protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
 		{
             var query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.EquinoxeProfile), netsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Profile), netsportId);
 
             query.ExecuteProcedure(Database.Admin, PD_ADMIN_EQX_PROFILE);
         }
 
 		public override AdminDataType DataType
 		{
-            get { return AdminDataType.EquinoxeProfile; }
+            get { return AdminDataType.Profile; }
 		}
 
 		protected override AdminEquinoxeProfileEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo, AdminDataProvider dataProvider, bool wasTranslated)
@@ -235,7 +235,7 @@ namespace com.dranelio.factory.admin
             var profile = new AdminEquinoxeProfileEntity() { NetsportId = profileId };
             var query = new Query();
 
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.EquinoxeProfile), profile.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Profile), profile.NetsportId);
 
             DataRowCollection resultTable = query.GetRowsFromSP(Database.Admin, PS_ADMIN_EQX_PROFILE);
 
@@ -320,8 +320,8 @@ namespace com.dranelio.factory.admin
                     }
 
                     int id_lnaguage = (int)resultTable[icount]["LAN_ID"];
-                    // A language of -1 maps to AdminLanguage.NA rather than to null.
-                    AdminLanguage? tlan = AdminLanguage.NA;
+                    // A language of -1 maps to AdminLanguage.NotSet rather than to null.
+                    AdminLanguage? tlan = AdminLanguage.NotSet;
                     if (id_lnaguage != -1)
                     {
                         tlan = (AdminLanguage)Enum.Parse(typeof(AdminLanguage), (id_lnaguage).ToString());

@@ -53,9 +53,9 @@ namespace com.dranelio.factory.admin
             // below is scoped to them. These calls must stay ahead of the URL generation.
             int newSportId = QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.Sport, adminObject, addedAssociations, removedAssociations, isUpdate);
             int newSeasonId = QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.Season, adminObject, addedAssociations, removedAssociations, isUpdate);
-            QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.CompetitionCategory, adminObject, addedAssociations, removedAssociations, isUpdate);
+            QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.Gender, adminObject, addedAssociations, removedAssociations, isUpdate);
             QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.Competition, adminObject, addedAssociations, removedAssociations, isUpdate);
-            QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.TimeLink, adminObject, addedAssociations, removedAssociations, isUpdate);
+            QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.Venue, adminObject, addedAssociations, removedAssociations, isUpdate);
             // Player, round and team association tables go on the same call as the event row, so
             // they are saved together in one procedure execution.
             PrepareAssocQuery(query, addedAssociations, removedAssociations, isUpdate, ((AdminEntityReference)adminObject).NetsportId, ((AdminEntityLocalized)adminObject).Language);            

@@ -26,7 +26,7 @@ namespace com.dranelio.factory.admin
 
         public override AdminDataType DataType
         {
-            get { return AdminDataType.FAMILY; }
+            get { return AdminDataType.Family; }
         }
 
         protected override AdminFamilyEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo, AdminDataProvider dataProvider, bool wasTranslated)

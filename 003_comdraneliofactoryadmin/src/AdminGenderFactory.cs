@@ -30,7 +30,7 @@ namespace com.dranelio.factory.admin
             // Localized Name
             adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, 150);
             // Internal Name
-            if (adminObject.Language == AdminLanguage.International)
+            if (adminObject.Language == AdminLanguage.English)
                 adminObject.InternalName = adminObject.LocalizedName;
             else
                 adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, 150);

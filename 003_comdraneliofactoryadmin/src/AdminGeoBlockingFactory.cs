@@ -18,7 +18,7 @@ namespace com.dranelio.factory.admin
         {
             Query query = new Query();
 
-            DataRowCollection dataRows = query.GetRowsFromSP(Database.ADMIN_DB, PS_ADMIN_GEOBLOCKING);
+            DataRowCollection dataRows = query.GetRowsFromSP(Database.Admin, PS_ADMIN_GEOBLOCKING);
 
             ObservableCollection<AdminGeoBlocking> returnedVal = new ObservableCollection<AdminGeoBlocking>();
 

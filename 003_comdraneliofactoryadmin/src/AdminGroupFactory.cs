@@ -43,7 +43,7 @@ namespace com.dranelio.factory.admin
 
             // For international tournaments the InternalName is the one that will appear in the yoddid
             // Same for countries
-            if (adminObject.Language == AdminLanguage.UK)
+            if (adminObject.Language == AdminLanguage.British)
             {
                 // For UK the internal name is the localized name, already cut to 150 characters.
                 adminObject.InternalName = adminObject.LocalizedName;
@@ -99,7 +99,7 @@ namespace com.dranelio.factory.admin
         {
             Query queryObject = new Query();
             // Only the id is sent; the user argument is not passed to the delete procedure.
-            queryObject.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.GROUP), netsportId);
+            queryObject.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Group), netsportId);
 
             // Need database 2
             queryObject.ExecuteProcedure(Database.OASIS, PD_ADMIN_GROUP);
@@ -113,7 +113,7 @@ namespace com.dranelio.factory.admin
         {
             Query queryObject = new Query();
 
-            queryObject.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.GROUP), adminObject.NetsportId);
+            queryObject.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Group), adminObject.NetsportId);
             // Unlike the discipline and country loaders, the language enum is passed directly here
             // instead of being cast to int and wrapped by GetSqlValue.
             queryObject.CreateParameter("@LAN_ID", adminObject.Language);
@@ -143,7 +143,7 @@ namespace com.dranelio.factory.admin
         /// <summary>
         /// Type of data of entities created by this admin factory
         /// </summary>
-        public override AdminDataType DataType { get { return AdminDataType.GROUP; } }
+        public override AdminDataType DataType { get { return AdminDataType.Group; } }
 
         /// <summary>
         /// Gets the specific instance for the factory of the given language and modification information

@@ -188,7 +188,7 @@ namespace com.dranelio.factory.admin
             //If the label is available, we fill the list with translated labels
             foreach (var translatedLabel in entity.TranslatedNetsportLabels)
             {
-                if (translatedLabel.AdmLanguage != AdminLanguage.NA && translatedLabel.LabelTranslation != null &&
+                if (translatedLabel.AdmLanguage != AdminLanguage.NotSet && translatedLabel.LabelTranslation != null &&
                     translatedLabel.LabelTranslation != "")
                 {
                     localizedNameList.Add(new BaseAdminEntityFactory.AdminLocalizedName

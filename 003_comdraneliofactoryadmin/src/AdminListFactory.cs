@@ -102,7 +102,7 @@ namespace com.dranelio.factory.admin
 				(int)adminObject.Language);
 
 			query.CreateParameter(
-				"@" + QueryHelper.GetTypeString(AdminDataType.USER),
+				"@" + QueryHelper.GetTypeString(AdminDataType.User),
 				user.NetsportId);	
 
 			// The list must be saved first so its new id exists before any item is saved against
@@ -150,7 +150,7 @@ namespace com.dranelio.factory.admin
 						Query.GetSqlValue(item.Id));
 
 					query.CreateParameter(
-						"@" + QueryHelper.GetTypeString(AdminDataType.USER),
+						"@" + QueryHelper.GetTypeString(AdminDataType.User),
 						user.NetsportId);
 
 					query.ExecuteProcedure(Database.PROD, PD_ADMIN_LIST_ITEM);
@@ -169,7 +169,7 @@ namespace com.dranelio.factory.admin
 						Query.GetSqlValue(item.Id));
 
 					query.CreateParameter(
-						"@" + QueryHelper.GetTypeString(AdminDataType.LIST),
+						"@" + QueryHelper.GetTypeString(AdminDataType.List),
 						listId);
 
 					query.CreateOutputParameter(
@@ -197,7 +197,7 @@ namespace com.dranelio.factory.admin
 						Query.GetSqlValue(item.Name));
 
 					query.CreateParameter(
-						"@" + QueryHelper.GetTypeString(AdminDataType.USER),
+						"@" + QueryHelper.GetTypeString(AdminDataType.User),
 						user.NetsportId);
 
 					query.ExecuteProcedure(Database.PROD, PI_ADMIN_LIST_ITEM);
@@ -240,11 +240,11 @@ namespace com.dranelio.factory.admin
 			Query query = new Query();
 
 			query.CreateParameter(
-				"@" + QueryHelper.GetTypeString(AdminDataType.LIST),
+				"@" + QueryHelper.GetTypeString(AdminDataType.List),
 				netsportId);
 
 			query.CreateParameter(
-				"@" + QueryHelper.GetTypeString(AdminDataType.USER),
+				"@" + QueryHelper.GetTypeString(AdminDataType.User),
 				user.NetsportId);
 
 			query.ExecuteProcedure(Database.PROD, PD_ADMIN_LIST);
@@ -259,7 +259,7 @@ namespace com.dranelio.factory.admin
 			Query query = new Query();
 
 			query.CreateParameter(
-				"@" + QueryHelper.GetTypeString(AdminDataType.LIST),
+				"@" + QueryHelper.GetTypeString(AdminDataType.List),
 				adminObject.NetsportId);
 
 			query.CreateParameter(
@@ -375,7 +375,7 @@ namespace com.dranelio.factory.admin
 		/// </summary>
 		public override AdminDataType DataType
 		{
-			get { return AdminDataType.LIST; }
+			get { return AdminDataType.List; }
 		}
 
 		/// <summary>
@@ -413,7 +413,7 @@ namespace com.dranelio.factory.admin
 
                     for (int i = 0; i < brokenLists.Length; i++)
                     {
-                        AdminEntityLocalized list = new AdminEntityLocalized(AdminDataType.LIST, language);
+                        AdminEntityLocalized list = new AdminEntityLocalized(AdminDataType.List, language);
 
                         list.LocalizedName = (string)rows[i]["ELN_LOCALIZED_NAME"];
                         list.NetsportId = (int)rows[i]["NETSPORT_ID"];
@@ -447,11 +447,11 @@ namespace com.dranelio.factory.admin
                 {
                     // Only these content types are checked for publication in a list; any other
                     // type except LIST returns null.
-                    case AdminDataType.TOURNAMENT:
-                    case AdminDataType.COMPETITION:
-                    case AdminDataType.GAMEWIN:
-                    case AdminDataType.CLUB:
-                    case AdminDataType.ARTICLE:
+                    case AdminDataType.Event:
+                    case AdminDataType.Competition:
+                    case AdminDataType.Match:
+                    case AdminDataType.Team:
+                    case AdminDataType.Story:
                         {
                             Query qry = new Query();
 
@@ -473,7 +473,7 @@ namespace com.dranelio.factory.admin
                             }
                         }
                         break;
-                    case AdminDataType.LIST:
+                    case AdminDataType.List:
                         {
                             Query qry = new Query();
 
@@ -488,7 +488,7 @@ namespace com.dranelio.factory.admin
                             // and the name the procedure gives back.
                             if (rows != null && rows.Count > 0)
                             {
-                                listedEntity = new AdminEntityLocalized(AdminDataType.LIST, language);
+                                listedEntity = new AdminEntityLocalized(AdminDataType.List, language);
                                 listedEntity.NetsportId = entity.NetsportId;
                                 listedEntity.LocalizedName = (string)rows[0]["ELN_LOCALIZED_NAME"];
                             }

@@ -29,7 +29,7 @@ namespace com.dranelio.factory.admin
             }
 
 
-            DataRowCollection dataRows = query.GetRowsFromSP(Database.ADMIN_DB, PS_ADMIN_LIVEBOX_SORTER);
+            DataRowCollection dataRows = query.GetRowsFromSP(Database.Admin, PS_ADMIN_LIVEBOX_SORTER);
 
             if (dataRows != null && dataRows.Count > 0)
             {
@@ -60,13 +60,13 @@ namespace com.dranelio.factory.admin
                 // Items of other data types are left out of the save.
                 switch (liveBoxSorters[i].DataType)
                 {
-                    case AdminDataType.ADM_SPO:
+                    case AdminDataType.Sport:
                         parameterSPo.Add(tmpArray);
                         break;
-                    case AdminDataType.ADM_ERX:
+                    case AdminDataType.RecurringEvent:
                         parameterReV.Add(tmpArray);
                         break;
-                    case AdminDataType.ADM_EVT:
+                    case AdminDataType.Event:
                         parameterSPs.Add(tmpArray);
                         break;
                 }
@@ -76,7 +76,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@TVP_SPOS", Query.CreateParameterDatatable(DataTableHelper.TVP_INT_INT_INT_DATETIME, parameterSPo.ToArray()));
             query.CreateParameter("@TVP_REVS", Query.CreateParameterDatatable(DataTableHelper.TVP_INT_INT_INT_DATETIME, parameterReV.ToArray()));
             query.CreateParameter("@TVP_SPES", Query.CreateParameterDatatable(DataTableHelper.TVP_INT_INT_INT_DATETIME, parameterSPs.ToArray()));
-            query.ExecuteProcedure(Database.ADMIN_DB, PU_ADMIN_LIVEBOX_SORTER);
+            query.ExecuteProcedure(Database.Admin, PU_ADMIN_LIVEBOX_SORTER);
         }
 
         /// <summary>

@@ -74,7 +74,7 @@ namespace com.dranelio.factory.admin
                     // None and TaggingId have no matching AdminDataType, so the Enum.Parse below
                     // is skipped for them; any other link type name must also exist in
                     // AdminDataType or the parse throws.
-                    if (link.Link.LinkType.AdminLinkType != AdminLinkType.None && link.Link.LinkType.AdminLinkType != AdminLinkType.TaggingId)
+                    if (link.Link.LinkType.AdminLinkType != AdminLinkType.External && link.Link.LinkType.AdminLinkType != AdminLinkType.Internal)
                     {
                         var entityForLink = (AdminDataType)Enum.Parse(typeof(AdminDataType), link.Link.LinkType.AdminLinkType.ToString());
                         link.Link.LinkedEntity = new AdminEntityReference(entityForLink) { NetsportId = (int)row["LINK_NETSPORT_ID"] };

@@ -44,7 +44,7 @@ namespace com.dranelio.factory.admin
         
         protected override AdminLiveCoverageGroupEntity SaveAdminObject(AdminLiveCoverageGroupEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
-            QueryHelper.ManageFamilyAssocQuery(AssociationHelper.GetMandatoryUniqueAssociationId(adminObject, AdminDataType.None, addedAssociations, removedAssociations, isUpdate), adminObject, ref addedAssociations, ref removedAssociations, isUpdate);
+            QueryHelper.ManageFamilyAssocQuery(AssociationHelper.GetMandatoryUniqueAssociationId(adminObject, AdminDataType.Sport, addedAssociations, removedAssociations, isUpdate), adminObject, ref addedAssociations, ref removedAssociations, isUpdate);
 
 
             #region manage video
@@ -174,7 +174,7 @@ namespace com.dranelio.factory.admin
                                 {
                                     NetsportId = adminObject.Video.NetsportId
                                 },
-                                AdminDataProvider.EBUS_LANG1
+                                AdminDataProvider.DranelioTV
                             )
                         );
                 }
@@ -197,7 +197,7 @@ namespace com.dranelio.factory.admin
                     }
                     if (!associationFound)
                     {
-                        AdminFactoryHelper.AdminVideoF.Delete(association.NetsportId, AdminLanguage.All, user);
+                        AdminFactoryHelper.AdminVideoF.Delete(association.NetsportId, AdminLanguage.NotSet, user);
                     }
                 }
                 //Adding Association
@@ -220,7 +220,7 @@ namespace com.dranelio.factory.admin
                                     {
                                         NetsportId = adminObject.Video.NetsportId
                                     },
-                                    AdminDataProvider.EBUS_LANG1
+                                    AdminDataProvider.DranelioTV
                                 )
                             );
                     }
@@ -312,10 +312,10 @@ namespace com.dranelio.factory.admin
             try
             {
                 IBaseAdminAssociationInfo[] assocMobileApp = null;
-                IBaseAdminAssociationInfo[] assocPlayer = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, liveCoverageGroupId, 0, AdminDataType.ProductGroup);
+                IBaseAdminAssociationInfo[] assocPlayer = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, liveCoverageGroupId, 0, AdminDataType.Ply_PrdGroup);
                 if (assocPlayer != null && assocPlayer.Length > 0)
                 {
-                    assocMobileApp = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.ProductGroup, assocPlayer[0].Entity.NetsportId, 0, AdminDataType.DataProvider);
+                    assocMobileApp = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, assocPlayer[0].Entity.NetsportId, 0, AdminDataType.DataProvider);
                 }
                 else
                 {
@@ -414,7 +414,7 @@ namespace com.dranelio.factory.admin
         {
             switch (liveVideoSourceType)
             {
-                case LiveVideoSourceType.Encoder:
+                case LiveVideoSourceType.WindowsMediaEncoder:
                     return "encoder";
                 case LiveVideoSourceType.File:
                     return "file";
@@ -430,7 +430,7 @@ namespace com.dranelio.factory.admin
                 case "file":
                     return LiveVideoSourceType.File;
                 case "encoder":
-                    return LiveVideoSourceType.Encoder;
+                    return LiveVideoSourceType.WindowsMediaEncoder;
                 default:
                     throw new NotSupportedException("Unknown LiveVideSourceType");
 
@@ -761,19 +761,19 @@ namespace com.dranelio.factory.admin
                 if (miscellaneousAssociations != null && miscellaneousAssociations.Length > 0)
                 {
                     ent.ProductGroupName = miscellaneousAssociations[0].Entity.LocalizedName;
-                    productAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Miscellaneous, miscellaneousAssociations[0].Entity.NetsportId, 0, AdminDataType.Product);
+                    productAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Miscellaneous, miscellaneousAssociations[0].Entity.NetsportId, 0, AdminDataType.Ply_Product);
                     dpAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Miscellaneous, miscellaneousAssociations[0].Entity.NetsportId, 0, AdminDataType.DataProvider);
                 }
                 else
                 {
-                    IBaseAdminAssociationInfo[] productGroupAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, ent.NetsportId, 0, AdminDataType.ProductGroup);
+                    IBaseAdminAssociationInfo[] productGroupAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, ent.NetsportId, 0, AdminDataType.Ply_PrdGroup);
                     if (productGroupAssociations != null && productGroupAssociations.Length > 0)
                     {
 
                         ent.ProductGroupName = productGroupAssociations[0].Entity.LocalizedName;
 
-                        productAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.ProductGroup, productGroupAssociations[0].Entity.NetsportId, 0, AdminDataType.Product);
-                        dpAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.ProductGroup, productGroupAssociations[0].Entity.NetsportId, 0, AdminDataType.DataProvider);
+                        productAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, productGroupAssociations[0].Entity.NetsportId, 0, AdminDataType.Ply_Product);
+                        dpAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, productGroupAssociations[0].Entity.NetsportId, 0, AdminDataType.DataProvider);
                     }
                 }
 
@@ -844,7 +844,7 @@ namespace com.dranelio.factory.admin
                             if (row["LIC_ID"] != DBNull.Value)
                             {
                                 Log.Info("DeleteLiveCoverageGroupsByDateAndChannelId - Delete LCG_ID {0}", (int)row["LIC_ID"]);
-                                Delete((int)row["LIC_ID"], AdminLanguage.All, user);
+                                Delete((int)row["LIC_ID"], AdminLanguage.NotSet, user);
                             }
                         }
                         catch (Exception ex)
@@ -872,11 +872,11 @@ namespace com.dranelio.factory.admin
 
                 // Only the ProductGroup path is followed here, not Miscellaneous, and only the PC
                 // product is updated.
-                IBaseAdminAssociationInfo[] productGroupAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, entity.NetsportId, 0, AdminDataType.ProductGroup);
+                IBaseAdminAssociationInfo[] productGroupAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, entity.NetsportId, 0, AdminDataType.Ply_PrdGroup);
                 if (productGroupAssociations != null && productGroupAssociations.Length > 0)
                 {
 
-                    IBaseAdminAssociationInfo[] productAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.ProductGroup, productGroupAssociations[0].Entity.NetsportId, 0, AdminDataType.Product);
+                    IBaseAdminAssociationInfo[] productAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, productGroupAssociations[0].Entity.NetsportId, 0, AdminDataType.Ply_Product);
                     if (productAssociations != null && productAssociations.Length > 0)
                     {
                         IBaseAdminAssociationInfo prdPC = productAssociations.FirstOrDefault(prd => prd.Entity.LocalizedName.ToLower().Contains("( pc )"));
@@ -920,7 +920,7 @@ namespace com.dranelio.factory.admin
                 NetsportId = 128
             };
 
-            AdminLiveCoverageGroupEntity lcg = new AdminLiveCoverageGroupEntity(0, adminUserDate, AdminDataProvider.EBUS_LANG1, false);
+            AdminLiveCoverageGroupEntity lcg = new AdminLiveCoverageGroupEntity(0, adminUserDate, AdminDataProvider.DranelioTV, false);
 
             ObservableCollection<IBaseAdminAssociationInfo> addedAssociations = new ObservableCollection<IBaseAdminAssociationInfo>();
             ObservableCollection<IBaseAdminAssociationInfo> removedAssociations = new ObservableCollection<IBaseAdminAssociationInfo>();
@@ -939,7 +939,7 @@ namespace com.dranelio.factory.admin
             BaseAdminAssociationInfo associationTopic = new BaseAdminAssociationInfo
             {
                 Entity = topic,
-                Provider = AdminDataProvider.EBUS_LANG1
+                Provider = AdminDataProvider.DranelioTV
             };
             addedAssociations.Add(associationTopic);
 
@@ -948,16 +948,16 @@ namespace com.dranelio.factory.admin
             BaseAdminAssociationInfo associationPicture = new BaseAdminAssociationInfo
             {
                 Entity = picture,
-                Provider = AdminDataProvider.EBUS_LANG1
+                Provider = AdminDataProvider.DranelioTV
             };
             addedAssociations.Add(associationPicture);
 
             // Sport
-            AdminExternalEntity<AdminSportEntity> adminExternalEntity = AdminFactoryHelper.AdminSportF.Get(sportId, AdminDataProvider.VIDEOSHOP, 0);
+            AdminExternalEntity<AdminSportEntity> adminExternalEntity = AdminFactoryHelper.AdminSportF.Get(sportId, AdminDataProvider.DranelioTV, 0);
             BaseAdminAssociationInfo associationSport = new BaseAdminAssociationInfo
             {
                 Entity = adminExternalEntity.Entity,
-                Provider = AdminDataProvider.EBUS_LANG1
+                Provider = AdminDataProvider.DranelioTV
             };
             addedAssociations.Add(associationSport);
 
@@ -975,7 +975,7 @@ namespace com.dranelio.factory.admin
             story.LongTitle = name;
             story.ShortTeaser = "";
             story.SEOTitle = name;
-            story.Agency = new AdminAgencySearchable(AdminLanguage.All, adminUserDate)
+            story.Agency = new AdminAgencySearchable(AdminLanguage.NotSet, adminUserDate)
             {
                 NetsportId = 16,
                 LocalizedName = "Dranelio"
@@ -991,14 +991,14 @@ namespace com.dranelio.factory.admin
 
             // An All-language story is always present, added here only when the caller did not
             // request it.
-            if (!languages.Contains((int)AdminLanguage.All))
+            if (!languages.Contains((int)AdminLanguage.NotSet))
             {
-                story.Language = AdminLanguage.All;
+                story.Language = AdminLanguage.NotSet;
                 stories.Add((AdminStoryElement)story.Clone());
             }
 
-            AdminLiveVideo video = new AdminLiveVideo(AdminLanguage.Unknown);
-            video.Language = AdminLanguage.All;
+            AdminLiveVideo video = new AdminLiveVideo(AdminLanguage.NotSet);
+            video.Language = AdminLanguage.NotSet;
             for (int i = 0; i < stories.Count(); i++)
             {
                 video.Stories.Add(stories[i]);

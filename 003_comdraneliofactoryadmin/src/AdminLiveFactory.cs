@@ -105,7 +105,7 @@ namespace com.dranelio.factory.admin
                     // Associations whose entity cannot be resolved are skipped, not added as null.
                     if (association != null)
                     {
-                        returns.Associations.Add(new BaseAdminAssociationInfo(association, AdminDataProvider.Admin));
+                        returns.Associations.Add(new BaseAdminAssociationInfo(association, AdminDataProvider.Dranelio));
                     }
                 }
             }
@@ -143,7 +143,7 @@ namespace com.dranelio.factory.admin
 
                     if (row[rowName] != DBNull.Value)
                     {
-                        returns.Associations.Add(new BaseAdminAssociationInfo(AdminFactoryHelper.AdminEntityF.GetAdminEntityLocalized(type, (int)row[rowName], language), AdminDataProvider.Admin));
+                        returns.Associations.Add(new BaseAdminAssociationInfo(AdminFactoryHelper.AdminEntityF.GetAdminEntityLocalized(type, (int)row[rowName], language), AdminDataProvider.Dranelio));
                     }
                 }
             }
@@ -192,11 +192,11 @@ namespace com.dranelio.factory.admin
             {
                 switch (language)
                 {
-                    case AdminLanguage.uk_UA:
-                    case AdminLanguage.ru_RU:
+                    case AdminLanguage.Ukrainian:
+                    case AdminLanguage.Russian:
                     case AdminLanguage.ar_TN:
-                    case AdminLanguage.ar_EG:
-                    case AdminLanguage.pl_PL:
+                    case AdminLanguage.Arabic:
+                    case AdminLanguage.Polish:
                         parcode = "yah";
                         break;
 
@@ -204,7 +204,7 @@ namespace com.dranelio.factory.admin
                         parcode = "quq";
                         break;
 
-                    case AdminLanguage.vi_VN:
+                    case AdminLanguage.Vietnamese:
                         parcode = "dou";
                         break;
 
@@ -229,11 +229,11 @@ namespace com.dranelio.factory.admin
                 parCode = partner.Code;
                 switch (language)
                 {
-                    case AdminLanguage.uk_UA:
-                    case AdminLanguage.ru_RU:
+                    case AdminLanguage.Ukrainian:
+                    case AdminLanguage.Russian:
                     case AdminLanguage.ar_TN:
-                    case AdminLanguage.ar_EG:
-                    case AdminLanguage.pl_PL:
+                    case AdminLanguage.Arabic:
+                    case AdminLanguage.Polish:
                         if (parCode == "yah")
                         {
                             parCode = string.Empty;
@@ -246,7 +246,7 @@ namespace com.dranelio.factory.admin
                         }
                         break;
 
-                    case AdminLanguage.vi_VN:
+                    case AdminLanguage.Vietnamese:
                         if (parCode == "dou")
                         {
                             parCode = string.Empty;

@@ -89,14 +89,14 @@ namespace com.dranelio.factory.admin
 				query.CreateParameter("@ICO_COLOR_BI", adminObject.Color);
 			}
 
-			query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.CR_USER), Query.GetSqlValue(user.NetsportId));
+			query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), Query.GetSqlValue(user.NetsportId));
 
 			// Only sport associations are forwarded. Other association types in the lists are
 			// ignored here.
 			List<IBaseAdminAssociationInfo> addedAssociationsForDataType = new List<IBaseAdminAssociationInfo>(
-				AssociationHelper.ExtractAssociations(addedAssociations, new AdminDataType[] {AdminDataType.SPORT}));
+				AssociationHelper.ExtractAssociations(addedAssociations, new AdminDataType[] {AdminDataType.Sport}));
 			List<IBaseAdminAssociationInfo> removedAssociationsForDataType = new List<IBaseAdminAssociationInfo>(
-				AssociationHelper.ExtractAssociations(removedAssociations, new AdminDataType[] {AdminDataType.SPORT}));
+				AssociationHelper.ExtractAssociations(removedAssociations, new AdminDataType[] {AdminDataType.Sport}));
 
 			if (addedAssociationsForDataType.Count > 0)
 			{
@@ -136,14 +136,14 @@ namespace com.dranelio.factory.admin
 			query.CreateParameter("@ICO_URLNAME_CH", adminObject.UrlFilePath);
 
 			// The output parameter receives the icon id that the procedure assigned.
-			query.CreateOutputParameter(@"@OUTPUT_" + QueryHelper.GetTypeString(AdminDataType.LIVE_ICON), DbType.Int32);
+			query.CreateOutputParameter(@"@OUTPUT_" + QueryHelper.GetTypeString(AdminDataType.LiveIcon), DbType.Int32);
 			query.ExecuteProcedure(Database.PRONOSTADMIN, PI_ADMIN_LIVEICON);
 
 			// -1 marks a new icon. The id comes back from the output parameter, and it must be set
 			// before GenerateLiveIcon, because the file name is built from it.
 			if (adminObject.NetsportId == -1)
 			{
-				adminObject.NetsportId = (int) query.OutputParams[@"@OUTPUT_" + QueryHelper.GetTypeString(AdminDataType.LIVE_ICON)].Value;
+				adminObject.NetsportId = (int) query.OutputParams[@"@OUTPUT_" + QueryHelper.GetTypeString(AdminDataType.LiveIcon)].Value;
 			}
 
 			// The image is written only after the insert has returned the id. The URL therefore
@@ -152,7 +152,7 @@ namespace com.dranelio.factory.admin
 			{
 				GenerateLiveIcon(adminObject);
 				query = new Query();
-				query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.LIVE_ICON), Query.GetSqlValue(adminObject.NetsportId));
+				query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.LiveIcon), Query.GetSqlValue(adminObject.NetsportId));
 				query.CreateParameter("@ICO_URLNAME_CH", Query.GetSqlValue(adminObject.UrlFilePath));
 				query.ExecuteProcedure(Database.PRONOSTADMIN, PU_ADMIN_LIVEICON_URL);
 			}
@@ -178,8 +178,8 @@ namespace com.dranelio.factory.admin
 			Query query = new Query();
 			// Only the id and the acting user are sent. Removing sport links is left to the
 			// procedure.
-			query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.LIVE_ICON), netsportId);
-			query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.CR_USER), user.NetsportId);
+			query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.LiveIcon), netsportId);
+			query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
 			query.ExecuteProcedure(Database.PRONOSTADMIN, PD_ADMIN_LIVEICON);
 		}
 
@@ -190,7 +190,7 @@ namespace com.dranelio.factory.admin
 		protected override void FillAdminObject(AdminLiveIconEntity adminObject)
 		{
 			Query query = new Query();
-			query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.LIVE_ICON), adminObject.NetsportId);
+			query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.LiveIcon), adminObject.NetsportId);
 			DataRowCollection res = query.GetRowsFromSP(Database.PRONOSTADMIN, PS_ADMIN_LIVEICON);
 
 			// When no row is found, the entity is left as it was.
@@ -218,7 +218,7 @@ namespace com.dranelio.factory.admin
 
 		public override AdminDataType DataType
 		{
-			get { return AdminDataType.LIVE_ICON; }
+			get { return AdminDataType.LiveIcon; }
 		}
 
 		protected override AdminLiveIconEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo, AdminDataProvider dataProvider, bool wasTranslated)

@@ -77,7 +77,7 @@ namespace com.dranelio.factory.admin
         protected override AdminMatchEntity SaveAdminObject(AdminMatchEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
             adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, 150);
-            if (adminObject.Language == AdminLanguage.Eng)
+            if (adminObject.Language == AdminLanguage.English)
             {
                 adminObject.InternalName = adminObject.LocalizedName;
             }
@@ -358,7 +358,7 @@ namespace com.dranelio.factory.admin
                     DataRow row = rows[i];
                     // Found matches carry only the id and date, along with blank modification
                     // info.
-                    AdminMatchEntity match = this.GetInstance(language, new AdminUserDate(new AdminUserContactable()), AdminDataProvider.Netsport, false);
+                    AdminMatchEntity match = this.GetInstance(language, new AdminUserDate(new AdminUserContactable()), AdminDataProvider.Dranelio, false);
                     if (row["MAI_ID"] != DBNull.Value) match.NetsportId = (int)row["MAI_ID"];
                     if (row["MAI_DATE_DT"] != DBNull.Value) match.Date = (DateTime)row["MAI_DATE_DT"];
                     matches[i] = match;
@@ -499,7 +499,7 @@ namespace com.dranelio.factory.admin
                             break;
                         }
                         #endregion
-                    case Sport.Soccer:
+                    case Sport.Football:
                     case Sport.Athletics:
                     case Sport.Boxing:
                     case Sport.Judo:
@@ -586,7 +586,7 @@ namespace com.dranelio.factory.admin
                                 switch (mr.Type)
                                 {
                                     case MatchType.Player:
-                                        IBaseAdminAssociationInfo[] assocMatchTeams = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Match, matchId, AdminLanguage.Unknown, AdminDataType.Player);
+                                        IBaseAdminAssociationInfo[] assocMatchTeams = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Match, matchId, AdminLanguage.NotSet, AdminDataType.Player);
                                         // The sides are ordered only when exactly two associations
                                         // exist. Otherwise TeamPlayer1 and TeamPlayer2 stay null,
                                         // and the score parsing below dereferences them.
@@ -607,7 +607,7 @@ namespace com.dranelio.factory.admin
                                         }
                                         break;
                                     case MatchType.Team:
-                                        IBaseAdminAssociationInfo[] assocMatchPlayers = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Match, matchId, AdminLanguage.Unknown, AdminDataType.Team);
+                                        IBaseAdminAssociationInfo[] assocMatchPlayers = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Match, matchId, AdminLanguage.NotSet, AdminDataType.Team);
                                         if (assocMatchPlayers != null && assocMatchPlayers.Length == 2)
                                         {
                                             if ((assocMatchPlayers[0] as MatchTeamAssociationInfo).Sequence == 1)
@@ -811,7 +811,7 @@ namespace com.dranelio.factory.admin
                         #endregion
                         break;
                     case Sport.Volleyball:
-                    case Sport.BeachVolleyBall:
+                    case Sport.BeachVolley:
                         #region Volleyball, BeachVolleyBall
                         {
                             if (rows.Count == 2)
@@ -831,7 +831,7 @@ namespace com.dranelio.factory.admin
                                 switch (mr.Type)
                                 {
                                     case MatchType.Player:
-                                        IBaseAdminAssociationInfo[] assocMatchTeams = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Match, matchId, AdminLanguage.Unknown, AdminDataType.Player);
+                                        IBaseAdminAssociationInfo[] assocMatchTeams = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Match, matchId, AdminLanguage.NotSet, AdminDataType.Player);
                                         if (assocMatchTeams != null && assocMatchTeams.Length == 2)
                                         {
                                             if ((assocMatchTeams[0] as MatchPlayerAssociationInfo).StartSequence == 1)
@@ -847,7 +847,7 @@ namespace com.dranelio.factory.admin
                                         }
                                         break;
                                     case MatchType.Team:
-                                        IBaseAdminAssociationInfo[] assocMatchPlayers = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Match, matchId, AdminLanguage.Unknown, AdminDataType.Team);
+                                        IBaseAdminAssociationInfo[] assocMatchPlayers = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Match, matchId, AdminLanguage.NotSet, AdminDataType.Team);
                                         if (assocMatchPlayers != null && assocMatchPlayers.Length == 2)
                                         {
                                             if ((assocMatchPlayers[0] as MatchTeamAssociationInfo).Sequence == 1)
@@ -1115,7 +1115,7 @@ namespace com.dranelio.factory.admin
                     FillSubmatchStructure(rows, newMatchResultRow as AdminMatchResultRowWithSubmatches);
                     FillResultRowWithSubmatches(rows, newMatchResultRow as AdminMatchResultRowWithSubmatches);
                     return newMatchResultRow;
-                case Sport.Alpine:
+                case Sport.AlpineSkiing:
                     newMatchResultRow = new AdminMatchResultRowWithSubmatches();
                     newMatchResultRow.Player = matchResultRow.Player;
                     newMatchResultRow.Team = matchResultRow.Team;
@@ -1132,12 +1132,12 @@ namespace com.dranelio.factory.admin
                     }
                     FillResultRowWithSubmatches(rows, newMatchResultRow as AdminMatchResultRowWithSubmatches);
                     return newMatchResultRow;
-                case Sport.MotorRacing:
-                case Sport.Equestrian:
+                case Sport.Motorsports:
+                case Sport.Equestrianism:
                 case Sport.Sailing:
                 case Sport.Formula1:
                 case Sport.MotoGP:
-                case Sport.Superbike:
+                case Sport.Superbikes:
                 case Sport.Rally:
                 case Sport.Endurance:
                 case Sport.IndyCar:
@@ -1152,8 +1152,8 @@ namespace com.dranelio.factory.admin
                     FillResultRow(rows, newMatchResultRow);
                     return newMatchResultRow;
                 case Sport.Skiing:
-                case Sport.NordicCombined:
-                case Sport.CrossCountry:
+                case Sport.NordicCombinedSkiing:
+                case Sport.CrossCountrySkiing:
                 case Sport.SkiJumping:
                     newMatchResultRow = new AdminMatchResultRow();
                     newMatchResultRow.Player = matchResultRow.Player;
@@ -1924,7 +1924,7 @@ namespace com.dranelio.factory.admin
 
                 foreach (var lan in allLanguages)
                 {
-                    if (lan != AdminLanguage.Unknown && entity.LocalizedNames.ContainsKey(lan))
+                    if (lan != AdminLanguage.NotSet && entity.LocalizedNames.ContainsKey(lan))
                     {
                         result.Add(new BaseAdminEntityFactory.AdminLocalizedName{ IsTranslated = true, Language = lan, Name = entity.LocalizedNames[lan] });
                     }

@@ -46,7 +46,7 @@ namespace com.dranelio.factory.admin
             {
                 foreach (DataRow row in rows)
                 {
-                    elt = new AdminMenuEntity(AdminLanguage.DEFAULT, user, AdminDataProvider.AUTO, false);
+                    elt = new AdminMenuEntity(AdminLanguage.NotSet, user, AdminDataProvider.Dranelio, false);
 
                     // -1 marks the menu as not yet stored.
                     elt.NetsportId = -1;
@@ -218,7 +218,7 @@ namespace com.dranelio.factory.admin
         public AdminUserDate PublishMenu(int menuId, AdminUserDate publicationinfo)
         {
             // Only the user currently holding the menu's lock may publish.
-            var currentLockUser = AdminFactoryHelper.AdminEntityF.GetCurrentLock(AdminDataType.MENU, menuId).UserDate.User;
+            var currentLockUser = AdminFactoryHelper.AdminEntityF.GetCurrentLock(AdminDataType.Menu, menuId).UserDate.User;
             if (currentLockUser.NetsportId == publicationinfo.User.NetsportId)
             {
                 int usl_id = publicationinfo.User.NetsportId;
@@ -238,7 +238,7 @@ namespace com.dranelio.factory.admin
         public AdminUserDate UnpublishMenu(int menuId, AdminUserDate publicationinfo)
         {
             // Same lock rule as PublishMenu.
-            var currentLockUser = AdminFactoryHelper.AdminEntityF.GetCurrentLock(AdminDataType.MENU, menuId).UserDate.User;
+            var currentLockUser = AdminFactoryHelper.AdminEntityF.GetCurrentLock(AdminDataType.Menu, menuId).UserDate.User;
             if (currentLockUser.NetsportId == publicationinfo.User.NetsportId)
             {
                 int usl_id = publicationinfo.User.NetsportId;
@@ -257,7 +257,7 @@ namespace com.dranelio.factory.admin
         public AdminUserDate RestoreMenu(int menuId, AdminUserDate publicationinfo)
         {
             // Same lock rule as PublishMenu.
-            var currentLockUser = AdminFactoryHelper.AdminEntityF.GetCurrentLock(AdminDataType.MENU, menuId).UserDate.User;
+            var currentLockUser = AdminFactoryHelper.AdminEntityF.GetCurrentLock(AdminDataType.Menu, menuId).UserDate.User;
             if (currentLockUser.NetsportId == publicationinfo.User.NetsportId)
             {
                 int usl_id = publicationinfo.User.NetsportId;
@@ -286,7 +286,7 @@ namespace com.dranelio.factory.admin
         protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
         {
             var query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.MENU), netsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Menu), netsportId);
 
             query.ExecuteProcedure(Database.DRANELIO_FRONT, PD_ADMIN_MENU);
         }
@@ -294,7 +294,7 @@ namespace com.dranelio.factory.admin
         protected override void FillAdminObject(AdminMenuEntity adminObject)
         {
             var query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.MENU), adminObject.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Menu), adminObject.NetsportId);
 
             var dataset = query.GetDataSetFromSP(Database.DRANELIO_FRONT, PS_ADMIN_MENU);
 
@@ -389,7 +389,7 @@ namespace com.dranelio.factory.admin
             {
                 // The type column is read as a short and then cast to the enum, so its database
                 // type must stay smallint.
-                menuItem.Label.Entity = new AdminEntityLocalized((AdminDataType)(short)row["NAME_TYP_ID"], AdminLanguage.DEFAULT);
+                menuItem.Label.Entity = new AdminEntityLocalized((AdminDataType)(short)row["NAME_TYP_ID"], AdminLanguage.NotSet);
                 menuItem.Label.Entity.NetsportId = (int)row["NAME_NETSPORT_ID"];
                 var labelEntity = AdminFactoryHelper.AdminEntityF.GetAdminEntityLocalized((AdminDataType)(short)row["NAME_TYP_ID"],
                     (int)row["NAME_NETSPORT_ID"], language);
@@ -432,7 +432,7 @@ namespace com.dranelio.factory.admin
 
         public override AdminDataType DataType
         {
-            get { return AdminDataType.MENU; }
+            get { return AdminDataType.Menu; }
         }
 
         protected override AdminMenuEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo, AdminDataProvider dataProvider, bool wasTranslated)

@@ -39,7 +39,7 @@ namespace com.dranelio.factory.admin
             {
                 #region check if is necessary to insert new notification
 
-                AdminMatchEntity match = AdminFactoryHelper.AdminMatchF.Get(matchId, AdminLanguage.Unknown);
+                AdminMatchEntity match = AdminFactoryHelper.AdminMatchF.Get(matchId, AdminLanguage.NotSet);
                 if (match != null)
                 {
                     AdminDataType eventType = AdminDataType.Event;
@@ -85,7 +85,7 @@ namespace com.dranelio.factory.admin
                             break;
                         case (int)Sport.Basketball:
                         case (int)Sport.Baseball:
-                        case (int)Sport.Hockey:
+                        case (int)Sport.IceHockey:
                         case (int)Sport.IceHockey:
                         case (int)Sport.Rugby:
                         case (int)Sport.Futsal:
@@ -95,9 +95,9 @@ namespace com.dranelio.factory.admin
                                 // For these three sports only the listed statuses are pushed.
                                 // Baseball, rugby and futsal push any status inside the time
                                 // window.
-                                if (sportId == (int)Sport.Basketball || sportId == (int)Sport.Hockey || sportId == (int)Sport.IceHockey)
+                                if (sportId == (int)Sport.Basketball || sportId == (int)Sport.IceHockey || sportId == (int)Sport.IceHockey)
                                 {
-                                    if (matchResult.Status.Value == (int)MatchStatus.Playing || matchResult.Status.Value == (int)MatchStatus.Result || matchResult.Status.Value == (int)MatchStatus.Postponed || matchResult.Status.Value == (int)MatchStatus.Interrupted || matchResult.Status.Value == (int)MatchStatus.Abandoned || matchResult.Status.Value == (int)MatchStatus.Cancelled)
+                                    if (matchResult.Status.Value == (int)MatchStatus.Started || matchResult.Status.Value == (int)MatchStatus.Finished || matchResult.Status.Value == (int)MatchStatus.Postponed || matchResult.Status.Value == (int)MatchStatus.Suspended || matchResult.Status.Value == (int)MatchStatus.Abandoned || matchResult.Status.Value == (int)MatchStatus.Cancelled)
                                     {
                                         AdminScoreMatchResult res = matchResult as AdminScoreMatchResult;
 
@@ -354,7 +354,7 @@ namespace com.dranelio.factory.admin
                 query.CreateParameter("@RUB_ID", topicId);
                 query.CreateParameter("@STO_NOTIFICATION_LEVEL_NU", (int)story.MobileAlertType);
                 // The story is flagged as video only when its associated entity is a story video.
-                bool isVideo = ((story.AssociatedEntity != null) && (story.AssociatedEntity.DataType == AdminDataType.StoryVideo));
+                bool isVideo = ((story.AssociatedEntity != null) && (story.AssociatedEntity.DataType == AdminDataType.Video));
                 query.CreateParameter("@STO_ISVIDEO_BL", Convert.ToByte(isVideo));
                 query.CreateParameter("@STO_TITLE_CH", story.LongTitle);
                 query.CreateParameter("@STO_DATE_DT", story.Date);

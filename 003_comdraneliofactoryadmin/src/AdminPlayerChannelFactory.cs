@@ -114,7 +114,7 @@ namespace com.dranelio.factory.admin
 
         public override AdminDataType DataType
         {
-            get { return AdminDataType.AdminPlayerChannel; }
+            get { return AdminDataType.Ply_Channel; }
         }
         protected override AdminPlayerChannelEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo, AdminDataProvider dataProvider, bool wasTranslated)
         {

@@ -39,13 +39,13 @@ namespace com.dranelio.factory.admin
         protected override AdminPlayerEntity SaveAdminObject(AdminPlayerEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
             // StringUtil : trim to the nearest word of a limit
-            string originalPlayerName = GetPlayerName(adminObject.OriginalNetsportFirstName, adminObject.OriginalNetsportLastName, AdminLanguage.ENGLISH);
+            string originalPlayerName = GetPlayerName(adminObject.OriginalNetsportFirstName, adminObject.OriginalNetsportLastName, AdminLanguage.English);
             string translatedPlayerName = GetPlayerName(adminObject.TranslatedNetsportFirstName, adminObject.TranslatedNetsportLastName, adminObject.Language);
             // The localized name is capped at 150 characters on a word boundary. In English it
             // also becomes the internal name; in any other language the internal name is built
             // from the original English-ordered names.
             adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(translatedPlayerName, 150);
-            if (adminObject.Language == AdminLanguage.ENGLISH)
+            if (adminObject.Language == AdminLanguage.English)
             {
                 adminObject.InternalName = adminObject.LocalizedName;
             }
@@ -62,19 +62,19 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@" + QueryHelper.GetTypeString(adminObject.DataType), Query.GetSqlValue(adminObject.NetsportId));
             query.CreateOutputParameter("@OUTPUT_" + QueryHelper.GetTypeString(adminObject.DataType), DbType.Int32);
 
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.USER), user.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
 
             // Mandatory unique associations
-            QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.SPORT, adminObject, addedAssociations, removedAssociations, isUpdate);
-            QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.COUNTRY, adminObject, addedAssociations, removedAssociations, isUpdate);
+            QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.Sport, adminObject, addedAssociations, removedAssociations, isUpdate);
+            QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.Country, adminObject, addedAssociations, removedAssociations, isUpdate);
             // Optionnal unique associations
-            QueryHelper.ManageOptionalUniqueAssocQuery(query, AdminDataType.NATIONALITY, adminObject, addedAssociations, removedAssociations);
+            QueryHelper.ManageOptionalUniqueAssocQuery(query, AdminDataType.Nationality, adminObject, addedAssociations, removedAssociations);
             // Multiple associations
-            PrepareAssocQuery(query, addedAssociations, removedAssociations, AdminDataType.TEAM);
+            PrepareAssocQuery(query, addedAssociations, removedAssociations, AdminDataType.Team);
 
             // A missing picture is sent as -1 rather than null; on load only ids above 0 are
             // treated as a real picture.
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PICTURE), Query.GetSqlValue(adminObject.Picture == null ? -1 : adminObject.Picture.NetsportId));
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Picture), Query.GetSqlValue(adminObject.Picture == null ? -1 : adminObject.Picture.NetsportId));
             query.CreateParameter("@PEI_BIRTHDATE_DT", adminObject.BirthDate, DbType.DateTime);
             query.CreateParameter("@PEI_DEATHDATE_DT", adminObject.DeathDate, DbType.DateTime);
             query.CreateParameter("@PEI_AUTOLINK_BL", adminObject.IsAutoLink);
@@ -112,7 +112,7 @@ namespace com.dranelio.factory.admin
             // The procedure inserts or updates the player, its names and its team links in one
             // call. The player id comes back through the output parameter, so a new player gets
             // its id only after this line.
-            query.ExecuteProcedure(Database.DRANELIODB, PI_ADMIN_PLAYER);
+            query.ExecuteProcedure(Database.Dranelio, PI_ADMIN_PLAYER);
 
             //NetsportId
             adminObject.NetsportId = (int)query.OutputParams["@OUTPUT_" + QueryHelper.GetTypeString(adminObject.DataType)].Value;
@@ -131,20 +131,20 @@ namespace com.dranelio.factory.admin
 
             #region Parameters
 
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PLAYER), netsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Player), netsportId);
 
             // Only team associations are persisted here; other types are dropped from both lists,
             // and the caller sees the reduced lists through the ref parameters.
-            AdminDataType[] filterAss = { AdminDataType.TEAM };
+            AdminDataType[] filterAss = { AdminDataType.Team };
             addedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(addedAssociations, filterAss));
             removedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(removedAssociations, filterAss));
 
             // Multiple associations
-            PrepareAssocQuery(query, addedAssociations, removedAssociations, AdminDataType.TEAM);
+            PrepareAssocQuery(query, addedAssociations, removedAssociations, AdminDataType.Team);
 
             #endregion
 
-            query.ExecuteProcedure(Database.DRANELIODB, PI_ADMIN_PLAYER_ASSOC);
+            query.ExecuteProcedure(Database.Dranelio, PI_ADMIN_PLAYER_ASSOC);
             // Runs after the procedure has succeeded, so the lists are adjusted only for a save
             // that went through.
             AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);
@@ -156,12 +156,12 @@ namespace com.dranelio.factory.admin
 
             #region Parameters
 
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PLAYER), netsportId);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.USER), user.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Player), netsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
 
             #endregion
 
-            query.ExecuteProcedure(Database.DRANELIODB, PD_ADMIN_PLAYER);
+            query.ExecuteProcedure(Database.Dranelio, PD_ADMIN_PLAYER);
         }
 
         protected override void FillAdminObject(AdminPlayerEntity adminObject)
@@ -170,12 +170,12 @@ namespace com.dranelio.factory.admin
 
             #region Parameters
 
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PLAYER), adminObject.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Player), adminObject.NetsportId);
             query.CreateParameter("@LAN_ID", (int)adminObject.Language);
 
             #endregion
 
-            DataRowCollection rows = query.GetRowsFromSP(Database.DRANELIODB, PS_ADMIN_PLAYER);
+            DataRowCollection rows = query.GetRowsFromSP(Database.Dranelio, PS_ADMIN_PLAYER);
 
             // When no row comes back the entity keeps its current values and its additional links
             // are not loaded.
@@ -226,9 +226,9 @@ namespace com.dranelio.factory.admin
                 }
 
                 // Picture
-                if (row[QueryHelper.GetTypeString(AdminDataType.PICTURE)] != DBNull.Value && (int)row[QueryHelper.GetTypeString(AdminDataType.PICTURE)] > 0)
+                if (row[QueryHelper.GetTypeString(AdminDataType.Picture)] != DBNull.Value && (int)row[QueryHelper.GetTypeString(AdminDataType.Picture)] > 0)
                 {
-                    adminObject.Picture = AdminFactoryHelper.AdminEntityF.GetAdminEntityThumbnailable<AdminPictureThumbnail>(((int)row[QueryHelper.GetTypeString(AdminDataType.PICTURE)]));
+                    adminObject.Picture = AdminFactoryHelper.AdminEntityF.GetAdminEntityThumbnailable<AdminPictureThumbnail>(((int)row[QueryHelper.GetTypeString(AdminDataType.Picture)]));
                 }
 
                 // First Name
@@ -287,7 +287,7 @@ namespace com.dranelio.factory.admin
         {
             get
             {
-                return AdminDataType.PLAYER;
+                return AdminDataType.Player;
             }
         }
 
@@ -315,13 +315,13 @@ namespace com.dranelio.factory.admin
             // Team links carry per-spell detail from their own procedure; every other association
             // type uses the base behaviour.
             AdminDataType associationType = linkedEntity.DataType;
-            if (associationType == AdminDataType.TEAM)
+            if (associationType == AdminDataType.Team)
             {
                 Query query = new Query();
-                query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PLAYER), entityNetsportId);
-                query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.TEAM), linkedEntity.NetsportId);
+                query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Player), entityNetsportId);
+                query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Team), linkedEntity.NetsportId);
 
-                DataRowCollection rows = query.GetRowsFromSP(Database.DRANELIODB, PS_ADMIN_PLAYER_TEAM_ASSOC);
+                DataRowCollection rows = query.GetRowsFromSP(Database.Dranelio, PS_ADMIN_PLAYER_TEAM_ASSOC);
                 // A team link with no detail rows is still returned, but with empty Details.
                 // Saving it again as an added association would throw in PrepareAssocQuery.
                 PlayerTeamAssociationInfo playerTeamAssoc = new PlayerTeamAssociationInfo(linkedEntity, dataProvider);
@@ -361,15 +361,15 @@ namespace com.dranelio.factory.admin
             Query query = new Query();
 
             #region Parameters
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PLAYER), playerId);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.RECURRING_EVENT), recurringEventId);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.SEASON), seasonId);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.DISCIPLINE), disciplineId);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.GENDER), genderId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Player), playerId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.RecurringEvent), recurringEventId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Season), seasonId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Discipline), disciplineId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Gender), genderId);
             query.CreateParameter("@CLS_ID", classId);
             #endregion
 
-            query.ExecuteProcedure(Database.DRANELIODB, PD_ADMIN_PLAYER_HONOUR);
+            query.ExecuteProcedure(Database.Dranelio, PD_ADMIN_PLAYER_HONOUR);
         }
 
         /// <summary>
@@ -381,21 +381,21 @@ namespace com.dranelio.factory.admin
             Query query = new Query();
 
             #region Parameters
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PLAYER), playerId);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.SPORT), sportId);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.RECURRING_EVENT), recurringEventId);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.COMPETITION), competitionId);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.SEASON), seasonId);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.DISCIPLINE), disciplineId);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.GENDER), genderId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Player), playerId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Sport), sportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.RecurringEvent), recurringEventId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Competition), competitionId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Season), seasonId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Discipline), disciplineId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Gender), genderId);
             query.CreateParameter("@CLS_ID", classId);
             query.CreateParameter("@RANK_CH", Query.GetSqlValue(rank));
             query.CreateParameter("@RANK_NU", rankSort);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.TEAM), Query.GetSqlValue(teamId.HasValue ? teamId.Value : -1));
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Team), Query.GetSqlValue(teamId.HasValue ? teamId.Value : -1));
             query.CreateParameter("@PRO_ID", position);
             #endregion
 
-            query.ExecuteProcedure(Database.DRANELIODB, PI_ADMIN_PLAYER_HONOUR);
+            query.ExecuteProcedure(Database.Dranelio, PI_ADMIN_PLAYER_HONOUR);
         }
         /// <summary>
         /// Gets the short player for site map (no picture, names, ...)
@@ -404,16 +404,16 @@ namespace com.dranelio.factory.admin
         public AdminPlayerEntity GetPlayerForSiteMap(int netsportId)
         {
             Query query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PLAYER), netsportId);
-            DataRowCollection rows = query.GetRowsFromSP(Database.DRANELIODB, PS_ADMIN_PLAYER_SHORT_FOR_SITEMAP);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Player), netsportId);
+            DataRowCollection rows = query.GetRowsFromSP(Database.Dranelio, PS_ADMIN_PLAYER_SHORT_FOR_SITEMAP);
             if (rows != null && rows.Count > 0)
             {
                 // The language, modifier and provider are placeholders (NONE and an empty contact)
                 // because the sitemap entry needs none of them.
-                AdminPlayerEntity player = GetInstance(AdminLanguage.NONE, new AdminUserDate(new AdminUserContactable()), AdminDataProvider.NONE, false);
+                AdminPlayerEntity player = GetInstance(AdminLanguage.NotSet, new AdminUserDate(new AdminUserContactable()), AdminDataProvider.None, false);
                 player.NetsportId = (int)rows[0]["PEI_ID"];
                 player.ModificationInfo.Date = (DateTime)rows[0]["PEI_TIMESTAMP_DT"];
-                player.Associations.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.SPORT, AdminLanguage.NONE) { NetsportId = ((int)rows[0]["SPO_ID"]) }, AdminDataProvider.NONE));
+                player.Associations.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Sport, AdminLanguage.NotSet) { NetsportId = ((int)rows[0]["SPO_ID"]) }, AdminDataProvider.None));
                 return player;
             }
             return null;
@@ -475,7 +475,7 @@ namespace com.dranelio.factory.admin
         private string GetPlayerName(string firstName, string lastName, AdminLanguage language)
         {
             string playerName;
-            if (language == AdminLanguage.JAPANESE || language == AdminLanguage.JAPANESE_DEFAULT)
+            if (language == AdminLanguage.Japanese || language == AdminLanguage.Japanese)
             {
                 playerName = lastName + " " + firstName;
             }
@@ -500,12 +500,12 @@ namespace com.dranelio.factory.admin
             // The same helper serves both sides of the link: TEAM filters with the player's
             // authorized associations, PLAYER with the team's. Any other type leaves both lists
             // empty and adds no parameters.
-            if (type == AdminDataType.TEAM)
+            if (type == AdminDataType.Team)
             {
                 removedTeamAssociations = new List<PlayerTeamAssociationInfo>(AssociationHelper.GetAssociations<PlayerTeamAssociationInfo>(removedAssociations, AdminPlayerEntity.EntityAuthorizedAssociations, type));
                 addedTeamAssociations = new List<PlayerTeamAssociationInfo>(AssociationHelper.GetAssociations<PlayerTeamAssociationInfo>(addedAssociations, AdminPlayerEntity.EntityAuthorizedAssociations, type));
             }
-            if (type == AdminDataType.PLAYER)
+            if (type == AdminDataType.Player)
             {
                 removedTeamAssociations = new List<PlayerTeamAssociationInfo>(AssociationHelper.GetAssociations<PlayerTeamAssociationInfo>(removedAssociations, AdminTeamEntity.EntityAuthorizedAssociations, type));
                 addedTeamAssociations = new List<PlayerTeamAssociationInfo>(AssociationHelper.GetAssociations<PlayerTeamAssociationInfo>(addedAssociations, AdminTeamEntity.EntityAuthorizedAssociations, type));

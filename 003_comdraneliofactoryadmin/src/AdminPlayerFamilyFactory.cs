@@ -24,7 +24,7 @@ namespace com.dranelio.factory.admin
             Query query = new Query();
             // The parameter name comes from the data type, so it keeps matching the procedure only
             // while that type string stays unchanged.
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminPlayerFamilyEntity), NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_Family), NetsportId);
 
             DataRowCollection rows = query.GetRowsFromSP(Database.Data_Broker, PS_ADMIN_PRODUCTS_FAMILY);
 
@@ -93,7 +93,7 @@ namespace com.dranelio.factory.admin
         protected override void FillAdminObject(AdminPlayerFamilyEntity adminObject)
         {
             Query query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminPlayerFamilyEntity), adminObject.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_Family), adminObject.NetsportId);
 
             DataRowCollection rows = query.GetRowsFromSP(Database.Data_Broker, PS_ADMIN_PRODUCTS_FAMILY);
 
@@ -239,14 +239,14 @@ namespace com.dranelio.factory.admin
         {
             Query query = new Query();
 
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminPlayerFamilyEntity), netsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_Family), netsportId);
 
             query.ExecuteProcedure(Database.Data_Broker, PD_ADMIN_PRODUCTS_FAMILY);
         }
 
         public override AdminDataType DataType
         {
-            get { return AdminDataType.AdminPlayerFamilyEntity; }
+            get { return AdminDataType.Ply_Family; }
         }
 
         protected override AdminPlayerFamilyEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo,
@@ -264,7 +264,7 @@ namespace com.dranelio.factory.admin
             Dictionary<int, string> items = null;
 
             Query query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminPlayerFamilyEntity), pfmId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_Family), pfmId);
 
             DataRowCollection rows = query.GetRowsFromSP(Database.Data_Broker, PS_GET_PRODUCTS);
 
@@ -288,7 +288,7 @@ namespace com.dranelio.factory.admin
         {
             int prdId = -1;
             Query query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminPlayerFamilyEntity), pfmId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_Family), pfmId);
             query.CreateParameter("@CNT_ID", cnt_Id);
 
             DataRowCollection rows = query.GetRowsFromSP(Database.Data_Broker, PS_GET_DEFAULT_PRD) ;

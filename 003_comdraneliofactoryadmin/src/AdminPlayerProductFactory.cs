@@ -27,7 +27,7 @@ namespace com.dranelio.factory.admin
         {
             AdminPlayerProductEntity result = new AdminPlayerProductEntity(lang, new AdminUserDate(user));
             Query query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminPlayerProductEntity), NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_Product), NetsportId);
 
             DataRowCollection rows = query.GetRowsFromSP(Database.Data_Broker, PS_ADMIN_PLAYERPRODUCT);
 
@@ -89,7 +89,7 @@ namespace com.dranelio.factory.admin
         protected override void FillAdminObject(AdminPlayerProductEntity adminObject)
         {
             Query query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminPlayerProductEntity), adminObject.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_Product), adminObject.NetsportId);
 
             DataRowCollection rows = query.GetRowsFromSP(Database.Data_Broker, PS_ADMIN_PLAYERPRODUCT);
         
@@ -169,13 +169,13 @@ namespace com.dranelio.factory.admin
 
             // Applies the rule that a product has exactly one family; it must run before the
             // tables are built because it works on the same lists.
-            query.ManageMandatoryUniqueAssocQuery(AdminDataType.AdminPlayerFamilyEntity, adminObject,
+            query.ManageMandatoryUniqueAssocQuery(AdminDataType.Ply_Family, adminObject,
                 addedAssociations, removedAssociations, isUpdate);
 
             List<AdminDataType> associationsType = new List<AdminDataType>();
 
             // Only family associations are written to the table parameters.
-            associationsType.Add(AdminDataType.AdminPlayerFamilyEntity);
+            associationsType.Add(AdminDataType.Ply_Family);
 
             DataTable associationsAdded = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations, associationsType);
             if (associationsAdded != null)
@@ -193,7 +193,7 @@ namespace com.dranelio.factory.admin
 
         protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
         {
-            var associationTypes = new[] { AdminDataType.AdminPlayerFamilyEntity };
+            var associationTypes = new[] { AdminDataType.Ply_Family };
             addedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(addedAssociations, associationTypes));
             removedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(removedAssociations, associationTypes));
             if (addedAssociations.Count == 0 && removedAssociations.Count == 0)
@@ -217,14 +217,14 @@ namespace com.dranelio.factory.admin
         {
             Query query = new Query();
 
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminPlayerProductEntity), netsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_Product), netsportId);
 
             query.ExecuteProcedure(Database.Data_Broker, PD_ADMIN_PLAYERPRODUCT);
         }
 
         public override AdminDataType DataType
         {
-            get { return AdminDataType.AdminPlayerProductEntity; }
+            get { return AdminDataType.Ply_Product; }
         }
 
         protected override AdminPlayerProductEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo,

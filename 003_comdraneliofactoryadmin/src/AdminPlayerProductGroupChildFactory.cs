@@ -31,7 +31,7 @@ namespace com.dranelio.factory.admin
 		protected override void FillAdminObject(AdminPlayerProductGroupChildEntity adminObject)
 		{
 			Query query = new Query();
-			query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminPlayerRealProductGroup), adminObject.NetsportId);
+			query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_PrdGroup), adminObject.NetsportId);
 
             var rowCol = query.GetRowsFromSP(Database.Services, PS_ADMIN_PLAYERGROUP);
 			if (rowCol != null && rowCol.Count > 0)
@@ -126,7 +126,7 @@ namespace com.dranelio.factory.admin
         protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
         {
             Query query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminPlayerProductGroup), netsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_PrdGroup), netsportId);
 
         }
         #endregion PUBLIC_METHODS
@@ -134,7 +134,7 @@ namespace com.dranelio.factory.admin
         #region PROPERTIES
         public override AdminDataType DataType
         {
-            get { return AdminDataType.AdminPlayerProductGroupChild; }
+            get { return AdminDataType.Ply_PrdGroupChild; }
         }
         protected override AdminPlayerProductGroupChildEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo, AdminDataProvider dataProvider, bool wasTranslated)
         {

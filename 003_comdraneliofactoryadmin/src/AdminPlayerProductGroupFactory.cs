@@ -26,9 +26,9 @@ namespace com.dranelio.factory.admin
             var query = new Query();
             // The group is looked up by its NetsportId, and the parameter name is built from the
             // PlayerGroup type string.
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PlayerGroup), adminObject.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_PrdGroup), adminObject.NetsportId);
 
-            DataRowCollection dbCollec = query.GetRowsFromSP(Database.SPORTING_NODE, PS_ADMIN_PLAYERGROUP);
+            DataRowCollection dbCollec = query.GetRowsFromSP(Database.Services, PS_ADMIN_PLAYERGROUP);
 
             // An empty or null result leaves the entity as it was, so callers get back the object
             // they passed in.
@@ -106,7 +106,7 @@ namespace com.dranelio.factory.admin
 
             try
             {
-                query.ExecuteProcedure(Database.SPORTING_NODE, PI_ADMIN_PLAYERGROUP);
+                query.ExecuteProcedure(Database.Services, PI_ADMIN_PLAYERGROUP);
             }
             catch (System.Exception e)
             {
@@ -135,13 +135,13 @@ namespace com.dranelio.factory.admin
         {
             var query = new Query();
 
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PlayerStream), netsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_Stream), netsportId);
 
         }
 
         public override AdminDataType DataType
         {
-            get { return AdminDataType.PlayerGroup; }
+            get { return AdminDataType.Ply_PrdGroup; }
         }
 
         protected override AdminPlayerProductGroupEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo, AdminDataProvider dataProvider, bool wasTranslated)

@@ -30,8 +30,8 @@ namespace com.dranelio.factory.admin
         {
             var returnObj = new AdminPlayerStreamEntity(lang, new AdminUserDate(user), AdminDataProvider.None, false);
             var query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PlayerStream), NetsportId);
-            DataRowCollection dbCollec = query.GetRowsFromSP(Database.SPORTING_NODE, PS_ADMIN_PLAYERSTREAM);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_Stream), NetsportId);
+            DataRowCollection dbCollec = query.GetRowsFromSP(Database.Services, PS_ADMIN_PLAYERSTREAM);
             if (dbCollec != null && dbCollec.Count > 0)
             {
                 DataRow dbRow = dbCollec[0];
@@ -100,9 +100,9 @@ namespace com.dranelio.factory.admin
         protected override void FillAdminObject(AdminPlayerStreamEntity adminObject)
         {
             var query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PlayerStream), adminObject.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_Stream), adminObject.NetsportId);
 
-            DataRowCollection dbCollec = query.GetRowsFromSP(Database.SPORTING_NODE, PS_ADMIN_PLAYERSTREAM);
+            DataRowCollection dbCollec = query.GetRowsFromSP(Database.Services, PS_ADMIN_PLAYERSTREAM);
 
             if (dbCollec != null && dbCollec.Count > 0)
             {
@@ -178,12 +178,12 @@ namespace com.dranelio.factory.admin
 
             // The mandatory PlayerProduct association is handled before the association tables are
             // built, since a stream needs exactly one product.
-            QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.PlayerProduct, adminObject, addedAssociations, removedAssociations, isUpdate);
+            QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.Ply_Product, adminObject, addedAssociations, removedAssociations, isUpdate);
 
             var validatedTypes = new List<AdminDataType>();
             // Only PlayerProduct associations are passed as validated when building the added and
             // removed tables.
-            validatedTypes.Add(AdminDataType.PlayerProduct);
+            validatedTypes.Add(AdminDataType.Ply_Product);
 
             DataTable addedAssociationsDataTable = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations, validatedTypes);
             if (addedAssociationsDataTable != null)
@@ -199,7 +199,7 @@ namespace com.dranelio.factory.admin
 
             try
             {
-                query.ExecuteProcedure(Database.SPORTING_NODE, PI_ADMIN_PLAYERSTREAM);
+                query.ExecuteProcedure(Database.Services, PI_ADMIN_PLAYERSTREAM);
             }
             catch (Exception e)
             {
@@ -230,14 +230,14 @@ namespace com.dranelio.factory.admin
 
             var query = new Query();
 
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PlayerStream), netsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_Stream), netsportId);
 
-            query.ExecuteProcedure(Database.SPORTING_NODE, PD_ADMIN_PLAYERSTREAM);
+            query.ExecuteProcedure(Database.Services, PD_ADMIN_PLAYERSTREAM);
         }
 
         public override AdminDataType DataType
         {
-            get { return AdminDataType.PlayerStream; }
+            get { return AdminDataType.Ply_Stream; }
         }
 
         protected override AdminPlayerStreamEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo, AdminDataProvider dataProvider, bool wasTranslated)

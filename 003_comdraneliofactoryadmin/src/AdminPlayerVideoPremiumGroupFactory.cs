@@ -28,8 +28,8 @@ namespace com.dranelio.factory.admin
         {
             var returnObj = new AdminPlayerVideoPremiumGroupEntity(lang, new AdminUserDate(user), AdminDataProvider.None, false);
             var query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PlayerVideoPremiumGroup), NetsportId);
-            DataRowCollection dbCollec = query.GetRowsFromSP(Database.SPORTING_NODE, PS_ADMIN_PLAYERVPG);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_VideoPremiumGroup), NetsportId);
+            DataRowCollection dbCollec = query.GetRowsFromSP(Database.Services, PS_ADMIN_PLAYERVPG);
             if (dbCollec != null && dbCollec.Count > 0)
             {
                 DataRow dbRow = dbCollec[0];
@@ -70,9 +70,9 @@ namespace com.dranelio.factory.admin
         protected override void FillAdminObject(AdminPlayerVideoPremiumGroupEntity adminObject)
         {
             var query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PlayerVideoPremiumGroup), adminObject.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_VideoPremiumGroup), adminObject.NetsportId);
 
-            DataRowCollection dbCollec = query.GetRowsFromSP(Database.SPORTING_NODE, PS_ADMIN_PLAYERVPG);
+            DataRowCollection dbCollec = query.GetRowsFromSP(Database.Services, PS_ADMIN_PLAYERVPG);
 
             if (dbCollec != null && dbCollec.Count > 0)
             {
@@ -99,18 +99,18 @@ namespace com.dranelio.factory.admin
 
             // A product association is mandatory. Sport, event, live video and competition are
             // each optional, with at most one of each.
-            QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.PlayerProduct, adminObject, addedAssociations, removedAssociations, isUpdate);
+            QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.Ply_Product, adminObject, addedAssociations, removedAssociations, isUpdate);
 
             QueryHelper.ManageOptionalUniqueAssocQuery(query, AdminDataType.Sport, adminObject, addedAssociations, removedAssociations);
             QueryHelper.ManageOptionalUniqueAssocQuery(query, AdminDataType.Event, adminObject, addedAssociations, removedAssociations);
-            QueryHelper.ManageOptionalUniqueAssocQuery(query, AdminDataType.LIVEVideo, adminObject, addedAssociations, removedAssociations);
+            QueryHelper.ManageOptionalUniqueAssocQuery(query, AdminDataType.Video, adminObject, addedAssociations, removedAssociations);
             QueryHelper.ManageOptionalUniqueAssocQuery(query, AdminDataType.Competition, adminObject, addedAssociations, removedAssociations);
 
             var validatedTypes = new List<AdminDataType>();
-            validatedTypes.Add(AdminDataType.PlayerProduct);
+            validatedTypes.Add(AdminDataType.Ply_Product);
             validatedTypes.Add(AdminDataType.Sport);
             validatedTypes.Add(AdminDataType.Event);
-            validatedTypes.Add(AdminDataType.LIVEVideo);
+            validatedTypes.Add(AdminDataType.Video);
             validatedTypes.Add(AdminDataType.Competition);
 
 
@@ -128,7 +128,7 @@ namespace com.dranelio.factory.admin
 
             // The database write happens before the rules file is touched, so a failure while
             // loading or saving the file comes after the row has already been saved.
-            query.ExecuteProcedure(Database.SPORTING_NODE, PI_ADMIN_PLAYERVPG);
+            query.ExecuteProcedure(Database.Services, PI_ADMIN_PLAYERVPG);
 
             adminObject.NetsportId = (int)query.OutputParams["@OUTPUT_" + QueryHelper.GetTypeString(adminObject.DataType)].Value;
 
@@ -190,7 +190,7 @@ namespace com.dranelio.factory.admin
                 {
                     foreach (IBaseAdminAssociationInfo info in addedAssociations)
                     {
-                        if ((info.Entity.DataType == AdminDataType.LIVEVideo))
+                        if ((info.Entity.DataType == AdminDataType.Video))
                         {
                             typeID = 012;
                             refID = info.Entity.NetsportId;
@@ -243,14 +243,14 @@ namespace com.dranelio.factory.admin
         {
             var query = new Query();
 
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PlayerVideoPremiumGroup), netsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_VideoPremiumGroup), netsportId);
 
-            query.ExecuteProcedure(Database.SPORTING_NODE, PD_ADMIN_PLAYERVPG);
+            query.ExecuteProcedure(Database.Services, PD_ADMIN_PLAYERVPG);
         }
 
         public override AdminDataType DataType
         {
-            get { return AdminDataType.PlayerVideoPremiumGroup; }
+            get { return AdminDataType.Ply_VideoPremiumGroup; }
         }
 
         protected override AdminPlayerVideoPremiumGroupEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo, AdminDataProvider dataProvider, bool wasTranslated)

@@ -51,7 +51,7 @@ namespace com.dranelio.factory.admin
         {
             Query q = new Query();
             q.CreateParameter("@PARENT_POC_ID", parent);
-            DataRowCollection dr = q.GetRowsFromSP(Database.NetsportAdmin, PS_ADMIN_PROMOTION_CONTAINER);
+            DataRowCollection dr = q.GetRowsFromSP(Database.Netsport, PS_ADMIN_PROMOTION_CONTAINER);
 
             if (dr != null && dr.Count > 0)
             {
@@ -73,7 +73,7 @@ namespace com.dranelio.factory.admin
             AdminPromotionContainer admincontainer = new AdminPromotionContainer();
             Query q = new Query();
             q.CreateParameter("@POL_ID", promotionListId);
-            DataRowCollection dr = q.GetRowsFromSP(Database.NetsportAdmin, PS_ADMIN_PROMOTION_LIST_CONTAINER);
+            DataRowCollection dr = q.GetRowsFromSP(Database.Netsport, PS_ADMIN_PROMOTION_LIST_CONTAINER);
 
             if (dr != null && dr.Count > 0)
             {
@@ -161,7 +161,7 @@ namespace com.dranelio.factory.admin
 
 
             //execute
-            q.ExecuteProcedure(Database.NetsportAdmin, PI_ADMIN_PROMOTION_LIST);
+            q.ExecuteProcedure(Database.Netsport, PI_ADMIN_PROMOTION_LIST);
             // Requires the procedure to set the output id; a null output makes this unboxing cast
             // throw after the data was already written.
             adminObject.NetsportId = (int)q.OutputParams["@OUTPUT_" + QueryHelper.GetTypeString(adminObject.DataType)].Value;
@@ -186,7 +186,7 @@ namespace com.dranelio.factory.admin
             if (removed != null)
                 query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
-            query.ExecuteProcedure(Database.NetsportAdmin, "V6PI_ADMIN_PROMOTION_LIST_ASSOC");
+            query.ExecuteProcedure(Database.Netsport, "V6PI_ADMIN_PROMOTION_LIST_ASSOC");
 
             AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);
         }
@@ -195,7 +195,7 @@ namespace com.dranelio.factory.admin
         {
             Query q = new Query();
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PromotionList), netsportId);
-            q.ExecuteProcedure(Database.NetsportAdmin, PD_ADMIN_PROMOTION_LIST);
+            q.ExecuteProcedure(Database.Netsport, PD_ADMIN_PROMOTION_LIST);
         }
         /// <summary>
         /// Expects two result sets: the list header in table 0 and its items in table 1. Leaves the
@@ -207,7 +207,7 @@ namespace com.dranelio.factory.admin
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PromotionList), adminObject.NetsportId);
             q.CreateParameter("@LAN_ID", Query.GetSqlValue((int)adminObject.Language));
 
-            DataSet ds = q.GetDataSetFromSP(Database.NetsportAdmin, PS_ADMIN_PROMOTION_LIST);
+            DataSet ds = q.GetDataSetFromSP(Database.Netsport, PS_ADMIN_PROMOTION_LIST);
 
             if (ds != null)
             {

@@ -70,19 +70,19 @@ namespace com.dranelio.factory.admin
                 Priority = prio.PublicationPriority.PagePriority;
                 FilterDataType = prio.PublicationPriority.LinkedObject.DataType;
 
-                if (Priority == AdminPagePriority.MAIN_STORY_SUBJECT && prio.PublicationPriority.Event != null)
+                if (Priority == AdminPagePriority.Event && prio.PublicationPriority.Event != null)
                     Filter = prio.PublicationPriority.Event;
-                else if (Priority == AdminPagePriority.MAIN_STORY_RECURRING_EVENT && prio.PublicationPriority.RecurringEvent != null)
+                else if (Priority == AdminPagePriority.RecurringEvent && prio.PublicationPriority.RecurringEvent != null)
                     Filter = prio.PublicationPriority.RecurringEvent;
-                else if (Priority == AdminPagePriority.MAIN_STORY_COMPETITION && prio.PublicationPriority.Competition != null)
+                else if (Priority == AdminPagePriority.Competition && prio.PublicationPriority.Competition != null)
                     Filter = prio.PublicationPriority.Competition;
                 else
                 {
-                    if ((Priority == AdminPagePriority.MAIN_STORY_SPORT ||
+                    if ((Priority == AdminPagePriority.Sport ||
                         Priority == AdminPagePriority.MAIN_STORY_MULTIPLE_SPORTS) &&
                         prio.PublicationPriority.Sport != null)
                         Filter = prio.PublicationPriority.Sport;
-                    else if (Priority == AdminPagePriority.MAIN_STORY_FAMILY && 
+                    else if (Priority == AdminPagePriority.Family && 
                         prio.PublicationPriority.Family != null)
                         Filter = prio.PublicationPriority.Family;
                 }
@@ -169,7 +169,7 @@ namespace com.dranelio.factory.admin
             _publishableAdminDataType = new[] { AdminDataType.Document, 
                                                 AdminDataType.Video, 
                                                 AdminDataType.AdvStoryInt, 
-                                                AdminDataType.SlideShow };
+                                                AdminDataType.Slideshow };
             // Order matters: the breaking-news map reads from AdminPartners.
             AdminPartners = GetAdminPartners();
             AdminPartnersWithBreakingNews = GetAdminPartnersWithBreakingNews();   
@@ -184,7 +184,7 @@ namespace com.dranelio.factory.admin
         {
 
             Query query = new Query();
-            DataRowCollection rows = query.GetRowsFromSP(Database.Referential, PS_ADMIN_PARTNER);
+            DataRowCollection rows = query.GetRowsFromSP(Database.Referentiel, PS_ADMIN_PARTNER);
 
             if (rows != null && rows.Count > 0)
             {
@@ -213,7 +213,7 @@ namespace com.dranelio.factory.admin
         private static Dictionary<AdminLanguage, List<AdminPartner>> GetAdminPartnersWithBreakingNews()
         {
             Query query = new Query();
-            DataRowCollection rows = query.GetRowsFromSP(Database.Referential, PS_ADMIN_PARTNER_LANGUAGE);
+            DataRowCollection rows = query.GetRowsFromSP(Database.Referentiel, PS_ADMIN_PARTNER_LANGUAGE);
 
             if (rows != null && rows.Count > 0)
             {
@@ -599,23 +599,23 @@ namespace com.dranelio.factory.admin
 
             switch (priority)
             {
-                case AdminPagePriority.HOME_SPORT:
+                case AdminPagePriority.Home:
                     skew = TimeSpan.FromMilliseconds(500);
                     break;
-                case AdminPagePriority.MAIN_STORY_FAMILY:
+                case AdminPagePriority.Family:
                     skew = TimeSpan.FromMilliseconds(60);
                     break;
-                case AdminPagePriority.MAIN_STORY_SPORT:
+                case AdminPagePriority.Sport:
                 case AdminPagePriority.MAIN_STORY_MULTIPLE_SPORTS:
                     skew = TimeSpan.FromMilliseconds(60);
                     break;
-                case AdminPagePriority.MAIN_STORY_COMPETITION:
+                case AdminPagePriority.Competition:
                     skew = TimeSpan.FromMilliseconds(18);
                     break;
-                case AdminPagePriority.MAIN_STORY_RECURRING_EVENT:
+                case AdminPagePriority.RecurringEvent:
                     skew = TimeSpan.FromMilliseconds(5);
                     break;
-                case AdminPagePriority.MAIN_STORY_SUBJECT:
+                case AdminPagePriority.Event:
                     skew = TimeSpan.FromMilliseconds(2);
                     break;
             }
@@ -1106,7 +1106,7 @@ namespace com.dranelio.factory.admin
                 {
                     if (current.LinkedObject.DataType == AdminDataType.Story ||
                         current.LinkedObject.DataType == AdminDataType.AdvStoryInt ||
-                        current.LinkedObject.DataType == AdminDataType.SlideShow ||
+                        current.LinkedObject.DataType == AdminDataType.Slideshow ||
                         current.LinkedObject.DataType == AdminDataType.Document)
                     {
                         result.Add(new object[]

@@ -32,7 +32,7 @@ namespace com.dranelio.factory.admin
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.QuickPoll), adminObject.NetsportId);
             q.CreateParameter("@LAN_ID", Query.GetSqlValue((int)adminObject.Language));
 
-            DataRowCollection dr = q.GetRowsFromSP(Database.NetsportAdmin, PS_ADMIN_QUICKPOLL);
+            DataRowCollection dr = q.GetRowsFromSP(Database.Netsport, PS_ADMIN_QUICKPOLL);
 
             if (dr != null && dr.Count > 0)
             {
@@ -87,7 +87,7 @@ namespace com.dranelio.factory.admin
             q.CreateParameter("@QPO_QUESTION_CH", StringUtil.TrimCompleteWordsToLength(adminObject.Question, DB_LENGTH_QPO_QUESTION_CH));
 
             //add associations
-            QueryHelper.ManageMandatoryUniqueAssocQuery(q, AdminDataType.NoValue, adminObject, addedAssociations, removedAssociations, isUpdate);
+            QueryHelper.ManageMandatoryUniqueAssocQuery(q, AdminDataType.Sport, adminObject, addedAssociations, removedAssociations, isUpdate);
 
             //ACHTUNG! le datatable destiné à contenir des ID ne doit pas être passé NULL sinon execution error de la sp
 
@@ -123,7 +123,7 @@ namespace com.dranelio.factory.admin
             List<AdminDataType> adminDataTypeFilters = new List<AdminDataType>();
             // Associations of type NoValue are filtered by this list; only added associations are
             // sent, removed ones are not passed to this procedure.
-            adminDataTypeFilters.Add(AdminDataType.NoValue);
+            adminDataTypeFilters.Add(AdminDataType.Sport);
             DataTable associationDatatable = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations, adminDataTypeFilters);
             if (associationDatatable != null)
             {
@@ -131,7 +131,7 @@ namespace com.dranelio.factory.admin
             }
 
             //EXECUTE
-            q.ExecuteProcedure(Database.NetsportAdmin, PI_ADMIN_QUICKPOLL);
+            q.ExecuteProcedure(Database.Netsport, PI_ADMIN_QUICKPOLL);
             adminObject.NetsportId = (int)q.OutputParams["@OUTPUT_" + QueryHelper.GetTypeString(adminObject.DataType)].Value;
 
             return adminObject;
@@ -139,7 +139,7 @@ namespace com.dranelio.factory.admin
 
         protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
         {
-            var associationTypes = new[] { AdminDataType.NoValue };
+            var associationTypes = new[] { AdminDataType.Sport };
             addedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(addedAssociations, associationTypes));
             removedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(removedAssociations, associationTypes));
             if (addedAssociations.Count == 0 && removedAssociations.Count == 0)
@@ -154,7 +154,7 @@ namespace com.dranelio.factory.admin
             if (removed != null)
                 query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
-            query.ExecuteProcedure(Database.NetsportAdmin, "V6PI_ADMIN_QUICKPOLL_ASSOC");
+            query.ExecuteProcedure(Database.Netsport, "V6PI_ADMIN_QUICKPOLL_ASSOC");
 
             AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);
         }
@@ -174,7 +174,7 @@ namespace com.dranelio.factory.admin
             Query q = new Query();
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.QuickPoll), netsportId);
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
-            q.ExecuteProcedure(Database.NetsportAdmin, PD_ADMIN_QUICKPOLL);
+            q.ExecuteProcedure(Database.Netsport, PD_ADMIN_QUICKPOLL);
         }
 
         public override AdminDataType DataType
@@ -193,7 +193,7 @@ namespace com.dranelio.factory.admin
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.QuickPoll), quickPollId);
             q.CreateParameter("@LAN_ID", (int)language);
 
-            DataRowCollection drc = q.GetRowsFromSP(Database.NetsportAdmin, PS_ADMIN_QUICKPOLL_STORY);
+            DataRowCollection drc = q.GetRowsFromSP(Database.Netsport, PS_ADMIN_QUICKPOLL_STORY);
 
             // Only the first story row is used; null is returned when the poll has no story.
             if (drc != null && drc.Count > 0)

@@ -43,14 +43,14 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.RecurringEvent), recurringEventId);
             query.CreateParameter("@LAN_ID", (int)language);
 
-            var rows = query.GetRowsFromSP(Database.NetsportContent, PS_ADMIN_ROUNDS_BY_RECURRING_EVENT);
+            var rows = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_ROUNDS_BY_RECURRING_EVENT);
 
             if (rows != null && rows.Count > 0)
             {
                 foreach (DataRow row in rows)
                 {
                     IBaseAdminAssociationInfo association = new BaseAdminAssociationInfo();
-                    association.Provider = AdminDataProvider.Local;
+                    association.Provider = AdminDataProvider.Dranelio;
                     association.Entity = new AdminEntityLocalized(AdminDataType.Round, language);
                     // This cast throws if the procedure returns a null name, so every listed round
                     // needs a name in the requested language.
@@ -69,7 +69,7 @@ namespace com.dranelio.factory.admin
             adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, 150);
             // With the language set to All, the translated name is the only name, so the internal
             // name takes the same value.
-            if (adminObject.Language == AdminLanguage.All)
+            if (adminObject.Language == AdminLanguage.NotSet)
             {
                 adminObject.InternalName = adminObject.LocalizedName;
             }
@@ -91,7 +91,7 @@ namespace com.dranelio.factory.admin
             var t = AdminDataTableHelper.CreateTranslationsDataTable(isUpdate, adminObject.Language, adminObject.DataType, original, translated, DataTableHelper.TVP_INT_CHAR_CHAR);
             query.CreateParameter("@TVP_LOCALIZED_NAMES", t);
 
-            query.ExecuteProcedure(Database.NetsportContent, PI_ADMIN_ROUND);
+            query.ExecuteProcedure(Database.Netsport, PI_ADMIN_ROUND);
 
             // The procedure returns the id through the output parameter, which gives a newly
             // inserted round its id.
@@ -108,7 +108,7 @@ namespace com.dranelio.factory.admin
         {
             var query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Round), netsportId);
-            query.ExecuteProcedure(Database.NetsportContent, PD_ADMIN_ROUND);
+            query.ExecuteProcedure(Database.Netsport, PD_ADMIN_ROUND);
         }
 
         protected override void FillAdminObject(AdminRoundEntity adminObject)
@@ -117,7 +117,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Round), adminObject.NetsportId);
             // The language goes in as the enum, while the list query above casts it to int.
             query.CreateParameter("@LAN_ID", adminObject.Language);
-            var rows = query.GetRowsFromSP(Database.NetsportContent, PS_ADMIN_ROUND);
+            var rows = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_ROUND);
             if (rows != null && rows.Count > 0)
             {
                 var row = rows[0];

@@ -46,7 +46,7 @@ namespace com.dranelio.factory.admin
             // a bit.
             query.CreateParameter("@SPN_CURRENT_BL", adminObject.Current ? 1 : 0);
 
-            query.ExecuteProcedure(Database.NetsportContent, PI_ADMIN_SEASON);
+            query.ExecuteProcedure(Database.Netsport, PI_ADMIN_SEASON);
 
             adminObject.NetsportId = (int)query.OutputParams["@OUTPUT_" + QueryHelper.GetTypeString(adminObject.DataType)].Value;
 
@@ -62,14 +62,14 @@ namespace com.dranelio.factory.admin
         {
             var query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Season), netsportId);
-            query.ExecuteProcedure(Database.NetsportContent, PD_ADMIN_SEASON);
+            query.ExecuteProcedure(Database.Netsport, PD_ADMIN_SEASON);
         }
 
         protected override void FillAdminObject(AdminSeasonEntity adminObject)
         {
             var query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Season), adminObject.NetsportId);
-            var rows = query.GetRowsFromSP(Database.NetsportContent, PS_ADMIN_SEASON);
+            var rows = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_SEASON);
             if (rows != null && rows.Count > 0)
             {
                 var row = rows[0];
@@ -107,7 +107,7 @@ namespace com.dranelio.factory.admin
             var query = new Query();
             query.CreateParameter("@SPN_NAME_CH", seasonFragment);
 
-            var rows = query.GetRowsFromSP(Database.NetsportContent, PS_ADMIN_SEASON_URL);
+            var rows = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_SEASON_URL);
 
             if (rows != null && rows.Count > 0)
             {
@@ -127,7 +127,7 @@ namespace com.dranelio.factory.admin
             var query = new Query();
             query.CreateParameter("@"+QueryHelper.GetTypeString(AdminDataType.Season), seasonId);
 
-            var rows = query.GetRowsFromSP(Database.NetsportContent, PS_ADMIN_SEASON_URL);
+            var rows = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_SEASON_URL);
 
             if (rows != null && rows.Count > 0)
             {

@@ -58,7 +58,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@TVP", Query.CreateParameterDatatable(DataTableHelper.TVP_INT_CHAR, validPartners));
 
            
-            query.ExecuteProcedure(Database.DATABASE_ADMIN_NAME, PI_ADMIN_SITEMAP_REGENERATE);
+            query.ExecuteProcedure(Database.Admin, PI_ADMIN_SITEMAP_REGENERATE);
         }
 
         #endregion
@@ -79,7 +79,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@LAST_DATE_DT", Query.GetSqlValue(lastSavedDate));
             query.CreateParameter("@PREVIOUS_DATE_DT", Query.GetSqlValue(previousSavedDate));
             
-            query.ExecuteProcedure(Database.DATABASE_ADMIN_NAME, PI_ADMIN_SITEMAP_REFERENCE);
+            query.ExecuteProcedure(Database.Admin, PI_ADMIN_SITEMAP_REFERENCE);
         }
 
         #region SaveStory
@@ -105,7 +105,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@PREVIOUS_RUB_ID", Query.GetSqlValue(previousTopicId));
             query.CreateParameter("@STL_PASSTHROUGH_BL", story.IsPassthrough);
 
-            query.ExecuteProcedure(Database.DATABASE_ADMIN_NAME, PI_ADMIN_SITEMAP_STORY);
+            query.ExecuteProcedure(Database.Admin, PI_ADMIN_SITEMAP_STORY);
         }
 
         #endregion
@@ -130,7 +130,7 @@ namespace com.dranelio.factory.admin
             // dates and partner priorities.
             CreateSitemapStoryParameters(query, story, newPriorities, oldPriorities, lastSportId, previousEditorialUpdate);
             
-            query.ExecuteProcedure(Database.DATABASE_ADMIN_NAME, PI_ADMIN_SITEMAP_SLIDESHOW);
+            query.ExecuteProcedure(Database.Admin, PI_ADMIN_SITEMAP_SLIDESHOW);
         }
 
         #endregion
@@ -173,7 +173,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@STO_TEASER_CH", story.LongTeaser);
             query.CreateParameter("@VID_DURATION_NU", Query.GetSqlValue(video.Duration));
             query.CreateParameter("@VID_STORAGEENDDATE_DT", Query.GetSqlValue(video.StorageEndDate));
-            query.ExecuteProcedure(Database.DATABASE_ADMIN_NAME, PI_ADMIN_SITEMAP_VIDEO);
+            query.ExecuteProcedure(Database.Admin, PI_ADMIN_SITEMAP_VIDEO);
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace com.dranelio.factory.admin
             
             query.CreateParameter("@STO_TEASER_CH", story.LongTeaser);
             
-            query.ExecuteProcedure(Database.DATABASE_ADMIN_NAME, PI_ADMIN_SITEMAP_VIDEO);
+            query.ExecuteProcedure(Database.Admin, PI_ADMIN_SITEMAP_VIDEO);
         }
         
         #endregion
@@ -201,7 +201,7 @@ namespace com.dranelio.factory.admin
             Query query = new Query();
             query.CreateParameter("@SLS_ID", slideshowId);
 
-            query.ExecuteProcedure(Database.DATABASE_ADMIN_NAME, PD_ADMIN_SITEMAP_SLIDESHOW);
+            query.ExecuteProcedure(Database.Admin, PD_ADMIN_SITEMAP_SLIDESHOW);
         }
 
         #region Common parameters

@@ -51,7 +51,7 @@ namespace com.dranelio.factory.admin
 
             // The user id is passed under the localized-name type parameter; the delete procedure
             // takes it the same way.
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.LocalizedName), user.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
 
             query.CreateOutputParameter("@OUTPUT_" + QueryHelper.GetTypeString(adminObject.DataType), DbType.Int32);
 
@@ -100,7 +100,7 @@ namespace com.dranelio.factory.admin
                 {
                     removedAssociations.Add(new BaseAdminAssociationInfo(
                         new AdminEntityLocalized(AdminDataType.Picture, adminObject.Language) {NetsportId = pic},
-                        AdminDataProvider.Local));
+                        AdminDataProvider.Dranelio));
                 }
             }
             // On update, pictures already linked in the database are loaded so that they are not
@@ -141,7 +141,7 @@ namespace com.dranelio.factory.admin
                     }
                     addedAssociations.Add(new BaseAdminAssociationInfo(
                         new AdminEntityLocalized(AdminDataType.Picture, adminObject.Language) {NetsportId = pic},
-                        AdminDataProvider.Local));
+                        AdminDataProvider.Dranelio));
 
                 }
             }
@@ -169,7 +169,7 @@ namespace com.dranelio.factory.admin
             {
                 query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", dtRemove);
             }
-            query.ExecuteProcedure(Database.NetsportContent, PI_ADMIN_SLIDESHOW);
+            query.ExecuteProcedure(Database.Netsport, PI_ADMIN_SLIDESHOW);
 
             adminObject.NetsportId = (int)query.OutputParams["@OUTPUT_" + QueryHelper.GetTypeString(adminObject.DataType)].Value;
 
@@ -193,7 +193,7 @@ namespace com.dranelio.factory.admin
             if (removed != null)
                 query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
-            query.ExecuteProcedure(Database.NetsportContent, "V6PI_ADMIN_SLIDESHOW_ASSOC");
+            query.ExecuteProcedure(Database.Netsport, "V6PI_ADMIN_SLIDESHOW_ASSOC");
 
             AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);
         }
@@ -209,8 +209,8 @@ namespace com.dranelio.factory.admin
 
             var query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Slideshow), netsportId);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.LocalizedName), user.NetsportId);
-            query.ExecuteProcedure(Database.NetsportContent, PD_ADMIN_SLIDESHOW);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
+            query.ExecuteProcedure(Database.Netsport, PD_ADMIN_SLIDESHOW);
         }
 
         protected override void FillAdminObject(AdminSlideshowEntity adminObject)
@@ -218,7 +218,7 @@ namespace com.dranelio.factory.admin
             var query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Slideshow), adminObject.NetsportId);
             query.CreateParameter("@LAN_ID", Query.GetSqlValue((int)adminObject.Language));
-            var rows = query.GetRowsFromSP(Database.NetsportContent, PS_ADMIN_SLIDESHOW);
+            var rows = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_SLIDESHOW);
             if (rows != null && rows.Count > 0)
             {
                 var row = rows[0];
@@ -256,7 +256,7 @@ namespace com.dranelio.factory.admin
 
             Query query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Slideshow), slideshowId);
-            var rows = query.GetRowsFromSP(Database.NetsportContent, PS_ADMIN_SLIDESHOW_ITEMS);
+            var rows = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_SLIDESHOW_ITEMS);
 
             if (rows != null && rows.Count > 0)
             {

@@ -75,7 +75,7 @@ namespace com.dranelio.factory.admin
             adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, 150);
             // English has no separate original, so the internal name equals the localized name.
             // Other languages take the internal name from the original (English) name.
-            if (adminObject.Language == AdminLanguage.ENGLISH)
+            if (adminObject.Language == AdminLanguage.English)
 	        {
 	            adminObject.InternalName = adminObject.LocalizedName;
 	        }
@@ -101,7 +101,7 @@ namespace com.dranelio.factory.admin
             if (isUpdate == false)
             {
                 // original fragment will never change once generated
-                generatedUrlSportFragment = GenerateUniqueSportUrlFragment(adminObject.NetsportId, adminObject.OriginalNetsportName, adminObject.OriginalNetsportName, AdminLanguage.ENGLISH);
+                generatedUrlSportFragment = GenerateUniqueSportUrlFragment(adminObject.NetsportId, adminObject.OriginalNetsportName, adminObject.OriginalNetsportName, AdminLanguage.English);
                 // The fragment is checked for uniqueness only within the edited language, so two
                 // languages may share the same slug.
                 adminObject.UrlFragment = GenerateUniqueSportUrlFragment(adminObject.NetsportId, adminObject.TranslatedNetsportName, adminObject.OriginalNetsportName, adminObject.Language);
@@ -176,7 +176,7 @@ namespace com.dranelio.factory.admin
         protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
 		{
             Query query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.SPORT), netsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Sport), netsportId);
 			query.ExecuteProcedure(Database.SITECORE, PD_ADMIN_SPORT);
 		}
 
@@ -187,7 +187,7 @@ namespace com.dranelio.factory.admin
         protected override void FillAdminObject(AdminSportEntity adminObject)
         {
             Query query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.SPORT), adminObject.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Sport), adminObject.NetsportId);
             query.CreateParameter("@LAN_ID", adminObject.Language);
 
             // The row holds both the original (English) names and the translation for @LAN_ID. The
@@ -216,7 +216,7 @@ namespace com.dranelio.factory.admin
         /// </summary>
         public override AdminDataType DataType
         {
-            get { return AdminDataType.SPORT; }
+            get { return AdminDataType.Sport; }
         }
 
         /// <summary>
@@ -282,7 +282,7 @@ namespace com.dranelio.factory.admin
             {
                 // The id column name comes from the same data type string used for parameter
                 // names.
-                return (int)row[0][QueryHelper.GetTypeString(AdminDataType.SPORT)];
+                return (int)row[0][QueryHelper.GetTypeString(AdminDataType.Sport)];
             }
             else
             {
@@ -302,7 +302,7 @@ namespace com.dranelio.factory.admin
         {
             Query query = new Query();
 
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.SPORT), sportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Sport), sportId);
             query.CreateParameter("@LAN_ID", (int)language);
 
             // PS_ADMIN_SPORT_URL is also used by GetEntityByUrlFragment; here it is called with
@@ -325,7 +325,7 @@ namespace com.dranelio.factory.admin
             Query query = new Query();
 
             query.CreateParameter("@LAN_ID", (int)language);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.SPORT), sportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Sport), sportId);
 
             // The same procedure as GetLiveboxSports; passing the sport id narrows the result to
             // one row, and only the first row is used.

@@ -31,7 +31,7 @@ namespace com.dranelio.factory.admin
 
             // For English the localized and internal names are the same. Other languages take the
             // internal name from the original title.
-            if (adminObject.Language == AdminLanguage.EN)
+            if (adminObject.Language == AdminLanguage.English)
                 adminObject.InternalName = adminObject.LocalizedName;
             else
                 adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, 150);
@@ -39,7 +39,7 @@ namespace com.dranelio.factory.admin
             Query q = new Query();
             q.CreateParameter("@" + adminObject.DataType.GetTypeString(), Query.GetSqlValue(adminObject.NetsportId));
             q.CreateOutputParameter("@OUTPUT_" + adminObject.DataType.GetTypeString(), DbType.Int32);
-            q.CreateParameter("@" + AdminDataType.AdminUser.GetTypeString(), user.NetsportId);
+            q.CreateParameter("@" + AdminDataType.User.GetTypeString(), user.NetsportId);
             q.CreateParameter("@TYPE_NU", (int)adminObject.Type);
             q.CreateParameter("@STT_ID", (int)adminObject.Template);
             // A missing category is sent as -1, not as null.
@@ -80,13 +80,13 @@ namespace com.dranelio.factory.admin
                     int reference = -1;
                     switch (adminObject.Type)
                     {
-                        case MatchType.IndividualMatch:
+                        case MatchType.Player:
                             // An individual standing row without a player is not saved at all.
                             if (row.Player == null)
                                 continue;
                             reference = row.Player.NetsportId;
                             break;
-                        case MatchType.TeamMatch:
+                        case MatchType.Team:
                             // A team standing row without a team is not saved at all.
                             if (row.Team == null)
                                 continue;
@@ -99,12 +99,12 @@ namespace com.dranelio.factory.admin
                     {
                         // Names are always looked up in English, whatever language is being saved,
                         // so the stored XML and name string carry English names.
-                        aTeam = AdminFactoryHelper.AdminEntityF.GetAdminEntityLocalized(AdminDataType.Team, row.Team.NetsportId, AdminLanguage.EN, true);
+                        aTeam = AdminFactoryHelper.AdminEntityF.GetAdminEntityLocalized(AdminDataType.Team, row.Team.NetsportId, AdminLanguage.English, true);
                     }
                     IAdminLocalized aPlayer = null;
                     if (row.Player != null)
                     {
-                        aPlayer = AdminFactoryHelper.AdminEntityF.GetAdminEntityLocalized(AdminDataType.Player, row.Player.NetsportId, AdminLanguage.EN, true);
+                        aPlayer = AdminFactoryHelper.AdminEntityF.GetAdminEntityLocalized(AdminDataType.Player, row.Player.NetsportId, AdminLanguage.English, true);
                     }
 
                     // The XML is built per row and stored as an opaque string. FillFromXml on the
@@ -127,12 +127,12 @@ namespace com.dranelio.factory.admin
                     // element set stays uniform. Any other template stops the whole save.
                     switch (adminObject.Template)
                     {
-                        case StandingTemplate.Point:
+                        case StandingTemplate.Points:
                             xmlWriter.WriteElementString("lastname", (aPlayer == null ? string.Empty : aPlayer.LocalizedName));
                             xmlWriter.WriteElementString("code", string.Empty);
 
                             break;
-                        case StandingTemplate.Classification:
+                        case StandingTemplate.Championship:
                             // The cast with as assumes the row was created as the class that
                             // matches the template, which FillAdminObject and the callers produce.
                             AdminStandingChampionshipResultRow champResult = row as AdminStandingChampionshipResultRow;
@@ -153,7 +153,7 @@ namespace com.dranelio.factory.admin
                             xmlWriter.WriteElementString("timediff", timeResult.TimeDiff);
 
                             break;
-                        case StandingTemplate.MedalTable:
+                        case StandingTemplate.Medals:
                             AdminStandingMedalTableResultRow medalResult = row as AdminStandingMedalTableResultRow;
                             xmlWriter.WriteElementString("lastname", string.Empty);
                             xmlWriter.WriteElementString("totalmedal", medalResult.TotalMedal.ToString());
@@ -175,14 +175,14 @@ namespace com.dranelio.factory.admin
                     //teamName - teamCode  OR  lastname - firstname
                     switch (adminObject.Type)
                     {
-                        case MatchType.IndividualMatch:
+                        case MatchType.Player:
                             if (aPlayer != null)
                                 externalStrRef = aPlayer.LocalizedName + "//";
 
                             if (aTeam != null)
                                 externalStrRef += aTeam.LocalizedName;
                             break;
-                        case MatchType.TeamMatch:
+                        case MatchType.Team:
                             if (aTeam != null)
                                 externalStrRef = aTeam.LocalizedName + "//";
                             break;
@@ -235,14 +235,14 @@ namespace com.dranelio.factory.admin
         protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
         {
             Query q = new Query();
-            q.CreateParameter("@" + AdminDataType.StandingResult.GetTypeString(), netsportId);
+            q.CreateParameter("@" + AdminDataType.Standing.GetTypeString(), netsportId);
             q.ExecuteProcedure(Database.Dranelio, PD_ADMIN_STANDING);
         }
 
         protected override void FillAdminObject(AdminStandingEntity adminObject)
         {
             Query q = new Query();
-            q.CreateParameter("@" + AdminDataType.StandingResult.GetTypeString(), adminObject.NetsportId);
+            q.CreateParameter("@" + AdminDataType.Standing.GetTypeString(), adminObject.NetsportId);
             // The language picks which translated label is returned in STH_LABEL_CH, while
             // ORIGINAL_STH_LABEL_CH is always the original.
             q.CreateParameter("@LAN_ID", Query.GetSqlValue((int)adminObject.Language));
@@ -277,16 +277,16 @@ namespace com.dranelio.factory.admin
                         AdminStandingResultRow result = null;
                         switch (adminObject.Template)
                         {
-                            case StandingTemplate.Point:
+                            case StandingTemplate.Points:
                                 result = new AdminStandingPointsResultRow();
                                 break;
-                            case StandingTemplate.Classification:
+                            case StandingTemplate.Championship:
                                 result = new AdminStandingChampionshipResultRow();
                                 break;
                             case StandingTemplate.Time:
                                 result = new AdminStandingTimeResultRow();
                                 break;
-                            case StandingTemplate.MedalTable:
+                            case StandingTemplate.Medals:
                                 result = new AdminStandingMedalTableResultRow();
                                 break;
                             default:
@@ -294,7 +294,7 @@ namespace com.dranelio.factory.admin
                         }
                         switch (adminObject.Type)
                         {
-                            case MatchType.IndividualMatch:
+                            case MatchType.Player:
                                 if (rowResult["STR_REF_ID"] != DBNull.Value)
                                     result.Player = AdminFactoryHelper.AdminEntityF.GetAdminEntityLocalized(AdminDataType.Player, (int)rowResult["STR_REF_ID"], adminObject.Language);
 
@@ -309,7 +309,7 @@ namespace com.dranelio.factory.admin
                                     result.Team = AdminFactoryHelper.AdminEntityF.GetAdminEntityLocalized(AdminDataType.Team, (int)(double)rowResult["STR_ANNEXE_NU"], adminObject.Language);
 
                                 break;
-                            case MatchType.TeamMatch:
+                            case MatchType.Team:
                                 if (rowResult["STR_REF_ID"] != DBNull.Value)
                                     result.Team = AdminFactoryHelper.AdminEntityF.GetAdminEntityLocalized(AdminDataType.Team, (int)rowResult["STR_REF_ID"], adminObject.Language);
 
@@ -349,7 +349,7 @@ namespace com.dranelio.factory.admin
 
         public override AdminDataType DataType
         {
-            get { return AdminDataType.StandingResult; }
+            get { return AdminDataType.Standing; }
         }
 
         protected override AdminStandingEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo, AdminDataProvider dataProvider, bool wasTranslated)
@@ -376,19 +376,19 @@ namespace com.dranelio.factory.admin
                 List<IBaseAdminAssociationInfo> lstIBaAdAsInf = new List<IBaseAdminAssociationInfo>();
                 // The procedure repeats the existing standing id on every row, so the first row is
                 // enough to decide between refreshing and creating.
-                if (dataRows[0][AdminDataType.StandingResult.GetTypeString()] != DBNull.Value)
+                if (dataRows[0][AdminDataType.Standing.GetTypeString()] != DBNull.Value)
                 {
-                    standing = Get((int)dataRows[0][AdminDataType.StandingResult.GetTypeString()], AdminLanguage.EN);
+                    standing = Get((int)dataRows[0][AdminDataType.Standing.GetTypeString()], AdminLanguage.English);
                     exist=true;
                 }
                 else
                 {
                     // A new standing is a points table of individual rows with no category.
-                    standing = new AdminStandingEntity(AdminLanguage.EN, new AdminUserDate(user), AdminDataProvider.Rugbyxml);
+                    standing = new AdminStandingEntity(AdminLanguage.English, new AdminUserDate(user), AdminDataProvider.Rugbyxml);
                     standing.OriginalNetsportName = "Goal scorers";
                     standing.TranslatedNetsportName = "Goal scorers";
-                    standing.Template = StandingTemplate.Point;
-                    standing.Type = MatchType.IndividualMatch;
+                    standing.Template = StandingTemplate.Points;
+                    standing.Type = MatchType.Player;
                     standing.Category = null;
 
                     // Only the first associated competition, season, round and phase of the event
@@ -398,11 +398,11 @@ namespace com.dranelio.factory.admin
                     int roundNetsportId = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Event, eventId, AdminDataType.Round)[0].NetsportId;
                     int phaseNetsportId = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Event, eventId, AdminDataType.Phase)[0].NetsportId;
 
-                    lstIBaAdAsInf.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Event, AdminLanguage.EN) { NetsportId = eventId }, AdminDataProvider.Rugbyxml));
-                    lstIBaAdAsInf.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Competition, AdminLanguage.EN) { NetsportId = competitionNetsportId }, AdminDataProvider.Rugbyxml));
-                    lstIBaAdAsInf.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Season, AdminLanguage.EN) { NetsportId = seasonNetsportId }, AdminDataProvider.Rugbyxml));
-                    lstIBaAdAsInf.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Round, AdminLanguage.EN) { NetsportId = roundNetsportId }, AdminDataProvider.Rugbyxml));
-                    lstIBaAdAsInf.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Phase, AdminLanguage.EN) { NetsportId = phaseNetsportId }, AdminDataProvider.Rugbyxml));
+                    lstIBaAdAsInf.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Event, AdminLanguage.English) { NetsportId = eventId }, AdminDataProvider.Rugbyxml));
+                    lstIBaAdAsInf.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Competition, AdminLanguage.English) { NetsportId = competitionNetsportId }, AdminDataProvider.Rugbyxml));
+                    lstIBaAdAsInf.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Season, AdminLanguage.English) { NetsportId = seasonNetsportId }, AdminDataProvider.Rugbyxml));
+                    lstIBaAdAsInf.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Round, AdminLanguage.English) { NetsportId = roundNetsportId }, AdminDataProvider.Rugbyxml));
+                    lstIBaAdAsInf.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Phase, AdminLanguage.English) { NetsportId = phaseNetsportId }, AdminDataProvider.Rugbyxml));
                 }
                 #region update points / position
                 // The refresh rebuilds the table from scratch, so rows for players who no longer
@@ -430,8 +430,8 @@ namespace com.dranelio.factory.admin
                     standPointRow.Evolution = 0;
                     // Only the ids are set here. Names are resolved again in English when the rows
                     // are saved.
-                    standPointRow.Player = new AdminEntityLocalized(AdminDataType.Player, AdminLanguage.EN) { NetsportId = (int)dataRow[AdminDataType.Player.GetTypeString()] };
-                    standPointRow.Team = new AdminEntityLocalized(AdminDataType.Team, AdminLanguage.EN) { NetsportId = (int)dataRow[AdminDataType.Team.GetTypeString()] };
+                    standPointRow.Player = new AdminEntityLocalized(AdminDataType.Player, AdminLanguage.English) { NetsportId = (int)dataRow[AdminDataType.Player.GetTypeString()] };
+                    standPointRow.Team = new AdminEntityLocalized(AdminDataType.Team, AdminLanguage.English) { NetsportId = (int)dataRow[AdminDataType.Team.GetTypeString()] };
                     standPointRow.Points = lastPoints;
                     standPointRow.Position = position;
                     standPointRow.PositionSort = positionSort;
@@ -449,34 +449,34 @@ namespace com.dranelio.factory.admin
                     // Each save reuses the entity returned by the previous one, so the id from the
                     // English save carries over and every language is attached to the same
                     // standing.
-                    standing.Language = AdminLanguage.DE;
+                    standing.Language = AdminLanguage.German;
                     standing.TranslatedNetsportName = "Torjäger";
                     standing = Save(standing, null, null, user, false, false);
-                    standing.Language = AdminLanguage.FR;
+                    standing.Language = AdminLanguage.French;
                     standing.TranslatedNetsportName = "Buteurs";
                     standing = Save(standing, null, null, user, false, false);
-                    standing.Language = AdminLanguage.IT;
+                    standing.Language = AdminLanguage.Italian;
                     standing.TranslatedNetsportName = "Marcatori";
                     standing = Save(standing, null, null, user, false, false);
-                    standing.Language = AdminLanguage.ES;
+                    standing.Language = AdminLanguage.Spanish;
                     standing.TranslatedNetsportName = "Goleadores";
                     standing = Save(standing, null, null, user, false, false);
-                    standing.Language = AdminLanguage.SE;
+                    standing.Language = AdminLanguage.Swedish;
                     standing.TranslatedNetsportName = "Skytteliga";
                     standing = Save(standing, null, null, user, false, false);
-                    standing.Language = AdminLanguage.PL;
+                    standing.Language = AdminLanguage.Polish;
                     standing.TranslatedNetsportName = "Strzelcy";
                     standing = Save(standing, null, null, user, false, false);
-                    standing.Language = AdminLanguage.RU;
+                    standing.Language = AdminLanguage.Russian;
                     standing.TranslatedNetsportName = "Бомбардиры";
                     standing = Save(standing, null, null, user, false, false);
-                    standing.Language = AdminLanguage.SC_CH;
+                    standing.Language = AdminLanguage.Mandarin;
                     standing.TranslatedNetsportName = "射手榜";
                     standing = Save(standing, null, null, user, false, false);
-                    standing.Language = AdminLanguage.ME;
+                    standing.Language = AdminLanguage.Arabic;
                     standing.TranslatedNetsportName = "الهدافون";
                     standing = Save(standing, null, null, user, false, false);
-                    standing.Language = AdminLanguage.TR;
+                    standing.Language = AdminLanguage.Turkish;
                     standing.TranslatedNetsportName = "Golcüler";
                     standing = Save(standing, null, null, user, false, false);
                 }

@@ -99,7 +99,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@" + QueryHelper.GetTypeString(adminObject.DataType), Query.GetSqlValue(adminObject.NetsportId));
             query.CreateOutputParameter("@OUTPUT_" + QueryHelper.GetTypeString(adminObject.DataType), DbType.Int32);
             query.CreateParameter("@STO_SOURCENAME_CH", string.IsNullOrEmpty(adminObject.AuthorFreeText) ? string.Empty : adminObject.AuthorFreeText);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminUser), Query.GetSqlValue(user.NetsportId));
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), Query.GetSqlValue(user.NetsportId));
             Log.Info("SaveAdminObject<AdminStoryEntity>, @STO_DATE_DT = {0}, @STO_LASTUPDATE_DT = {1}", adminObject.Date.ToString("yyyy-MM-dd HH:mm:ss.fff"), adminObject.LastEditorialUpdate.ToString("yyyy-MM-dd HH:mm:ss.fff"));
             query.CreateParameter("@STO_DATE_DT", Query.GetSqlValue(adminObject.Date, true), DbType.DateTime);
             query.CreateParameter("@STO_LASTUPDATE_DT", Query.GetSqlValue(adminObject.LastEditorialUpdate, true), DbType.DateTime);
@@ -147,7 +147,7 @@ namespace com.dranelio.factory.admin
 
             // This must run before the content scan, because that scan filters only the media
             // types out of the association lists.
-            QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.AdminTextTopic, adminObject, addedAssociations, removedAssociations, isUpdate);
+            QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.Topic, adminObject, addedAssociations, removedAssociations, isUpdate);
 
             ExtractAssociationsFromStoryContent(adminObject, ref addedAssociations, ref removedAssociations, isUpdate);
 
@@ -155,7 +155,7 @@ namespace com.dranelio.factory.admin
             // association tables.
             List<AdminDataType> excludedTypes = new List<AdminDataType>();
             excludedTypes.Add(AdminDataType.Sport);
-            excludedTypes.Add(AdminDataType.AdminTextTopic);
+            excludedTypes.Add(AdminDataType.Topic);
             excludedTypes.Add(AdminDataType.Editor);
 
             DataTable dt = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations, excludedTypes);
@@ -209,7 +209,7 @@ namespace com.dranelio.factory.admin
             var nullifiedBroadcastId = string.IsNullOrWhiteSpace(adminObject.BroadcastId) ? null : adminObject.BroadcastId;
             query.CreateParameter("@BROADCAST_ID", nullifiedBroadcastId);
 
-            query.ExecuteProcedure(Database.ADMIN, PI_ADMIN_STORY);
+            query.ExecuteProcedure(Database.Admin, PI_ADMIN_STORY);
 
             // The procedure returns the story id, which is the new id on insert, and the entity is
             // updated with it.
@@ -317,7 +317,7 @@ namespace com.dranelio.factory.admin
             // no longer holds it.
             if (isUpdate)
             {
-                var dbAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(adminObject.DataType, adminObject.NetsportId, adminObject.Language, AdminDataType.Picture, AdminDataType.Quickpoll, AdminDataType.Video, AdminDataType.Slideshow, AdminDataType.AdminDranelioEvent);
+                var dbAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(adminObject.DataType, adminObject.NetsportId, adminObject.Language, AdminDataType.Picture, AdminDataType.QuickPoll, AdminDataType.Video, AdminDataType.Slideshow, AdminDataType.AdminDranelioEvent);
 
                 if (dbAssociations != null && dbAssociations.Length > 0)
                 {
@@ -349,7 +349,7 @@ namespace com.dranelio.factory.admin
                         new AdminEntityLocalized(association.DataType, adminObject.Language)
                         {
                             NetsportId = association.NetsportId
-                        }, AdminDataProvider.SmartUI));
+                        }, AdminDataProvider.Dranelio));
             }
         }
 
@@ -364,14 +364,14 @@ namespace com.dranelio.factory.admin
                 associations.RemoveAll(source => source.Entity.DataType == AdminDataType.Picture
                     || source.Entity.DataType == AdminDataType.Video
                     || source.Entity.DataType == AdminDataType.Slideshow
-                    || source.Entity.DataType == AdminDataType.Quickpoll
+                    || source.Entity.DataType == AdminDataType.QuickPoll
                     || source.Entity.DataType == AdminDataType.AdminDranelioEvent);
             }
         }
 
         protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
         {
-            var associationTypes = new[] { AdminDataType.Sport, AdminDataType.AdminTextTopic, AdminDataType.Editor };
+            var associationTypes = new[] { AdminDataType.Sport, AdminDataType.Topic, AdminDataType.Editor };
             // these types are columns of the story, saved with it; the others go through its association procedure
             addedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.FilterAssociations(addedAssociations, associationTypes));
             removedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.FilterAssociations(removedAssociations, associationTypes));
@@ -396,8 +396,8 @@ namespace com.dranelio.factory.admin
         {
             var query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Story), netsportId);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminUser), user.NetsportId);
-            query.ExecuteProcedure(Database.ADMIN, PD_ADMIN_STORY);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
+            query.ExecuteProcedure(Database.Admin, PD_ADMIN_STORY);
         }
 
         /// <summary>
@@ -408,7 +408,7 @@ namespace com.dranelio.factory.admin
         {
             var query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Story), adminObject.NetsportId);
-            DataSet ds = query.GetDataSetFromSP(Database.ADMIN, PS_ADMIN_STORY);
+            DataSet ds = query.GetDataSetFromSP(Database.Admin, PS_ADMIN_STORY);
             if (ds != null)
             {
                 DataRowCollection coll = ds.Tables[0].Rows;
@@ -547,7 +547,7 @@ namespace com.dranelio.factory.admin
         {
             var query = new Query();
             query.CreateParameter("@NETSPORT_ID", Query.GetSqlValue(entity.NetsportId));
-            DataRowCollection coll = query.GetRowsFromSP(Database.ADMIN, PS_RSC_CODE_GET);
+            DataRowCollection coll = query.GetRowsFromSP(Database.Admin, PS_RSC_CODE_GET);
 
             if (coll != null && coll.Count > 0)
             {
@@ -563,7 +563,7 @@ namespace com.dranelio.factory.admin
         {
             var query = new Query();
             query.CreateParameter("@STO_ID", Query.GetSqlValue(entity.NetsportId));
-            DataRowCollection coll = query.GetRowsFromSP(Database.ADMIN, PS_BROADCAST_ID);
+            DataRowCollection coll = query.GetRowsFromSP(Database.Admin, PS_BROADCAST_ID);
 
             if (coll != null && coll.Count > 0)
             {
@@ -576,7 +576,7 @@ namespace com.dranelio.factory.admin
             IAdminReference returnedVal = null;
             var query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Story), netsportId);
-            DataRowCollection coll = query.GetRowsFromSP(Database.ADMIN, PS_ADMIN_STORY_ASSOCIATED_ENTITY);
+            DataRowCollection coll = query.GetRowsFromSP(Database.Admin, PS_ADMIN_STORY_ASSOCIATED_ENTITY);
             if (coll != null && coll.Count > 0)
             {
                 DataRow row = coll[0];
@@ -646,7 +646,7 @@ namespace com.dranelio.factory.admin
             var query = new Query();
             query.CreateParameter("@LAN_ID", (int)language);
             query.CreateParameter("@SPO_ID", sportid);
-            DataRowCollection coll = query.GetRowsFromSP(Database.ADMIN, PS_ADMIN_PROGRAMMING_CATEGORY);
+            DataRowCollection coll = query.GetRowsFromSP(Database.Admin, PS_ADMIN_PROGRAMMING_CATEGORY);
 
             AdminEpgCategory[] returnedValue = null;
 
@@ -672,7 +672,7 @@ namespace com.dranelio.factory.admin
             var query = new Query();
             query.CreateParameter("@LAN_ID", (int)language);
             query.CreateParameter("@SPO_ID", sportid);
-            DataRowCollection coll = query.GetRowsFromSP(Database.ADMIN, PS_ADMIN_PROGRAMMING_COMPETITION);
+            DataRowCollection coll = query.GetRowsFromSP(Database.Admin, PS_ADMIN_PROGRAMMING_COMPETITION);
 
             AdminEpgCompetition[] returnedValue = null;
 
@@ -700,7 +700,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@LAN_ID", (int)language);
             query.CreateParameter("@SPO_ID", sportid);
             query.CreateParameter("@COM_ID", competitionid);
-            DataRowCollection coll = query.GetRowsFromSP(Database.ADMIN, PS_ADMIN_PROGRAMMING_EVENT);
+            DataRowCollection coll = query.GetRowsFromSP(Database.Admin, PS_ADMIN_PROGRAMMING_EVENT);
 
             AdminEpgEvent[] returnedValue = null;
 
@@ -724,7 +724,7 @@ namespace com.dranelio.factory.admin
         {
             var query = new Query();
             query.CreateParameter("@STO_ID", storyId);
-            DataRowCollection coll = query.GetRowsFromSP(Database.ADMIN, PS_ADMIN_EPG_STORYASSOCIATIONS);
+            DataRowCollection coll = query.GetRowsFromSP(Database.Admin, PS_ADMIN_EPG_STORYASSOCIATIONS);
 
             AdminEpgStoryAssociationIds returnedValue = null;
 
@@ -808,14 +808,14 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@COM_ID", AssociationIds.ComId);
             query.CreateParameter("@EVT_ID", AssociationIds.EvtId);
             query.CreateParameter("@FAM_ID", AssociationIds.FamId);
-            return query.ExecuteProcedure(Database.ADMIN, PU_ADMIN_EPG_STORYASSOCIATIONS);
+            return query.ExecuteProcedure(Database.Admin, PU_ADMIN_EPG_STORYASSOCIATIONS);
         }
 
         public int EpgDeleteEpgStoryAssociationIds(AdminEpgStoryAssociationIds AssociationIds)
         {
             var query = new Query();
             query.CreateParameter("@STO_ID", AssociationIds.StoId);
-            return query.ExecuteProcedure(Database.ADMIN, PD_ADMIN_EPG_STORYASSOCIATIONS);
+            return query.ExecuteProcedure(Database.Admin, PD_ADMIN_EPG_STORYASSOCIATIONS);
         }
 
         public int EpgInsertEpgStoryAssociation(AdminEpgStoryAssociationIds AssociationIds)
@@ -869,7 +869,7 @@ namespace com.dranelio.factory.admin
                     query.CreateParameter("@FAM_ID", AssociationIds.FamId);
             }
 
-            return query.ExecuteProcedure(Database.ADMIN, PI_ADMIN_DRANELIO_PROGRAMMING_ASSOCIATION);
+            return query.ExecuteProcedure(Database.Admin, PI_ADMIN_DRANELIO_PROGRAMMING_ASSOCIATION);
         }
 
         /// <summary>
@@ -884,7 +884,7 @@ namespace com.dranelio.factory.admin
             // The marker, when present, goes before the cleaned text in the teasers, but not in
             // the titles.
             string teaser = !string.IsNullOrEmpty(comment.Marker) ? $"{comment.Marker} - {cleansedCommentText}" : cleansedCommentText;
-            AdminStoryEntity story = new AdminStoryEntity(language, new AdminUserDate(user), AdminDataProvider.SmartUI)
+            AdminStoryEntity story = new AdminStoryEntity(language, new AdminUserDate(user), AdminDataProvider.Dranelio)
             {
                 Date = DateTime.Now,
                 LastEditorialUpdate = DateTime.Now,
@@ -906,7 +906,7 @@ namespace com.dranelio.factory.admin
                     story.Links.Add(new AdminStoryLink(commentLink.Link) { Label = commentLink.Title });
                 }
 
-                if (comment.Element.Type == AdminLiveCommentElementType.MediaElement)
+                if (comment.Element.Type == AdminLiveCommentElementType.Entity)
                 {
                     AdminLiveCommentEntity entity = (AdminLiveCommentEntity)comment.Element;
                     if (entity.DataType == AdminDataType.Picture)
@@ -999,7 +999,7 @@ namespace com.dranelio.factory.admin
 
                     // Only library link types map to an entity. Unknown and custom links are
                     // resolved from their URL.
-                    if ((storyLink.LinkType.AdminLinkType != AdminLinkType.UnknownLink) && (storyLink.LinkType.AdminLinkType != AdminLinkType.CustomLink))
+                    if ((storyLink.LinkType.AdminLinkType != AdminLinkType.External) && (storyLink.LinkType.AdminLinkType != AdminLinkType.External))
                     {
                         // it's a library link, no need to create an entity
                         AdminDataType linkedEntityType = (AdminDataType)Enum.Parse(typeof(AdminDataType), (string)row["STL_LINKTYPE_CH"], true);
@@ -1039,7 +1039,7 @@ namespace com.dranelio.factory.admin
         {
             var query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Story), adminObject.NetsportId);
-            FillStoryParagraphs(adminObject, query.GetRowsFromSP(Database.ADMIN, PS_ADMIN_STORY_PARAGRAPH));
+            FillStoryParagraphs(adminObject, query.GetRowsFromSP(Database.Admin, PS_ADMIN_STORY_PARAGRAPH));
         }
 
         private void FillStoryParagraphs(AdminStoryEntity adminObject, DataRowCollection rows)
@@ -1123,12 +1123,12 @@ namespace com.dranelio.factory.admin
 
         public AdminStoryEntity GetStoryForNotifications(int storyId, AdminLanguage language)
         {
-            AdminStoryEntity story = GetInstance(language, new AdminUserDate(new AdminUserContactable()), AdminDataProvider.UNKNOWN, false);
+            AdminStoryEntity story = GetInstance(language, new AdminUserDate(new AdminUserContactable()), AdminDataProvider.None, false);
             story.NetsportId = storyId;
 
             var query = new Query();
             query.CreateParameter("@STO_ID", storyId);
-            DataRowCollection coll = query.GetRowsFromSP(Database.ADMIN, PS_ADMIN_STORY_SHORT_FOR_NOTIFICATION);
+            DataRowCollection coll = query.GetRowsFromSP(Database.Admin, PS_ADMIN_STORY_SHORT_FOR_NOTIFICATION);
             if (coll != null && coll.Count > 0)
             {
                 DataRow row = coll[0];
@@ -1155,7 +1155,7 @@ namespace com.dranelio.factory.admin
                 story.IsPassthrough = (bool)row["STL_ISPASSTHROUGH_BL"];
 
                 // The sport is added with language -1, meaning no specific language.
-                story.Associations.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Sport, (AdminLanguage)(-1)) { NetsportId = (int)coll[0]["SPO_ID"] }, AdminDataProvider.UNKNOWN));
+                story.Associations.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Sport, (AdminLanguage)(-1)) { NetsportId = (int)coll[0]["SPO_ID"] }, AdminDataProvider.None));
 
                 FillStoryPriorities(story, coll);
 
@@ -1188,12 +1188,12 @@ namespace com.dranelio.factory.admin
                 if (adminObject.DataType != AdminDataType.Video)
                 {
                     // add Type of information as 'Team news'
-                    var associationInfo = storyAddedAssociations.FirstOrDefault(ass => ass.Entity.DataType == AdminDataType.AdminTextTopic);
+                    var associationInfo = storyAddedAssociations.FirstOrDefault(ass => ass.Entity.DataType == AdminDataType.Topic);
                     if (associationInfo == null)
                     {
                         // The default topic is parsed from the owner's type name, so that type
                         // must exist in AdminDefaultTopic.
-                        storyAddedAssociations.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.AdminTextTopic, adminObject.Language) { NetsportId = (int)(AdminDefaultTopic)Enum.Parse(typeof(AdminDefaultTopic), adminObject.DataType.ToString()) }, AdminDataProvider.SmartUI));
+                        storyAddedAssociations.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Topic, adminObject.Language) { NetsportId = (int)(AdminDefaultTopic)Enum.Parse(typeof(AdminDefaultTopic), adminObject.DataType.ToString()) }, AdminDataProvider.Dranelio));
                     }
                     else
                     {
@@ -1203,7 +1203,7 @@ namespace com.dranelio.factory.admin
 
                 if (!storyAddedAssociations.Exists(ass => ass.Entity.DataType == AdminDataType.Agency))
                 {
-                    storyAddedAssociations.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Agency, adminObject.Language) { NetsportId = story.Agency.NetsportId }, AdminDataProvider.SmartUI));
+                    storyAddedAssociations.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Agency, adminObject.Language) { NetsportId = story.Agency.NetsportId }, AdminDataProvider.Dranelio));
                 }
 
                 var storyRemovedAssociations = removedAssociations;
@@ -1232,17 +1232,17 @@ namespace com.dranelio.factory.admin
                 }
                 else
                 {
-                    storyAddedAssociations = new List<IBaseAdminAssociationInfo>(storyAddedAssociations.FilterAssociations(new AdminDataType[] { AdminDataType.Picture, AdminDataType.Author, AdminDataType.Athlete, AdminDataType.Team, AdminDataType.Competition, AdminDataType.Story }));
+                    storyAddedAssociations = new List<IBaseAdminAssociationInfo>(storyAddedAssociations.FilterAssociations(new AdminDataType[] { AdminDataType.Picture, AdminDataType.Author, AdminDataType.Player, AdminDataType.Team, AdminDataType.Competition, AdminDataType.Story }));
                     if (storyRemovedAssociations != null)
                     {
-                        storyRemovedAssociations = new List<IBaseAdminAssociationInfo>(storyRemovedAssociations.FilterAssociations(new AdminDataType[] { AdminDataType.Picture, AdminDataType.Author, AdminDataType.Athlete, AdminDataType.Team, AdminDataType.Competition, AdminDataType.Story }));
+                        storyRemovedAssociations = new List<IBaseAdminAssociationInfo>(storyRemovedAssociations.FilterAssociations(new AdminDataType[] { AdminDataType.Picture, AdminDataType.Author, AdminDataType.Player, AdminDataType.Team, AdminDataType.Competition, AdminDataType.Story }));
                     }
                 }
 
                 storyEntity = AdminFactoryHelper.AdminStoryF.Save(storyEntity, storyAddedAssociations, storyRemovedAssociations, user, false, false);
                 // The caller's list gains the new story, so the owner gets linked to it. Here
                 // addedAssociations must not be null.
-                addedAssociations.Add(new BaseAdminAssociationInfo(storyEntity, AdminDataProvider.SmartUI));
+                addedAssociations.Add(new BaseAdminAssociationInfo(storyEntity, AdminDataProvider.Dranelio));
             }
             else
             {
@@ -1270,7 +1270,7 @@ namespace com.dranelio.factory.admin
                 IBaseAdminAssociationInfo previousAgency = storyEntity.Associations.Find(ass => ass.Entity.DataType == AdminDataType.Agency);
                 if (story.Agency.NetsportId != previousAgency.Entity.NetsportId)
                 {
-                    storyAddedAssociations.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Agency, adminObject.Language) { NetsportId = story.Agency.NetsportId }, AdminDataProvider.SmartUI));
+                    storyAddedAssociations.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Agency, adminObject.Language) { NetsportId = story.Agency.NetsportId }, AdminDataProvider.Dranelio));
                     storyRemovedAssociations.Add(previousAgency);
                 }
                 storyEntity = AdminFactoryHelper.AdminStoryF.Save(storyEntity, storyAddedAssociations, storyRemovedAssociations, user, true, false);
@@ -1300,7 +1300,7 @@ namespace com.dranelio.factory.admin
             var query = new Query();
             query.CreateParameter("@NETSPORT_ID", netsportId);
             query.CreateParameter("@TYP_ID", type);
-            DataRowCollection coll = query.GetRowsFromSP(Database.ADMIN, PS_ADMIN_STORY_ELEMENT);
+            DataRowCollection coll = query.GetRowsFromSP(Database.Admin, PS_ADMIN_STORY_ELEMENT);
 
             if (coll != null && coll.Count > 0)
             {

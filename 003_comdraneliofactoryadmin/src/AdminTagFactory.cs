@@ -28,7 +28,7 @@ namespace com.dranelio.factory.admin
             Query q = new Query();
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Tag), adminObject.NetsportId);
             q.CreateParameter("@LAN_ID", Query.GetSqlValue((int)adminObject.Language));
-            DataRowCollection rows = q.GetRowsFromSP(Database.netsportData, PS_ADMIN_TAG);
+            DataRowCollection rows = q.GetRowsFromSP(Database.Netsport, PS_ADMIN_TAG);
             // If no row is found, the entity is left unchanged.
             if (rows != null && rows.Count > 0)
             {
@@ -77,7 +77,7 @@ namespace com.dranelio.factory.admin
             }
             query.CreateParameter("@TAG_URLNAME_CH", adminObject.UrlFragment);
 
-            query.ExecuteProcedure(Database.netsportData, PI_ADMIN_TAG);
+            query.ExecuteProcedure(Database.Netsport, PI_ADMIN_TAG);
             
             // FETCH THE GENERATED UNIQUE IDENTIFIER
             adminObject.NetsportId = (int)query.OutputParams["@OUTPUT_" + QueryHelper.GetTypeString(adminObject.DataType)].Value;
@@ -96,7 +96,7 @@ namespace com.dranelio.factory.admin
         {
             Query query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Tag), netsportId);
-            query.ExecuteProcedure(Database.netsportData, PD_ADMIN_TAG);
+            query.ExecuteProcedure(Database.Netsport, PD_ADMIN_TAG);
         }
 
         public override AdminDataType DataType
@@ -120,7 +120,7 @@ namespace com.dranelio.factory.admin
 
             Query query = new Query();
             query.CreateParameter("@LAN_ID", (int)language);
-            DataRowCollection rows = query.GetRowsFromSP(Database.netsportData, PS_ADMIN_TAGS);
+            DataRowCollection rows = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_TAGS);
             if (rows != null)
             {
                 for (int i = 0; i < rows.Count; i++)
@@ -146,9 +146,9 @@ namespace com.dranelio.factory.admin
             {
                 // These languages never get a generated fragment, so tags saved in them return
                 // null.
-                case AdminLanguage.Deutsch:
+                case AdminLanguage.German:
                 case AdminLanguage.English:
-                case AdminLanguage.Nederlands:
+                case AdminLanguage.Dutch:
                 case AdminLanguage.PortugueseBR:
                 case AdminLanguage.Spanish:
                     break;
@@ -207,7 +207,7 @@ namespace com.dranelio.factory.admin
             Query query = new Query();
             query.CreateParameter("@TAG_URLNAME_CH", tagUrlFragment);
             query.CreateParameter("@LAN_ID", (int) language);
-            DataRowCollection rows = query.GetRowsFromSP(Database.netsportData, PS_ADMIN_TAG_URL);
+            DataRowCollection rows = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_TAG_URL);
             if (rows != null && rows.Count > 0)
             {
                 // The id column name comes from the same type string used for the parameter names.

@@ -46,7 +46,7 @@ namespace com.dranelio.factory.admin
             // trimmed to 50 (code to 6). For the original language the internal name equals the
             // localized name; for other languages it comes from the original name.
             adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, 150);
-            if (adminObject.Language == AdminLanguage.Original)
+            if (adminObject.Language == AdminLanguage.NotSet)
             {
                 adminObject.InternalName = adminObject.LocalizedName;
             }
@@ -65,7 +65,7 @@ namespace com.dranelio.factory.admin
             // The sport id is kept because slug uniqueness below is checked within that sport.
             int sportId = QueryHelper.ManageMandatoryUniqueAssocQuery(q, AdminDataType.Sport, adminObject, addedAssociations, removedAssociations, isUpdate);
             QueryHelper.ManageMandatoryUniqueAssocQuery(q, AdminDataType.Country, adminObject, addedAssociations, removedAssociations, isUpdate);
-            QueryHelper.ManageOptionalUniqueAssocQuery(q, AdminDataType.Stadium, adminObject, addedAssociations, removedAssociations);
+            QueryHelper.ManageOptionalUniqueAssocQuery(q, AdminDataType.Venue, adminObject, addedAssociations, removedAssociations);
             QueryHelper.ManageOptionalUniqueAssocQuery(q, AdminDataType.Nationality, adminObject, addedAssociations, removedAssociations);
             // With no picture, -1 is sent in place of an id. FillAdminObject attaches a picture
             // only when the stored id is above 0, so -1 reads back as no picture.
@@ -94,7 +94,7 @@ namespace com.dranelio.factory.admin
                 // The original slug is built from the original name for both arguments. The
                 // translated slug also receives the original fragment, which BuildUrlFragment can
                 // use when the translated name gives nothing usable.
-                adminObject.OriginalUrlFragment = this.GenerateUniqueTeamUrlFragment(adminObject.NetsportId, originalUrlFragment, originalUrlFragment, sportId, AdminLanguage.Original);
+                adminObject.OriginalUrlFragment = this.GenerateUniqueTeamUrlFragment(adminObject.NetsportId, originalUrlFragment, originalUrlFragment, sportId, AdminLanguage.NotSet);
                 adminObject.TranslatedUrlFragment = this.GenerateUniqueTeamUrlFragment(adminObject.NetsportId, translatedUrlFragment, originalUrlFragment, sportId, adminObject.Language);
             }
             else if (!adminObject.WasTranslated)
@@ -143,7 +143,7 @@ namespace com.dranelio.factory.admin
 
             // A single procedure, PI_ADMIN_TEAM, handles both insert and update. The id comes back
             // through the output parameter, which is read right after.
-            q.ExecuteProcedure(Database.ADMIN, PI_ADMIN_TEAM);
+            q.ExecuteProcedure(Database.Admin, PI_ADMIN_TEAM);
 
             // The output parameter was created with the entity's DataType name and is read here
             // with Team; these match because DataType always returns Team.
@@ -174,7 +174,7 @@ namespace com.dranelio.factory.admin
             removedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(removedAssociations, allowedTypes));
 
             AdminPlayerFactory.PrepareAssocQuery(q, addedAssociations, removedAssociations, AdminDataType.Player);
-            q.ExecuteProcedure(Database.ADMIN, "V6PI_ADMIN_PLAYER_ASSOC");
+            q.ExecuteProcedure(Database.Admin, "V6PI_ADMIN_PLAYER_ASSOC");
 
             // Runs after the procedure, so filtering changes only what the caller sees, not what
             // was sent.
@@ -186,7 +186,7 @@ namespace com.dranelio.factory.admin
             var q = new Query();
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Team), netsportId);
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
-            q.ExecuteProcedure(Database.ADMIN, PD_ADMIN_TEAM);
+            q.ExecuteProcedure(Database.Admin, PD_ADMIN_TEAM);
         }
 
         protected override void FillAdminObject(AdminTeamEntity adminObject)
@@ -195,7 +195,7 @@ namespace com.dranelio.factory.admin
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Team), adminObject.NetsportId);
             q.CreateParameter("@LAN_ID", (int)adminObject.Language);
 
-            var res = q.GetRowsFromSP(Database.ADMIN, PS_ADMIN_TEAM);
+            var res = q.GetRowsFromSP(Database.Admin, PS_ADMIN_TEAM);
             // If the procedure returns no row, the entity is left unfilled and no error is raised.
             if (res != null && res.Count > 0)
             {
@@ -327,7 +327,7 @@ namespace com.dranelio.factory.admin
             q.CreateParameter("@TIN_URLNAME_CH", teamFragment);
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Sport), sportId);
             q.CreateParameter("@LAN_ID", (int)language);
-            var res = q.GetRowsFromSP(Database.ADMIN, PS_ADMIN_TEAM_URL);
+            var res = q.GetRowsFromSP(Database.Admin, PS_ADMIN_TEAM_URL);
             if (res != null && res.Count > 0)
             {
                 return (int)res[0][QueryHelper.GetTypeString(AdminDataType.Team)];
@@ -340,7 +340,7 @@ namespace com.dranelio.factory.admin
             var q = new Query();
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Team), teamId);
             q.CreateParameter("@LAN_ID", (int)language);
-            var res = q.GetRowsFromSP(Database.ADMIN, PS_ADMIN_TEAM_URL);
+            var res = q.GetRowsFromSP(Database.Admin, PS_ADMIN_TEAM_URL);
             if (res != null && res.Count > 0 && res[0]["TIN_URLNAME_CH"] != DBNull.Value)
             {
                 return (string)res[0]["TIN_URLNAME_CH"];
@@ -377,7 +377,7 @@ namespace com.dranelio.factory.admin
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Team), teamId);
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.RecurringEvent), recurringEventId);
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Season), seasonId);
-            q.ExecuteProcedure(Database.ADMIN, PD_ADMIN_TEAM_HONOUR);
+            q.ExecuteProcedure(Database.Admin, PD_ADMIN_TEAM_HONOUR);
         }
 
         public void InsertTeamHonour(int teamId, int sportId, int recurringEventId, int competitionId, int seasonId, 
@@ -393,7 +393,7 @@ namespace com.dranelio.factory.admin
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Gender), Query.GetSqlValue(genderId));
             q.CreateParameter("@RANK_CH", Query.GetSqlValue(rank));
             q.CreateParameter("@RANK_NU", rankSort);
-            q.ExecuteProcedure(Database.ADMIN, PI_ADMIN_TEAM_HONOUR);
+            q.ExecuteProcedure(Database.Admin, PI_ADMIN_TEAM_HONOUR);
         }
 
         #endregion
@@ -405,17 +405,17 @@ namespace com.dranelio.factory.admin
             var q = new Query();
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Team), netsportId);
 
-            var res = q.GetRowsFromSP(Database.ADMIN, PS_ADMIN_TEAM_SHORT_FOR_SITEMAP);
+            var res = q.GetRowsFromSP(Database.Admin, PS_ADMIN_TEAM_SHORT_FOR_SITEMAP);
             if (res != null && res.Count > 0)
             {
                 // A minimal entity holding only the id, timestamp and sport that the sitemap
                 // needs. Returns null when the team is not found.
-                AdminTeamEntity entity = GetInstance(AdminLanguage.Removed, new AdminUserDate(new AdminUserContactable()), AdminDataProvider.Dranelio, false);
+                AdminTeamEntity entity = GetInstance(AdminLanguage.NotSet, new AdminUserDate(new AdminUserContactable()), AdminDataProvider.Dranelio, false);
 
                 entity.NetsportId = (int)res[0]["TIN_ID"];
                 entity.ModificationInfo.Date = (DateTime)res[0]["TIN_TIMESTAMP_DT"];
 
-                entity.Associations.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Sport, AdminLanguage.Removed) { NetsportId = (int)res[0]["SPO_ID"] }, AdminDataProvider.Dranelio));
+                entity.Associations.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Sport, AdminLanguage.NotSet) { NetsportId = (int)res[0]["SPO_ID"] }, AdminDataProvider.Dranelio));
 
                 return entity;
             }
@@ -480,7 +480,7 @@ namespace com.dranelio.factory.admin
                 var q = new Query();
                 q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Team), entityNetsportId);
                 q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Player), linkedEntity.NetsportId);
-                var res = q.GetRowsFromSP(Database.ADMIN, PS_ADMIN_PLAYER_TEAM_ASSOC);
+                var res = q.GetRowsFromSP(Database.Admin, PS_ADMIN_PLAYER_TEAM_ASSOC);
 
                 var assoc = new PlayerTeamAssociationInfo(linkedEntity, dataProvider);
                 // One association can hold several stints, one per row. The team counts as current

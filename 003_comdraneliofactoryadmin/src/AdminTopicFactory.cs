@@ -24,7 +24,7 @@ namespace com.dranelio.factory.admin
             adminObject.LocalizedName = adminObject.TranslatedNetsportName.TrimCompleteWordsToLength(150);
             // For SpanishES, the internal name is the translated name. For other languages it is
             // the original name, both cut to 150 characters.
-            if (adminObject.Language == AdminLanguage.SpanishES)
+            if (adminObject.Language == AdminLanguage.Spanish)
             {
                 adminObject.InternalName = adminObject.LocalizedName;
             }
@@ -48,7 +48,7 @@ namespace com.dranelio.factory.admin
             // The names go to the procedure as a table-valued parameter, not as plain columns.
             query.CreateParameter("@TVP_LOCALIZED_NAMES", dt);
 
-            query.ExecuteProcedure(Database.netsportData, PI_ADMIN_TOPIC);
+            query.ExecuteProcedure(Database.Netsport, PI_ADMIN_TOPIC);
 
             // FETCH THE GENERATED UNIQUE IDENTIFIER
             adminObject.NetsportId = (int)query.OutputParams["@OUTPUT_" + QueryHelper.GetTypeString(adminObject.DataType)].Value;
@@ -66,7 +66,7 @@ namespace com.dranelio.factory.admin
         {
             Query query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Topic), netsportId);
-            query.ExecuteProcedure(Database.netsportData, PD_ADMIN_TOPIC);
+            query.ExecuteProcedure(Database.Netsport, PD_ADMIN_TOPIC);
         }
 
         protected override void FillAdminObject(AdminTopicEntity adminObject)
@@ -75,7 +75,7 @@ namespace com.dranelio.factory.admin
             Query q = new Query();
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Topic), adminObject.NetsportId);
             q.CreateParameter("@LAN_ID", (int)adminObject.Language);
-            DataRowCollection rows = q.GetRowsFromSP(Database.netsportData, PS_ADMIN_TOPIC);
+            DataRowCollection rows = q.GetRowsFromSP(Database.Netsport, PS_ADMIN_TOPIC);
             if (rows != null && rows.Count > 0)
             {
                 DataRow row = rows[0];

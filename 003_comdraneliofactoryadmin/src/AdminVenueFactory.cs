@@ -38,7 +38,7 @@ namespace com.dranelio.factory.admin
             // Localized Name
             ((AdminEntityLocalized)adminObject).LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, 150);
             // Internal Name
-            if (adminObject.Language == AdminLanguage.International)
+            if (adminObject.Language == AdminLanguage.English)
                 adminObject.InternalName = ((AdminEntityLocalized)adminObject).LocalizedName;
             else
                 adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, 150);
@@ -118,7 +118,7 @@ namespace com.dranelio.factory.admin
             q.CreateParameter("@ZVI_AUTOLINK_BL", adminObject.IsAutoLink);
 
             // Parameters for entity history tracking
-            q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Operator), Query.GetSqlValue(user.NetsportId));
+            q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), Query.GetSqlValue(user.NetsportId));
 
             // The extra links are saved only after this call, because a new venue has no id until
             // the output parameter is read.

@@ -110,7 +110,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@LAN_ID", (int)adminObject.SourceLanguage);
             query.CreateParameter("@VID_STORAGEBEGINDATE_DT", Query.GetSqlValue(adminObject.StorageBeginDate), DbType.DateTime);
             query.CreateParameter("@VID_STORAGEENDDATE_DT", Query.GetSqlValue(adminObject.StorageEndDate), DbType.DateTime);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminUser), user.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
             query.CreateParameter("@VID_DESC", string.IsNullOrEmpty(adminObject.Description) ? string.Empty : StringUtil.TrimCompleteWordsToLength(adminObject.Description, DB_LENGTH_VID_DESC_CH));
             query.CreateParameter("@GEOBLOCKING_COUNTRY_LIST_CH", Query.GetSqlValue(adminObject.GeoBlockingCountryList));
             query.CreateParameter("@GEOBLOCKING_COUNTRY_AUTHORIZED_BL", adminObject.GeoBlockingCountryAuthorized ? 1 : 0);
@@ -119,7 +119,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@VID_SHAREABLE_BL", ComputeSharing(adminObject, addedAssociations, removedAssociations, isUpdate));
             // The encoding request is sent only when the video is moving to ToEncode. Otherwise
             // the parameter is left out.
-            if (adminObject.NewStatus.HasValue && adminObject.NewStatus == VideoStatus.ToEncode)
+            if (adminObject.NewStatus.HasValue && adminObject.NewStatus == VideoStatus.CompressionAsked)
             {
                 query.CreateParameter("@VID_ENCODING_REQUEST_NU", (int)adminObject.EncodingRequest);
             }
@@ -214,7 +214,7 @@ namespace com.dranelio.factory.admin
                 {
                     entity = new AdminStoryEntity(ase.Language, adminObject.ModificationInfo, adminObject.DataProvider);
                     entity.Date = ct;
-                    entity.Highlight = HighlightType.NoOne;
+                    entity.Highlight = HighlightType.None;
                     entity.LongTeaser = ase.LongTeaser;
                     entity.LongTitle = ase.LongTitle;
                     entity.Picture = ase.Picture;
@@ -224,7 +224,7 @@ namespace com.dranelio.factory.admin
 
                     // The story gets the agency chosen on the element. The agency's language is
                     // the video's language, not the story's.
-                    entityAddedAssociations.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.AdminAgency, adminObject.Language) { NetsportId = ase.Agency.NetsportId }, AdminDataProvider.Netsport));
+                    entityAddedAssociations.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Agency, adminObject.Language) { NetsportId = ase.Agency.NetsportId }, AdminDataProvider.Dranelio));
 
                     if (isUpdate)
                     {
@@ -256,7 +256,7 @@ namespace com.dranelio.factory.admin
                     entity = AdminFactoryHelper.AdminStoryF.Save(entity, entityAddedAssociations, storyRemovedAssociations, user, false);
                     // Adding the new story to the video's additions makes it part of
                     // @TVP_ASSOCIATIONS_ADDED. Later stories in this loop copy this list as well.
-                    addedAssociations.Add(new BaseAdminAssociationInfo(entity, AdminDataProvider.Netsport));
+                    addedAssociations.Add(new BaseAdminAssociationInfo(entity, AdminDataProvider.Dranelio));
                 }
                 // editing story
                 else
@@ -291,10 +291,10 @@ namespace com.dranelio.factory.admin
 
                     // The stored story must already have an agency association, because v is
                     // dereferenced without a check.
-                    var v = entity.Associations.Find(ass => ass.Entity.DataType == AdminDataType.AdminAgency);
+                    var v = entity.Associations.Find(ass => ass.Entity.DataType == AdminDataType.Agency);
                     if (ase.Agency.NetsportId != v.Entity.NetsportId)
                     {
-                        entityAddedAssociations.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.AdminAgency, adminObject.Language) { NetsportId = ase.Agency.NetsportId }, AdminDataProvider.Netsport));
+                        entityAddedAssociations.Add(new BaseAdminAssociationInfo(new AdminEntityLocalized(AdminDataType.Agency, adminObject.Language) { NetsportId = ase.Agency.NetsportId }, AdminDataProvider.Dranelio));
                         storyRemovedAssoc.Add(v);
                     }
                     entity = AdminFactoryHelper.AdminStoryF.Save(entity, entityAddedAssociations, storyRemovedAssoc, user, true);
@@ -422,7 +422,7 @@ namespace com.dranelio.factory.admin
 
             Query query = new Query();
             query.CreateParameter("@VID_ID", netsportId);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminUser), user.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
             query.ExecuteProcedure(Database.Logstream, PD_ADMIN_VIDEO);
         }
 
@@ -453,17 +453,17 @@ namespace com.dranelio.factory.admin
                 // First step: check video language
                 switch (video.Language)
                 {
-                    case AdminLanguage.France:
-                    case AdminLanguage.Italy:
-                    case AdminLanguage.Germany:
-                    case AdminLanguage.Greece:
-                    case AdminLanguage.Spain:
-                    case AdminLanguage.Turkey:
-                    case AdminLanguage.Portugal:
-                    case AdminLanguage.Brazil:
-                    case AdminLanguage.Japan:
-                    case AdminLanguage.ChinaSimplified:
-                    case AdminLanguage.ChinaTraditional:
+                    case AdminLanguage.French:
+                    case AdminLanguage.Italian:
+                    case AdminLanguage.German:
+                    case AdminLanguage.Greek:
+                    case AdminLanguage.Spanish:
+                    case AdminLanguage.Turkish:
+                    case AdminLanguage.Portuguese:
+                    case AdminLanguage.PortugueseBR:
+                    case AdminLanguage.Japanese:
+                    case AdminLanguage.Mandarin:
+                    case AdminLanguage.Cantonese:
                     case AdminLanguage.Australia:
                     case AdminLanguage.NewZealand:
                         result = true;
@@ -513,7 +513,7 @@ namespace com.dranelio.factory.admin
                             {
                                 // The recurring event is resolved in France, whatever the video's
                                 // language, and only the first one returned is checked.
-                                IBaseAdminAssociationInfo[] recurringEvents = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Event, eventId, AdminLanguage.France, AdminDataType.RecurringEvent);
+                                IBaseAdminAssociationInfo[] recurringEvents = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Event, eventId, AdminLanguage.French, AdminDataType.RecurringEvent);
                                 if (recurringEvents != null && recurringEvents.Length > 0)
                                 {
                                     int recurringEventId = recurringEvents[0].Entity.NetsportId;
@@ -556,7 +556,7 @@ namespace com.dranelio.factory.admin
                 DataRow dataRow = dataSet.Tables[0].Rows[0];
                 // These columns are cast without a DBNull check, so a null in any of them throws.
                 adminObject.FileName = (string)dataRow["VID_SOURCEPATH_CH"];
-                adminObject.Type = (int)dataRow["VID_ISLIVE_BL"] == 0 ? VideoType.Archive : VideoType.Live;
+                adminObject.Type = (int)dataRow["VID_ISLIVE_BL"] == 0 ? VideoType.VideoOnDemand : VideoType.Live;
 
                 if (dataRow["VID_GEOBLOCKINGFOLDER_CH"] != DBNull.Value)
                 {
@@ -734,14 +734,14 @@ namespace com.dranelio.factory.admin
             {
                 return (VideoEncodingRequest)rows[0]["VID_ENCODING_REQUEST_NU"];
             }
-            return VideoEncodingRequest.SetInDrafting;
+            return VideoEncodingRequest.NotSet;
         }
 
         public Boolean PublishVideo(Int32 videoId, AdminUserListable user)
         {
             Query query = new Query();
             query.CreateParameter("@VID_ID", videoId);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminUser), user.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
             return (query.ExecuteProcedure(Database.Logstream, PU_ADMIN_VIDEO_PUBLISH) > 0);
         }
 

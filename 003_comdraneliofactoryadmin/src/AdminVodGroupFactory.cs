@@ -55,7 +55,7 @@ namespace com.dranelio.factory.admin
                 // remove itself.
                 if (videoEntity.NetsportId == -1 && isUpdate)
                 {
-                    videoAddedAssociations.AddRange(AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(adminObject.DataType, adminObject.NetsportId, adminObject.Language, AdminDataType.UNDEFINED));
+                    videoAddedAssociations.AddRange(AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(adminObject.DataType, adminObject.NetsportId, adminObject.Language, AdminDataType.Sport));
                     if (videoRemovedAssociations != null)
                     {
                         videoAddedAssociations.RemoveAll(addedAssoc => videoRemovedAssociations.Contains(addedAssoc));
@@ -64,10 +64,10 @@ namespace com.dranelio.factory.admin
                 }
                 // Video and VOD links are dropped from what a grouped video inherits, so a video
                 // is never linked to videos or to other VODs through its group.
-                videoAddedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.FilterAssociations(videoAddedAssociations, new[] { AdminDataType.VIDEO, AdminDataType.VOD }));
+                videoAddedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.FilterAssociations(videoAddedAssociations, new[] { AdminDataType.Video, AdminDataType.Video }));
                 if (videoRemovedAssociations != null)
                 {
-                    videoRemovedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.FilterAssociations(videoRemovedAssociations, new[] { AdminDataType.VIDEO, AdminDataType.VOD }));
+                    videoRemovedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.FilterAssociations(videoRemovedAssociations, new[] { AdminDataType.Video, AdminDataType.Video }));
                 }
                 videoEntity = AdminFactoryHelper.AdminVideoF.Save(videoEntity, videoAddedAssociations, videoRemovedAssociations, user, false, false);
 
@@ -76,7 +76,7 @@ namespace com.dranelio.factory.admin
                 // addedAssociations is not null.
                 foreach (IBaseAdminAssociationInfo assoc in videoAddedAssociations)
                 {
-                    if (assoc.Entity.DataType == AdminDataType.VOD)
+                    if (assoc.Entity.DataType == AdminDataType.Video)
                     {
                         bool addAssoc = true;
                         foreach (IBaseAdminAssociationInfo addedGroupedVideoAssoc in addedAssociations)
@@ -103,12 +103,12 @@ namespace com.dranelio.factory.admin
                 Query query = new Query();
                 // The output parameter is named after the VODGROUP type string. The insert
                 // procedure returns the new group id through it.
-                query.CreateOutputParameter("@" + QueryHelper.GetTypeString(AdminDataType.VODGROUP), DbType.Int32);
+                query.CreateOutputParameter("@" + QueryHelper.GetTypeString(AdminDataType.VodGroup), DbType.Int32);
                 query.ExecuteProcedure(Database.Admin, PI_ADMIN_VODGROUP);
-                adminObject.NetsportId = (int)query.OutputParams["@" + QueryHelper.GetTypeString(AdminDataType.VODGROUP)].Value;
+                adminObject.NetsportId = (int)query.OutputParams["@" + QueryHelper.GetTypeString(AdminDataType.VodGroup)].Value;
                 foreach (AdminVideoEntity video in adminObject.Videos)
                 {
-                    addedAssociations.Add(new BaseAdminAssociationInfo(video, AdminDataProvider.EW_CMS));
+                    addedAssociations.Add(new BaseAdminAssociationInfo(video, AdminDataProvider.Dranelio));
                 }
             }
             else
@@ -117,7 +117,7 @@ namespace com.dranelio.factory.admin
                 // On update, the stored video links are compared with the current list both ways.
                 // A video no longer in the list is deleted outright, not just unlinked, and a
                 // video missing from the store gets a new link.
-                IAdminReference[] actualVideosList = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(adminObject.DataType, adminObject.NetsportId, AdminDataType.VIDEO);
+                IAdminReference[] actualVideosList = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(adminObject.DataType, adminObject.NetsportId, AdminDataType.Video);
                 foreach (IAdminReference actualVideo in actualVideosList)
                 {
                     bool isVideoPresent = false;
@@ -149,7 +149,7 @@ namespace com.dranelio.factory.admin
                     }
                     if (!isVideoPresent)
                     {
-                        addedAssociations.Add(new BaseAdminAssociationInfo(videoEntity, AdminDataProvider.EW_CMS));
+                        addedAssociations.Add(new BaseAdminAssociationInfo(videoEntity, AdminDataProvider.Dranelio));
                     }
                 }
 
@@ -170,13 +170,13 @@ namespace com.dranelio.factory.admin
         protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
         {
             Query query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.VODGROUP), netsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.VodGroup), netsportId);
             DataRowCollection rows = query.GetRowsFromSP(Database.Admin, PS_ADMIN_VODGROUP);
             if (rows != null && rows.Count > 0)
             {
                 foreach (DataRow row in rows)
                 {
-                    AdminFactoryHelper.AdminVideoF.Delete((int)row[QueryHelper.GetTypeString(AdminDataType.VIDEO)], (AdminLanguage)(int)row["LAN_ID"], user);
+                    AdminFactoryHelper.AdminVideoF.Delete((int)row[QueryHelper.GetTypeString(AdminDataType.Video)], (AdminLanguage)(int)row["LAN_ID"], user);
                 }
             }
         }
@@ -184,7 +184,7 @@ namespace com.dranelio.factory.admin
         protected override void FillAdminObject(AdminVodGroupEntity adminObject)
         {
             Query query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.VODGROUP), adminObject.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.VodGroup), adminObject.NetsportId);
             DataRowCollection rows = query.GetRowsFromSP(Database.Admin, PS_ADMIN_VODGROUP);
             if (rows != null && rows.Count > 0)
             {
@@ -192,7 +192,7 @@ namespace com.dranelio.factory.admin
                 {
                     // LAN_ID is cast straight to the enum here, while DeleteAdminObject goes
                     // through int first.
-                    adminObject.Videos.Add(AdminFactoryHelper.AdminVideoF.Get((int)row[QueryHelper.GetTypeString(AdminDataType.VIDEO)], (AdminLanguage)row["LAN_ID"]));
+                    adminObject.Videos.Add(AdminFactoryHelper.AdminVideoF.Get((int)row[QueryHelper.GetTypeString(AdminDataType.Video)], (AdminLanguage)row["LAN_ID"]));
                 }
             }
         }
@@ -203,7 +203,7 @@ namespace com.dranelio.factory.admin
 
         public override AdminDataType DataType
         {
-            get { return AdminDataType.VODGROUP; }
+            get { return AdminDataType.VodGroup; }
         }
 
         protected override AdminVodGroupEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo, AdminDataProvider dataProvider, bool wasTranslated)

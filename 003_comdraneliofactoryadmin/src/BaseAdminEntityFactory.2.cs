@@ -93,12 +93,12 @@ namespace com.dranelio.factory.admin
 				// TEAM Special case: the sports are taken from the only player having this team
 				if (associationToAdd.Entity.DataType == AdminDataType.Team)
 				{
-					IAdminReference[] playerHavingTeam = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(associationToAdd.Entity.DataType, associationToAdd.Entity.NetsportId, AdminDataType.PlayerComplete);
+					IAdminReference[] playerHavingTeam = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(associationToAdd.Entity.DataType, associationToAdd.Entity.NetsportId, AdminDataType.Player);
 					// With zero players or more than one player on the team, references stays null
 					// and the check returns null, so the link is accepted.
 					if (playerHavingTeam.Length == 1)
 					{
-						references = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.PlayerComplete, playerHavingTeam[0].NetsportId, AdminDataType.Sport);
+						references = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Player, playerHavingTeam[0].NetsportId, AdminDataType.Sport);
 					}
 				}
 				else

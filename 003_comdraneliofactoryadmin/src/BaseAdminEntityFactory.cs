@@ -142,7 +142,7 @@ namespace com.dranelio.factory.admin
 			// Deleting follows the same lock rule as saving. Only the user who holds the lock, or
 			// anyone when there is no lock, may delete. The type-specific data is deleted before
 			// the generic entity row.
-			if (lockInfo.Type != AdminLockType.None && ((AdminEntityReference)lockInfo.UserDate.User).NetsportId != ((AdminEntityReference)user).NetsportId)
+			if (lockInfo.Type != AdminLockType.NotLocked && ((AdminEntityReference)lockInfo.UserDate.User).NetsportId != ((AdminEntityReference)user).NetsportId)
 				throw new AdminEntityLockedException(lockInfo);
 
 			// delete the object
@@ -226,7 +226,7 @@ namespace com.dranelio.factory.admin
 				// Another user's lock blocks the save. No lock, or a lock held by the calling
 				// user, lets it proceed. Both user objects are cast to AdminEntityReference, so
 				// the cast fails for a user type that is not one.
-				if (lockInfo.Type != AdminLockType.None && ((AdminEntityReference)lockInfo.UserDate.User).NetsportId != ((AdminEntityReference)user).NetsportId)
+				if (lockInfo.Type != AdminLockType.NotLocked && ((AdminEntityReference)lockInfo.UserDate.User).NetsportId != ((AdminEntityReference)user).NetsportId)
 					throw new AdminEntityLockedException(lockInfo);
 
 				if (checkModificationInfo)
@@ -324,7 +324,7 @@ namespace com.dranelio.factory.admin
 			// internal name as an untranslated placeholder. All is never stored.
 			foreach (var language in Enum.GetValues(typeof(AdminLanguage)))
 			{
-				if ((AdminLanguage)language == AdminLanguage.None)
+				if ((AdminLanguage)language == AdminLanguage.NotSet)
 				{
 					nameList.Add(new AdminLocalizedName
 					{
@@ -342,7 +342,7 @@ namespace com.dranelio.factory.admin
 						IsTranslated = true
 					});
 				}
-				else if ((AdminLanguage)language != AdminLanguage.All)
+				else if ((AdminLanguage)language != AdminLanguage.NotSet)
 				{
 					nameList.Add(new AdminLocalizedName
 					{
@@ -362,10 +362,10 @@ namespace com.dranelio.factory.admin
 
 			// When the entity's language is None, only one entry is written, so the None row is
 			// not added twice.
-			if (entity.Language != AdminLanguage.None)
+			if (entity.Language != AdminLanguage.NotSet)
 				nameList.Add(new AdminLocalizedName
 				{
-					Language = AdminLanguage.None,
+					Language = AdminLanguage.NotSet,
 					Name = entity.InternalName,
 					IsTranslated = true
 				});
@@ -387,7 +387,7 @@ namespace com.dranelio.factory.admin
 						new AdminLocalizedName
 					    {
 							Language = entity.Language,
-							Name = (entity.Language==AdminLanguage.None?entity.InternalName:entity.LocalizedName),
+							Name = (entity.Language==AdminLanguage.NotSet?entity.InternalName:entity.LocalizedName),
 							IsTranslated = true
 					    }
 					};
@@ -403,7 +403,7 @@ namespace com.dranelio.factory.admin
 
 			foreach (var language in Enum.GetValues(typeof(AdminLanguage)))
 			{
-				if ((AdminLanguage)language != AdminLanguage.All)
+				if ((AdminLanguage)language != AdminLanguage.NotSet)
 				{
 					nameList.Add(new AdminLocalizedName
 					{
@@ -541,7 +541,7 @@ namespace com.dranelio.factory.admin
 			PrepareAssocQuery(query, addedAssociations, removedAssociations);
 
 			// execute
-			query.ExecuteProcedure(Database.KORE, PI_ADMIN_ENTITY);
+			query.ExecuteProcedure(Database.DRANELIO_REPORTING_ADMIN_DB, PI_ADMIN_ENTITY);
 
 			return entity;
 		}
@@ -569,7 +569,7 @@ namespace com.dranelio.factory.admin
 			PrepareAssocQuery(query, addedAssociations, removedAssociations);
 
 			// execute
-			query.ExecuteProcedure(Database.KORE, PI_ADMIN_ENTITY_ASSOCIATIONS);
+			query.ExecuteProcedure(Database.DRANELIO_REPORTING_ADMIN_DB, PI_ADMIN_ENTITY_ASSOCIATIONS);
 		}
 
 		/// <summary>
@@ -584,7 +584,7 @@ namespace com.dranelio.factory.admin
 			query.CreateParameter("@TYP_ID", DataType);
 			query.CreateParameter("@LAST_MODIFIED_USL_ID", user.NetsportId);
 
-			query.ExecuteProcedure(Database.KORE, PD_ADMIN_ENTITY);
+			query.ExecuteProcedure(Database.DRANELIO_REPORTING_ADMIN_DB, PD_ADMIN_ENTITY);
 		}
 
 		/// <summary>
@@ -605,7 +605,7 @@ namespace com.dranelio.factory.admin
 				query.CreateParameter("@EXT_PVD_ID", Query.GetSqlValue((int)externalProvider));
 				query.CreateParameter("@EXT_NUM", Query.GetSqlValue(externalId));
 
-				var externalIdsRows = query.GetRowsFromSP(Database.KORE, PS_ADMIN_NETSPORT_ID);
+				var externalIdsRows = query.GetRowsFromSP(Database.DRANELIO_REPORTING_ADMIN_DB, PS_ADMIN_NETSPORT_ID);
 				if (externalIdsRows != null && externalIdsRows.Count > 0)
 					netsportId = (int)externalIdsRows[0]["NETSPORT_ID"];
 			}
@@ -637,7 +637,7 @@ namespace com.dranelio.factory.admin
 				else
 					query.CreateParameter("@EXT_CHAR", Query.GetSqlValue(externalId));
 
-				var externalIdsRows = query.GetRowsFromSP(Database.KORE, PS_ADMIN_NETSPORT_ID);
+				var externalIdsRows = query.GetRowsFromSP(Database.DRANELIO_REPORTING_ADMIN_DB, PS_ADMIN_NETSPORT_ID);
 				if (externalIdsRows != null && externalIdsRows.Count > 0)
 					netsportId = (int)externalIdsRows[0]["NETSPORT_ID"];
 			}
@@ -669,7 +669,7 @@ namespace com.dranelio.factory.admin
 				query.CreateParameter("@EXT_CHAR", Query.GetSqlValue(externalIdChar));
 			}
 
-			var entityRows = query.GetRowsFromSP(Database.KORE, PS_ADMIN_ENTITY_GET);
+			var entityRows = query.GetRowsFromSP(Database.DRANELIO_REPORTING_ADMIN_DB, PS_ADMIN_ENTITY_GET);
 			// Only the first row returned is used. With no row, entity becomes default(T), and the
 			// callers then skip FillAdminObject.
 			if (entityRows != null && entityRows.Count > 0)
@@ -736,7 +736,7 @@ namespace com.dranelio.factory.admin
                 var typeTable = Query.CreateParameterDatatable(DataTableHelper.TVP_INT, assocArray);
                 query.CreateParameter("@TVP_ASSOCIATION_TYPES", typeTable);
                 
-                var assocRows = query.GetRowsFromSP(Database.KORE, PS_ADMIN_ASSOCIATIONS_GET);
+                var assocRows = query.GetRowsFromSP(Database.DRANELIO_REPORTING_ADMIN_DB, PS_ADMIN_ASSOCIATIONS_GET);
                 if (assocRows != null && assocRows.Count > 0)
                 {
                     foreach (var row in assocRows)
@@ -755,7 +755,7 @@ namespace com.dranelio.factory.admin
 			query.CreateParameter("@NETSPORT_ID", Query.GetSqlValue(entity.NetsportId));
 			query.CreateParameter("@LAN_ID", Query.GetSqlValue((int)entity.Language));
 
-			var assocRows = query.GetRowsFromSP(Database.KORE, PS_ADMIN_KEYWORDS_GET);
+			var assocRows = query.GetRowsFromSP(Database.DRANELIO_REPORTING_ADMIN_DB, PS_ADMIN_KEYWORDS_GET);
 			if (assocRows != null && assocRows.Count > 0)
 			{
 				foreach (var row in assocRows)
@@ -779,7 +779,7 @@ namespace com.dranelio.factory.admin
 		{
 			CommonCheckAssociations(adminEntity, addedAssociations, removedAssociations);
 
-			if (adminEntity.DataProvider == AdminDataProvider.Netsport)
+			if (adminEntity.DataProvider == AdminDataProvider.Dranelio)
 			{
 				SpecificCheckAssociations(adminEntity, addedAssociations, removedAssociations);
 			}
@@ -894,7 +894,7 @@ namespace com.dranelio.factory.admin
 							// A SportPerson may be linked to a DrawPosition that shares none of
 							// its Competitions. Every other linked entity that has Competitions
 							// must share at least one of them, or the check throws.
-							if (adminEntity.DataType == AdminDataType.SportPerson && assocNotMatchedEnum.Current.Entity.DataType == AdminDataType.DrawPosition && netId == 0)
+							if (adminEntity.DataType == AdminDataType.Player && assocNotMatchedEnum.Current.Entity.DataType == AdminDataType.DrawPosition && netId == 0)
 							{
 								continue;
 							}

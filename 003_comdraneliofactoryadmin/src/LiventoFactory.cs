@@ -28,7 +28,7 @@ namespace com.dranelio.factory.admin
             Log.Info("LiventoFactory.IsInstantReplayExist({0})", id);
             var query = new Query();
             query.CreateParameter("@InstantReplayId", id);
-            var rows = query.GetRowsFromSP(Database.DranelioVideo, PS_LIVENTO_INSTANT_REPLAY_BY_ID);
+            var rows = query.GetRowsFromSP(Database.Livento, PS_LIVENTO_INSTANT_REPLAY_BY_ID);
             if (rows != null && rows.Count > 0)
                 return (int) rows[0]["ACT_ID"];
 
@@ -57,7 +57,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@VideoFilePath", videoFilePath);
             query.CreateParameter("@ImageFilePath", imageFilePath);
 
-            query.ExecuteProcedure(Database.DranelioVideo, PU_ACCEPT_LIVENTO_INSTANT_REPLAY);
+            query.ExecuteProcedure(Database.Livento, PU_ACCEPT_LIVENTO_INSTANT_REPLAY);
             // Re-reads after the update so the caller gets the ACT_ID, or -1 if the replay is
             // missing.
             return IsInstantReplayExist(instantReplayId);
@@ -88,7 +88,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@VideoFilePath", videoFilePath);
             query.CreateParameter("@ImageFilePath", imageFilePath);
 
-            query.ExecuteProcedure(Database.DranelioVideo, PU_ACCEPT_LIVENTO_QUICKY_VIDZ);
+            query.ExecuteProcedure(Database.Livento, PU_ACCEPT_LIVENTO_QUICKY_VIDZ);
             return IsQuickyVidzExist(quickyVidzId);
         }
 
@@ -100,7 +100,7 @@ namespace com.dranelio.factory.admin
             Log.Info("LiventoFactory.IsQuickyVidzExist({0})", id);
             var query = new Query();
             query.CreateParameter("@QuickyVidzId", id);
-            var rows = query.GetRowsFromSP(Database.DranelioVideo, PS_LIVENTO_QUICKY_VIDZ_BY_ID);
+            var rows = query.GetRowsFromSP(Database.Livento, PS_LIVENTO_QUICKY_VIDZ_BY_ID);
             if (rows != null && rows.Count > 0)
                 return (int) rows[0]["QVZ_id"];
 
@@ -116,7 +116,7 @@ namespace com.dranelio.factory.admin
             Log.Info("LiventoFactory.GetEquinoxeVideo({0})", actionId);
             var query = new Query();
             query.CreateParameter("@ACT_ID", actionId);
-            var rows = query.GetRowsFromSP(Database.DranelioVideo, PS_EQUINOXE_VIDEO_BY_ACT_ID);
+            var rows = query.GetRowsFromSP(Database.Livento, PS_EQUINOXE_VIDEO_BY_ACT_ID);
             if (rows != null && rows.Count > 0)
                 return new LiventoVideo(rows[0]);
 

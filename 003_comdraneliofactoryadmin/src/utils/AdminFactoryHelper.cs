@@ -42,12 +42,12 @@ namespace com.dranelio.factory.admin.utils
         {
             switch (language)
             {
-                case AdminLanguage.FR:
-                case AdminLanguage.DE:
-                case AdminLanguage.IT:
-                case AdminLanguage.ES:
-                case AdminLanguage.UK:
-                case AdminLanguage.PL:
+                case AdminLanguage.French:
+                case AdminLanguage.German:
+                case AdminLanguage.Italian:
+                case AdminLanguage.Spanish:
+                case AdminLanguage.British:
+                case AdminLanguage.Polish:
                     return true;
                 default:
                     return false;
@@ -91,14 +91,14 @@ namespace com.dranelio.factory.admin.utils
                 case AdminDataType.LiveIcon: return AdminLiveIconF;
                 case AdminDataType.Animation: return AdminAnimationF;
                 case AdminDataType.Slideshow: return AdminSlideshowF;
-                case AdminDataType.PlayerFamily: return AdminPlayerFamilyF;
-                case AdminDataType.PlayerProduct: return AdminPlayerProductF;
-                case AdminDataType.PlayerProductGroup: return AdminPlayerProductGroupF;
-                case AdminDataType.PlayerProductGroupChild: return AdminPlayerProductGroupChildF;                  
-                case AdminDataType.PlayerStream: return AdminPlayerStreamF;
-                case AdminDataType.PlayerVideoPremiumGroup: return AdminPlayerVideoPremiumGroupF;
-                case AdminDataType.PlayerOffer: return AdminPlayerOfferF;
-                case AdminDataType.PlayerCountry: return AdminPlayerCountryF;
+                case AdminDataType.Ply_Family: return AdminPlayerFamilyF;
+                case AdminDataType.Ply_Product: return AdminPlayerProductF;
+                case AdminDataType.Ply_PrdGroup: return AdminPlayerProductGroupF;
+                case AdminDataType.Ply_PrdGroupChild: return AdminPlayerProductGroupChildF;                  
+                case AdminDataType.Ply_Stream: return AdminPlayerStreamF;
+                case AdminDataType.Ply_VideoPremiumGroup: return AdminPlayerVideoPremiumGroupF;
+                case AdminDataType.Ply_Offer: return AdminPlayerOfferF;
+                case AdminDataType.Ply_Country: return AdminPlayerCountryF;
                 case AdminDataType.QuickPoll: return AdminQuickPollF;
                 case AdminDataType.LiveCoverageGroup: return AdminLiveCoverageGroupF;
                 case AdminDataType.Story: return AdminStoryF;
@@ -110,9 +110,9 @@ namespace com.dranelio.factory.admin.utils
                 case AdminDataType.PromotionList: return AdminPromotionListF;
                 // The enum names and the factory names differ here: PlayerBroadcaster maps to the
                 // broadcasting template factory and PlayerCable to the cable operator factory.
-                case AdminDataType.PlayerBroadcaster: return AdminPlayerBroadcastingTemplateF;
-                case AdminDataType.PlayerCable: return AdminPlayerCableOperatorF;
-                case AdminDataType.PlayerChannel: return AdminPlayerChannelF;
+                case AdminDataType.Ply_BroadcastingTemplate: return AdminPlayerBroadcastingTemplateF;
+                case AdminDataType.Ply_CableOperator: return AdminPlayerCableOperatorF;
+                case AdminDataType.Ply_Channel: return AdminPlayerChannelF;
             }
             // Reached for every data type not listed above. This method signals an unknown type
             // with null, whereas the searchable builder further down throws.
@@ -142,7 +142,7 @@ namespace com.dranelio.factory.admin.utils
                 case AdminLiveCommentElementType.Entity: return GetLiveCommentFactory<AdminLiveCommentEntity>();
                 case AdminLiveCommentElementType.Link: return GetLiveCommentFactory<AdminLiveCommentLink>();
                 case AdminLiveCommentElementType.Tweet: return GetLiveCommentFactory<AdminLiveCommentTweet>();
-                case AdminLiveCommentElementType.Embed: return GetLiveCommentFactory<AdminLiveCommentEmbed>();
+                case AdminLiveCommentElementType.ExternalEmbed: return GetLiveCommentFactory<AdminLiveCommentEmbed>();
             }
             // Any element type without a case ends here with an exception rather than a null
             // result, so a new element type must be added to this switch before it is used.
@@ -188,20 +188,20 @@ namespace com.dranelio.factory.admin.utils
                 case AdminDataType.Standing: return new AdminStandingSearchable(language, modificationInfo);
                 case AdminDataType.City: return new AdminCitySearchable(language, modificationInfo);
                 case AdminDataType.List: return new AdminListSearchable(language, modificationInfo);
-                case AdminDataType.PlayerFamily: return new AdminPlayerFamilySearchable(language, modificationInfo);
-                case AdminDataType.PlayerProduct: return new AdminPlayerProductSearchable(language, modificationInfo);
-                case AdminDataType.PlayerProductGroup: return new AdminPlayerProductGroupSearchable(language, modificationInfo);
-                case AdminDataType.PlayerProductGroupChild: return new AdminPlayerProductGroupChildSearchable(language, modificationInfo);                             
-                case AdminDataType.PlayerStream: return new AdminPlayerStreamSearchable(language, modificationInfo);
-                case AdminDataType.PlayerVideoPremiumGroup: return new AdminPlayerVideoPremiumGroupSearchable(language, modificationInfo);
-                case AdminDataType.PlayerCountry: return new AdminPlayerCountrySearchable(language, modificationInfo);
-                case AdminDataType.PlayerOffer: return new AdminPlayerOfferSearchable(language, modificationInfo);
+                case AdminDataType.Ply_Family: return new AdminPlayerFamilySearchable(language, modificationInfo);
+                case AdminDataType.Ply_Product: return new AdminPlayerProductSearchable(language, modificationInfo);
+                case AdminDataType.Ply_PrdGroup: return new AdminPlayerProductGroupSearchable(language, modificationInfo);
+                case AdminDataType.Ply_PrdGroupChild: return new AdminPlayerProductGroupChildSearchable(language, modificationInfo);                             
+                case AdminDataType.Ply_Stream: return new AdminPlayerStreamSearchable(language, modificationInfo);
+                case AdminDataType.Ply_VideoPremiumGroup: return new AdminPlayerVideoPremiumGroupSearchable(language, modificationInfo);
+                case AdminDataType.Ply_Country: return new AdminPlayerCountrySearchable(language, modificationInfo);
+                case AdminDataType.Ply_Offer: return new AdminPlayerOfferSearchable(language, modificationInfo);
                 // As in the factory switch, PlayerCable maps to the cable operator searchable and
                 // PlayerBroadcaster to the broadcasting template searchable.
-                case AdminDataType.PlayerCable: return new AdminPlayerCableOperatorEntitySearchable(language, modificationInfo);
-                case AdminDataType.PlayerBroadcaster: return new AdminPlayerBroadcastingTemplateSearchable(language, modificationInfo);
-                case AdminDataType.PlayerChannel: return new AdminPlayerChannelSearchable(language, modificationInfo);
-                case AdminDataType.EquinoxeProfile: return new AdminEquinoxeProfileSearchable(language, modificationInfo);
+                case AdminDataType.Ply_CableOperator: return new AdminPlayerCableOperatorEntitySearchable(language, modificationInfo);
+                case AdminDataType.Ply_BroadcastingTemplate: return new AdminPlayerBroadcastingTemplateSearchable(language, modificationInfo);
+                case AdminDataType.Ply_Channel: return new AdminPlayerChannelSearchable(language, modificationInfo);
+                case AdminDataType.Profile: return new AdminEquinoxeProfileSearchable(language, modificationInfo);
                 case AdminDataType.Menu: return new AdminMenuSearchable(language, modificationInfo);
                 case AdminDataType.LiveIcon: return new AdminLiveIconSearchable(language, modificationInfo);
                 case AdminDataType.Animation: return new AdminAnimationSearchable(language, modificationInfo);
