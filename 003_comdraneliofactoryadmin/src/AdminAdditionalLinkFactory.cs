@@ -86,7 +86,7 @@ namespace com.dranelio.factory.admin
 
         #region Public Methods
 
-        public ObservableCollection<AdminAdditionalLink> GetAdminAdditionalLinks(com.dranelio.business.admin.IAdminReference entity, com.dranelio.business.admin.AdminLanguage language, AdminAdditionalLinkType type)
+        public ObservableCollection<AdminAdditionalLink> GetAdminAdditionalLinks(com.dranelio.business.admin.IAdminReference entity, com.dranelio.business.admin.AdminLanguage language, AdminAdditionalLinkType type = null)
         {
             Query query = new Query();
             query.CreateParameter("@REF_ID", entity.NetsportId);

@@ -104,14 +104,14 @@ namespace com.dranelio.factory.admin
                 return;
 
             var query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
-            DataTable added = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations);
+            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(DataType), netsportId);
+            DataTable added = utils.AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations);
             if (added != null)
                 query.CreateParameter("@TVP_ASSOCIATIONS_ADDED", added);
-            DataTable removed = AdminDataTableHelper.CreateNetsportAssociationsDataTable(removedAssociations);
+            DataTable removed = utils.AdminDataTableHelper.CreateNetsportAssociationsDataTable(removedAssociations);
             if (removed != null)
                 query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
+            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
             query.ExecuteProcedure(Database.INFO, "V6PI_ADMIN_ANIMATION_ASSOC");
 
             AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);

@@ -240,7 +240,7 @@ namespace com.dranelio.factory.admin
             return resultList.ToArray();
         }
 
-        public IBaseAdminAssociationInfo[] GetAdminEntityAssociations(AdminDataType dataType, int netsportId, AdminLanguage language, AdminDataType[] associationDataType)
+        public IBaseAdminAssociationInfo[] GetAdminEntityAssociations(AdminDataType dataType, int netsportId, AdminLanguage language, params AdminDataType[] associationDataType)
         {
             List<IBaseAdminAssociationInfo> resultList = new List<IBaseAdminAssociationInfo>();
             Query query = new Query();

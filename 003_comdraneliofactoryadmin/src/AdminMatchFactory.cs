@@ -1748,11 +1748,11 @@ namespace com.dranelio.factory.admin
             // Any type other than Team is searched as a player.
             if (type == AdminDataType.Team)
             {
-                query.CreateParameter("@TYP_ID", Query.GetSqlValue((int)ParticipantType.Team));
+                query.CreateParameter("@TYP_ID", Query.GetSqlValue((int)AdminDataType.Team));
             }
             else
             {
-                query.CreateParameter("@TYP_ID", Query.GetSqlValue((int)ParticipantType.Player));
+                query.CreateParameter("@TYP_ID", Query.GetSqlValue((int)AdminDataType.Player));
             }
 
             DataTable participantsTable = Query.CreateParameterDatatable(DataTableHelper.TVP_INT, participants.ToArray());

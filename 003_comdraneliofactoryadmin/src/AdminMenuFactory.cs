@@ -411,7 +411,7 @@ namespace com.dranelio.factory.admin
             // Any link type other than the name of URL, including null, is read as LABEL. This
             // matches the enum name written by FillQueryParamWithMenuItems.
             menuItem.TypeUrl = (row["LNK_TYPE_CH"] != DBNull.Value) ?
-                                ((string)row["LNK_TYPE_CH"] == Enum.GetName(typeof(AdminMenuItem.TypeUrlStatus), AdminMenuItem.TypeUrlStatus.URL)) ? AdminMenuItem.TypeUrlStatus.URL : AdminMenuItem.TypeUrlStatus.LABEL : AdminMenuItem.TypeUrlStatus.LABEL;
+                                ((string)row["LNK_TYPE_CH"] == Enum.GetName(typeof(AdminMenuItem.TypeUrlStatus), AdminMenuItem.TypeUrlStatus.External)) ? AdminMenuItem.TypeUrlStatus.External : AdminMenuItem.TypeUrlStatus.Internal : AdminMenuItem.TypeUrlStatus.Internal;
             menuItem.Url = (row["LNK_URL_CH"] != DBNull.Value) ?
                                             (string)row["LNK_URL_CH"] : string.Empty;
 

@@ -85,7 +85,7 @@ namespace com.dranelio.factory.admin
                             break;
                         case (int)Sport.Basketball:
                         case (int)Sport.Baseball:
-                        case (int)Sport.IceHockey:
+                        case (int)Sport.FieldHockey:
                         case (int)Sport.IceHockey:
                         case (int)Sport.Rugby:
                         case (int)Sport.Futsal:
@@ -95,7 +95,7 @@ namespace com.dranelio.factory.admin
                                 // For these three sports only the listed statuses are pushed.
                                 // Baseball, rugby and futsal push any status inside the time
                                 // window.
-                                if (sportId == (int)Sport.Basketball || sportId == (int)Sport.IceHockey || sportId == (int)Sport.IceHockey)
+                                if (sportId == (int)Sport.Basketball || sportId == (int)Sport.FieldHockey || sportId == (int)Sport.IceHockey)
                                 {
                                     if (matchResult.Status.Value == (int)MatchStatus.Started || matchResult.Status.Value == (int)MatchStatus.Finished || matchResult.Status.Value == (int)MatchStatus.Postponed || matchResult.Status.Value == (int)MatchStatus.Suspended || matchResult.Status.Value == (int)MatchStatus.Abandoned || matchResult.Status.Value == (int)MatchStatus.Cancelled)
                                     {

@@ -1058,6 +1058,21 @@ namespace com.dranelio.factory.admin
             }
         }
 
+        /// <summary>
+        /// Reads the publication priorities of a story element.
+        /// </summary>
+        internal void FillAdminStoryPriorities(AdminStoryElement story)
+        {
+            var query = new Query();
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Story), story.NetsportId);
+            query.CreateParameter("@LAN_ID", (int)story.Language);
+            DataRowCollection rows = query.GetRowsFromSP(Database.Admin, PS_ADMIN_STORY_PRIORITY);
+
+            AdminStoryEntity holder = GetInstance(story.Language, story.ModificationInfo, AdminDataProvider.None, false);
+            FillStoryPriorities(holder, rows);
+            story.Priorities = holder.Priorities;
+        }
+
         private void FillStoryPriorities(AdminStoryEntity adminObject, DataRowCollection rows)
         {
             if (rows == null || rows.Count == 0)

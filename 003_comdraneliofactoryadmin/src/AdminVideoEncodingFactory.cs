@@ -5,7 +5,7 @@ using System.Linq;
 using System.Xml.Linq;
 using com.dranelio.business.admin;
 using com.dranelio.factory.admin.Properties;
-using com.dranelio.factory.admin.utils.config;
+using com.dranelio.factory.admin.utils;
 using com.dranelio.logging;
 using com.dranelio.mail.library;
 
@@ -24,7 +24,7 @@ namespace com.dranelio.factory.admin
         /// </summary>
         public XDocument BuildEncodingRequestXml(AdminVideoEntity video)
         {
-            VideoEncodingConfig config = VideoEncodingConfigHelper.Config;
+            AdminVideoEncodingConfigurationHelper config = AdminVideoEncodingConfigurationHelper.Instance;
             int? sportId = GetFirstAssociationId(video, AdminDataType.Sport);
             int? eventId = GetFirstAssociationId(video, AdminDataType.Event);
 
@@ -89,7 +89,7 @@ namespace com.dranelio.factory.admin
         public string BuildOutputFileName(AdminVideoEntity video, int formatId, bool withoutGeoblocking)
         {
             string extension = null;
-            List<EncodingProfile> profiles = VideoEncodingConfigHelper.Config.EncodingProfiles;
+            List<EncodingProfile> profiles = AdminVideoEncodingConfigurationHelper.Instance.EncodingProfiles;
             if (profiles != null)
             {
                 EncodingProfile profile = profiles.FirstOrDefault(p => p.FormatId == formatId && !string.IsNullOrEmpty(p.Extension));
@@ -145,7 +145,7 @@ namespace com.dranelio.factory.admin
 
         private void SendMail(AdminVideoEntity video, AdminVodGroupEntity group, string subjectPrefix)
         {
-            Dictionary<int, EmailProfile> profiles = VideoEncodingConfigHelper.Config.EmailProfiles;
+            Dictionary<int, EmailProfile> profiles = AdminVideoEncodingConfigurationHelper.Instance.EmailProfiles;
             EmailProfile profile;
             if (profiles == null || !profiles.TryGetValue((int)video.Language, out profile))
             {
@@ -160,7 +160,7 @@ namespace com.dranelio.factory.admin
             message.Subject = subjectPrefix + video.LocalizedName;
             message.BodyText = string.Format("Video {0} ({1}){2} is ready: {3}", video.NetsportId, video.LocalizedName,
                 group != null ? " of group " + group.LocalizedName : string.Empty, BuildOutputPath(video));
-            message.Send(new Uri(Settings.Default.MailServerUri));
+            message.Send(AdminVideoEncodingConfigurationHelper.Instance.DistributorUri);
         }
 
         private static IEnumerable<XElement> MatchingPartners(IEnumerable<ContextPartner> partners, int? sportId, int? eventId, AdminVideoEntity video)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using com.dranelio.business.admin;
 using com.dranelio.business.admin.exceptions;
 using com.dranelio.data;
@@ -72,6 +73,25 @@ namespace com.dranelio.factory.admin
 				List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user, bool checkModificationInfo, bool resetTranslations)
 		{
 			return Save(entity, null, null, addedAssociations, removedAssociations, false, user, checkModificationInfo, resetTranslations);
+		}
+
+		/// <summary>
+		/// Create a new or update an existing entity, without the modification check nor a reset of
+		/// the translations.
+		/// </summary>
+		public T Save(T entity, List<IBaseAdminAssociationInfo> addedAssociations,
+				List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+		{
+			return Save(entity, addedAssociations, removedAssociations, user, false, false);
+		}
+
+		/// <summary>
+		/// Create a new or update an existing entity, without a reset of the translations.
+		/// </summary>
+		public T Save(T entity, List<IBaseAdminAssociationInfo> addedAssociations,
+				List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user, bool checkModificationInfo)
+		{
+			return Save(entity, addedAssociations, removedAssociations, user, checkModificationInfo, false);
 		}
 
 		/// <summary>
@@ -739,7 +759,7 @@ namespace com.dranelio.factory.admin
                 var assocRows = query.GetRowsFromSP(Database.DRANELIO_REPORTING_ADMIN_DB, PS_ADMIN_ASSOCIATIONS_GET);
                 if (assocRows != null && assocRows.Count > 0)
                 {
-                    foreach (var row in assocRows)
+                    foreach (DataRow row in assocRows)
                     {
                         var assoc = BuildAssociationFromDataRow(entity.NetsportId, row, entity.Language);
                         entity.Associations.Add(assoc);
@@ -758,7 +778,7 @@ namespace com.dranelio.factory.admin
 			var assocRows = query.GetRowsFromSP(Database.DRANELIO_REPORTING_ADMIN_DB, PS_ADMIN_KEYWORDS_GET);
 			if (assocRows != null && assocRows.Count > 0)
 			{
-				foreach (var row in assocRows)
+				foreach (DataRow row in assocRows)
 				{
 					var keyword = new AdminKeyword((int)row["KWD_ID"], (string)row["KWD_LABEL"], (bool)row["KWD_ISAUTOMATIC"]);
 					entity.Keywords.Add(keyword);

@@ -123,13 +123,13 @@ namespace com.dranelio.factory.admin.Properties {
             }
         }
         
-        /// <summary>Server the encoding mails are sent through (smtp://host:port, or tcp://host:port/DistributorManager for the mail distributor).</summary>
+        /// <summary>Where mails are sent: the mail distributor (tcp://host:port/DistributorManager) or an SMTP server (smtp://host:port).</summary>
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("smtp://localhost:2525")]
-        public string MailServerUri {
+        public string DistributorUri {
             get {
-                return ((string)(this["MailServerUri"]));
+                return ((string)(this["DistributorUri"]));
             }
         }
         

@@ -124,7 +124,8 @@ namespace com.dranelio.factory.admin.utils
             var current = new List<IBaseAdminAssociationInfo>();
             if (isUpdate && adminObject.Associations != null)
                 current.AddRange(adminObject.Associations.Where(a => a.Entity.DataType == AdminDataType.Family));
-            current.RemoveAll(a => removedAssociations.Any(r => r.Entity.DataType == AdminDataType.Family && r.Entity.NetsportId == a.Entity.NetsportId));
+            var removed = removedAssociations;
+            current.RemoveAll(a => removed.Any(r => r.Entity.DataType == AdminDataType.Family && r.Entity.NetsportId == a.Entity.NetsportId));
             // families added by the caller
             current.AddRange(addedAssociations.Where(a => a.Entity.DataType == AdminDataType.Family));
 
