@@ -18,8 +18,8 @@ namespace com.dranelio.url.v6
             {
                 // With no domain the scheme is HTTPS. Otherwise the domain supplies it.
                 return Domain != null
-                               ? Domain.GetProtocol(Protocol.HTTP)
-                               : Protocol.HTTPS;
+                               ? Domain.GetProtocol(Protocol.http)
+                               : Protocol.https;
             }
             internal set
             {
@@ -43,7 +43,7 @@ namespace com.dranelio.url.v6
                 // the domain.
                 if (value != null && (value.Language == null || value.LanguageFamily == null))
                 {
-                    throw new ArgumentException(string.Format("ESUri's domains cannot have null Language or LanguageFamily ({0})", value.GetHostName(Protocol.HTTP)));
+                    throw new ArgumentException(string.Format("ESUri's domains cannot have null Language or LanguageFamily ({0})", value.GetHostName(Protocol.http)));
                 }
                 _domain = value;
             }
@@ -124,7 +124,7 @@ namespace com.dranelio.url.v6
         {
             ContextRedirection result = null;
 
-            var redirections = Domain != null ? Domain.GetContextRedirections(Protocol.HTTP) : null;
+            var redirections = Domain != null ? Domain.GetContextRedirections(Protocol.http) : null;
             if (Domain != null && redirections != null && redirections.Count > 0)
             {
                 var pageName = PageName ?? string.Empty;

@@ -49,11 +49,11 @@ namespace com.dranelio.url.v6
                 case (int)TypeNu.Team:
                     switch (language)
                     {
-                        case Language.fr:
+                        case Language.French:
                             return "equipes";
-                        case Language.it:
+                        case Language.Italian:
                             return "squadre";
-                        case Language.es:
+                        case Language.Spanish:
                             return "equipos";
                         // Languages not listed get the English form.
                         default:
@@ -62,11 +62,11 @@ namespace com.dranelio.url.v6
                 case (int)TypeNu.VideoChannel:
                     switch (language)
                     {
-                        case Language.fr:
+                        case Language.French:
                             return "chaine-video";
-                        case Language.de:
+                        case Language.German:
                             return "videokanal";
-                        case Language.tr:
+                        case Language.Turkish:
                             return "video-kanali";
                         default:
                             return "video-channel";
@@ -76,11 +76,11 @@ namespace com.dranelio.url.v6
                 case (int)TypeNu.FullArchives:
                     switch (language)
                     {
-                        case Language.fr:
+                        case Language.French:
                             return "archives-sportives";
-                        case Language.de:
+                        case Language.German:
                             return "sporter-arkiv";
-                        case Language.ru:
+                        case Language.Russian:
                             return "sporty-archiwum";
                         default:
                             return "sports-archives";
