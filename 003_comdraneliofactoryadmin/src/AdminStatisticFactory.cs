@@ -21,6 +21,7 @@ namespace com.dranelio.factory.admin
         private const string PI_ADMIN_EVENT_STAT = "V6PI_ADMIN_EVENT_STAT";
         private const string PD_ADMIN_EVENT_STAT = "V6PD_ADMIN_EVENT_STAT";
         private static string PI_ADMIN_STAT_TYPE = "V6PI_ADMIN_STAT_TYPE";
+        private static string PD_ADMIN_STAT_TYPE = "V6PD_ADMIN_STAT_TYPE";
         private static string PI_ADMIN_STAT_TYPE_TRANSLATION = "V6PI_ADMIN_STAT_TYPE_TRANSLATION";
         private static string PD_ADMIN_STAT_TYPE_TRANSLATION = "V6PD_ADMIN_STAT_TYPE_TRANSLATION";
 
@@ -36,7 +37,7 @@ namespace com.dranelio.factory.admin
             // below.
             Query query = new Query();
             query.CreateParameter("@STT_ID", statisticTypeId);
-            query.ExecuteProcedure(Database.V6, PI_ADMIN_STAT_TYPE);
+            query.ExecuteProcedure(Database.V6, PD_ADMIN_STAT_TYPE);
         }
 
         /// <summary>
