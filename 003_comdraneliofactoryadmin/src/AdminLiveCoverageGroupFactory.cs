@@ -197,7 +197,7 @@ namespace com.dranelio.factory.admin
                     }
                     if (!associationFound)
                     {
-                        AdminFactoryHelper.AdminVideoF.Delete(association.NetsportId, AdminLanguage.NotSet, user);
+                        AdminFactoryHelper.AdminVideoF.Delete(association.NetsportId, AdminLanguage.All, user);
                     }
                 }
                 //Adding Association
@@ -844,7 +844,7 @@ namespace com.dranelio.factory.admin
                             if (row["LIC_ID"] != DBNull.Value)
                             {
                                 Log.Info("DeleteLiveCoverageGroupsByDateAndChannelId - Delete LCG_ID {0}", (int)row["LIC_ID"]);
-                                Delete((int)row["LIC_ID"], AdminLanguage.NotSet, user);
+                                Delete((int)row["LIC_ID"], AdminLanguage.All, user);
                             }
                         }
                         catch (Exception ex)
@@ -975,7 +975,7 @@ namespace com.dranelio.factory.admin
             story.LongTitle = name;
             story.ShortTeaser = "";
             story.SEOTitle = name;
-            story.Agency = new AdminAgencySearchable(AdminLanguage.NotSet, adminUserDate)
+            story.Agency = new AdminAgencySearchable(AdminLanguage.All, adminUserDate)
             {
                 NetsportId = 16,
                 LocalizedName = "Dranelio"
@@ -991,14 +991,14 @@ namespace com.dranelio.factory.admin
 
             // An All-language story is always present, added here only when the caller did not
             // request it.
-            if (!languages.Contains((int)AdminLanguage.NotSet))
+            if (!languages.Contains((int)AdminLanguage.All))
             {
-                story.Language = AdminLanguage.NotSet;
+                story.Language = AdminLanguage.All;
                 stories.Add((AdminStoryElement)story.Clone());
             }
 
             AdminLiveVideo video = new AdminLiveVideo(AdminLanguage.NotSet);
-            video.Language = AdminLanguage.NotSet;
+            video.Language = AdminLanguage.All;
             for (int i = 0; i < stories.Count(); i++)
             {
                 video.Stories.Add(stories[i]);

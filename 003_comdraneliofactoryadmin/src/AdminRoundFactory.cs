@@ -69,7 +69,7 @@ namespace com.dranelio.factory.admin
             adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, 150);
             // With the language set to All, the translated name is the only name, so the internal
             // name takes the same value.
-            if (adminObject.Language == AdminLanguage.NotSet)
+            if (adminObject.Language == AdminLanguage.All)
             {
                 adminObject.InternalName = adminObject.LocalizedName;
             }

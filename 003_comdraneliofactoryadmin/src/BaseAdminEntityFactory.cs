@@ -362,7 +362,7 @@ namespace com.dranelio.factory.admin
 						IsTranslated = true
 					});
 				}
-				else if ((AdminLanguage)language != AdminLanguage.NotSet)
+				else if ((AdminLanguage)language != AdminLanguage.All)
 				{
 					nameList.Add(new AdminLocalizedName
 					{
@@ -423,7 +423,7 @@ namespace com.dranelio.factory.admin
 
 			foreach (var language in Enum.GetValues(typeof(AdminLanguage)))
 			{
-				if ((AdminLanguage)language != AdminLanguage.NotSet)
+				if ((AdminLanguage)language != AdminLanguage.All)
 				{
 					nameList.Add(new AdminLocalizedName
 					{

@@ -66,7 +66,8 @@ namespace com.dranelio.factory.admin.utils
         /// Rows of (language id, values...). The original values go under NotSet (the internal,
         /// untranslated row) and the translated values under the entity's language. An update writes
         /// only these two rows (one when the language is NotSet); a creation also gives every other
-        /// language a row with the original values, so that each language has its row from the start.
+        /// language (All excepted, it is never stored) a row with the original values, so that each
+        /// language has its row from the start.
         /// languages, when given, restricts the creation rows to those languages; a language whose id
         /// is excludedLanguageId gets no row.
         /// </summary>
@@ -83,7 +84,7 @@ namespace com.dranelio.factory.admin.utils
             {
                 foreach (AdminLanguage other in Enum.GetValues(typeof(AdminLanguage)))
                 {
-                    if (other == AdminLanguage.NotSet || other == language)
+                    if (other == AdminLanguage.NotSet || other == AdminLanguage.All || other == language)
                         continue;
                     if (languages != null && !languages.Contains(other))
                         continue;

@@ -36,7 +36,7 @@ namespace Enterprise.Tests.Part003
             DataTable table = AdminDataTableHelper.CreateTranslationsDataTable(false, AdminLanguage.French, AdminDataType.Venue,
                 new object[] { "Stade" }, new object[] { "Stade de France" }, DataTableHelper.TVP_INT_CHAR);
 
-            int languages = Enum.GetValues(typeof(AdminLanguage)).Length;
+            int languages = Enum.GetValues(typeof(AdminLanguage)).Length - 1; // All is never stored
             Assert.Equal(languages, table.Rows.Count);
             Assert.Equal(languages, table.Rows.Cast<DataRow>().Select(r => (int)r[0]).Distinct().Count());
             Assert.Equal("Stade de France", table.Rows.Cast<DataRow>().Single(r => (int)r[0] == (int)AdminLanguage.French)[1]);
