@@ -387,7 +387,7 @@ namespace com.dranelio.factory.admin
             if (removed != null)
                 query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
-            query.ExecuteProcedure(Database.Logstream, "V6PI_ADMIN_STORY_ASSOC");
+            query.ExecuteProcedure(Database.Admin, "V6PI_ADMIN_STORY_ASSOC");
 
             AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);
         }
