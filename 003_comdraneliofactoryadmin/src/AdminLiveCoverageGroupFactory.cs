@@ -4,11 +4,9 @@ using System.Collections.ObjectModel;
 using System.Data;
 using com.dranelio.business.admin;
 using com.dranelio.data;
-using com.dranelio.factory.admin.Helpers;
 using com.dranelio.factory.admin.PSGService;
 using com.dranelio.factory.admin.utils;
 using com.dranelio.logging;
-using com.dranelio.serializing;
 using System.Linq;
 using System.Transactions;
 
@@ -46,7 +44,7 @@ namespace com.dranelio.factory.admin
         
         protected override AdminLiveCoverageGroupEntity SaveAdminObject(AdminLiveCoverageGroupEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
-            QueryHelper.ManageFamilyAssocQuery(AssociationHelper.GetMandatoryUniqueAssociationId(adminObject, AdminDataType.None, addedAssociations, removedAssociations, isUpdate), adminObject, ref addedAssociations, ref removedAssociations, isUpdate);
+            QueryHelper.ManageFamilyAssocQuery(AssociationHelper.GetMandatoryUniqueAssociationId(adminObject, AdminDataType.Sport, addedAssociations, removedAssociations, isUpdate), adminObject, ref addedAssociations, ref removedAssociations, isUpdate);
 
 
             #region manage video
@@ -176,7 +174,7 @@ namespace com.dranelio.factory.admin
                                 {
                                     NetsportId = adminObject.Video.NetsportId
                                 },
-                                AdminDataProvider.EBUS_LANG1
+                                AdminDataProvider.DranelioTV
                             )
                         );
                 }
@@ -222,7 +220,7 @@ namespace com.dranelio.factory.admin
                                     {
                                         NetsportId = adminObject.Video.NetsportId
                                     },
-                                    AdminDataProvider.EBUS_LANG1
+                                    AdminDataProvider.DranelioTV
                                 )
                             );
                     }
@@ -314,10 +312,10 @@ namespace com.dranelio.factory.admin
             try
             {
                 IBaseAdminAssociationInfo[] assocMobileApp = null;
-                IBaseAdminAssociationInfo[] assocPlayer = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, liveCoverageGroupId, 0, AdminDataType.ProductGroup);
+                IBaseAdminAssociationInfo[] assocPlayer = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, liveCoverageGroupId, 0, AdminDataType.Ply_PrdGroup);
                 if (assocPlayer != null && assocPlayer.Length > 0)
                 {
-                    assocMobileApp = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.ProductGroup, assocPlayer[0].Entity.NetsportId, 0, AdminDataType.DataProvider);
+                    assocMobileApp = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, assocPlayer[0].Entity.NetsportId, 0, AdminDataType.DataProvider);
                 }
                 else
                 {
@@ -344,6 +342,11 @@ namespace com.dranelio.factory.admin
             return null;
 
 
+        }
+
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            // The family of a live coverage group is kept in step with its sport when it is saved; the generic associations are saved by the base class.
         }
 
         /// <summary>
@@ -411,7 +414,7 @@ namespace com.dranelio.factory.admin
         {
             switch (liveVideoSourceType)
             {
-                case LiveVideoSourceType.Encoder:
+                case LiveVideoSourceType.WindowsMediaEncoder:
                     return "encoder";
                 case LiveVideoSourceType.File:
                     return "file";
@@ -427,7 +430,7 @@ namespace com.dranelio.factory.admin
                 case "file":
                     return LiveVideoSourceType.File;
                 case "encoder":
-                    return LiveVideoSourceType.Encoder;
+                    return LiveVideoSourceType.WindowsMediaEncoder;
                 default:
                     throw new NotSupportedException("Unknown LiveVideSourceType");
 
@@ -758,19 +761,19 @@ namespace com.dranelio.factory.admin
                 if (miscellaneousAssociations != null && miscellaneousAssociations.Length > 0)
                 {
                     ent.ProductGroupName = miscellaneousAssociations[0].Entity.LocalizedName;
-                    productAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Miscellaneous, miscellaneousAssociations[0].Entity.NetsportId, 0, AdminDataType.Product);
+                    productAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Miscellaneous, miscellaneousAssociations[0].Entity.NetsportId, 0, AdminDataType.Ply_Product);
                     dpAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Miscellaneous, miscellaneousAssociations[0].Entity.NetsportId, 0, AdminDataType.DataProvider);
                 }
                 else
                 {
-                    IBaseAdminAssociationInfo[] productGroupAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, ent.NetsportId, 0, AdminDataType.ProductGroup);
+                    IBaseAdminAssociationInfo[] productGroupAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, ent.NetsportId, 0, AdminDataType.Ply_PrdGroup);
                     if (productGroupAssociations != null && productGroupAssociations.Length > 0)
                     {
 
                         ent.ProductGroupName = productGroupAssociations[0].Entity.LocalizedName;
 
-                        productAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.ProductGroup, productGroupAssociations[0].Entity.NetsportId, 0, AdminDataType.Product);
-                        dpAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.ProductGroup, productGroupAssociations[0].Entity.NetsportId, 0, AdminDataType.DataProvider);
+                        productAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, productGroupAssociations[0].Entity.NetsportId, 0, AdminDataType.Ply_Product);
+                        dpAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, productGroupAssociations[0].Entity.NetsportId, 0, AdminDataType.DataProvider);
                     }
                 }
 
@@ -869,11 +872,11 @@ namespace com.dranelio.factory.admin
 
                 // Only the ProductGroup path is followed here, not Miscellaneous, and only the PC
                 // product is updated.
-                IBaseAdminAssociationInfo[] productGroupAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, entity.NetsportId, 0, AdminDataType.ProductGroup);
+                IBaseAdminAssociationInfo[] productGroupAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, entity.NetsportId, 0, AdminDataType.Ply_PrdGroup);
                 if (productGroupAssociations != null && productGroupAssociations.Length > 0)
                 {
 
-                    IBaseAdminAssociationInfo[] productAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.ProductGroup, productGroupAssociations[0].Entity.NetsportId, 0, AdminDataType.Product);
+                    IBaseAdminAssociationInfo[] productAssociations = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, productGroupAssociations[0].Entity.NetsportId, 0, AdminDataType.Ply_Product);
                     if (productAssociations != null && productAssociations.Length > 0)
                     {
                         IBaseAdminAssociationInfo prdPC = productAssociations.FirstOrDefault(prd => prd.Entity.LocalizedName.ToLower().Contains("( pc )"));
@@ -917,7 +920,7 @@ namespace com.dranelio.factory.admin
                 NetsportId = 128
             };
 
-            AdminLiveCoverageGroupEntity lcg = new AdminLiveCoverageGroupEntity(0, adminUserDate, AdminDataProvider.EBUS_LANG1, false);
+            AdminLiveCoverageGroupEntity lcg = new AdminLiveCoverageGroupEntity(0, adminUserDate, AdminDataProvider.DranelioTV, false);
 
             ObservableCollection<IBaseAdminAssociationInfo> addedAssociations = new ObservableCollection<IBaseAdminAssociationInfo>();
             ObservableCollection<IBaseAdminAssociationInfo> removedAssociations = new ObservableCollection<IBaseAdminAssociationInfo>();
@@ -936,7 +939,7 @@ namespace com.dranelio.factory.admin
             BaseAdminAssociationInfo associationTopic = new BaseAdminAssociationInfo
             {
                 Entity = topic,
-                Provider = AdminDataProvider.EBUS_LANG1
+                Provider = AdminDataProvider.DranelioTV
             };
             addedAssociations.Add(associationTopic);
 
@@ -945,16 +948,16 @@ namespace com.dranelio.factory.admin
             BaseAdminAssociationInfo associationPicture = new BaseAdminAssociationInfo
             {
                 Entity = picture,
-                Provider = AdminDataProvider.EBUS_LANG1
+                Provider = AdminDataProvider.DranelioTV
             };
             addedAssociations.Add(associationPicture);
 
             // Sport
-            AdminExternalEntity<AdminSportEntity> adminExternalEntity = AdminFactoryHelper.AdminSportF.Get(sportId, AdminDataProvider.VIDEOSHOP, 0);
+            AdminExternalEntity<AdminSportEntity> adminExternalEntity = AdminFactoryHelper.AdminSportF.Get(sportId, AdminDataProvider.DranelioTV, 0);
             BaseAdminAssociationInfo associationSport = new BaseAdminAssociationInfo
             {
                 Entity = adminExternalEntity.Entity,
-                Provider = AdminDataProvider.EBUS_LANG1
+                Provider = AdminDataProvider.DranelioTV
             };
             addedAssociations.Add(associationSport);
 
@@ -994,7 +997,7 @@ namespace com.dranelio.factory.admin
                 stories.Add((AdminStoryElement)story.Clone());
             }
 
-            AdminLiveVideo video = new AdminLiveVideo(AdminLanguage.Unknown);
+            AdminLiveVideo video = new AdminLiveVideo(AdminLanguage.NotSet);
             video.Language = AdminLanguage.All;
             for (int i = 0; i < stories.Count(); i++)
             {

@@ -51,7 +51,7 @@ namespace com.dranelio.factory.admin
         {
             Query q = new Query();
             q.CreateParameter("@PARENT_POC_ID", parent);
-            DataRowCollection dr = q.GetRowsFromSP(Database.NetsportAdmin, PS_ADMIN_PROMOTION_CONTAINER);
+            DataRowCollection dr = q.GetRowsFromSP(Database.Netsport, PS_ADMIN_PROMOTION_CONTAINER);
 
             if (dr != null && dr.Count > 0)
             {
@@ -73,7 +73,7 @@ namespace com.dranelio.factory.admin
             AdminPromotionContainer admincontainer = new AdminPromotionContainer();
             Query q = new Query();
             q.CreateParameter("@POL_ID", promotionListId);
-            DataRowCollection dr = q.GetRowsFromSP(Database.NetsportAdmin, PS_ADMIN_PROMOTION_LIST_CONTAINER);
+            DataRowCollection dr = q.GetRowsFromSP(Database.Netsport, PS_ADMIN_PROMOTION_LIST_CONTAINER);
 
             if (dr != null && dr.Count > 0)
             {
@@ -161,7 +161,7 @@ namespace com.dranelio.factory.admin
 
 
             //execute
-            q.ExecuteProcedure(Database.NetsportAdmin, PI_ADMIN_PROMOTION_LIST);
+            q.ExecuteProcedure(Database.Netsport, PI_ADMIN_PROMOTION_LIST);
             // Requires the procedure to set the output id; a null output makes this unboxing cast
             // throw after the data was already written.
             adminObject.NetsportId = (int)q.OutputParams["@OUTPUT_" + QueryHelper.GetTypeString(adminObject.DataType)].Value;
@@ -169,11 +169,33 @@ namespace com.dranelio.factory.admin
             return adminObject;
         }
 
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            // every association type goes through the promotionlist's own association procedure
+            addedAssociations = new List<IBaseAdminAssociationInfo>(addedAssociations ?? new List<IBaseAdminAssociationInfo>());
+            removedAssociations = new List<IBaseAdminAssociationInfo>(removedAssociations ?? new List<IBaseAdminAssociationInfo>());
+            if (addedAssociations.Count == 0 && removedAssociations.Count == 0)
+                return;
+
+            var query = new Query();
+            query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
+            DataTable added = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations);
+            if (added != null)
+                query.CreateParameter("@TVP_ASSOCIATIONS_ADDED", added);
+            DataTable removed = AdminDataTableHelper.CreateNetsportAssociationsDataTable(removedAssociations);
+            if (removed != null)
+                query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
+            query.ExecuteProcedure(Database.Netsport, "V6PI_ADMIN_PROMOTION_LIST_ASSOC");
+
+            AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);
+        }
+
         protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
         {
             Query q = new Query();
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PromotionList), netsportId);
-            q.ExecuteProcedure(Database.NetsportAdmin, PD_ADMIN_PROMOTION_LIST);
+            q.ExecuteProcedure(Database.Netsport, PD_ADMIN_PROMOTION_LIST);
         }
         /// <summary>
         /// Expects two result sets: the list header in table 0 and its items in table 1. Leaves the
@@ -185,7 +207,7 @@ namespace com.dranelio.factory.admin
             q.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.PromotionList), adminObject.NetsportId);
             q.CreateParameter("@LAN_ID", Query.GetSqlValue((int)adminObject.Language));
 
-            DataSet ds = q.GetDataSetFromSP(Database.NetsportAdmin, PS_ADMIN_PROMOTION_LIST);
+            DataSet ds = q.GetDataSetFromSP(Database.Netsport, PS_ADMIN_PROMOTION_LIST);
 
             if (ds != null)
             {

@@ -51,7 +51,7 @@ namespace com.dranelio.factory.admin
 
             // The user id is passed under the localized-name type parameter; the delete procedure
             // takes it the same way.
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.LocalizedName), user.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
 
             query.CreateOutputParameter("@OUTPUT_" + QueryHelper.GetTypeString(adminObject.DataType), DbType.Int32);
 
@@ -100,7 +100,7 @@ namespace com.dranelio.factory.admin
                 {
                     removedAssociations.Add(new BaseAdminAssociationInfo(
                         new AdminEntityLocalized(AdminDataType.Picture, adminObject.Language) {NetsportId = pic},
-                        AdminDataProvider.Local));
+                        AdminDataProvider.Dranelio));
                 }
             }
             // On update, pictures already linked in the database are loaded so that they are not
@@ -141,7 +141,7 @@ namespace com.dranelio.factory.admin
                     }
                     addedAssociations.Add(new BaseAdminAssociationInfo(
                         new AdminEntityLocalized(AdminDataType.Picture, adminObject.Language) {NetsportId = pic},
-                        AdminDataProvider.Local));
+                        AdminDataProvider.Dranelio));
 
                 }
             }
@@ -169,11 +169,33 @@ namespace com.dranelio.factory.admin
             {
                 query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", dtRemove);
             }
-            query.ExecuteProcedure(Database.NetsportContent, PI_ADMIN_SLIDESHOW);
+            query.ExecuteProcedure(Database.Netsport, PI_ADMIN_SLIDESHOW);
 
             adminObject.NetsportId = (int)query.OutputParams["@OUTPUT_" + QueryHelper.GetTypeString(adminObject.DataType)].Value;
 
             return adminObject;
+        }
+
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            var associationTypes = new[] { AdminDataType.Story };
+            addedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(addedAssociations, associationTypes));
+            removedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(removedAssociations, associationTypes));
+            if (addedAssociations.Count == 0 && removedAssociations.Count == 0)
+                return;
+
+            var query = new Query();
+            query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
+            DataTable added = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations);
+            if (added != null)
+                query.CreateParameter("@TVP_ASSOCIATIONS_ADDED", added);
+            DataTable removed = AdminDataTableHelper.CreateNetsportAssociationsDataTable(removedAssociations);
+            if (removed != null)
+                query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
+            query.ExecuteProcedure(Database.Netsport, "V6PI_ADMIN_SLIDESHOW_ASSOC");
+
+            AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);
         }
 
         protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
@@ -187,8 +209,8 @@ namespace com.dranelio.factory.admin
 
             var query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Slideshow), netsportId);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.LocalizedName), user.NetsportId);
-            query.ExecuteProcedure(Database.NetsportContent, PD_ADMIN_SLIDESHOW);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
+            query.ExecuteProcedure(Database.Netsport, PD_ADMIN_SLIDESHOW);
         }
 
         protected override void FillAdminObject(AdminSlideshowEntity adminObject)
@@ -196,7 +218,7 @@ namespace com.dranelio.factory.admin
             var query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Slideshow), adminObject.NetsportId);
             query.CreateParameter("@LAN_ID", Query.GetSqlValue((int)adminObject.Language));
-            var rows = query.GetRowsFromSP(Database.NetsportContent, PS_ADMIN_SLIDESHOW);
+            var rows = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_SLIDESHOW);
             if (rows != null && rows.Count > 0)
             {
                 var row = rows[0];
@@ -234,7 +256,7 @@ namespace com.dranelio.factory.admin
 
             Query query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Slideshow), slideshowId);
-            var rows = query.GetRowsFromSP(Database.NetsportContent, PS_ADMIN_SLIDESHOW_ITEMS);
+            var rows = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_SLIDESHOW_ITEMS);
 
             if (rows != null && rows.Count > 0)
             {
