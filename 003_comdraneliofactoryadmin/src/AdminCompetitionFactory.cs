@@ -100,7 +100,7 @@ namespace com.dranelio.factory.admin
             }
             #endregion
 
-            query.ExecuteProcedure(Database.NOLOGINETSPORTPREPROD, PI_ADMIN_COMPETITION);
+            query.ExecuteProcedure(Database.Netsport, PI_ADMIN_COMPETITION);
 
             // The procedure returns the competition id. On insert, this gives the new entity its
             // id.
@@ -109,11 +109,33 @@ namespace com.dranelio.factory.admin
             return adminObject;
         }
 
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            var associationTypes = new[] { AdminDataType.Sport };
+            addedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(addedAssociations, associationTypes));
+            removedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(removedAssociations, associationTypes));
+            if (addedAssociations.Count == 0 && removedAssociations.Count == 0)
+                return;
+
+            var query = new Query();
+            query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
+            DataTable added = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations);
+            if (added != null)
+                query.CreateParameter("@TVP_ASSOCIATIONS_ADDED", added);
+            DataTable removed = AdminDataTableHelper.CreateNetsportAssociationsDataTable(removedAssociations);
+            if (removed != null)
+                query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
+            query.ExecuteProcedure(Database.Netsport, "V6PI_ADMIN_COMPETITION_ASSOC");
+
+            AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);
+        }
+
         protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
         {
             Query query = new Query();
             query.CreateParameter("@" + AdminDataType.Competition.GetTypeString(), netsportId);
-            query.ExecuteProcedure(Database.NOLOGINETSPORTPREPROD, PD_ADMIN_COMPETITION);
+            query.ExecuteProcedure(Database.Netsport, PD_ADMIN_COMPETITION);
         }
 
         protected override void FillAdminObject(AdminCompetitionEntity adminObject)
@@ -121,7 +143,7 @@ namespace com.dranelio.factory.admin
             Query query = new Query();
             query.CreateParameter("@" + AdminDataType.Competition.GetTypeString(), adminObject.NetsportId);
             query.CreateParameter("@LAN_ID", Query.GetSqlValue((int)adminObject.Language));
-            DataRowCollection drc = query.GetRowsFromSP(Database.NOLOGINETSPORTPREPROD, PS_ADMIN_COMPETITION);
+            DataRowCollection drc = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_COMPETITION);
             // When no row is returned, the object is left as it was.
             if (drc != null && drc.Count > 0)
             {
@@ -200,7 +222,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@COMP_URLNAME_CH", competitionFragment);
             query.CreateParameter("@LAN_ID", (int)language);
 
-            DataRowCollection drc = query.GetRowsFromSP(Database.NOLOGINETSPORTPREPROD, PS_ADMIN_COMPETITION_URL);
+            DataRowCollection drc = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_COMPETITION_URL);
             if (drc != null && drc.Count > 0)
             {
                 // Reads the id column of the first row only. Returns -1 when no competition uses
@@ -220,7 +242,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Competition), competitionId);
             query.CreateParameter("@LAN_ID", (int)language);
 
-            DataRowCollection drc = query.GetRowsFromSP(Database.NOLOGINETSPORTPREPROD, PS_ADMIN_COMPETITION_URL);
+            DataRowCollection drc = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_COMPETITION_URL);
             if (drc != null && drc.Count > 0)
             {
                 return (string)drc[0]["COMP_URLNAME_CH"];

@@ -24,7 +24,7 @@ namespace com.dranelio.factory.admin
             Query query = new Query();
             // The parameter name comes from the data type, so it keeps matching the procedure only
             // while that type string stays unchanged.
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminPlayerFamilyEntity), NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_Family), NetsportId);
 
             DataRowCollection rows = query.GetRowsFromSP(Database.Data_Broker, PS_ADMIN_PRODUCTS_FAMILY);
 
@@ -93,7 +93,7 @@ namespace com.dranelio.factory.admin
         protected override void FillAdminObject(AdminPlayerFamilyEntity adminObject)
         {
             Query query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminPlayerFamilyEntity), adminObject.NetsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_Family), adminObject.NetsportId);
 
             DataRowCollection rows = query.GetRowsFromSP(Database.Data_Broker, PS_ADMIN_PRODUCTS_FAMILY);
 
@@ -213,18 +213,40 @@ namespace com.dranelio.factory.admin
             return adminObject;
         }
 
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            // every association type goes through the playerfamily's own association procedure
+            addedAssociations = new List<IBaseAdminAssociationInfo>(addedAssociations ?? new List<IBaseAdminAssociationInfo>());
+            removedAssociations = new List<IBaseAdminAssociationInfo>(removedAssociations ?? new List<IBaseAdminAssociationInfo>());
+            if (addedAssociations.Count == 0 && removedAssociations.Count == 0)
+                return;
+
+            var query = new Query();
+            query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
+            DataTable added = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations);
+            if (added != null)
+                query.CreateParameter("@TVP_ASSOCIATIONS_ADDED", added);
+            DataTable removed = AdminDataTableHelper.CreateNetsportAssociationsDataTable(removedAssociations);
+            if (removed != null)
+                query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
+            query.ExecuteProcedure(Database.Data_Broker, "V6PI_ADMIN_PLY_PRODUCTS_FAMILY_ASSOC");
+
+            AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);
+        }
+
         protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
         {
             Query query = new Query();
 
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminPlayerFamilyEntity), netsportId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_Family), netsportId);
 
             query.ExecuteProcedure(Database.Data_Broker, PD_ADMIN_PRODUCTS_FAMILY);
         }
 
         public override AdminDataType DataType
         {
-            get { return AdminDataType.AdminPlayerFamilyEntity; }
+            get { return AdminDataType.Ply_Family; }
         }
 
         protected override AdminPlayerFamilyEntity GetInstance(AdminLanguage language, AdminUserDate modificationInfo,
@@ -242,7 +264,7 @@ namespace com.dranelio.factory.admin
             Dictionary<int, string> items = null;
 
             Query query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminPlayerFamilyEntity), pfmId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_Family), pfmId);
 
             DataRowCollection rows = query.GetRowsFromSP(Database.Data_Broker, PS_GET_PRODUCTS);
 
@@ -266,7 +288,7 @@ namespace com.dranelio.factory.admin
         {
             int prdId = -1;
             Query query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.AdminPlayerFamilyEntity), pfmId);
+            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Ply_Family), pfmId);
             query.CreateParameter("@CNT_ID", cnt_Id);
 
             DataRowCollection rows = query.GetRowsFromSP(Database.Data_Broker, PS_GET_DEFAULT_PRD) ;

@@ -43,14 +43,14 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.RecurringEvent), recurringEventId);
             query.CreateParameter("@LAN_ID", (int)language);
 
-            var rows = query.GetRowsFromSP(Database.NetsportContent, PS_ADMIN_ROUNDS_BY_RECURRING_EVENT);
+            var rows = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_ROUNDS_BY_RECURRING_EVENT);
 
             if (rows != null && rows.Count > 0)
             {
                 foreach (DataRow row in rows)
                 {
                     IBaseAdminAssociationInfo association = new BaseAdminAssociationInfo();
-                    association.Provider = AdminDataProvider.Local;
+                    association.Provider = AdminDataProvider.Dranelio;
                     association.Entity = new AdminEntityLocalized(AdminDataType.Round, language);
                     // This cast throws if the procedure returns a null name, so every listed round
                     // needs a name in the requested language.
@@ -91,7 +91,7 @@ namespace com.dranelio.factory.admin
             var t = AdminDataTableHelper.CreateTranslationsDataTable(isUpdate, adminObject.Language, adminObject.DataType, original, translated, DataTableHelper.TVP_INT_CHAR_CHAR);
             query.CreateParameter("@TVP_LOCALIZED_NAMES", t);
 
-            query.ExecuteProcedure(Database.NetsportContent, PI_ADMIN_ROUND);
+            query.ExecuteProcedure(Database.Netsport, PI_ADMIN_ROUND);
 
             // The procedure returns the id through the output parameter, which gives a newly
             // inserted round its id.
@@ -99,11 +99,16 @@ namespace com.dranelio.factory.admin
             return adminObject;
         }
 
+        protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
+        {
+            // A round holds no association of its own: its generic associations are saved by the base class.
+        }
+
         protected override void DeleteAdminObject(int netsportId, AdminUserListable user)
         {
             var query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Round), netsportId);
-            query.ExecuteProcedure(Database.NetsportContent, PD_ADMIN_ROUND);
+            query.ExecuteProcedure(Database.Netsport, PD_ADMIN_ROUND);
         }
 
         protected override void FillAdminObject(AdminRoundEntity adminObject)
@@ -112,7 +117,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.Round), adminObject.NetsportId);
             // The language goes in as the enum, while the list query above casts it to int.
             query.CreateParameter("@LAN_ID", adminObject.Language);
-            var rows = query.GetRowsFromSP(Database.NetsportContent, PS_ADMIN_ROUND);
+            var rows = query.GetRowsFromSP(Database.Netsport, PS_ADMIN_ROUND);
             if (rows != null && rows.Count > 0)
             {
                 var row = rows[0];
