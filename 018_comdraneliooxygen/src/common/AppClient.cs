@@ -99,7 +99,7 @@ namespace com.dranelio.oxygen.common
             set
             {
                 _appSettings = value;
-                FirePropertyChanged("AppOptions");
+                FirePropertyChanged("AppSettings");
             }
         }
         public RightManager AppRightsManager

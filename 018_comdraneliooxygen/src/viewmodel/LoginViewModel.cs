@@ -463,7 +463,7 @@ namespace com.dranelio.oxygen.viewmodel
                     // throwing here would only reach the local catch block.
                     if (result.Error != null)
                         //Envoi d'une erreur
-                        _dispatcher.BeginInvoke(((Action<ExceptionFault>)(error => { throw new BusinessException(new System.ServiceModel.FaultException<ExceptionFault>(error)); })), DispatcherPriority.ApplicationIdle, null);
+                        _dispatcher.BeginInvoke(((Action<ExceptionFault>)(error => { throw new BusinessException(new System.ServiceModel.FaultException<ExceptionFault>(error)); })), DispatcherPriority.ApplicationIdle, result.Error);
 
                     else
                     {
