@@ -75,7 +75,23 @@ namespace com.dranelio.business.admin
         /// <summary>
         /// Every language at once (language-neutral content, or an operation on all languages); not a language of its own.
         /// </summary>
-        All = 27
+        All = 27,
+
+        Japanese = 28,
+
+        PortugueseBR = 29,
+
+        Australia = 30,
+
+        NewZealand = 31,
+
+        Ukrainian = 32,
+
+        Vietnamese = 33,
+
+        ar_TN = 34,
+
+        en_PT = 35
 
     }
 

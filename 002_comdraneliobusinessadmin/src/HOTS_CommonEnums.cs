@@ -317,7 +317,8 @@ namespace com.dranelio.business.admin
         IOC = 107,
         Bwin = 109,
         Winamax = 110,
-        EuroponLive = 111
+        EuroponLive = 111,
+        Rugbyxml = 112
     }
 
     #endregion
@@ -450,6 +451,23 @@ namespace com.dranelio.business.admin
         Publication = 1165,
         Route = 1166,
         Method = 1167,
+        AdminDranelioEvent = 1168,
+        AdminTemplate = 1169,
+        AdvStoryInt = 1170,
+        Andro4allBlinkNotification = 1171,
+        Author = 1172,
+        Bracket = 1173,
+        Document = 1174,
+        DrawPosition = 1175,
+        Editor = 1176,
+        IosNotification = 1177,
+        Miscellaneous = 1178,
+        Path = 1179,
+        RankingCategory = 1180,
+        Slot = 1181,
+        SportStreamPlayerCableOperators = 1182,
+        StandingType = 1183,
+        Story_Free = 1184,
     }
     #endregion
 
