@@ -1916,9 +1916,9 @@ namespace com.dranelio.factory.admin
         {
             var allLanguages = (AdminLanguage[])Enum.GetValues(typeof(AdminLanguage));
 
-            // A full set means one name for every language except Unknown. With fewer names, the
+            // A full set means one name for every language except NotSet and All. With fewer names, the
             // base list is used instead.
-            if (entity.LocalizedNames != null && entity.LocalizedNames.Count == (allLanguages.Length - 1))
+            if (entity.LocalizedNames != null && entity.LocalizedNames.Count == (allLanguages.Length - 2))
             {
                 var result = new List<BaseAdminEntityFactory.AdminLocalizedName>();
 
