@@ -96,6 +96,36 @@ namespace com.dranelio.oxygen
         /// Publish datatype
         /// </summary>
         [EnumMember]
-        Publish = 70
+        Publish = 70,
+        /// <summary>
+        /// New entity, not saved yet datatype
+        /// </summary>
+        [EnumMember]
+        NewEntity = 11,
+        /// <summary>
+        /// Dynamic data datatype
+        /// </summary>
+        [EnumMember]
+        DynamicData = 12,
+        /// <summary>
+        /// Static data datatype
+        /// </summary>
+        [EnumMember]
+        StaticData = 13,
+        /// <summary>
+        /// Gadget layout window datatype
+        /// </summary>
+        [EnumMember]
+        GadgetLayoutWindow = 14,
+        /// <summary>
+        /// Section datatype
+        /// </summary>
+        [EnumMember]
+        Section = 15,
+        /// <summary>
+        /// Url datatype
+        /// </summary>
+        [EnumMember]
+        Url = 16
     }
 }

@@ -38,6 +38,11 @@ namespace com.dranelio.url.v6
         [DataMember]
         public TypeNu Type { get; set; }
 
+        /// <summary>
+        /// Display name of the referenced entity, where the reference carries one.
+        /// </summary>
+        public string Name { get; set; }
+
         #endregion
 
         #region NeededContextNeighbours

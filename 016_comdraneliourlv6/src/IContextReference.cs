@@ -13,6 +13,7 @@ namespace com.dranelio.url.v6
         string IdString { get; set; }
         [DataMember(Name = "Type")]
         TypeNu Type { get; set; }
+        string Name { get; set; }
         Importance Importance { get; }
         [DataMember(Name = "NeededContextNeighbours")]
         List<IContextReference> NeededContextNeighbours { get; set; }

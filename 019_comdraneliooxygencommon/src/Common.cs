@@ -65,7 +65,9 @@ namespace com.dranelio.oxygen.common
         None = 0,
         Twilight = 1,
         Ets = 3,
-        Graphql = 4
+        Graphql = 4,
+        Shared = 5,
+        InDatabase = 6
     }
 
     [Flags]
