@@ -91,7 +91,13 @@ namespace com.dranelio.business.admin
 
         ar_TN = 34,
 
-        en_PT = 35
+        en_PT = 35,
+
+        International = 36,
+
+        fr_UN = 37,
+
+        Internationally_United_States = 38
 
     }
 

@@ -318,7 +318,9 @@ namespace com.dranelio.business.admin
         Bwin = 109,
         Winamax = 110,
         EuroponLive = 111,
-        Rugbyxml = 112
+        Rugbyxml = 112,
+        Wwe = 113,
+        Matanz = 114
     }
 
     #endregion
@@ -468,6 +470,14 @@ namespace com.dranelio.business.admin
         SportStreamPlayerCableOperators = 1182,
         StandingType = 1183,
         Story_Free = 1184,
+        AdminCitation = 1185,
+        Infostrada = 1186,
+        Urlset = 1187,
+        Site = 1188,
+        SiteHome = 1189,
+        PlayerTableStat = 1190,
+        Partner = 1191,
+        Link = 1192,
     }
     #endregion
 
@@ -515,6 +525,8 @@ namespace com.dranelio.business.admin
         InstantReplay = 4,
         IP = 5,
         Stratus = 6,
+        interactive = 7,
+        MasterH264RTMP = 8,
     }
 
 
@@ -585,7 +597,12 @@ namespace com.dranelio.business.admin
         [Description("Dranelio Bottom Left")]
         EURO_LEFT_BOTTOM = 3,
         [Description("Dranelio Bottom Right")]
-        EURO_RIGHT_BOTTOM = 4
+        EURO_RIGHT_BOTTOM = 4,
+        LogoUp = 5,
+        LogoDown = 6,
+        LogoDownDark = 7,
+        ET = 8,
+        EE = 9
     }
  
     #endregion
