@@ -317,7 +317,10 @@ namespace com.dranelio.business.admin
         IOC = 107,
         Bwin = 109,
         Winamax = 110,
-        EuroponLive = 111
+        EuroponLive = 111,
+        Rugbyxml = 112,
+        Wwe = 113,
+        Matanz = 114
     }
 
     #endregion
@@ -450,6 +453,31 @@ namespace com.dranelio.business.admin
         Publication = 1165,
         Route = 1166,
         Method = 1167,
+        AdminDranelioEvent = 1168,
+        AdminTemplate = 1169,
+        AdvStoryInt = 1170,
+        Andro4allBlinkNotification = 1171,
+        Author = 1172,
+        Bracket = 1173,
+        Document = 1174,
+        DrawPosition = 1175,
+        Editor = 1176,
+        IosNotification = 1177,
+        Miscellaneous = 1178,
+        Path = 1179,
+        RankingCategory = 1180,
+        Slot = 1181,
+        SportStreamPlayerCableOperators = 1182,
+        StandingType = 1183,
+        Story_Free = 1184,
+        AdminCitation = 1185,
+        Infostrada = 1186,
+        Urlset = 1187,
+        Site = 1188,
+        SiteHome = 1189,
+        PlayerTableStat = 1190,
+        Partner = 1191,
+        Link = 1192,
     }
     #endregion
 
@@ -497,6 +525,8 @@ namespace com.dranelio.business.admin
         InstantReplay = 4,
         IP = 5,
         Stratus = 6,
+        interactive = 7,
+        MasterH264RTMP = 8,
     }
 
 
@@ -567,7 +597,12 @@ namespace com.dranelio.business.admin
         [Description("Dranelio Bottom Left")]
         EURO_LEFT_BOTTOM = 3,
         [Description("Dranelio Bottom Right")]
-        EURO_RIGHT_BOTTOM = 4
+        EURO_RIGHT_BOTTOM = 4,
+        LogoUp = 5,
+        LogoDown = 6,
+        LogoDownDark = 7,
+        ET = 8,
+        EE = 9
     }
  
     #endregion

@@ -28,6 +28,7 @@ using Infragistics.Windows.DockManager.Events;
 using com.dranelio.toolkit.wpf.helper;
 using com.dranelio.toolkit.wpf.exception;
 using System.ServiceModel;
+using Visibility = System.Windows.Visibility;
 
 #endregion
 
@@ -716,10 +717,10 @@ namespace com.dranelio.oxygen.helper
                 case OxygenDataType.User:
                     entityWindow = new UserView();
                     break;
-                case OxygenDataType.Page_Model:
+                case OxygenDataType.PageModel:
                     entityWindow = new PageModelView();
                     break;
-                case OxygenDataType.Page_Metadata:
+                case OxygenDataType.PageMetadata:
                     entityWindow = new PageMetadataView();
                     break;
                 case OxygenDataType.Fragment:

@@ -152,10 +152,10 @@ namespace com.dranelio.oxygen.viewmodel
             catch (Exception ex)
             {
                 // Exceptions are rethrown on the dispatcher so they surface through the UI
-                // thread's exception handling instead of being lost on this thread. Only the
-                // message survives, as the ExceptionFault argument.
+                // thread's exception handling instead of being lost on this thread. The exception
+                // goes as the ExceptionFault argument.
                 _dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle,
-                                        new Action<ExceptionFault>(error => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), ex.Message);
+                                        new Action<ExceptionFault>(error => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), new ExceptionFault(ex));
             }
         }
 
@@ -198,7 +198,7 @@ namespace com.dranelio.oxygen.viewmodel
             catch (Exception ex)
             {
                 _dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle,
-                                        new Action<ExceptionFault>(error => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), ex.Message);
+                                        new Action<ExceptionFault>(error => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), new ExceptionFault(ex));
             }
         }
 
@@ -229,7 +229,7 @@ namespace com.dranelio.oxygen.viewmodel
             catch (Exception ex)
             {
                 _dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle,
-                                        new Action<ExceptionFault>(error => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), ex.Message);
+                                        new Action<ExceptionFault>(error => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), new ExceptionFault(ex));
             }
         }
 
@@ -399,7 +399,7 @@ namespace com.dranelio.oxygen.viewmodel
         /// <param name="propertyName">
         /// The name of the property that changed.
         /// </param>
-        protected override void RaisePropertyChanged(string propertyName)
+        public override void RaisePropertyChanged(string propertyName)
         {
             // Every ordinary property change, from any derived class, marks the view model dirty;
             // setters that must not dirty it have to call the two-argument overload.

@@ -5,22 +5,17 @@ using System.Windows;
 using System.Windows.Threading;
 using com.dranelio.asynchronous.wcf;
 using com.dranelio.business.admin;
-using com.dranelio.business.admin.enums;
-using com.dranelio.guiservices.enums;
 using com.dranelio.logging;
 using com.dranelio.oxygen.admin;
-using com.dranelio.oxygen.businessRules;
 using com.dranelio.oxygen.helper;
-using com.dranelio.oxygen.service.oxygenDatasets;
 using com.dranelio.oxygen.tools.helper;
 using com.dranelio.oxygen.view;
 using com.dranelio.toolkit.wpf.exception;
 using com.dranelio.wcf.oxygen.admin;
 using com.dranelio.wcf.oxygen.admin.clients;
-using com.dranelio.oxygen.tools.Dispatcher;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using OxygenHelper = com.dranelio.oxygen.tools.helper.OxygenHelper;
+using Visibility = System.Windows.Visibility;
 
 namespace com.dranelio.oxygen.viewmodel
 {
@@ -468,7 +463,7 @@ namespace com.dranelio.oxygen.viewmodel
                     // throwing here would only reach the local catch block.
                     if (result.Error != null)
                         //Envoi d'une erreur
-                        _dispatcher.BeginInvoke(((Action<ExceptionFault>)(error => { throw new BusinessException(new System.ServiceModel.FaultException<ExceptionFault>(error)); })), DispatcherPriority.ApplicationIdle, null);
+                        _dispatcher.BeginInvoke(((Action<ExceptionFault>)(error => { throw new BusinessException(new System.ServiceModel.FaultException<ExceptionFault>(error)); })), DispatcherPriority.ApplicationIdle, result.Error);
 
                     else
                     {
@@ -693,9 +688,9 @@ namespace com.dranelio.oxygen.viewmodel
 
                 webServiceClient = OxygenClientHelper<OxygenUserServiceClient>.GetClient();
 
-                // The plain Password property is passed in the parameter named passwordSha. The
+                // The plain Password property is passed as the password. The
                 // running application version is sent along with it.
-                webServiceClient.BeginLogin(new LoginParameters(userName: this.UserName, passwordSha: this.Password, version: ((OxygenApplication)System.Windows.Application.Current).AppVersion.ToString()), _currentUserValidationTask, OnAdminUserServiceClientEndLogin, webServiceClient);
+                webServiceClient.BeginLogin(new LoginParameters(login: this.UserName, password: this.Password, version: ((OxygenApplication)System.Windows.Application.Current).AppVersion.ToString()), _currentUserValidationTask, OnAdminUserServiceClientEndLogin, webServiceClient);
             }
             catch (System.ServiceModel.Security.MessageSecurityException exp)
             {
@@ -784,7 +779,7 @@ namespace com.dranelio.oxygen.viewmodel
                     {
                         
                         webServiceClient = OxygenClientHelper<OxygenUserServiceClient>.GetClient();
-                        webServiceClient.BeginRecoverUserPassword(new RecoverUserPasswordParameters(userLogin: UserLoginRevover, userEmail: EmailRevover), _currentUserTask, OnEndRecoverUserPassword, webServiceClient);
+                        webServiceClient.BeginRecoverUserPassword(new RecoverUserPasswordParameters(login: UserLoginRevover, mail: EmailRevover), _currentUserTask, OnEndRecoverUserPassword, webServiceClient);
                     }
                     catch (System.ServiceModel.Security.MessageSecurityException )
                     {

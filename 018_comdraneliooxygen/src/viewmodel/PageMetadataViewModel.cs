@@ -29,7 +29,6 @@ namespace com.dranelio.oxygen.viewmodel
 	using com.dranelio.oxygen.windows;
 	using com.dranelio.oxygen.view.tools;
 	using com.dranelio.logging;
-	using factory;
 
 	/// <summary>
 	/// see <see cref="OxygenAdminPageMetadata"/>
@@ -709,7 +708,7 @@ namespace com.dranelio.oxygen.viewmodel
 
 		protected override void NewEntity()
 		{
-			WindowManager.OpenNewEntityWindow(OxygenDataType.OxygenAdminPageMetadata, -1);
+			WindowManager.OpenNewEntityWindow(OxygenDataType.PageMetadata, -1);
 		}
 
 		#endregion
@@ -941,7 +940,7 @@ namespace com.dranelio.oxygen.viewmodel
 		protected override void AfterSaveEntity()
 		{
 			base.AfterSaveEntity();
-			Messenger.Default.Send<ModifyPageMetadataEvent, DomainViewModel>(new ModifyPageMetadataEvent(OxygenEntity));
+			Messenger.Default.Send<ModifyPageMetadataEvent, PageMetadataViewModel>(new ModifyPageMetadataEvent(OxygenEntity));
 			Messenger.Default.Send<ModifyPageMetadataEvent, BookmarkToolViewModel>(new ModifyPageMetadataEvent(OxygenEntity));
 		}
 

@@ -213,7 +213,7 @@ namespace com.dranelio.oxygen.viewmodel
                    {
                        throw new BusinessException(new FaultException<ExceptionFault>(error));
                    }),
-                   ex.Message);
+                   new ExceptionFault(ex));
             }
         }
 
@@ -259,7 +259,7 @@ namespace com.dranelio.oxygen.viewmodel
                     {
                         // The page type is checked only after the other checks pass, so the user
                         // sees at most one kind of warning per save attempt.
-                        if (OxygenEntity.PageType != MimeType.Undefined)
+                        if (OxygenEntity.PageType != MimeType.NotSet)
 
                         {
                             return true;
@@ -404,7 +404,7 @@ namespace com.dranelio.oxygen.viewmodel
                     {
                         throw new BusinessException(new System.ServiceModel.FaultException<ExceptionFault>(error));
                     }),
-                    ex.Message);
+                    new ExceptionFault(ex));
             }
 
         }

@@ -152,7 +152,7 @@ namespace com.dranelio.oxygen.tools.dragdrop
                 OxygenApplication.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Action<com.dranelio.asynchronous.wcf.ExceptionFault>)(error =>
                 {
                     throw new com.dranelio.toolkit.wpf.exception.BusinessException(new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(error));
-                }), ex.Message);
+                }), new com.dranelio.asynchronous.wcf.ExceptionFault(ex));
             }
         }
     }

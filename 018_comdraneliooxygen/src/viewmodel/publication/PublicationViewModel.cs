@@ -122,7 +122,7 @@ namespace com.dranelio.oxygen.viewmodel.publication
         #region Constructor
 
         public PublicationViewModel()
-            : base(OxygenDataType.Publication)
+            : base(OxygenDataType.Publish)
         {
             try
             {
@@ -520,6 +520,14 @@ namespace com.dranelio.oxygen.viewmodel.publication
             {
                 SetSelectedItems(nodes.Children, lst);
             }
+        }
+
+        /// <summary>
+        /// The publication screen loads the entities of a domain through LoadEntities; it holds no
+        /// single entity to get by id.
+        /// </summary>
+        public override void GetEntity(int id)
+        {
         }
 
         public void LoadEntities(int idDomain)

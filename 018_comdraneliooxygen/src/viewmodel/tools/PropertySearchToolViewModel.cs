@@ -8,9 +8,7 @@ using com.dranelio.enums;
 using com.dranelio.logging;
 using com.dranelio.oxygen.admin;
 using com.dranelio.oxygen.common;
-using com.dranelio.oxygen.entitydefinitions;
 using com.dranelio.oxygen.tools.helper;
-using com.dranelio.oxygen.viewmodel.Extensions;
 using com.dranelio.toolkit.wpf.exception;
 using GalaSoft.MvvmLight.Command;
 using com.dranelio.wcf.oxygen.admin.clients;
@@ -363,13 +361,13 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 _currentTaskId = taskId;
 
                 OxygenPropertyDefinitionServiceClient client = OxygenClientHelper<OxygenPropertyDefinitionServiceClient>.GetClient();
-                client.BeginGetListPropertyDefinitionType((object)taskId, OnPropertyDefinitionTypeListInitialized, (object)client);
+                client.BeginGetListPropertyDefinitionType(taskId, OnPropertyDefinitionTypeListInitialized, (object)client);
             }
             catch (Exception ex)
             {
                 // Rethrowing inside a dispatcher callback raises the error on the UI thread, where
                 // the app's exception handling shows it.
-                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>((ExceptionFault)error)); }), (object)ex.Message);
+                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>((ExceptionFault)error)); }), new ExceptionFault(ex));
             }
         }
 
@@ -420,11 +418,11 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 _currentTaskId = taskId;
 
                 OxygenPropertyDefinitionServiceClient client = OxygenClientHelper<OxygenPropertyDefinitionServiceClient>.GetClient();
-                client.BeginGetOxygenListEntity((object)taskId, OnPropertyDefinitionListInitialized, (object)client);
+                client.BeginGetOxygenListEntity(taskId, OnPropertyDefinitionListInitialized, (object)client);
             }
             catch (Exception ex)
             {
-                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>((ExceptionFault)error)); }), (object)ex.Message);
+                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>((ExceptionFault)error)); }), new ExceptionFault(ex));
             }
         }
 
