@@ -8,6 +8,7 @@ using com.dranelio.factory.admin.utils;
 using com.dranelio.logging;
 using com.dranelio.process.admin.Properties;
 using com.dranelio.process.admin.utils;
+using com.dranelio.toolkit;
 
 namespace com.dranelio.process.admin
 {

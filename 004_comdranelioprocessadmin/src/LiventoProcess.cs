@@ -300,7 +300,7 @@ namespace com.dranelio.process.admin
                     Description = instantReplay.VideoDescription,
                     StorageBeginDate = DateTime.Now,
                     StorageEndDate = instantReplay.ValidityEndDate,
-                    Type = VideoType.OutPut,
+                    Type = VideoType.VideoOnDemand,
                     EncodingType = VideoEncodingType.MasterH264RTMP,
                     OriginalSourceFile = instantReplay.VideoFilePath,
                     GeoBlockingFolder = instantReplay.GeoBlocking,
