@@ -1,7 +1,6 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
+using System.Threading;
 using com.dranelio.toolkit;
 using FubarDev.FtpServer;
 using FubarDev.FtpServer.AccountManagement.Anonymous;
@@ -22,24 +21,23 @@ namespace Enterprise.Tests.Part004
         {
             var root = Path.Combine(Path.GetTempPath(), "p004ftp" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(root, "video"));
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-
             var services = new ServiceCollection();
             services.Configure<DotNetFileSystemOptions>(o => o.RootPath = root);
             services.AddFtpServer(b => b.UseDotNetFileSystem().EnableAnonymousAuthentication());
             services.AddSingleton<IAnonymousPasswordValidator>(new NoValidation());
-            services.Configure<FtpServerOptions>(o => { o.ServerAddress = "127.0.0.1"; o.Port = port; });
+            services.Configure<FtpServerOptions>(o => { o.ServerAddress = "127.0.0.1"; o.Port = 0; });
             var request = new FileInfo(Path.Combine(root, "42.xml"));
             File.WriteAllText(request.FullName, "<request vid=\"42\" />");
             using (var provider = services.BuildServiceProvider())
             {
                 var host = provider.GetRequiredService<IFtpServerHost>();
+                int port = 0;
+                var listening = new ManualResetEventSlim();
+                provider.GetRequiredService<IFtpServer>().ListenerStarted += (s, e) => { port = e.Port; listening.Set(); };
                 host.StartAsync(default).Wait();
                 try
                 {
+                    Assert.True(listening.Wait(TimeSpan.FromSeconds(30)));
                     new FtpHelper("ftp://127.0.0.1:" + port + "/video/", "anonymous", "encoder").Upload(request);
                 }
                 finally
