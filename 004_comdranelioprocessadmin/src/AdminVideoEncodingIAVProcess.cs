@@ -413,7 +413,7 @@ namespace com.dranelio.process.admin
                 catch (Exception ex)
                 {
                     // Any transfer error is wrapped with the original kept as the inner exception.
-                    // The caller's catch block then turns it into the XmlError status.
+                    // The caller's catch block then turns it into the CompressionError status.
                     throw new Exception("S3 did not succeed to upload xml encoding", ex);
                 }
             }

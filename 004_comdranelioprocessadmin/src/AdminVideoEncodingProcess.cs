@@ -88,7 +88,7 @@ namespace com.dranelio.process.admin
                             destinationfilePath);
                         // DownloadFile overwrites an existing destination file. Any transfer
                         // failure throws before the format is saved or the flags are reset, so the
-                        // video falls into the ENCODER_FAILED path.
+                        // video falls into the CompressionError path.
                         using (WebClient client = new WebClient())
                         {
                             // The FTP login and password from settings are used for the source
@@ -105,7 +105,7 @@ namespace com.dranelio.process.admin
                             VideoEncodingRequest.EncodeBAM | VideoEncodingRequest.TEST_HTTP_ACCESS);
                         // Both follow-up encodings are started without waiting. Exceptions thrown
                         // inside these tasks never reach the catch of this method, so they do not
-                        // set ENCODER_FAILED.
+                        // set CompressionError.
                         Task.Factory.StartNew(() =>
                         {
                             AdminProcessHelper.AdminVideoEncodingBAMP.AskEncodingProcessBAM(vid.NetsportId, vid.Language,
@@ -190,7 +190,7 @@ namespace com.dranelio.process.admin
                         video.Language, user);
                 });
 
-                // ENCODING_SUCCEDED is set here without auto-publish or mail. The return skips
+                // CompressionFinished is set here without auto-publish or mail. The return skips
                 // CompressionSuccess, so publishing waits for a later call.
                 AdminProcessHelper.AdminVideoP.UpdateVideoStatus(videoId, VideoStatus.CompressionFinished, user);
                 return;
