@@ -76,7 +76,7 @@ namespace com.dranelio.mail.distributor
                 Uri.TryCreate(uriKey, UriKind.Absolute, out _smtpUri);
             }
 
-            Log.Debug(string.Format(Resources.Distributor_ListenPort, _port));
+            Log.Debug(string.Format(Resources.Distributor_ListenPort, _listJob == null ? 0 : _listJob.Count, _port));
             Log.Debug(string.Format(Resources.Distributor_SmtpUri, _smtpUri.ToString()));
         }
 
