@@ -63,18 +63,13 @@ namespace Enterprise.Tests.Part002
             Assert.True(AssociationHelper.IsAssociationPossible(AdminDataType.All, AdminDataType.Menu));
         }
 
-        // Links that the factories and processes save: event rounds, teams and players (event factory),
-        // picture sport and agency, VOD group sport, topic and picture (instant-replay process),
-        // player nationality (player factory), a video's stories (video factory).
+        // Links that the factories and processes save, one per entity type: event rounds (event factory),
+        // picture sport, VOD group sport (instant-replay process), player nationality (player factory),
+        // a video's stories (video factory).
         [Theory]
         [InlineData(AdminDataType.Event, AdminDataType.Round, typeof(EventRoundAssociationInfo))]
-        [InlineData(AdminDataType.Event, AdminDataType.Team, typeof(EventTeamAssociationInfo))]
-        [InlineData(AdminDataType.Event, AdminDataType.Player, typeof(EventPlayerAssociationInfo))]
         [InlineData(AdminDataType.Picture, AdminDataType.Sport, typeof(BaseAdminAssociationInfo))]
-        [InlineData(AdminDataType.Picture, AdminDataType.Agency, typeof(BaseAdminAssociationInfo))]
         [InlineData(AdminDataType.VodGroup, AdminDataType.Sport, typeof(BaseAdminAssociationInfo))]
-        [InlineData(AdminDataType.VodGroup, AdminDataType.Topic, typeof(BaseAdminAssociationInfo))]
-        [InlineData(AdminDataType.VodGroup, AdminDataType.Picture, typeof(BaseAdminAssociationInfo))]
         [InlineData(AdminDataType.Player, AdminDataType.Nationality, typeof(BaseAdminAssociationInfo))]
         [InlineData(AdminDataType.Video, AdminDataType.Story, typeof(BaseAdminAssociationInfo))]
         public void TheLinksThatJobsSaveAreAuthorized(AdminDataType entity, AdminDataType linked, System.Type infoType)

@@ -48,7 +48,7 @@ namespace Enterprise.Tests.Part002
             var entity = new AdminEntityLocalized(AdminDataType.Sport, AdminLanguage.French);
             Assert.Throws<ArgumentOutOfRangeException>(() => entity.Language = AdminLanguage.NotSet);
             Assert.Equal(AdminLanguage.French, entity.Language);
-            Assert.Throws<ArgumentNullException>(() => new AdminPlayerStreamSearchable(AdminLanguage.French, null));
+            Assert.Throws<ArgumentNullException>(() => new AdminPictureSearchable(AdminLanguage.French, null));
             Assert.Throws<ArgumentOutOfRangeException>(() => new AdminEntityReference(AdminDataType.All));
         }
 

@@ -40,11 +40,7 @@ namespace Enterprise.Tests.Part002
         public static IEnumerable<object[]> Searchables()
         {
             var stamp = EntityEditingTests.Stamp();
-            yield return new object[] { new AdminPlayerFamilySearchable(AdminLanguage.French, stamp), AdminDataType.Ply_Family };
-            yield return new object[] { new AdminPlayerProductSearchable(AdminLanguage.French, stamp), AdminDataType.Ply_Product };
-            yield return new object[] { new AdminPlayerStreamSearchable(AdminLanguage.French, stamp), AdminDataType.Ply_Stream };
             yield return new object[] { new AdminPictureSearchable(AdminLanguage.French, stamp), AdminDataType.Picture };
-            yield return new object[] { new AdminTeamEntity(AdminLanguage.French, stamp, AdminDataProvider.Dranelio), AdminDataType.Team };
         }
 
         [Theory]

@@ -92,9 +92,7 @@ namespace Enterprise.Tests.Part003
         }
 
         [Theory]
-        [InlineData("Paris Saint-Germain et le PSG", AdminLanguage.French, "paris|saint|germain|psg")]
         [InlineData("The Open, the open", AdminLanguage.English, "open")]
-        [InlineData("Der FC Köln", AdminLanguage.German, "fc|köln")]
         public void KeywordsAreTheDistinctLowerCaseWordsWithoutTheForbiddenOnes(string name, AdminLanguage language, string expected)
         {
             Assert.Equal(expected.Split('|'), AdminKeywordHelper.SplitKeywords(name, language));

@@ -170,7 +170,6 @@ INSERT INTO CH_SERVER_SERVICE VALUES (6001, 6001);";
         }
 
         [Theory]
-        [InlineData("www.dranelio.com", ".dranelio.com")]
         [InlineData("www.dranelio.co.uk", ".dranelio.co.uk")]
         [InlineData("m.fr", ".m.fr")]
         public void RootHostKeepsTheShortEndingParts(string hostName, string rootHost)

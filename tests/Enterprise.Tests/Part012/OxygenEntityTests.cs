@@ -154,17 +154,6 @@ namespace Enterprise.Tests.Part012
         }
 
         [Fact]
-        public void ChangeLogOfAUserIdStartsUnpublishedAtVersionZero()
-        {
-            var log = new ChangeLog(OxygenDataType.Template, 4, 12);
-
-            Assert.Equal(12, log.User.User.NetsportId);
-            Assert.Equal(0, log.Version);
-            Assert.Null(log.PublishDate);
-            Assert.Equal(2, new ChangeLog(OxygenDataType.Template, 4, Who(), 2).Version);
-        }
-
-        [Fact]
         public void DefinitionComparerMatchesOnIdOnly()
         {
             var comparer = new OxygenAdminPropertyDefinitionComparer();

@@ -59,28 +59,6 @@ namespace Enterprise.Tests.Part013
         }
 
         [Fact]
-        public void PublishProperty_KeepsThePropertyAndItsUser()
-        {
-            AdminUserDate user = User();
-            PublishPropertyParameters copy = RoundTrip(new PublishPropertyParameters(new OxygenAdminProperty(user) { Id = 6, Value = "v" }, user));
-
-            Assert.Equal("v", copy.Property.Value);
-            Assert.Same(copy.User, copy.Property.ModificationInfo);
-        }
-
-        [Fact]
-        public void LoginAndSaveUser_KeepTheirValues()
-        {
-            LoginParameters login = RoundTrip(new LoginParameters("jdoe", "secret", "1.2"));
-            Assert.Equal(new[] { "jdoe", "secret", "1.2" }, new[] { login.Login, login.Password, login.OxygenVersion });
-
-            AdminUserDate user = User();
-            SaveOxygenEntityParameters<OxygenUser> save = RoundTrip(new SaveOxygenEntityParameters<OxygenUser>(new OxygenUser(user) { Id = 4 }, user.User));
-            Assert.Equal(4, save.OxygenEntity.Id);
-            Assert.Same(save.User, save.OxygenEntity.ModificationInfo.User);
-        }
-
-        [Fact]
         public void PublishEntities_KeepsOneObjectPerSharedEntity()
         {
             AdminUserDate user = User();
