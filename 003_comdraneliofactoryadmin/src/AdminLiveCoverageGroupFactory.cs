@@ -297,7 +297,7 @@ namespace com.dranelio.factory.admin
             }
             catch (Exception ex)
             {
-                Log.Error("AdminLiveCoverageGroupFactory.ManageCableOperatorEPG", ex, ex.Message, ex.InnerException);
+                Log.Error("AdminLiveCoverageGroupFactory.ManageCableOperatorEPG - {0} {1}", ex, ex.Message, ex.InnerException);
             }
         }
 
@@ -691,7 +691,7 @@ namespace com.dranelio.factory.admin
             }
             catch (Exception ex)
             {
-                Log.Error("Cannot Execute Procedure {0} on VIDEOSHOP", PU_STREAMS_BRODCASTED, ex);
+                Log.Error("Cannot Execute Procedure {0} on VIDEOSHOP", ex, PU_STREAMS_BRODCASTED);
                 // Unlike the other procedure calls here, this one logs the failure and throws it
                 // back to the caller.
                 throw (ex);
