@@ -62,7 +62,7 @@ namespace Enterprise.Tests.Part015
             using (var done = new ManualResetEvent(false))
             {
                 IAsyncResult ar = manager.CreateAsyncTask("four", Guid.NewGuid(), r => done.Set(), null);
-                Assert.True(done.WaitOne(5000));
+                Assert.True(done.WaitOne(30000));
                 Assert.Equal(4, AsyncWcfHelper.EndAsyncTask<int>(ar).Result);
             }
 

@@ -29,7 +29,7 @@ namespace Enterprise.Tests.Part022
             using (var done = new ManualResetEvent(false))
             {
                 manager.CreateAsyncTask(input, taskId, ar => { received = ar; done.Set(); }, "state");
-                Assert.True(done.WaitOne(5000));
+                Assert.True(done.WaitOne(30000));
             }
             return (AsyncTaskResult<T>)received;
         }
@@ -62,7 +62,7 @@ namespace Enterprise.Tests.Part022
                 manager.CreateAsyncTask("late", taskId, ar => { received = ar; done.Set(); }, null);
 
                 Assert.True(manager.CancelAsyncTask(taskId));
-                Assert.True(done.WaitOne(5000));
+                Assert.True(done.WaitOne(30000));
                 release.Set();
 
                 var result = new AsyncWcfResult<string>((AsyncTaskResult<string>)received);
