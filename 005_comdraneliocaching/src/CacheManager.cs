@@ -118,34 +118,6 @@ namespace com.dranelio.caching
         }
 
         /// <summary>
-        /// Remove the cached item.
-        /// </summary>
-        public void RemoveObject()
-        {
-            _rwl.AcquireReaderLock(Timeout.Infinite);
-            try
-            {
-                if (_cache != null)
-                {
-                    LockCookie lc = _rwl.UpgradeToWriterLock(Timeout.Infinite);
-                    try
-                    {
-                        _cache = null;
-                    }
-                    finally
-                    {
-                        // Ensure that the lock is released.
-                        _rwl.DowngradeFromWriterLock(ref lc);
-                    }
-                }
-            }
-            finally
-            {
-                _rwl.ReleaseReaderLock();
-            }
-        }
-
-        /// <summary>
         /// Used when no delay is passed and the config holds no valid entry for this type.
         /// </summary>
         private readonly TimeSpan _delay = TimeSpan.FromSeconds(60);
@@ -333,64 +305,6 @@ namespace com.dranelio.caching
             }
 
             return outValue;
-        }
-
-        /// <summary>
-        /// Remove for cache the item with specified key.
-        /// </summary>
-        /// <param name="key"> Key of object to be removed from cache </param>
-        public void RemoveObject(TKey key)
-        {
-            _rwl.AcquireReaderLock(Timeout.Infinite);
-            try
-            {
-                if (_cache.ContainsKey(key))
-                {
-                    LockCookie lc = _rwl.UpgradeToWriterLock(Timeout.Infinite);
-                    try
-                    {
-                        _cache.Remove(key);
-                    }
-                    finally
-                    {
-                        // Ensure that the lock is released.
-                        _rwl.DowngradeFromWriterLock(ref lc);
-                    }
-                }
-            }
-            finally
-            {
-                _rwl.ReleaseReaderLock();
-            }
-        }
-
-        /// <summary>
-        /// Remove for cache the items with specified keys.
-        /// </summary>
-        /// <param name="keys"> Keys of objects to be removed from cache </param>
-        public void RemoveObjects(IEnumerable<TKey> keys)
-        {
-            _rwl.AcquireReaderLock(Timeout.Infinite);
-            try
-            {
-                LockCookie lc = _rwl.UpgradeToWriterLock(Timeout.Infinite);
-                try
-                {
-                    foreach (var key in keys)
-                    {
-                        _cache.Remove(key);
-                    }
-                }
-                finally
-                {
-                    // Ensure that the lock is released.
-                    _rwl.DowngradeFromWriterLock(ref lc);
-                }
-            }
-            finally
-            {
-                _rwl.ReleaseReaderLock();
-            }
         }
 
         private readonly ObjectLoader _loader;

@@ -64,7 +64,6 @@ namespace com.dranelio.toolkit.wpf.dragdrop
             public object Data { get; internal set; }
             public object OriginalDataContext { get; internal set; }
             public FrameworkElement SourceUI { get; internal set; }
-            public IDragSourceAdvisor SourceAdvisor { get; internal set; }
             public IList SourceList { get; internal set; }
 
             /// <summary>
@@ -222,7 +221,6 @@ namespace com.dranelio.toolkit.wpf.dragdrop
                 Data = data,
                 OriginalDataContext = dataContext,
                 SourceUI = candidate.Source,
-                SourceAdvisor = candidate.Advisor,
                 SourceList = GetOwnerList(original, dataContext)
             };
 

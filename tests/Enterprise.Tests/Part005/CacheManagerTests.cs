@@ -29,7 +29,7 @@ namespace Enterprise.Tests.Part005
         }
 
         [Fact]
-        public void SingleItemIsLoadedOnceThenReloadedWhenExpiredOrRemoved()
+        public void SingleItemIsLoadedOnceThenReloadedWhenExpired()
         {
             int loads = 0;
             var cache = new CountingCache(() => "v" + (++loads), TimeSpan.FromMilliseconds(300));
@@ -41,10 +41,7 @@ namespace Enterprise.Tests.Part005
             Thread.Sleep(400);
             Assert.Equal("v2", cache.Item);
             Assert.Equal("v2", cache.Item);
-
-            cache.RemoveObject();
-            Assert.Equal("v3", cache.Item);
-            Assert.Equal(3, loads);
+            Assert.Equal(2, loads);
         }
 
         [Fact]
@@ -67,7 +64,7 @@ namespace Enterprise.Tests.Part005
         }
 
         [Fact]
-        public void KeyedItemsLoadOncePerKeyAndAreRemovedOneOrSeveral()
+        public void KeyedItemsLoadOncePerKey()
         {
             var loads = new List<int>();
             var cache = new KeyedCache(loads, TimeSpan.FromMinutes(5));
@@ -77,17 +74,6 @@ namespace Enterprise.Tests.Part005
             Assert.Equal("item3", cache[3]);
             Assert.Equal("item1", cache[1]);
             Assert.Equal(new[] { 1, 2, 3 }, loads);
-
-            cache.RemoveObject(2);
-            Assert.Equal("item2", cache[2]);
-            Assert.Equal("item1", cache[1]);
-            Assert.Equal(new[] { 1, 2, 3, 2 }, loads);
-
-            cache.RemoveObjects(new[] { 1, 3 });
-            Assert.Equal("item3", cache[3]);
-            Assert.Equal("item1", cache[1]);
-            Assert.Equal("item2", cache[2]);
-            Assert.Equal(new[] { 1, 2, 3, 2, 3, 1 }, loads);
         }
 
         [Fact]

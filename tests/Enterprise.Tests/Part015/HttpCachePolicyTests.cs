@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -25,9 +26,9 @@ namespace Enterprise.Tests.Part015
         {
             // Mono leaves the reply's status at 0 until it is set; .NET Framework starts it at 200.
             WebOperationContext.Current.OutgoingResponse.StatusCode = id == "missing" ? HttpStatusCode.NotFound : HttpStatusCode.OK;
-            WebServiceCachingModule.SetAkamaiCacheDuration(200, 600);
-            WebServiceCachingModule.SetVarnishCacheDuration(200, 60);
-            WebServiceCachingModule.SetVarnishCacheDuration(404, 5);
+            var properties = OperationContext.Current.OutgoingMessageProperties;
+            properties[WebServiceCachingModule.s_AkamaiCacheDuration_Key_Str] = new Dictionary<int, int> { { 200, 600 } };
+            properties[WebServiceCachingModule.s_VarnishCacheDuration_Key_Str] = new Dictionary<int, int> { { 200, 60 }, { 404, 5 } };
             return id;
         }
     }
