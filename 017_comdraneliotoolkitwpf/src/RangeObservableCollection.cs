@@ -15,11 +15,6 @@ namespace com.dranelio.toolkit.wpf
         {
         }
 
-        public RangeObservableCollection(IEnumerable<T> collection)
-            : base(collection)
-        {
-        }
-
         public void AddRange(IEnumerable<T> items)
         {
             AddRange(items, false);

@@ -12,13 +12,8 @@ namespace com.dranelio.toolkit.wpf
         private readonly IComparer<T> _comparer;
 
         public SortedObservableCollection()
-            : this(Comparer<T>.Default)
         {
-        }
-
-        public SortedObservableCollection(IComparer<T> comparer)
-        {
-            _comparer = comparer ?? Comparer<T>.Default;
+            _comparer = Comparer<T>.Default;
         }
 
         protected override void InsertItem(int index, T item)

@@ -13,11 +13,5 @@ namespace com.dranelio.oxygen.admin
 
         [DataMember]
         public string Name { get; set; }
-
-        public DashboardDomain(int id, string name)
-        {
-            Id = id;
-            Name = name;
-        }
     }
 }

@@ -61,10 +61,6 @@ namespace com.dranelio.factory.admin.AvidOnVipService
         {
         }
 
-        public AvidOnVipServiceClient(string endpointConfigurationName) : base(endpointConfigurationName)
-        {
-        }
-
         public GetOnVipFolderContentResponse GetOnVipFolderContent()
         {
             return Channel.GetOnVipFolderContent();
