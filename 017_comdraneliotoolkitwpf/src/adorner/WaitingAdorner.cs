@@ -26,11 +26,6 @@ namespace com.dranelio.toolkit.wpf.adorner
             IsHitTestVisible = true;
         }
 
-        public string Text
-        {
-            get { return _text; }
-        }
-
         protected override void OnRender(DrawingContext drawingContext)
         {
             Rect bounds = new Rect(AdornedElement.RenderSize);
