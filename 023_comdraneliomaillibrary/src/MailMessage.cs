@@ -23,6 +23,7 @@ namespace com.dranelio.mail.library
         public override string BodyText { get; set; }
         public override string BodyHTML { get; set; }
         public override string BodyRich { get; set; }
+        public List<MailAttachment> Attachments { get; set; } = new List<MailAttachment>();
 
         public override void Send(Uri SendServer)
         {
@@ -50,7 +51,7 @@ namespace com.dranelio.mail.library
         }
 
         /// <summary>
-        /// A full copy: recipient lists and addresses are copied too.
+        /// A full copy: recipient lists, addresses and attachments are copied too.
         /// </summary>
         public override object Clone()
         {
@@ -77,6 +78,11 @@ namespace com.dranelio.mail.library
             message.Body = BodyText ?? string.Empty;
             if (!string.IsNullOrEmpty(BodyRich)) message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(BodyRich, null, MediaTypeNames.Text.RichText));
             if (!string.IsNullOrEmpty(BodyHTML)) message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(BodyHTML, null, MediaTypeNames.Text.Html));
+
+            foreach (MailAttachment attachment in Attachments)
+            {
+                message.Attachments.Add(new Attachment(new MemoryStream(attachment.Content), attachment.Name));
+            }
             return message;
         }
 

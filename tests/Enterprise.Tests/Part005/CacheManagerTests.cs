@@ -28,6 +28,26 @@ namespace Enterprise.Tests.Part005
                        item => int.Parse(item), TimeSpan.FromMinutes(5)) { }
         }
 
+        private class ExtendedCache : CacheManagerExtended<int, string, string>
+        {
+            public ExtendedCache(List<int> loads)
+                : base((key, infos) => { loads.Add(key); return "item" + key; }, TimeSpan.FromHours(1)) { }
+        }
+
+        [Fact]
+        public void RemovedItemsAreLoadedAgainOthersStayCached()
+        {
+            var loads = new List<int>();
+            var cache = new ExtendedCache(loads);
+            foreach (int key in new[] { 1, 2, 3, 4 }) cache.GetObject(key);
+
+            cache.RemoveObject(1);
+            cache.RemoveObjects(new[] { 2, 3 });
+            foreach (int key in new[] { 1, 2, 3, 4 }) Assert.Equal("item" + key, cache.GetObject(key));
+
+            Assert.Equal(new[] { 1, 2, 3, 4, 1, 2, 3 }, loads);
+        }
+
         [Fact]
         public void SingleItemIsLoadedOnceThenReloadedWhenExpired()
         {

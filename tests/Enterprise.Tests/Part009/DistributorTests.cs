@@ -66,6 +66,7 @@ namespace Enterprise.Tests.Part009
                     message.Bcc.Add(new com.dranelio.mail.library.MailAddress("d@example.org"));
                     message.BodyText = "text body " + i;
                     message.BodyHTML = "<p>html body " + i + "</p>";
+                    message.Attachments.Add(new MailAttachment("report" + i + ".txt", Encoding.ASCII.GetBytes("attached " + i)));
                     message.Send(distributor.DistributorUrl);
                 }
 
@@ -82,6 +83,13 @@ namespace Enterprise.Tests.Part009
                     Assert.Equal(new[] { "c@example.org" }, Addresses(mail.Message.Cc));
                     Assert.Equal("text body " + i, mail.Message.TextBody.Trim());
                     Assert.Equal("<p>html body " + i + "</p>", mail.Message.HtmlBody.Trim());
+                    MimePart attachment = (MimePart) mail.Message.Attachments.Single();
+                    Assert.Equal("report" + i + ".txt", attachment.FileName);
+                    using (MemoryStream content = new MemoryStream())
+                    {
+                        attachment.Content.DecodeTo(content);
+                        Assert.Equal("attached " + i, Encoding.ASCII.GetString(content.ToArray()));
+                    }
                 }
             }
         }
