@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Net.Http;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.ServiceModel.Description;
@@ -47,6 +46,18 @@ namespace Enterprise.Tests.Part015
             return port;
         }
 
+        private static HttpWebResponse Get(string url)
+        {
+            try
+            {
+                return (HttpWebResponse)WebRequest.Create(url).GetResponse();
+            }
+            catch (WebException e) when (e.Response != null)
+            {
+                return (HttpWebResponse)e.Response;
+            }
+        }
+
         [Fact]
         public void ReplyCarriesTheCacheHeadersSetForItsStatus()
         {
@@ -58,19 +69,18 @@ namespace Enterprise.Tests.Part015
             host.Open();
             try
             {
-                using (var client = new HttpClient())
+                using (HttpWebResponse found = Get(address + "/item/1"))
                 {
-                    HttpResponseMessage found = client.GetAsync(address + "/item/1").GetAwaiter().GetResult();
                     Assert.Equal(HttpStatusCode.OK, found.StatusCode);
-                    Assert.Equal("max-age=600s dca=noop", found.Headers.GetValues("Edge-control").Single());
-                    Assert.True(found.Headers.CacheControl.Public);
-                    Assert.Equal(TimeSpan.FromSeconds(60), found.Headers.CacheControl.MaxAge);
-
-                    // No Akamai duration for 404: only Varnish's header is sent.
-                    HttpResponseMessage missing = client.GetAsync(address + "/item/missing").GetAwaiter().GetResult();
+                    Assert.Equal("max-age=600s dca=noop", found.Headers["Edge-control"]);
+                    Assert.Equal("public, max-age=60", found.Headers["Cache-Control"]);
+                }
+                // No Akamai duration for 404: only Varnish's header is sent.
+                using (HttpWebResponse missing = Get(address + "/item/missing"))
+                {
                     Assert.Equal(HttpStatusCode.NotFound, missing.StatusCode);
-                    Assert.False(missing.Headers.Contains("Edge-control"));
-                    Assert.Equal(TimeSpan.FromSeconds(5), missing.Headers.CacheControl.MaxAge);
+                    Assert.Null(missing.Headers["Edge-control"]);
+                    Assert.Equal("public, max-age=5", missing.Headers["Cache-Control"]);
                 }
             }
             finally
