@@ -193,24 +193,7 @@ namespace com.dranelio.factory.admin
 
         protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
         {
-            var associationTypes = new[] { AdminDataType.Ply_Family };
-            addedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(addedAssociations, associationTypes));
-            removedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(removedAssociations, associationTypes));
-            if (addedAssociations.Count == 0 && removedAssociations.Count == 0)
-                return;
-
-            var query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
-            DataTable added = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations);
-            if (added != null)
-                query.CreateParameter("@TVP_ASSOCIATIONS_ADDED", added);
-            DataTable removed = AdminDataTableHelper.CreateNetsportAssociationsDataTable(removedAssociations);
-            if (removed != null)
-                query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
-            query.ExecuteProcedure(Database.Data_Broker, "V6PI_ADMIN_PRD_PRODUCTS_ASSOC");
-
-            AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);
+            SaveAssociationsThroughProcedure(netsportId, ref addedAssociations, ref removedAssociations, user, Database.Data_Broker, "V6PI_ADMIN_PRD_PRODUCTS_ASSOC", AdminDataType.Ply_Family);
         }
 
         protected override void DeleteAdminObject(int netsportId, AdminUserListable user)

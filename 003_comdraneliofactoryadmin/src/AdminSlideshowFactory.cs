@@ -178,24 +178,7 @@ namespace com.dranelio.factory.admin
 
         protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
         {
-            var associationTypes = new[] { AdminDataType.Story };
-            addedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(addedAssociations, associationTypes));
-            removedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(removedAssociations, associationTypes));
-            if (addedAssociations.Count == 0 && removedAssociations.Count == 0)
-                return;
-
-            var query = new Query();
-            query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
-            DataTable added = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations);
-            if (added != null)
-                query.CreateParameter("@TVP_ASSOCIATIONS_ADDED", added);
-            DataTable removed = AdminDataTableHelper.CreateNetsportAssociationsDataTable(removedAssociations);
-            if (removed != null)
-                query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
-            query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
-            query.ExecuteProcedure(Database.Netsport, "V6PI_ADMIN_SLIDESHOW_ASSOC");
-
-            AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);
+            SaveAssociationsThroughProcedure(netsportId, ref addedAssociations, ref removedAssociations, user, Database.Netsport, "V6PI_ADMIN_SLIDESHOW_ASSOC", AdminDataType.Story);
         }
 
         protected override void DeleteAdminObject(int netsportId, AdminUserListable user)

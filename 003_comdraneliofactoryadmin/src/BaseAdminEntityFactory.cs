@@ -43,6 +43,33 @@ namespace com.dranelio.factory.admin
 
 		protected abstract void DeleteAdminObject(int netsportId, AdminUserListable user);
 
+		/// <summary>
+		/// Sends the added and removed associations of the given types to the entity's association procedure
+		/// (entity id, added and removed association tables, user); nothing is sent when there are none.
+		/// </summary>
+		protected void SaveAssociationsThroughProcedure(int netsportId, ref List<IBaseAdminAssociationInfo> addedAssociations,
+			ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user, Database database, string procedure,
+			params AdminDataType[] associationTypes)
+		{
+			addedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(addedAssociations, associationTypes));
+			removedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(removedAssociations, associationTypes));
+			if (addedAssociations.Count == 0 && removedAssociations.Count == 0)
+				return;
+
+			var query = new Query();
+			query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
+			DataTable added = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations);
+			if (added != null)
+				query.CreateParameter("@TVP_ASSOCIATIONS_ADDED", added);
+			DataTable removed = AdminDataTableHelper.CreateNetsportAssociationsDataTable(removedAssociations);
+			if (removed != null)
+				query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
+			query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
+			query.ExecuteProcedure(database, procedure);
+
+			AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);
+		}
+
 		#endregion Abstract Methods
 
 		#region Abstract Properties
