@@ -97,24 +97,7 @@ namespace com.dranelio.factory.admin
 
         protected override void SaveAdminObjectAssociations(int netsportId, AdminLanguage language, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, AdminUserListable user)
         {
-            var associationTypes = new[] { AdminDataType.Topic };
-            addedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(addedAssociations, associationTypes));
-            removedAssociations = new List<IBaseAdminAssociationInfo>(AssociationHelper.ExtractAssociations(removedAssociations, associationTypes));
-            if (addedAssociations.Count == 0 && removedAssociations.Count == 0)
-                return;
-
-            var query = new Query();
-            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(DataType), netsportId);
-            DataTable added = utils.AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations);
-            if (added != null)
-                query.CreateParameter("@TVP_ASSOCIATIONS_ADDED", added);
-            DataTable removed = utils.AdminDataTableHelper.CreateNetsportAssociationsDataTable(removedAssociations);
-            if (removed != null)
-                query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
-            query.CreateParameter("@" + utils.QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
-            query.ExecuteProcedure(Database.INFO, "V6PI_ADMIN_ANIMATION_ASSOC");
-
-            AssociationHelper.FilterAssociations(ref addedAssociations, ref removedAssociations);
+            SaveAssociationsThroughProcedure(netsportId, ref addedAssociations, ref removedAssociations, user, Database.INFO, "V6PI_ADMIN_ANIMATION_ASSOC", AdminDataType.Topic);
         }
 
         protected override void DeleteAdminObject(Int32 netsportId, AdminUserListable user)
