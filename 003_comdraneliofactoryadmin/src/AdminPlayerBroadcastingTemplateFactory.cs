@@ -65,7 +65,7 @@ namespace com.dranelio.factory.admin
             query.CreateOutputParameter("@OUTPUT_" + QueryHelper.GetTypeString(DataType), DbType.Int32);
             query.CreateParameter("@TVP_LOCALIZED_NAMES", AdminDataTableHelper.CreateTranslationsDataTable(isUpdate, adminObject.Language, DataType,
                 new object[] { adminObject.OriginalNetsportLabel }, new object[] { adminObject.TranslatedNetsportLabel }, DataTableHelper.TVP_INT_CHAR));
-            AddAssociationTables(query, addedAssociations, removedAssociations);
+            AddAssociationTables(query, addedAssociations, removedAssociations, AssociationTypes);
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
 
             query.ExecuteProcedure(Database.Data_Broker, PI_ADMIN_BROADCASTING_TEMPLATE);
@@ -78,7 +78,7 @@ namespace com.dranelio.factory.admin
         {
             Query query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
-            if (AddAssociationTables(query, addedAssociations, removedAssociations))
+            if (AddAssociationTables(query, addedAssociations, removedAssociations, AssociationTypes))
             {
                 query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
                 query.ExecuteProcedure(Database.Data_Broker, PU_ADMIN_BROADCASTING_TEMPLATE_ASSOCIATIONS);
@@ -91,23 +91,6 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
             query.ExecuteProcedure(Database.Data_Broker, PD_ADMIN_BROADCASTING_TEMPLATE);
-        }
-
-        /// <summary>
-        /// Adds the tables of the added and removed associations of the stored types; false when
-        /// there is none.
-        /// </summary>
-        private static bool AddAssociationTables(Query query, List<IBaseAdminAssociationInfo> addedAssociations, List<IBaseAdminAssociationInfo> removedAssociations)
-        {
-            if (AssociationTypes.Count == 0)
-                return false;
-            DataTable added = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations, AssociationTypes);
-            if (added != null)
-                query.CreateParameter("@TVP_ASSOCIATIONS_ADDED", added);
-            DataTable removed = AdminDataTableHelper.CreateNetsportAssociationsDataTable(removedAssociations, AssociationTypes);
-            if (removed != null)
-                query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
-            return added != null || removed != null;
         }
     }
 }

@@ -72,7 +72,7 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@OFF_NAME_CH", Query.GetSqlValue(adminObject.OffName));
             query.CreateParameter("@OFF_DESCRIPTION_CH", Query.GetSqlValue(adminObject.OffDescription));
             query.CreateParameter("@SVC_ID", (int)adminObject.OffService);
-            AddAssociationTables(query, addedAssociations, removedAssociations);
+            AddAssociationTables(query, addedAssociations, removedAssociations, AssociationTypes);
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
 
             query.ExecuteProcedure(Database.Data_Broker, PI_ADMIN_OFFER);
@@ -85,7 +85,7 @@ namespace com.dranelio.factory.admin
         {
             Query query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
-            if (AddAssociationTables(query, addedAssociations, removedAssociations))
+            if (AddAssociationTables(query, addedAssociations, removedAssociations, AssociationTypes))
             {
                 query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
                 query.ExecuteProcedure(Database.Data_Broker, PU_ADMIN_OFFER_ASSOCIATIONS);
@@ -98,23 +98,6 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@" + QueryHelper.GetTypeString(DataType), netsportId);
             query.CreateParameter("@" + QueryHelper.GetTypeString(AdminDataType.User), user.NetsportId);
             query.ExecuteProcedure(Database.Data_Broker, PD_ADMIN_OFFER);
-        }
-
-        /// <summary>
-        /// Adds the tables of the added and removed associations of the stored types; false when
-        /// there is none.
-        /// </summary>
-        private static bool AddAssociationTables(Query query, List<IBaseAdminAssociationInfo> addedAssociations, List<IBaseAdminAssociationInfo> removedAssociations)
-        {
-            if (AssociationTypes.Count == 0)
-                return false;
-            DataTable added = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations, AssociationTypes);
-            if (added != null)
-                query.CreateParameter("@TVP_ASSOCIATIONS_ADDED", added);
-            DataTable removed = AdminDataTableHelper.CreateNetsportAssociationsDataTable(removedAssociations, AssociationTypes);
-            if (removed != null)
-                query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
-            return added != null || removed != null;
         }
     }
 }

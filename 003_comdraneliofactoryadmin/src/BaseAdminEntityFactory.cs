@@ -44,6 +44,23 @@ namespace com.dranelio.factory.admin
 		protected abstract void DeleteAdminObject(int netsportId, AdminUserListable user);
 
 		/// <summary>
+		/// Adds the tables of the added and removed associations of the given types; false when there is none.
+		/// </summary>
+		protected static bool AddAssociationTables(Query query, List<IBaseAdminAssociationInfo> addedAssociations,
+			List<IBaseAdminAssociationInfo> removedAssociations, List<AdminDataType> associationTypes)
+		{
+			if (associationTypes.Count == 0)
+				return false;
+			DataTable added = AdminDataTableHelper.CreateNetsportAssociationsDataTable(addedAssociations, associationTypes);
+			if (added != null)
+				query.CreateParameter("@TVP_ASSOCIATIONS_ADDED", added);
+			DataTable removed = AdminDataTableHelper.CreateNetsportAssociationsDataTable(removedAssociations, associationTypes);
+			if (removed != null)
+				query.CreateParameter("@TVP_ASSOCIATIONS_REMOVED", removed);
+			return added != null || removed != null;
+		}
+
+		/// <summary>
 		/// Sends the added and removed associations of the given types to the entity's association procedure
 		/// (entity id, added and removed association tables, user); nothing is sent when there are none.
 		/// </summary>
