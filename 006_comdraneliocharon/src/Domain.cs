@@ -160,13 +160,14 @@ namespace com.dranelio.charon
             return host.ToString();
         }
 
-        /// <summary>Returns the host corresponding to the given protocol. If protocol is equal to 0 we return the default host; if the host does not exist we return null.</summary>
+        /// <summary>Returns the host corresponding to the given protocol. If protocol is equal to 0 or Relative we return the default host; if the host does not exist we return null.</summary>
         /// <param name="protocol">The protocol to get the host with.</param>
         /// <returns>The host with the given protocol.</returns>
         private Host GetHost(Protocol protocol = Protocol.none)
         {
-            // Protocol.none stands for the domain's default protocol chosen during fill.
-            if (protocol == Protocol.none) { protocol = this._defaultProtocol; }
+            // Protocol.none and Protocol.Relative stand for the domain's default protocol chosen
+            // during fill; Relative URLs are written without scheme.
+            if (protocol == Protocol.none || protocol == Protocol.Relative) { protocol = this._defaultProtocol; }
 
             Host host = null;
             // A missing protocol is only logged and returns null; every public caller turns null
@@ -257,7 +258,7 @@ namespace com.dranelio.charon
 
             if (host == null) { return string.Empty; }
 
-            return host.GetUrl();
+            return host.GetUrl(false, protocol == Protocol.Relative);
         }
 
         /// <summary>Obtains the URL corresponding to the given protocol.</summary>
@@ -270,7 +271,7 @@ namespace com.dranelio.charon
 
             if (host == null) { return string.Empty; }
 
-            return host.GetUrl(appendTrailingSlash);
+            return host.GetUrl(appendTrailingSlash, protocol == Protocol.Relative);
         }
 
         /// <summary>Obtains the URL corresponding to the given protocol.</summary>
@@ -283,7 +284,7 @@ namespace com.dranelio.charon
 
             if (host == null) { return string.Empty; }
 
-            return host.GetUrl(relativeUrl);
+            return host.GetUrl(relativeUrl, protocol == Protocol.Relative);
         }
 
         /// <summary>Returns the host without protocol nor trailing slash.</summary>

@@ -130,9 +130,9 @@ namespace com.dranelio.charon
             return GetUrl(false);
         }
 
-        public string GetUrl(bool appendTrailingSlash)
+        public string GetUrl(bool appendTrailingSlash, bool withoutScheme = false)
         {
-            return string.Concat(Protocol, Uri.SchemeDelimiter, 
+            return string.Concat(withoutScheme ? "//" : Protocol + Uri.SchemeDelimiter, 
                 appendTrailingSlash ? VirtualPathUtility.AppendTrailingSlash(HostName) : HostName);
         }
 
@@ -140,13 +140,13 @@ namespace com.dranelio.charon
         /// Adds a slash only when relativeUrl lacks a leading one. For example, "a/b" gives
         /// "...host/a/b".
         /// </summary>
-        public string GetUrl(string relativeUrl)
+        public string GetUrl(string relativeUrl, bool withoutScheme = false)
         {
             if (string.IsNullOrEmpty(relativeUrl))
             {
-                return GetUrl();
+                return GetUrl(false, withoutScheme);
             }
-            return GetUrl(!relativeUrl.StartsWith("/")) + relativeUrl;
+            return GetUrl(!relativeUrl.StartsWith("/"), withoutScheme) + relativeUrl;
         }
 
         /// <summary>

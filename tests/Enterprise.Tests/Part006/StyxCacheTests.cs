@@ -133,6 +133,14 @@ INSERT INTO CH_SERVER_SERVICE VALUES (6001, 6001);";
         }
 
         [Fact]
+        public void ShardedUrlIsWrittenWithoutSchemeOnTheDefaultHost()
+        {
+            // The language-less key leads from the partner's droplet 6010 to domain 6030.
+            var key = new DropletKey { Language = null, LanguageFamily = null };
+            Assert.Equal("//static.part006.test/img/1.jpg", Cache.GetShardedUrl("/img/1.jpg", "P006", Language.English, key));
+        }
+
+        [Fact]
         public void SecondCallComesFromTheCache()
         {
             Assert.Same(Cache, Cache);
