@@ -1,6 +1,7 @@
 using System.Windows;
 using com.dranelio.oxygen.viewmodel;
 using com.dranelio.oxygen.viewmodel.tools;
+using com.dranelio.toolkit.wpf.controls.generic;
 
 namespace com.dranelio.oxygen.view.tools
 {
@@ -28,6 +29,11 @@ namespace com.dranelio.oxygen.view.tools
         public void HideSearchingAdorner()
         {
             HideAdorner();
+        }
+
+        private void EqxFilterTb_FilterChanged(object sender, RoutedEventArgs e)
+        {
+            GridViewFilterHandler.GetGridViewFilterHandler(EqxResultsListView).FilterList(EqxFilterTb.Text);
         }
     }
 }

@@ -27,6 +27,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
   /// </summary>
   public class ContextViewModel : BaseOxygenViewModel
   {
+    [GalaSoft.MvvmLight.Ioc.PreferredConstructor]
     public ContextViewModel()
       : base()
     {

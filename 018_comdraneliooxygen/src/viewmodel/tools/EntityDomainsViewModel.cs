@@ -24,6 +24,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
 
         private bool _isEnabled = true;
 
+        [GalaSoft.MvvmLight.Ioc.PreferredConstructor]
         public EntityDomainsViewModel()
             : this(true)
         {

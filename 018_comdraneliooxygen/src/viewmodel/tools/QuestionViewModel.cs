@@ -156,6 +156,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
         #endregion properties
 
         #region constructors
+        [GalaSoft.MvvmLight.Ioc.PreferredConstructor]
         public QuestionViewModel()
         {
             InitializeCommands();
