@@ -9,7 +9,7 @@ using com.dranelio.toolkit;
 namespace com.dranelio.factory.admin
 {
     /// <summary>
-    /// Reads and saves the player broadcasting templates, with their cable operators, countries and channels (procedures of the Data_Broker database).
+    /// Reads and saves the player broadcasting templates, with their broadcasting targets, access controls and broadcasting types (procedures of the Data_Broker database).
     /// </summary>
     public class AdminPlayerBroadcastingTemplateFactory : BaseAdminEntityFactory<AdminPlayerBroadcastingTemplateEntity>
     {
@@ -21,7 +21,7 @@ namespace com.dranelio.factory.admin
         /// <summary>
         /// Association types stored with the broadcasting template (those its entity authorizes).
         /// </summary>
-        private static readonly List<AdminDataType> AssociationTypes = new List<AdminDataType> { AdminDataType.Ply_CableOperator, AdminDataType.Ply_Country, AdminDataType.Ply_Channel };
+        private static readonly List<AdminDataType> AssociationTypes = new List<AdminDataType> { AdminDataType.PlayerBroadcastingTarget, AdminDataType.PlayerAccessControl, AdminDataType.PlayerBroadcastingType };
 
         public override AdminDataType DataType
         {

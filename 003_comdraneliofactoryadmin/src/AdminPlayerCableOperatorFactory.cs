@@ -9,7 +9,7 @@ using com.dranelio.toolkit;
 namespace com.dranelio.factory.admin
 {
     /// <summary>
-    /// Reads and saves the player cable operators, with their broadcasting templates and country (procedures of the Data_Broker database).
+    /// Reads and saves the player cable operators, with their encoding profiles and hash devices (procedures of the Data_Broker database).
     /// </summary>
     public class AdminPlayerCableOperatorFactory : BaseAdminEntityFactory<AdminPlayerCableOperatorEntity>
     {
@@ -21,7 +21,7 @@ namespace com.dranelio.factory.admin
         /// <summary>
         /// Association types stored with the cable operator (those its entity authorizes).
         /// </summary>
-        private static readonly List<AdminDataType> AssociationTypes = new List<AdminDataType> { AdminDataType.Ply_BroadcastingTemplate, AdminDataType.Ply_Country };
+        private static readonly List<AdminDataType> AssociationTypes = new List<AdminDataType> { AdminDataType.PlayerEncodingProfile, AdminDataType.HashDevice };
 
         public override AdminDataType DataType
         {

@@ -9,7 +9,7 @@ using com.dranelio.toolkit;
 namespace com.dranelio.factory.admin
 {
     /// <summary>
-    /// Reads and saves the player offers, with their video premium groups and products (procedures of the Data_Broker database).
+    /// Reads and saves the player offers, with their media groups and POS programs (procedures of the Data_Broker database).
     /// </summary>
     public class AdminPlayerOfferFactory : BaseAdminEntityFactory<AdminPlayerOfferEntity>
     {
@@ -21,7 +21,7 @@ namespace com.dranelio.factory.admin
         /// <summary>
         /// Association types stored with the player offer (those its entity authorizes).
         /// </summary>
-        private static readonly List<AdminDataType> AssociationTypes = new List<AdminDataType> { AdminDataType.Ply_VideoPremiumGroup, AdminDataType.Ply_Product };
+        private static readonly List<AdminDataType> AssociationTypes = new List<AdminDataType> { AdminDataType.MediaGroup, AdminDataType.POSProgram };
 
         public override AdminDataType DataType
         {

@@ -43,8 +43,8 @@ namespace com.dranelio.factory.admin
             {
                 foreach (EncodingProfile profile in config.EncodingProfiles.Where(p => p.MatchVideo(video)))
                 {
-                    profiles.Add(new XElement("profile",
-                        new XAttribute("name", profile.Name ?? string.Empty),
+                    profiles.Add(new XElement("encoding",
+                        new XAttribute("profile", profile.Name ?? string.Empty),
                         new XAttribute("formatid", profile.FormatId.HasValue ? profile.FormatId.Value : -1),
                         new XElement("output", profile.FormatId.HasValue ? BuildOutputFileName(video, profile.FormatId.Value, false) : string.Empty),
                         profile.CommonPrePartners,

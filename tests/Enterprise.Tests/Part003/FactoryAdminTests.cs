@@ -1,13 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using com.dranelio.business.admin;
 using com.dranelio.data;
 using com.dranelio.factory.admin;
 using com.dranelio.factory.admin.utils;
 using com.dranelio.factory.admin.utils.links;
 using com.dranelio.text;
+using Enterprise.Tests.Support;
+using MySql.Data.MySqlClient;
 using Xunit;
 
 namespace Enterprise.Tests.Part003
@@ -149,6 +153,24 @@ namespace Enterprise.Tests.Part003
         }
 
         [Fact]
+        public void EncodingRequestLosesTheProfileOfAFlagNotAskedAsTheIavProcessRemovesIt()
+        {
+            string config = Path.GetTempFileName();
+            File.WriteAllText(config, "<config><preprocess/><incipit/><encodings><encoding profile=\"SEQ_PARTNER_HD\" formatid=\"1\"/>" +
+                "<encoding profile=\"SEQ_WEB_1_SD\" formatid=\"2\"/></encodings></config>");
+            com.dranelio.factory.admin.Properties.Settings.Default["EncodingConfigFile"] = config;
+            var video = new AdminVideoEntity(AdminLanguage.French, new AdminUserDate(new AdminUserContactable()), AdminDataProvider.Dranelio) { NetsportId = 9 };
+            video.Stories.Add(new AdminStoryElement(null));
+
+            XDocument request = new AdminVideoEncodingFactory().BuildEncodingRequestXml(video);
+            // The removal of AdminVideoEncodingIAVProcess.AskEncodingProcessIAV when SD2 is not asked.
+            request.Descendants().Where(e => e.Name == "encoding" && e.HasAttributes && e.Attribute("profile").Value == "SEQ_WEB_1_SD").Remove();
+
+            Assert.Equal(new[] { "SEQ_PARTNER_HD" }, request.Descendants("encoding").Select(e => e.Attribute("profile").Value));
+            File.Delete(config);
+        }
+
+        [Fact]
         public void PageKeyOfALinkNamesItsContentAndTypesTheLink()
         {
             var context = new Context(AdminLanguage.French, new AdminPartner("Main", "", false, false), null);
@@ -164,6 +186,51 @@ namespace Enterprise.Tests.Part003
             Assert.Equal(AdminLinkType.Story, link.LinkType.AdminLinkType);
             Assert.Equal(1234, link.LinkedEntity.NetsportId);
             Assert.Equal("story.aspx?langueid=3&storyid=1234&sportid=22", link.DatabaseUrl);
+        }
+    }
+
+    // These calls reach com.dranelio.data, so they run with the private MariaDB server. It holds no
+    // Data_Broker database (a procedure there fails, naming it); the link test gives it the partner
+    // procedures that AdminPublicationFactory reads when it starts.
+    [Collection("MariaDb")]
+    public class FactoryAdminDatabaseTests
+    {
+        private readonly MariaDbFixture _db;
+
+        public FactoryAdminDatabaseTests(MariaDbFixture db)
+        {
+            _db = db;
+        }
+
+        [Fact]
+        public void OfferAssociationsOfItsAuthorizedTypesPassTheCheckAndReachTheOfferProcedure()
+        {
+            var offer = new AdminPlayerOfferEntity(AdminLanguage.English, new AdminUserDate(new AdminUserContactable()), AdminDataProvider.Dranelio) { NetsportId = 4 };
+            var added = AdminPlayerOfferEntity.EntityAuthorizedAssociations.Select(a => (IBaseAdminAssociationInfo)new BaseAdminAssociationInfo(
+                new AdminEntityLocalized(a.DataType, AdminLanguage.English) { NetsportId = 7 }, AdminDataProvider.Dranelio)).ToList();
+
+            AdminFactoryHelper.AdminPlayerOfferF.CheckAssociations(offer, added, null);
+            Exception thrown = Record.Exception(() => AdminFactoryHelper.AdminPlayerOfferF.SaveAssociations(4, AdminLanguage.English, added, null, new AdminUserListable { NetsportId = 1 }));
+
+            Assert.Contains("Data_Broker", thrown.InnerException.Message);
+        }
+
+        [Fact]
+        public void LinkOfALocalUrlKeepsTheQueryItDoesNotParse()
+        {
+            using (var connection = new MySqlConnection(_db.ConnectionString("mysql")))
+            {
+                connection.Open();
+                new MySqlCommand(@"CREATE DATABASE Referentiel;
+                    CREATE TABLE Referentiel.PARTNER (PAR_NAME_CH VARCHAR(20), PAR_CODE_CH VARCHAR(10), HOME_CUSTOMISATION_BL TINYINT(1), BREAKING_NEWS_BL TINYINT(1));
+                    INSERT INTO Referentiel.PARTNER VALUES ('Main', '', 0, 0);
+                    CREATE PROCEDURE Referentiel.V6PS_ADMIN_PARTNER() SELECT * FROM Referentiel.PARTNER;
+                    CREATE PROCEDURE Referentiel.V6PS_ADMIN_PARTNER_LANGUAGE() SELECT PAR_CODE_CH FROM Referentiel.PARTNER;", connection).ExecuteNonQuery();
+            }
+
+            BaseAdminLink link = new AdminLinkFactory().GetLinkFromUrl("story.aspx?langueid=3&storyid=12&foo=bar");
+
+            Assert.Equal("story.aspx?langueid=3&storyid=12&foo=bar", link.DatabaseUrl);
         }
     }
 }

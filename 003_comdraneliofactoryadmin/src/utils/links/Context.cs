@@ -67,14 +67,19 @@ namespace com.dranelio.factory.admin.utils.links
         {
             Language = language;
             Partner = partner;
-            QueryString = string.IsNullOrEmpty(queryString) ? string.Empty : queryString.TrimStart('?');
+            QueryString = queryString;
             Page = string.Empty;
         }
 
         public AdminLanguage Language { get; private set; }
         public AdminPartner Partner { get; private set; }
         public string Page { get; set; }
-        public string QueryString { get; set; }
+        private string _queryString;
+        public string QueryString
+        {
+            get { return _queryString; }
+            set { _queryString = string.IsNullOrEmpty(value) ? string.Empty : value.TrimStart('?'); }
+        }
 
         public IEnumerable<KeyValuePair<string, AdminDataType>> FragmentKeys
         {
