@@ -166,7 +166,7 @@ namespace com.dranelio.data.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to SELECT \n
+        ///   Looks up a localized string similar to SELECT 
         ///	   t.template_id AS id,
         ///	   t.name AS name,
         ///	   t.text AS text,

@@ -1,7 +1,11 @@
 using System;
 using System.Data;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using com.dranelio.data;
 using Enterprise.Tests.Support;
+using MySql.Data.MySqlClient;
 using Xunit;
 using DataException = com.dranelio.data.DataException;
 
@@ -10,8 +14,11 @@ namespace Enterprise.Tests.Part007
     [Collection("MariaDb")]
     public class QueryTests
     {
+        private readonly MariaDbFixture _db;
+
         public QueryTests(MariaDbFixture db)
         {
+            _db = db;
         }
 
         [Fact]
@@ -58,6 +65,51 @@ namespace Enterprise.Tests.Part007
 
             Assert.StartsWith("Unable to execute PU_TRACKING_MISSING on 127.0.0.1 from ", error.Message);
             Assert.NotNull(error.InnerException);
+        }
+
+        [Fact]
+        public void ReadsStoredQueryThroughDatabaseOfTypeMySql()
+        {
+            using (var connection = new MySqlConnection(_db.ConnectionString("Tracking")))
+            {
+                connection.Open();
+                var command = new MySqlCommand("CREATE TABLE templates (template_id INT AUTO_INCREMENT PRIMARY KEY, name VARCHAR(100), text TEXT, " +
+                    "is_converted BIT, date_created DATETIME, date_modified DATETIME); INSERT INTO templates (name, text) VALUES (@name, @text)", connection);
+                command.Parameters.AddWithValue("@name", "PS_NEXT");
+                command.Parameters.AddWithValue("@text", "SELECT {0} + 1 AS NEXT");
+                command.ExecuteNonQuery();
+            }
+            // DbHelper reads its configuration once per AppDomain: a new one reads Tracking as type MySQL.
+            string config = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".config");
+            XDocument document = XDocument.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+            document.Descendants("database").Single(d => (string)d.Attribute("name") == "Tracking").SetAttributeValue("type", "MySQL");
+            document.Save(config);
+            AppDomain domain = AppDomain.CreateDomain("MySQL", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            try
+            {
+                domain.DoCallBack(ReadNext);
+                Assert.Equal(42, Convert.ToInt32(domain.GetData("next")));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                File.Delete(config);
+            }
+        }
+
+        // Runs in the other AppDomain. An error is sent back as text: DataException cannot be read back across AppDomains.
+        private static void ReadNext()
+        {
+            var query = new Query();
+            query.CreateParameter("p_value", 41);
+            try
+            {
+                AppDomain.CurrentDomain.SetData("next", query.GetRowsFromSP(Database.Tracking, "PS_NEXT")[0]["NEXT"]);
+            }
+            catch (DataException error)
+            {
+                throw new InvalidOperationException(error.ToString());
+            }
         }
     }
 }
