@@ -118,7 +118,7 @@ namespace com.dranelio.text
 							a_fields = splitted[0];
 
 							// Expression Régulière à Rechercher
-							string [] aPart = filtresRef.Split('|');
+							string [] aPart = filtresRef != null ? filtresRef.Split('|') : new string[0];
 							string field_name=String.Empty;
 							string value=String.Empty;
 
@@ -210,10 +210,9 @@ namespace com.dranelio.text
 										s_rep_field = Misc.PropertyHelper.GetObjectSimpleProperty (aData[j], s_rep_fields);
 									}
 
-									// Extra fields are read only when more than one is listed;
-									// with exactly one, tempxml keeps the value from the previous
-									// item.
-									if (a_Fields_Search.Length > 1)
+									// Extra fields are read whenever at least one non-empty field
+									// is listed.
+									if (a_Fields_Search.Length > 1 || (a_Fields_Search.Length == 1 && a_Fields_Search[0] != ""))
 									{
 										sb_temp = new StringBuilder();
 
