@@ -229,6 +229,18 @@ namespace com.dranelio.text
 			}
 
 			/// <summary>
+			/// Normalises a text character like the keys of the tree in Latin and International modes.
+			/// </summary>
+			private char NormaliseSearchChar(char ch)
+			{
+				if (this.SearchLanguageMode == LanguageMode.Latin)
+					return Misc.cCharToLowerUnaccentued(ch);
+				if (this.SearchLanguageMode == LanguageMode.International)
+					return Misc.cCharToLower(Misc.cCharToUtf8(ch));
+				return ch;
+			}
+
+			/// <summary>
 			/// Builds the keyword trie and then its failure links breadth-first. Keys are
 			/// normalised per language mode, but the stored result stays the raw keyword, so Find
 			/// must normalise text characters in the same way.
@@ -769,7 +781,7 @@ namespace com.dranelio.text
 
 					while (next == null)
 					{
-						next = current.GetTransition(text[i]);
+						next = current.GetTransition(NormaliseSearchChar(text[i]));
 						if (current == this._root)
 							break;
 
@@ -806,7 +818,7 @@ namespace com.dranelio.text
 
 					while (next == null)
 					{
-						next = current.GetTransition(text[i]);
+						next = current.GetTransition(NormaliseSearchChar(text[i]));
 						if (current == this._root)
 							break;
 
