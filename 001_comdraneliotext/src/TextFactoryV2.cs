@@ -195,21 +195,22 @@ namespace com.dranelio.text
 
                         if (doneOccurences.Count > 0)
                         {
-                            ReferenceOccurence previous = doneOccurences[doneOccurences.Count - 1];
-                            // Overlap with the last pending match: the longer one replaces it,
+                            int firstOverlap = doneOccurences.Count;
+                            // Overlap with pending matches: the longer one replaces all of them,
                             // otherwise the new match is dropped. With equal lengths the earlier
                             // one wins.
-                            if (lastOccurencePos <= previous.End)
+                            while (firstOverlap > 0 && lastOccurencePos <= doneOccurences[firstOverlap - 1].End)
                             {
-                                if (lastOccurence.Pattern.Length > previous.Pattern.Length)
-                                {
-                                    doneOccurences.RemoveAt(doneOccurences.Count - 1);
-                                    inTheMiddle = true;
-                                }
-                                else
+                                ReferenceOccurence previous = doneOccurences[firstOverlap - 1];
+                                if (lastOccurence.Pattern.Length <= previous.Pattern.Length)
                                 {
                                     inTheMiddle = false;
                                 }
+                                firstOverlap--;
+                            }
+                            if (inTheMiddle)
+                            {
+                                doneOccurences.RemoveRange(firstOverlap, doneOccurences.Count - firstOverlap);
                             }
                         }
 
