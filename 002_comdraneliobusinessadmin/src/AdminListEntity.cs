@@ -56,9 +56,10 @@ namespace com.dranelio.business.admin
             get { return _name; }
             set
             {
-                // Null and empty are both rejected, so once set, Name can never be cleared. An
-                // empty string also raises ArgumentNullException.
-                if (String.IsNullOrEmpty(value))
+                // Null and empty are both rejected unless Name is still unset and stays null, so
+                // once set, Name can never be cleared. An empty string also raises
+                // ArgumentNullException.
+                if (String.IsNullOrEmpty(value) && _name != value)
                     throw new ArgumentNullException("Name");
 
                 if (_name != value)
@@ -75,9 +76,9 @@ namespace com.dranelio.business.admin
             get { return _description; }
             set
             {
-                // Same rule as Name: null or empty throws, so Description cannot be cleared once
-                // set.
-                if (String.IsNullOrEmpty(value))
+                // Same rule as Name: null or empty throws unless still unset and staying null, so
+                // Description cannot be cleared once set.
+                if (String.IsNullOrEmpty(value) && _description != value)
                     throw new ArgumentNullException("Description");
 
                 if (_description != value)
