@@ -220,14 +220,18 @@ namespace com.dranelio.business.admin {
                 /// 
                 /// <latest-version>1.0.0</latest-version>
                 public IAdminLiveCommentElement Clone() {
-                        // Only Url, Text, User and Date are carried to the clone. UserName,
-                        // Verified, ImageProfileUrl, UserRetweet, HtmlText and Medias keep their
-                        // defaults: null, or false for Verified.
+                        // All data members are carried to the clone; Medias gets its own list.
                         return new AdminLiveCommentTweet {
                                 Url = Url,
                                 Text = Text,
                                 User = User,
-                                Date = Date
+                                Date = Date,
+                                UserName = UserName,
+                                Verified = Verified,
+                                ImageProfileUrl = ImageProfileUrl,
+                                UserRetweet = UserRetweet,
+                                HtmlText = HtmlText,
+                                Medias = Medias == null ? null : new List<AdminLiveCommentTweetMedia>(Medias)
                         };
                 }
         }
