@@ -189,9 +189,8 @@ namespace com.dranelio.business.admin
         /// </summary>
         public override int GetHashCode()
         {
-            // Uses the base hash code while Equals compares by value, so two equal references may
-            // hash apart; keep this in mind before using these objects as dictionary keys.
-            return base.GetHashCode();
+            // Hashes on the netsport id, which Equals always compares, so equal references hash alike.
+            return this._netsportId.GetHashCode();
         }
 
         /// <summary>
