@@ -41,7 +41,7 @@ namespace com.dranelio.business.admin
             _isVertical = source.IsVertical;
             // A new AdminUserDate is built so that editing the copy's modification info leaves the
             // source's untouched.
-            _modificationInfo = new AdminUserDate(source.ModificationInfo.User, source.ModificationInfo.Date);
+            _modificationInfo = source.ModificationInfo != null ? new AdminUserDate(source.ModificationInfo.User, source.ModificationInfo.Date) : null;
             // Depth and Order are copied even though FillListWithMenuItemsToSave recomputes both.
             Depth = source.Depth;
             Order = source.Order;
