@@ -191,6 +191,7 @@ namespace com.dranelio.business.admin
 				if( _menuElements != value )
 				{
 					_menuElements = value;
+					RaisePropertyChanged( _menuElementsPropertyChangedEventArgs );
 				}
 			}
 		}
