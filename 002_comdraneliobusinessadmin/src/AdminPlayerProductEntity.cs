@@ -157,6 +157,7 @@ namespace com.dranelio.business.admin
                 if (_prdPictureId != value)
                 {
                     _prdPictureId = value;
+                    RaisePropertyChanged(_prdPictureIdPropertyChangedEventArgs);
                 }
             }
         }
@@ -243,6 +244,7 @@ namespace com.dranelio.business.admin
         private static readonly PropertyChangedEventArgs _prdIdPropertyChangedEventArgs = new PropertyChangedEventArgs("PrdId");
         private static readonly PropertyChangedEventArgs _pfmIdPropertyChangedEventArgs = new PropertyChangedEventArgs("PfmId");
         private static readonly PropertyChangedEventArgs _tprIdPropertyChangedEventArgs = new PropertyChangedEventArgs("TprId");
+        private static readonly PropertyChangedEventArgs _prdPictureIdPropertyChangedEventArgs = new PropertyChangedEventArgs("PrdPictureId");
         private static readonly PropertyChangedEventArgs _prdVignetteUrlPropertyChangedEventArgs = new PropertyChangedEventArgs("PrdVignetteUrl");
         private static readonly PropertyChangedEventArgs _exLabelPrdChPropertyChangedEventArgs = new PropertyChangedEventArgs("ExLabelPrdCh");
         private static readonly PropertyChangedEventArgs _exLabelPrdIdPropertyChangedEventArgs = new PropertyChangedEventArgs("ExLabelPrdId");
