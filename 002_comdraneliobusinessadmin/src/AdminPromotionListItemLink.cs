@@ -79,6 +79,8 @@ namespace com.dranelio.business.admin
         {
             // The snapshot is taken with direct field writes for the label and the flag, so those
             // raise no notifications.
+            if (this._editcopy != null)
+                return;
             this._editcopy = new AdminPromotionListItemLink();
 
             this._editcopy._isTargetBlank = this._isTargetBlank;
@@ -99,10 +101,9 @@ namespace com.dranelio.business.admin
         {
             if (this._editcopy != null)
             {
-                // The label and the flag are restored through their fields and raise no
-                // PropertyChanged, while the base properties go through their setters.
-                this._isTargetBlank = this._editcopy._isTargetBlank;
-                this._label = this._editcopy._label;
+                // The label, the flag and the base properties are all restored through their setters.
+                this.IsTargetBlank = this._editcopy._isTargetBlank;
+                this.Label = this._editcopy._label;
                 this.DatabaseUrl = this._editcopy.DatabaseUrl;
                 this.FriendlyUrl = this._editcopy.FriendlyUrl;
                 this.LinkedEntity = this._editcopy.LinkedEntity;
