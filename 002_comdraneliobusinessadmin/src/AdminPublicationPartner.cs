@@ -100,11 +100,10 @@ namespace com.dranelio.business.admin
         /// <returns>The hash code.</returns>
         public override int GetHashCode()
         {
-            // Without a partner this falls back to the reference hash, so two partnerless
-            // instances that Equals calls equal usually hash differently and can both sit in one
-            // hash set.
+            // Without a partner a constant is returned, so all partnerless instances, which
+            // Equals calls equal, share one hash code.
             if (Partner == null)
-                return base.GetHashCode();
+                return 0;
             else
                 return Partner.Code.GetHashCode();
         }
