@@ -108,9 +108,9 @@ namespace com.dranelio.business.admin
             XmlReader xmlReader =
                 XmlReader.Create(new System.IO.StringReader(xml));
 
-            // Skips the first node, which is taken to be the XML declaration. Without a
-            // declaration this read lands on the row element, and the loop still works.
-            xmlReader.Read(); // Ignore XML header
+            // Moves past the XML declaration and any whitespace to the row element, with or
+            // without a declaration, so the loop starts at the row's children.
+            xmlReader.MoveToContent(); // Ignore XML header
 
             while(xmlReader.Read() && xmlReader.NodeType != XmlNodeType.EndElement)
             {
