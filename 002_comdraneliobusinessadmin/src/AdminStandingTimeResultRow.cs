@@ -94,7 +94,7 @@ namespace com.dranelio.business.admin
                         default:
                             // Moves past an unknown element's text; skipped for empty elements so
                             // the reader does not run on.
-                            if (!xmlReader.IsEmptyElement)
+                            if (xmlReader.Depth > 0 && !xmlReader.IsEmptyElement)
                             {
                                 xmlReader.ReadString();
                             }
