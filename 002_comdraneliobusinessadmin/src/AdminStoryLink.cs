@@ -105,7 +105,10 @@ namespace com.dranelio.business.admin
 
         public static AdminStoryLink FromXml(string storyLinkXml)
         {
-            return AdminStoryLink.FromXml(XmlReader.Create(new StringReader(storyLinkXml)));
+            XmlReader xmlr = XmlReader.Create(new StringReader(storyLinkXml));
+            // Position on the hyperlink element so the loop starts at its children.
+            xmlr.MoveToContent();
+            return AdminStoryLink.FromXml(xmlr);
         }
 
         /// <summary>
