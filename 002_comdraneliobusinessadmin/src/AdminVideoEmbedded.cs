@@ -14,9 +14,9 @@ namespace com.dranelio.business.admin {
             set {
                 if (_picture != value) {
                     _picture = value;
-                    // Thumbnail is copied from the new picture before notifying, so Picture
-                    // listeners already see the matching Thumbnail.
-                    this.Thumbnail = _picture.Thumbnail;
+                    // Thumbnail is copied from the new picture (or cleared when there is none)
+                    // before notifying, so Picture listeners already see the matching Thumbnail.
+                    this.Thumbnail = _picture != null ? _picture.Thumbnail : null;
                     RaisePropertyChanged(_picturePropertyChangedEventArgs);
                 }
             }
