@@ -92,7 +92,7 @@ namespace com.dranelio.business.admin
             IBaseAdminAssociationInfo objAssociation = obj as IBaseAdminAssociationInfo;
             // Two associations are equal when the provider matches and the entity's DataType and
             // NetsportId match, even if they are different instances.
-            if (objAssociation != null && objAssociation.Entity != null && Provider == objAssociation.Provider)
+            if (objAssociation != null && Entity != null && objAssociation.Entity != null && Provider == objAssociation.Provider)
             {
                 return Entity.DataType == objAssociation.Entity.DataType && Entity.NetsportId == objAssociation.Entity.NetsportId;
             }
@@ -135,9 +135,17 @@ namespace com.dranelio.business.admin
         {
             if (EditCopy != null)
             {
-                // Restores through the setters, so PropertyChanged fires for each value that
+                // Restores the snapshot values, so PropertyChanged fires for each value that
                 // differs from the snapshot.
-                Entity = EditCopy.Entity;
+                if (EditCopy.Entity != null)
+                {
+                    Entity = EditCopy.Entity;
+                }
+                else if (_entity != null)
+                {
+                    _entity = null;
+                    RaisePropertyChanged(_entityPropertyChangedEventArgs);
+                }
                 Provider = EditCopy.Provider;
             }
             // Clearing the snapshot ends the edit. A later CancelEdit without BeginEdit changes
@@ -155,6 +163,10 @@ namespace com.dranelio.business.admin
         {
             // Clones the entity so that later edits to the original do not alter the snapshot. The
             // provider is assigned as is.
+            if (_entity == null)
+            {
+                return new BaseAdminAssociationInfo { Provider = _provider };
+            }
             return new BaseAdminAssociationInfo(_entity.Clone() as IAdminLocalized, _provider);
         }
 
