@@ -186,7 +186,7 @@ namespace com.dranelio.business.admin
         public override void CancelEdit()
         {
             // Restores the fields straight from the edit copy, so no change notifications are
-            // raised for them. IsCaptain is not restored here.
+            // raised for them.
             MatchPlayerAssociationInfo editCopy = this.EditCopy as MatchPlayerAssociationInfo;
             if (editCopy != null)
             {
@@ -196,18 +196,18 @@ namespace com.dranelio.business.admin
                 this._positionInTactics = editCopy._positionInTactics;
                 this._startSequence = editCopy._startSequence;
                 this._shirtNumber = editCopy._shirtNumber;
+                this._isCaptain = editCopy._isCaptain;
             }
             // Base handling runs last, after the fields have been put back from EditCopy.
             base.CancelEdit();
         }
 
         /// <summary>
-        /// Field copy with the same entity and provider. IsCaptain is not copied, so a clone starts
-        /// with the default false.
+        /// Field copy with the same entity and provider.
         /// </summary>
         public override IBaseAdminAssociationInfo Clone()
         {
-            return new MatchPlayerAssociationInfo(_entity, _provider) { _team = this._team, _detailedPosition = this._detailedPosition, _defaultPosition = this._defaultPosition, _positionInTactics = this._positionInTactics, _startSequence = this._startSequence, _shirtNumber = this._shirtNumber };            
+            return new MatchPlayerAssociationInfo(_entity, _provider) { _team = this._team, _detailedPosition = this._detailedPosition, _defaultPosition = this._defaultPosition, _positionInTactics = this._positionInTactics, _startSequence = this._startSequence, _shirtNumber = this._shirtNumber, _isCaptain = this._isCaptain };            
         }
         #endregion
     }
