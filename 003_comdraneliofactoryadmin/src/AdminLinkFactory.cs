@@ -93,9 +93,13 @@ namespace com.dranelio.factory.admin
                         QueryStringCollection qsCollection = new QueryStringCollection(url.Substring(qsIndex + 5,
                                                                                                       url.Length -
                                                                                                       (qsIndex + 5)));
-                        // "langueid" is required here; a missing or non-numeric value makes
-                        // int.Parse throw.
-                        int languageId = int.Parse(qsCollection["langueid"]);
+                        // "langueid" is required here; a missing or non-numeric value gives a
+                        // raw link.
+                        int languageId;
+                        if (!int.TryParse(qsCollection["langueid"], out languageId))
+                        {
+                            return CreateRawLink(url);
+                        }
                         qsCollection.Remove("langueid");
                         string partnerCode = qsCollection["site"];
                         // A missing "site" selects the partner registered under the empty code.
@@ -106,6 +110,11 @@ namespace com.dranelio.factory.admin
                         else
                         {
                             qsCollection.Remove("site");
+                        }
+
+                        if (!AdminPublicationFactory.AdminPartners.ContainsKey(partnerCode.ToLower()))
+                        {
+                            return CreateRawLink(url);
                         }
 
                         Context linkContext =
@@ -152,6 +161,14 @@ namespace com.dranelio.factory.admin
                 link.DatabaseUrl = link.FriendlyUrl = url;
             }
 
+            return link;
+        }
+
+        private BaseAdminLink CreateRawLink(string url)
+        {
+            BaseAdminLink link = new BaseAdminLink();
+            link.LinkType = new BaseLinkType();
+            link.DatabaseUrl = link.FriendlyUrl = url;
             return link;
         }
 
