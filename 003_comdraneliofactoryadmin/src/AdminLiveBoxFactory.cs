@@ -143,7 +143,7 @@ namespace com.dranelio.factory.admin
             foreach (AdminLiveBoxSorter liveboxSorter in modifiedSorters.Where(sorter => sorter.Order.HasValue).OrderBy(sorter => sorter.Order))
             {
                 liveboxSorter.OrderDate = ComputeOrderDate(liveboxSorter.Order.Value, liveBoxSortersToSave.ToArray());
-                liveBoxSortersToSave.Insert(liveboxSorter.Order.Value - 1, liveboxSorter);
+                liveBoxSortersToSave.Insert(System.Math.Min(liveboxSorter.Order.Value - 1, liveBoxSortersToSave.Count), liveboxSorter);
             }
 
             // The merged list is returned only when the dates were found too close and respaced;
@@ -202,7 +202,7 @@ namespace com.dranelio.factory.admin
 
         /// <summary>
         /// Expects dates in descending order; returns true when two neighbours are under a second
-        /// apart or out of order, after spacing all of them evenly from the highest date, or now if
+        /// apart or out of order, after spacing all dated ones evenly from the highest date, or now if
         /// later, downwards.
         /// </summary>
         private bool CheckLiveBoxSorterInterval(AdminLiveBoxSorter[] sortersToCheck)
@@ -218,6 +218,8 @@ namespace com.dranelio.factory.admin
 
             for (int i = 0; i < sortersToCheck.Length; i++)
             {
+                if (!sortersToCheck[i].OrderDate.HasValue)
+                    continue;
                 if (next.Subtract(sortersToCheck[i].OrderDate.Value) < minimumInterval)
                 {
                     isIntervalTooShort = true;
@@ -235,7 +237,7 @@ namespace com.dranelio.factory.admin
 
             if (isIntervalTooShort)
             {
-                System.DateTime lowestDateTime = sortersToCheck[sortersToCheck.Length - 1].OrderDate.Value;
+                System.DateTime lowestDateTime = sortersToCheck.Last(sorter => sorter.OrderDate.HasValue).OrderDate.Value;
                 // E.g. highest 10:10, lowest 10:00 and 5 items give a 2-minute step: 10:08, 10:06
                 // and on down to 10:00.
                 System.TimeSpan averageDrift = System.TimeSpan.FromMilliseconds(highestDateTime.Subtract(lowestDateTime).TotalMilliseconds / sortersToCheck.Length);
@@ -243,6 +245,8 @@ namespace com.dranelio.factory.admin
                 System.DateTime next2 = highestDateTime;
                 for (int i = 0; i < sortersToCheck.Length; i++)
                 {
+                    if (!sortersToCheck[i].OrderDate.HasValue)
+                        continue;
                     sortersToCheck[i].OrderDate = next2.Subtract(averageDrift);
                     next2 = sortersToCheck[i].OrderDate.Value;
                 }
