@@ -151,9 +151,9 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@LIC_LASTEND_DT", adminObject.EndDate);
             query.CreateParameter("@LIC_SLOTID", adminObject.SlotID);
             query.CreateParameter("@LIC_ISFREE", adminObject.IsFree);
-            // adminObject.Video is read here without a null check, so a save needs a video even
-            // though the block above allows it to be null.
-            query.CreateParameter("@LIC_VID_ID", adminObject.Video.NetsportId);
+            // adminObject.Video may be null, as the block above allows; no video id is then
+            // passed.
+            query.CreateParameter("@LIC_VID_ID", adminObject.Video != null ? (object)adminObject.Video.NetsportId : DBNull.Value);
 
             query.ExecuteProcedure(Database.Sport, PI_ADMIN_LIVECOVERAGEGROUP);
             adminObject.NetsportId = (int)query.OutputParams["@OUTPUT_" + QueryHelper.GetTypeString(adminObject.DataType)].Value;
@@ -254,7 +254,7 @@ namespace com.dranelio.factory.admin
             {
                 // Only free streams with format 78 are copied onto the live video as a video
                 // format with their URL.
-                if (item.FormatID == 78)
+                if (item.FormatID == 78 && adminObject.Video != null)
                 {
                     AdminFactoryHelper.AdminVideoF.SaveVideoFormat(adminObject.Video.NetsportId, item.FormatID, item.Url);
                 }
@@ -1005,7 +1005,7 @@ namespace com.dranelio.factory.admin
             }
             lcg.Video = video;
 
-            // Nothing sets IsFree on this entity here.
+            lcg.IsFree = true;
             AdminLiveCoverageGroupEntity result = Save(lcg, addedAssociations.ToList(), removedAssociations.ToList(), adminUserListable);
             if (result != null)
                 return result.NetsportId;
