@@ -156,7 +156,7 @@ namespace com.dranelio.factory.admin
                         Query.GetSqlValue<int>(item.ParentId),
                         item.Depth,
                         item.Order,
-                        item.Label.IsValidated,
+                        item.Label != null && item.Label.IsValidated,
                         userId,
                         item.IsVertical,
                         item.IsHorizontal,
