@@ -77,9 +77,9 @@ namespace com.dranelio.factory.admin
                     }
                 }
 
-                // This cast runs even when PFM_Name is null, and casting DBNull to string throws;
-                // the null check above does not guard this line.
-                result.OriginalNetsportLabel = (string)row["PFM_Name"];
+                // This line runs even when PFM_Name is null; a DBNull value yields a null label
+                // here.
+                result.OriginalNetsportLabel = row["PFM_Name"] as string;
             }
 
             return result;
@@ -139,8 +139,8 @@ namespace com.dranelio.factory.admin
 
                 }
 
-                // Same unguarded cast as in GetObject: a null PFM_Name throws here.
-                adminObject.OriginalNetsportLabel = (string)row["PFM_Name"];
+                // Same as in GetObject: a null PFM_Name yields a null label here.
+                adminObject.OriginalNetsportLabel = row["PFM_Name"] as string;
             }
 
         }
