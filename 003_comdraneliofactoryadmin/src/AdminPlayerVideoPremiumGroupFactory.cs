@@ -174,7 +174,7 @@ namespace com.dranelio.factory.admin
                     }
                 }
                 // Only newly added associations are looked at, so an update that keeps existing
-                // associations finds no type and writes refid -1 and typeid -1.
+                // associations finds no type and no rule is written.
                 if (typeID == -1)
                 {
                     foreach (IBaseAdminAssociationInfo info in addedAssociations)
@@ -222,10 +222,13 @@ namespace com.dranelio.factory.admin
                 xfrag.InnerXml = newRule;
 
                 /*Insert New Row*/
-                ruleDocument.GetElementsByTagName("rules")[0].InsertAfter(xfrag, ruleDocument.GetElementsByTagName("rules")[0].LastChild);
-                // The whole file is rewritten, so concurrent saves from other processes can
-                // overwrite each other.
-                ruleDocument.Save(rulesPath);
+                if (typeID != -1)
+                {
+                    ruleDocument.GetElementsByTagName("rules")[0].InsertAfter(xfrag, ruleDocument.GetElementsByTagName("rules")[0].LastChild);
+                    // The whole file is rewritten, so concurrent saves from other processes can
+                    // overwrite each other.
+                    ruleDocument.Save(rulesPath);
+                }
             }
             return adminObject;
         }
