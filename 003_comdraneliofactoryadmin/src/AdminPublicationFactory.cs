@@ -475,13 +475,12 @@ namespace com.dranelio.factory.admin
 
                  // The read covers down to the lowest requested position plus one row for each
                  // removed entry, so removals do not shorten the list read before the target
-                 // positions. The call is chained straight to ToList, so it relies on the read
-                 // returning rows.
+                 // positions. A read that returns no rows gives an empty list.
                  var priorityList =
-                     GetAdminPublicationPriorities(list.Key.Partner, language, list.Key.Priority,
+                     (GetAdminPublicationPriorities(list.Key.Partner, language, list.Key.Priority,
                                                    list.Key.FilterDataType, list.Key.Filter, DateTime.MinValue,
                                                    list.Value.AddedModifiedList.Max(t => t.PublicationPriority.Order) +
-                                                   list.Value.RemovedList.Count() + 1, false).
+                                                   list.Value.RemovedList.Count() + 1, false) ?? new AdminPublicationPriority[0]).
                                                                              ToList();
                  // Entries being removed or moved are taken out first, so positions are counted on
                  // the list as it will end up.
@@ -507,8 +506,8 @@ namespace com.dranelio.factory.admin
                  foreach (var prio in list.Value.AddedModifiedList.OrderBy(prio => prio.PublicationPriority.Order))
                  {
                      prio.PublicationPriority.OrderDate = ComputeOrderDate(prio.PublicationPriority.Order, priorityList.ToArray());
-                     // Insert throws if Order - 1 is beyond the list's current length.
-                     priorityList.Insert(prio.PublicationPriority.Order - 1, prio.PublicationPriority);
+                     // An Order beyond the list's current length appends at the end.
+                     priorityList.Insert(Math.Min(prio.PublicationPriority.Order - 1, priorityList.Count), prio.PublicationPriority);
                  }
                  // The rebuilt list is checked again, because a midpoint date can fall within the
                  // minimum gap of its neighbours.
