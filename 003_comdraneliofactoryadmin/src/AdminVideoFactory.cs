@@ -84,12 +84,13 @@ namespace com.dranelio.factory.admin
                 adminObject.Formats.Add(new AdminVideoFormat(79, string.Empty, (byte)1, string.Empty, (byte)1));
 
                 int i = 0;
+                string[] sourceParts = adminObject.OriginalSourceFile.Split('|');
                 foreach (AdminVideoFormat format in adminObject.Formats)
                 {
                     // Part i of OriginalSourceFile goes to format i, in the order they were added.
-                    // For example, "u1|u2|u3" gives 77→u1, 78→u2 and 79→u3. The source needs at
-                    // least three parts, or the index throws.
-                    format.Url = adminObject.OriginalSourceFile.Split('|')[i];
+                    // For example, "u1|u2|u3" gives 77→u1, 78→u2 and 79→u3. A format without a
+                    // matching part gets an empty URL.
+                    format.Url = i < sourceParts.Length ? sourceParts[i] : string.Empty;
                     // Marking the format as modified puts it in the @TVP_FORMATS rows built below.
                     format.IsModified = true;
                     i++;
