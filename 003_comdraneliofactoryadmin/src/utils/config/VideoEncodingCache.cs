@@ -65,6 +65,7 @@ namespace com.dranelio.factory.admin.utils.config
             catch (Exception e)
             {
                 Log.Error("Cannot Load the Configuration File {0}.", e, ConfigFile.FullName);
+                doc = null;
             }
 
             xmlConfiguration = doc;
