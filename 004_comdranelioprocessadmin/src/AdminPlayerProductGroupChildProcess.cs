@@ -70,9 +70,11 @@ namespace com.dranelio.process.admin
                     // id of format 70, "-480-270" and the original extension. For example
                     // "/p/img.jpg" with format id 12 gives "/p/img-12-480-270.jpg". Split('.')
                     // keeps only the part before the first dot anywhere in the path.
-                    product.PrdVignetteUrl = new Uri(pic.OriginalFilePath).AbsolutePath.Split('.')[0] + "-" +
-                                             pic.Formats.FirstOrDefault(e => e.FormatId == 70).PictureFormatId + 
-                                             "-480-270" + Path.GetExtension(pic.OriginalFilePath);
+                    var format70 = pic.Formats.FirstOrDefault(e => e.FormatId == 70);
+                    if (format70 != null)
+                        product.PrdVignetteUrl = new Uri(pic.OriginalFilePath).AbsolutePath.Split('.')[0] + "-" +
+                                                 format70.PictureFormatId + 
+                                                 "-480-270" + Path.GetExtension(pic.OriginalFilePath);
                 }
 
                 AdminProcessHelper.AdminPlayerProductP.SaveAdminEntity(product, cats, pic2cats, user, false, false);
