@@ -370,14 +370,19 @@ namespace com.dranelio.process.admin
 
                     // Up to 3 attempts. Each failure is logged with its attempt number, and there
                     // is no delay between attempts. A refusal because of a lock from another user
-                    // returns normally, so it counts as success and is not retried.
+                    // returns normally, so it counts as failure and is not retried.
                     while (tries < 3 && !success)
                     {
                         tries++;
                         try
                         {
-                            AdminProcessHelper.AdminPublicationP.Publish(storyPublicationInfo, user);
-                            success = true;
+                            var locks = AdminProcessHelper.AdminPublicationP.Publish(storyPublicationInfo, user);
+                            success = locks == null || locks.Count == 0;
+                            if (!success)
+                            {
+                                com.dranelio.logging.Log.Info(string.Format("PublishStory(storyId {0}, AdminLanguage {1}, IAdminEntity associatedEntity) refused: story locked by another user.", storyId, language));
+                                break;
+                            }
                         }
                         catch (Exception ex)
                         {
