@@ -231,8 +231,8 @@ namespace com.dranelio.process.admin
 
         /// <summary>
         /// Collects, keyed by id, the current state of every story linked to any video of the
-        /// group. Stories missing from storage are skipped. Dictionary.Add throws if two videos
-        /// share a story.
+        /// group. Stories missing from storage are skipped. A story shared by two videos is kept
+        /// once.
         /// </summary>
         internal Dictionary<int,AdminStoryEntity> GetVodGroupStoriesForSiteMaps(int vodGroupId, AdminLanguage language)
         {
@@ -251,7 +251,7 @@ namespace com.dranelio.process.admin
                             AdminStoryEntity story = AdminFactoryHelper.AdminStoryF.GetStoryForNotifications(storyElement.NetsportId, storyElement.Language);
                             if (story != null)
                             {
-                                stories.Add(story.NetsportId, story);
+                                stories[story.NetsportId] = story;
                             }
                         }
                     }
