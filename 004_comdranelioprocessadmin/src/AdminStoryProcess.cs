@@ -161,10 +161,10 @@ namespace com.dranelio.process.admin
                     {
                         priorities = ((AdminStoryEntity)before).Priorities;
                         lastUpdatePrevious = ((AdminStoryEntity)before).LastEditorialUpdate;
-                        // Assumes the snapshot from BeforeSaveAdminEntity carries a Topic; that
-                        // snapshot only sets Topic when the story has at least one linked topic,
-                        // so a published story with none reaches this line with Topic unset.
-                        previousTopicId = ((AdminStoryEntity)before).Topic.NetsportId;
+                        // The snapshot from BeforeSaveAdminEntity only sets Topic when the story
+                        // has at least one linked topic; with none, previousTopicId stays null.
+                        IAdminReference previousTopic = ((AdminStoryEntity)before).Topic;
+                        previousTopicId = previousTopic != null ? previousTopic.NetsportId : (int?)null;
                     }
 
                     // The story's associated entity is read again rather than reused from the
