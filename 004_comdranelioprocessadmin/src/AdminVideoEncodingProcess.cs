@@ -135,8 +135,8 @@ namespace com.dranelio.process.admin
                 {
                     // Videos not flagged for BAM are marked COMPRESSION_NOT_NECESSARY before the
                     // IAV encoding is started.
-                    AdminFactoryHelper.AdminVideoF.UpdateVideoEncodingRequest(vid.NetsportId, null,
-                        VideoEncodingRequest.COMPRESSION_NOT_NECESSARY);
+                    AdminFactoryHelper.AdminVideoF.UpdateVideoEncodingRequest(vid.NetsportId,
+                        VideoEncodingRequest.COMPRESSION_NOT_NECESSARY, null);
                     Task.Factory.StartNew(() =>
                     {
                         AdminProcessHelper.AdminVideoEncodingIAVP.AskEncodingProcessIAV(vid.NetsportId, vid.Language,
@@ -382,7 +382,7 @@ namespace com.dranelio.process.admin
 
         public void SaveVideoFormat(int videoId, int formatId, string path)
         {
-            AdminFactoryHelper.AdminVideoF.SaveVideoFormat(videoId, 93, path);
+            AdminFactoryHelper.AdminVideoF.SaveVideoFormat(videoId, formatId, path);
         }
 
 
