@@ -133,8 +133,8 @@ namespace com.dranelio.process.admin
                     {
                         if (story.IsPublished)
                         {
-                            // Stories are matched by NetsportId only, not by language.
-                            var oldStory = oldStories.FirstOrDefault(candidate => candidate.NetsportId == story.NetsportId);
+                            // Stories are matched by NetsportId and language.
+                            var oldStory = oldStories.FirstOrDefault(candidate => candidate.NetsportId == story.NetsportId && candidate.Language == story.Language);
 
                             AdminEntityPriority[] priorities = null;
                             if (oldStory != null && oldStory.Priorities != null)
