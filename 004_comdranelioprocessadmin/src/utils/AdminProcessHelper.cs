@@ -677,10 +677,11 @@ namespace com.dranelio.process.admin.utils
                         // exists is not rebuilt here, even when its _object is null.
                         if (_instance == null)
                         {
-                            _instance = new SingletonProcessHelper<T>();
-                            // Reflection runs while the lock is held. If it throws, _instance has
-                            // already been assigned with a null _object.
-                            _instance._object = GetProcessFromType();
+                            SingletonProcessHelper<T> holder = new SingletonProcessHelper<T>();
+                            // Reflection runs while the lock is held. If it throws, _instance is
+                            // left unassigned so a later call tries again.
+                            holder._object = GetProcessFromType();
+                            _instance = holder;
                         }
                     }
                 }
