@@ -29,8 +29,8 @@ namespace com.dranelio.charon
         }
 
         /// <summary>
-        /// The host name compares ignoring case, but GetHashCode uses the case-sensitive string
-        /// hash. Keys that differ only in case can therefore land in different buckets.
+        /// The host name compares ignoring case, and GetHashCode uses the case-insensitive string
+        /// hash. Keys that differ only in case therefore land in the same bucket.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -46,7 +46,7 @@ namespace com.dranelio.charon
         public override int GetHashCode()
         {
             int result = 17;
-            result = result * 23 + Host.GetHashCode();
+            result = result * 23 + StringComparer.OrdinalIgnoreCase.GetHashCode(Host);
             result = result * 23 + Protocol.GetHashCode();
             return result;
         }
