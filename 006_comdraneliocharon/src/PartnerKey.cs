@@ -33,11 +33,11 @@ namespace com.dranelio.charon
                 return false;
             }
 
-            return target.Partner == Partner && target.Language == Language && target.Environment == Environment;
+            return object.Equals(target.Partner, Partner) && target.Language == Language && target.Environment == Environment;
         }
 
         /// <summary>
-        /// A null Partner adds nothing to the hash, and Equals still compares it with ==.
+        /// A null Partner adds nothing to the hash, and Equals still compares it with object.Equals.
         /// </summary>
         public override int GetHashCode()
         {
