@@ -20,7 +20,7 @@ namespace com.dranelio.data {
 			// The section must be registered as "dranelio.databases". It is read once per
 			// AppDomain, so later changes to it are not seen by this class.
 			DatabasesSection section = ConfigurationManager.GetSection("dranelio.databases") as DatabasesSection;
-			s_availableDataSource = section.Databases;
+			s_availableDataSource = section == null ? null : section.Databases;
 			s_globalRequestCounter = 0;
 		}
 
