@@ -108,10 +108,10 @@ namespace com.dranelio.data
                 }
                 else if (newParams[i] is DateTime)
                 {
-                    newParams[i] = ((DateTime)newParams[i]).ToString(MYSQL_DATETIME_FORMAT);
+                    newParams[i] = ((DateTime)newParams[i]).ToString(MYSQL_DATETIME_FORMAT, CultureInfo.InvariantCulture);
                 }
             }
-            return string.Format(sqlCode, newParams);
+            return string.Format(CultureInfo.InvariantCulture, sqlCode, newParams);
         }
     }
 }
