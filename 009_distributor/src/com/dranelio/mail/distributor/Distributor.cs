@@ -73,7 +73,8 @@ namespace com.dranelio.mail.distributor
             string uriKey = ConfigurationManager.AppSettings["SmtpUri"];
             if (!string.IsNullOrEmpty(uriKey))
             {
-                Uri.TryCreate(uriKey, UriKind.Absolute, out _smtpUri);
+                Uri parsedUri;
+                if (Uri.TryCreate(uriKey, UriKind.Absolute, out parsedUri)) { _smtpUri = parsedUri; }
             }
 
             Log.Debug(string.Format(Resources.Distributor_ListenPort, _listJob == null ? 0 : _listJob.Count, _port));
