@@ -351,11 +351,15 @@ namespace com.dranelio.oxygen.admin
             }
             set
             {
-                // A value equal to Width is ignored, which keeps the fallback; a value stored
-                // earlier is not cleared.
+                // A value equal to Width restores the fallback; a value stored earlier is
+                // cleared.
                 if (value != this.Width)
                 {
                     this.indicativeWidth = value;
+                }
+                else
+                {
+                    this.indicativeWidth = null;
                 }
             }
         }
