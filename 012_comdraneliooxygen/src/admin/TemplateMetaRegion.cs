@@ -52,9 +52,8 @@ namespace com.dranelio.oxygen.admin
         public static TemplateMetaRegion Deserialize(string _xml)
         {
             TemplateMetaRegion returnvalue;
-            // Encodes with the system default code page, not UTF-8, so non-ASCII text can differ
-            // from what SerialiseToXml produced.
-            byte[] bytes = Encoding.Default.GetBytes(_xml);
+            // Encodes as UTF-8, matching the bytes that SerialiseToXml decoded.
+            byte[] bytes = Encoding.UTF8.GetBytes(_xml);
             using (MemoryStream strm = new MemoryStream())
             {
                 strm.Write(bytes, 0, bytes.Length);
