@@ -50,6 +50,7 @@ namespace com.dranelio.oxygen.admin
             }
 
             Data = source.Data;
+            Name = source.Name;
         }
         #endregion
 
