@@ -80,8 +80,8 @@ namespace com.dranelio.oxygen.server {
         }
 
         public override void WriteXml(XmlWriter writer) {
-            // Same list splitting as the fixed property. PropertyType must be non-null.
-            if(PropertyType.StartsWith("List")) {
+            // Same list splitting as the fixed property. A null PropertyType uses the base writer.
+            if(PropertyType != null && PropertyType.StartsWith("List")) {
                 var tmp = Value.Split(new[] {','});
                 writer.WriteAttributeString("name", Name);
                 foreach(var t in tmp) {
@@ -102,7 +102,7 @@ namespace com.dranelio.oxygen.server {
         #region Builders
 
         /// <summary>
-        /// PropertyType is passed as null, so WriteXml would throw for this property. ZoneKey is
+        /// PropertyType is passed as null, so WriteXml uses the base writer for this property. ZoneKey is
         /// read from the same row.
         /// </summary>
         public OxygenServerZoneInheritedProperty(int domainId, int propDefId, DataRow row) : base(domainId, propDefId, null, row) {
