@@ -10,6 +10,7 @@ namespace com.dranelio.wcf.oxygen.admin
     /// <summary>
     /// Class for wcf wrapping about searching page metadata.
     /// </summary>
+    [DataContract]
     public class FindPageMetadataParameters: FindOxygenEntitiesParameters
     {
         /// <summary>
