@@ -75,7 +75,7 @@ namespace com.dranelio.toolkit
             var headers = HttpContext.Current.Request.Headers;
             QueryStringCollection qs = new QueryStringCollection(HttpContext.Current.Request.Url.Query);
 
-            if (!string.IsNullOrEmpty(qs["ip"]))
+            if (!string.IsNullOrEmpty(qs["ip"]) && HttpContext.Current.Request.UserHostAddress == DRANELIO_IP)
             {
                 returnIp = qs["ip"];
                 Log.Debug("Received Real Ip from querystring: {0}", returnIp);
