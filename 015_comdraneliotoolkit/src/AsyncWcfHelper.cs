@@ -58,11 +58,11 @@ namespace com.dranelio.toolkit
         public static void LogCaller()
         {
             ServiceSecurityContext securityContext = OperationContext.Current.ServiceSecurityContext;
-            if (securityContext.WindowsIdentity != null)
+            if (securityContext != null && securityContext.WindowsIdentity != null)
             {
                 Log.Debug("Caller WindowsIdentity: {0}", securityContext.WindowsIdentity.Name);
             }
-            else if (securityContext.PrimaryIdentity != null)
+            else if (securityContext != null && securityContext.PrimaryIdentity != null)
             {
                 Log.Debug("Caller PrimaryIdentity: {0}", securityContext.PrimaryIdentity.Name);
             }
