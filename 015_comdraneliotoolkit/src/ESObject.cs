@@ -117,6 +117,11 @@ namespace com.dranelio.toolkit
 
         #region ICloneable
 
+        [ThreadStatic]
+        private static ObjectIDGenerator cloneIds;
+        [ThreadStatic]
+        private static Hashtable cloneResults;
+
 
         /// <summary>
         /// Perform a deep Copy of the object.
@@ -137,6 +142,12 @@ namespace com.dranelio.toolkit
         /// <returns>The copied object.</returns>
         private object Clone(object original)
         {
+            bool outermost = cloneIds == null;
+            if (outermost)
+            {
+                cloneIds = new ObjectIDGenerator();
+                cloneResults = new Hashtable();
+            }
         	try
             {
                 Type objType = original.GetType();
@@ -149,8 +160,15 @@ namespace com.dranelio.toolkit
                 BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public |
                     BindingFlags.NonPublic;
 
+                //Return the copy already made of this object, if any
+                bool firstTime;
+                long id = cloneIds.HasId(original, out firstTime);
+                if (id != 0)
+                    return cloneResults[id];
+
                 //Create an instance of the object
                 object result = CreateInstanceOfType(objType);
+                cloneResults[cloneIds.GetId(original, out firstTime)] = result;
                 
 
                 //Iterate on the result properties (only Read and Write properties)
@@ -176,9 +194,17 @@ namespace com.dranelio.toolkit
                                 {
                                     int i = 0;
                                     var resultList = (IList)property.GetValue(result, null);
+                                    if (resultList == null || !resultList.IsFixedSize)
+                                    {
+                                        resultList = (IList)CreateInstanceOfType(propertyType);
+                                        property.SetValue(result, resultList, null);
+                                    }
                                     foreach (object item in originalOutputList)
                                     {
-                                        resultList[i] = Clone(item);
+                                        if (resultList.IsFixedSize)
+                                            resultList[i] = Clone(item);
+                                        else
+                                            resultList.Add(Clone(item));
                                         i++;
                                     }
                                 }
@@ -216,9 +242,17 @@ namespace com.dranelio.toolkit
                             {
                                 int i = 0;
                                 var resultList = (IList)field.GetValue(result);
+                                if (resultList == null || !resultList.IsFixedSize)
+                                {
+                                    resultList = (IList)CreateInstanceOfType(originalValue.GetType());
+                                    field.SetValue(result, resultList);
+                                }
                                 foreach (object item in originalOutputList)
                                 {
-                                    resultList[i] = Clone(item);
+                                    if (resultList.IsFixedSize)
+                                        resultList[i] = Clone(item);
+                                    else
+                                        resultList.Add(Clone(item));
                                     i++;
                                 }
                             }
@@ -240,6 +274,14 @@ namespace com.dranelio.toolkit
             {
                 Log.Error("ESObject.Clone failed", ex);
                 return original;
+            }
+            finally
+            {
+                if (outermost)
+                {
+                    cloneIds = null;
+                    cloneResults = null;
+                }
             }
         }
 
@@ -263,7 +305,7 @@ namespace com.dranelio.toolkit
                     var paramsInfo = new object[parameters.Length];
                     for (int i = 0; i < parameters.Length; i++)
                     {
-                        if (parameters[i].DefaultValue != null)
+                        if (parameters[i].DefaultValue != DBNull.Value)
                             paramsInfo[i] = parameters[i].DefaultValue;
                         else
                         {
