@@ -335,7 +335,7 @@ namespace com.dranelio.url.v6
         public static ESUri CreateESUri(DataRow row, Domain dnsDomain)
         {
             string LNK_TYPE_CH;
-            string LNK_URL_CH = null;
+            string LNK_URL_CH = string.Empty;
             try
             {
                 LNK_TYPE_CH = (string)row["LNK_TYPE_CH"];
