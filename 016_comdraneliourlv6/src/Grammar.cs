@@ -259,6 +259,7 @@ namespace com.dranelio.url.v6
                                             contextAncestor.AddRange(OldChildContextAncestor);
                                             OldWorkUnknownFragments.CopyTo(eSUri.UnknownFragments, 0);
                                             eSUri.ContainsOldFragments = true;
+                                            resultWithChildren = true;
                                             break;
                                         }
                                         // A match without old fragments wins at once; the
@@ -557,6 +558,8 @@ namespace com.dranelio.url.v6
             {
                 EntityGrammar OldChild = null;
                 List<IContextReference> OldChildContextAncestor = null;
+                string[] OldUnknownFragments = eSUri.UnknownFragments == null ? null : (string[])eSUri.UnknownFragments.Clone();
+                string[] OldWorkUnknownFragments = null;
 
                 foreach (EntityGrammar child in Children)
                 {                    
@@ -568,6 +571,7 @@ namespace com.dranelio.url.v6
                         {
                             OldChild = child;
                             OldChildContextAncestor = new List<IContextReference>(contextAncestor);                         
+                            OldWorkUnknownFragments = (string[])eSUri.UnknownFragments.Clone();
                         }
                         // When the last top-level node is reached and it also matched through an
                         // old fragment, the first old-fragment match is restored and kept.
@@ -578,20 +582,22 @@ namespace com.dranelio.url.v6
                             eSUri.ContainsOldFragments = true;
                             break;                      
                         }
-                        // Otherwise, the contexts this node added are dropped so the next
-                        // top-level node starts clean; the fragments are not restored here.
+                        // Otherwise, the contexts this node added are dropped and the fragments
+                        // restored so the next top-level node starts clean.
                         int index = contextAncestor.FindIndex(c => c.Type.Equals(child.Type));
                         contextAncestor.RemoveRange(index, (contextAncestor.Count - index)); 
+                        eSUri.UnknownFragments = (string[])OldUnknownFragments.Clone();
                     }
                     else
                     {
                         // When nothing after the remembered old-fragment match succeeded, that
-                        // match is restored and the root reports success; the entity nodes report
-                        // false in the same case.
+                        // match is restored and the root reports success, as the entity nodes do
+                        // in the same case.
                         if (!result && OldChild != null && Children[Children.Count - 1].Equals(child))
                         {
                             contextAncestor.Clear();
                             contextAncestor.AddRange(OldChildContextAncestor);
+                            eSUri.UnknownFragments = OldWorkUnknownFragments;
                             eSUri.ContainsOldFragments = true;
                             result = true;
                             break;
