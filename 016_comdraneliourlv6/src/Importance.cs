@@ -113,7 +113,8 @@ namespace com.dranelio.url.v6
 
         public override bool Equals(object obj)
         {
-            return CompareTo(obj) == 0;
+            var o = obj as Importance;
+            return o != null && CompareTo(o) == 0;
         }
 
         /// <summary>
