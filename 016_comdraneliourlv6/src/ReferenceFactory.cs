@@ -304,8 +304,11 @@ namespace com.dranelio.url.v6
                         }
                         else
                         {
-                            result = string.Equals(followingFragments[0], other.followingFragments[0], StringComparison.OrdinalIgnoreCase)
-                               && string.Equals(followingFragments[1], other.followingFragments[1], StringComparison.OrdinalIgnoreCase);
+                            result = followingFragments.Length == other.followingFragments.Length;
+                            for (int i = 0; result && i < followingFragments.Length; i++)
+                            {
+                                result = string.Equals(followingFragments[i], other.followingFragments[i], StringComparison.OrdinalIgnoreCase);
+                            }
                         }
                     }
                 }
