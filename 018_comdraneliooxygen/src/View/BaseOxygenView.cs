@@ -39,14 +39,16 @@ namespace com.dranelio.oxygen.view
         {
             UIElement container = GetAdornerContainer();
 
-            if(container != null)
+            System.Windows.Documents.AdornerLayer layer = container != null ? System.Windows.Documents.AdornerLayer.GetAdornerLayer(container) : null;
+
+            if(layer != null)
             {
                 // The whole view is disabled while the overlay is up; HideAdorner re-enables it.
                 IsEnabled = false;
 
                 // Each call adds another adorner, so two Show calls need two Hide calls to clear
                 // both.
-                System.Windows.Documents.AdornerLayer.GetAdornerLayer(container).Add(new com.dranelio.toolkit.wpf.adorner.WaitingAdorner(container, text));
+                layer.Add(new com.dranelio.toolkit.wpf.adorner.WaitingAdorner(container, text));
             }
         }
 
