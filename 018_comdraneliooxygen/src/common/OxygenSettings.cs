@@ -50,12 +50,15 @@ namespace com.dranelio.oxygen.common
                 // A null string leaves current values unchanged; malformed XML makes Parse throw.
                 if (value == null) return;
                 var xelementSettings = XElement.Parse(value);
-                // Reads from an AppSettings element under the root; any absent element keeps the
-                // current value.
-                if (xelementSettings != null && xelementSettings.Element("AppSettings") != null)
+                // Reads from the root when it is AppSettings, else from an AppSettings element under
+                // the root; any absent element keeps the current value.
+                var xelementAppSettings = xelementSettings.Name == "AppSettings"
+                    ? xelementSettings
+                    : xelementSettings.Element("AppSettings");
+                if (xelementAppSettings != null)
                 {
                     var addToFastSearchHistoricAutoInBookmarks =
-                        xelementSettings.Element("AppSettings").Element("AddToFastSearchHistoricAutoInBookmarks");
+                        xelementAppSettings.Element("AddToFastSearchHistoricAutoInBookmarks");
                     // bool.Parse accepts True or False in any case and throws on anything else.
                     if (addToFastSearchHistoricAutoInBookmarks != null)
                         _addToFastSearchHistoricAutoInBookmarks = bool.Parse(addToFastSearchHistoricAutoInBookmarks.Value);
