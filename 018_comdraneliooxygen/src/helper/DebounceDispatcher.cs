@@ -64,11 +64,15 @@ namespace com.dranelio.oxygen.helper
 			}
 
 			var curTime = DateTime.UtcNow;
-			// The wait shrinks by the time since the previous call: with interval 500 and a last
-			// call 200 ms ago, it waits 300.
+			// The wait shrinks by the time since the current window started: with interval 500 and a
+			// window started 200 ms ago, it waits 300.
 			if (curTime.Subtract(timerStarted).TotalMilliseconds < interval)
 			{
 				interval = interval - (int)curTime.Subtract(timerStarted).TotalMilliseconds;
+			}
+			else
+			{
+				timerStarted = curTime;
 			}
 
 			// timers are recreated to avoid accumulating Tick handlers
@@ -86,8 +90,7 @@ namespace com.dranelio.oxygen.helper
 				}, disp);
 
 			timer.Start();
-			// The next call measures its elapsed time from this one.
-			timerStarted = curTime;
+			// Later calls measure their elapsed time from the start of the current window.
 		}
 	}
 }
