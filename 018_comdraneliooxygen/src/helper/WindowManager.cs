@@ -652,9 +652,14 @@ namespace com.dranelio.oxygen.helper
             }
             catch (Exception exception)
             {
-                // Thrown on a WCF callback thread, not on the UI thread; the finally block still
-                // closes the proxy.
-                throw new GuiException(exception);
+                // Runs on a WCF callback thread, not on the UI thread, so the error is shown
+                // through the dispatcher; the finally block still closes the proxy.
+                Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle,
+                             (Action)(() =>
+                             {
+                                 MsgBoxService.ShowError(exception.Message);
+                             })
+                         );
             }
             finally
             {
@@ -930,9 +935,9 @@ namespace com.dranelio.oxygen.helper
                     // the first character are skipped.
                     if (title.IndexOf("Creation") <= 0)
                     {
-                        // find is never reset inside the outer loop, so after the first pane that
-                        // is found in the entity map, no later pane can be picked. The last
-                        // unmatched pane before that point is the one returned.
+                        // find is reset for each pane; the last pane that is not in the entity
+                        // map is the one returned.
+                        find = false;
                         foreach (KeyValuePair<IOxygenEntity, ContentPane> kvp2 in _entityWindowsByEntity)
                         {
                             if (kvp2.Value == kvp.Value)
