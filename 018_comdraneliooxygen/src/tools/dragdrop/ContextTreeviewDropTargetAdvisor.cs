@@ -53,9 +53,11 @@ namespace com.dranelio.oxygen.tools.dragdrop
                     if (baseDomainTreeNodeWithChildren != null)
                     {
                         // Over a parent node, only the leading part of its context, as long as the
-                        // entity's, is compared; a parent context shorter than that makes GetRange
-                        // throw.
-                        return areSame(baseDomainTreeNodeWithChildren.Context.ToList().GetRange(0, existing.Entity.Context.Count), existing.Entity.Context);
+                        // entity's, is compared; a parent context shorter than that is rejected.
+                        List<IContextReference> parentContext = baseDomainTreeNodeWithChildren.Context.ToList();
+                        if (parentContext.Count < existing.Entity.Context.Count)
+                            return false;
+                        return areSame(parentContext.GetRange(0, existing.Entity.Context.Count), existing.Entity.Context);
                     }
                 }
             }
