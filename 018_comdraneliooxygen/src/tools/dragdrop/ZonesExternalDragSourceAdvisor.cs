@@ -3,6 +3,7 @@ using com.dranelio.toolkit.wpf.dragdrop;
 using com.dranelio.toolkit.wpf.helper;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
 
 namespace com.dranelio.oxygen.tools.dragdrop
 {
@@ -23,8 +24,8 @@ namespace com.dranelio.oxygen.tools.dragdrop
             Border identifiedBorder = null;
             Border visitedBorder = null;
 
-            // The search restarts from the original source every time, so it stops when the same
-            // Border is found twice in a row, including when none is found at all.
+            // Each search continues above the last Border found, and it stops when no Border is found
+            // or the same Border is found twice in a row.
             while (true)
             {
                 identifiedBorder = TreeHelper.FindParentOfTypeInVisualTree<Border>(originalSourceAsDO);
@@ -36,12 +37,15 @@ namespace com.dranelio.oxygen.tools.dragdrop
                     result = true;
                     break;
                 }
-                else if (visitedBorder == identifiedBorder)
+                else if (identifiedBorder == null || visitedBorder == identifiedBorder)
                 {
                     break;
                 }
                 else
+                {
                     visitedBorder = identifiedBorder;
+                    originalSourceAsDO = VisualTreeHelper.GetParent(identifiedBorder);
+                }
             }
 
             // Stays false if the walk ended without reaching "ZoneBorder".
