@@ -78,7 +78,7 @@ namespace com.dranelio.oxygen.viewmodel
             string name = _weakTypedEntity == null ? string.Empty : _weakTypedEntity.Name;
             string type = _weakTypedEntity == null ? string.Empty : _weakTypedEntity.DataType.ToString();
 
-            if (IsDirty)
+            if (IsDirty && !e.Cancel)
             {
                 // The dirty pane is brought to front so the user sees which one the prompt is
                 // about.
