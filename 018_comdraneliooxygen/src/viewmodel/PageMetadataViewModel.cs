@@ -653,17 +653,17 @@ namespace com.dranelio.oxygen.viewmodel
 				IsDirty = true;
 			}
 
-			// Remove detaches and Add attaches the handler on every item still in the collection.
+			// Remove detaches the handler from the removed items and Add attaches it to the added items.
 			if (e.Action == NotifyCollectionChangedAction.Remove)
 			{
-				foreach (Fragment fragment in FragmentCollection)
+				foreach (Fragment fragment in e.OldItems)
 				{
 					fragment.PropertyChanged -= FragmentPropertyChanged;
 				}
 			}
 			else if (e.Action == NotifyCollectionChangedAction.Add)
 			{
-				foreach (Fragment fragment in FragmentCollection)
+				foreach (Fragment fragment in e.NewItems)
 				{
 					fragment.PropertyChanged += FragmentPropertyChanged;
 				}
