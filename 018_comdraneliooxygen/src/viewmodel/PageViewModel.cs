@@ -691,7 +691,7 @@ namespace com.dranelio.oxygen.viewmodel
 
             if (e.Action == NotifyCollectionChangedAction.Remove)
             {
-                foreach (Fragment fragment in FragmentCollection)
+                foreach (Fragment fragment in e.OldItems)
                 {
                     fragment.PropertyChanged -= FragmentPropertyChanged;
                 }
