@@ -412,7 +412,7 @@ namespace com.dranelio.oxygen.viewmodel
                                         // The result is read on the UI thread. Any property still
                                         // using this definition produces only a message; the
                                         // domain removal itself is not undone here.
-                                        this._dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action<bool>((initvalue) =>
+                                        this._dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
                                         {
                                             if (result.Result.Count > 0)
                                             {
