@@ -65,9 +65,9 @@ namespace com.dranelio.oxygen.viewmodel
 				OxygenEntity = new OxygenAdminProperty(OxygenApplication.Current.AppClient.CurrentUserDate);
 				OxygenEntity.PropertyDefinition = new OxygenAdminPropertyDefinition(OxygenApplication.Current.AppClient.CurrentUserDate);
 				InitializeCommands();
-				// A new entity starts as a zone property; IsDomainProperty starts true, and the
+				// A new entity starts as a domain property; IsDomainProperty starts true, and the
 				// two are set again together when an entity loads.
-				IsZoneProperty = true;
+				IsZoneProperty = false;
 				IsDirty = false;
 			}
 			catch (Exception ex)
@@ -441,6 +441,11 @@ namespace com.dranelio.oxygen.viewmodel
 					}
 					_cleanDualZoneBackup = true;
 
+					if (value == null)
+					{
+						OnlyForThisZone = false;
+					}
+
 					RaisePropertyChanged("ExternalZone");
 					RaisePropertyChanged("CanChangeZonePropertyScope", true);
 					ClearZoneCommand.RaiseCanExecuteChanged();
@@ -748,7 +753,7 @@ namespace com.dranelio.oxygen.viewmodel
 			{
 				if (MsgBoxService.AskForConfirmation("Publish a property", "This property will be published.", "Do you want to continue ?"))
 				{
-					_IsPublishing = true;
+					_IsPublishing = IsDirty;
 
 					// Dirty edits are saved first; AfterSaveEntity sees _IsPublishing and
 					// publishes only after a successful save.
@@ -1045,6 +1050,8 @@ namespace com.dranelio.oxygen.viewmodel
 			try
 			{
 				var retour = true;
+				var publishing = _IsPublishing;
+				_IsPublishing = false;
 				// Pasting ends at the first save attempt, so a later reload treats the entity as a
 				// stored one.
 				this.IsPastingEntity = false;
@@ -1139,6 +1146,7 @@ namespace com.dranelio.oxygen.viewmodel
 							return false;
 						}
 
+						_IsPublishing = publishing;
 						return true;
 					}
 
@@ -1184,6 +1192,7 @@ namespace com.dranelio.oxygen.viewmodel
 		protected override bool HandleErrorsOnSave(ExceptionFault error)
 		{
 			bool handled = base.HandleErrorsOnSave(error);
+			_IsPublishing = false;
 
 			if (!handled)
 			{
