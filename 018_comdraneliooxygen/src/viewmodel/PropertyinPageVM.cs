@@ -239,9 +239,8 @@ namespace com.dranelio.oxygen.viewmodel
         }
 
         /// <summary>
-        /// Copies prop.Value through its getter, so an unforced source gives the clone the text
-        /// "Auto". IsValueForced is not copied, so the clone's getter still returns "Auto". The
-        /// clone has no commands, because the parameterless constructor creates none.
+        /// Copies the stored value and IsValueForced, so the clone shows the same value as the
+        /// source. The clone has no commands, because the parameterless constructor creates none.
         /// </summary>
         public PropertyinPageVM Clone(PropertyinPageVM prop)
         {
@@ -249,7 +248,8 @@ namespace com.dranelio.oxygen.viewmodel
                 {
                     Id = prop.Id,
                     Name = prop.Name,
-                    Value = prop.Value,
+                    Value = prop._value,
+                    IsValueForced = prop.IsValueForced,
                 };
         }
     }
