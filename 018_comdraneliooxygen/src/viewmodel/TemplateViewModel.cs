@@ -193,9 +193,8 @@ namespace com.dranelio.oxygen.viewmodel
         /// </remarks>
         private void initProperties()
         {
-            // The list is cleared now, but the new rows are added later on the dispatcher. A
-            // second call made before the first reply arrives can therefore leave each property in
-            // the list twice.
+            // The list is cleared now, but the new rows are added later on the dispatcher. Each
+            // reply clears the list again before adding its rows, so the last reply wins.
             Properties.Clear();
 
             try
@@ -335,6 +334,7 @@ namespace com.dranelio.oxygen.viewmodel
                     _dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal,
                           new Action(() =>
                           {
+                              Properties.Clear();
                               // For each propertyDEfinition 
                               foreach (var property in result.Result)
                               {
@@ -485,8 +485,6 @@ namespace com.dranelio.oxygen.viewmodel
                     {
                         // Delete latest version
                         DeleteLastVersionTemplate();
-                        // reload in screen the previous version 
-                        GetEntity(OxygenEntity.Id);
                     }
                     else
                     {
@@ -583,6 +581,8 @@ namespace com.dranelio.oxygen.viewmodel
                 else if (result.TaskId == _currentTaskId && !result.Cancelled)
                 {
                         AfterDeleteEntity();
+                        _dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle,
+                            new Action(AfterDeleteLastVersion));
                 }
             }
             catch (Exception ex)
@@ -603,6 +603,8 @@ namespace com.dranelio.oxygen.viewmodel
 
         private void AfterDeleteLastVersion()
         {
+            // reload in screen the previous version 
+            GetEntity(OxygenEntity.Id);
         }
         #endregion
         #region Commands
