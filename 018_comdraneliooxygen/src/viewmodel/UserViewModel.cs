@@ -85,6 +85,7 @@ namespace com.dranelio.oxygen.viewmodel
                     _dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action(() =>
                     {
                         // Populate profiles.
+                        ProfilesCollection.Clear();
                         foreach (var item in wcfResult.Result)
                         {
                             ProfilesCollection.Add(item);
@@ -130,11 +131,12 @@ namespace com.dranelio.oxygen.viewmodel
                 client = OxygenClientHelper<OxygenUserServiceClient>.GetClient();
                 client.BeginGet(id, _currentUserValidationTask, OnEndGet, client);
             }
-            catch
+            catch (Exception exception)
             {
                 // If starting the call fails, the client is closed here because OnEndGet will
                 // never run to close it.
                 OxygenClientHelper<OxygenUserServiceClient>.CloseClient(client);
+                _dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action(() => MsgBoxService.ShowError(exception.Message)));
             }
         }
 
