@@ -584,6 +584,11 @@ namespace com.dranelio.oxygen.viewmodel.publication
                 {
                     _dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() =>
                     {
+                        if (result.TaskId != _currentTaskId)
+                        {
+                            return;
+                        }
+
                         // This runs on the dispatcher, so the tree is replaced on the UI thread.
                         // Clearing first keeps exactly one root, which the selection walks rely on
                         // when they read index 0.
