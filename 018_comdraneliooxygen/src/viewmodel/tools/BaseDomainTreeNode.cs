@@ -341,7 +341,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             DomainTreeNodeContextElement dtn = this.getContextNode(ctxt[0]);
             if (dtn != null)
             {
-                for (Int32 i = 1; i < ctxt.Count; i++)
+                for (Int32 i = 1; i < ctxt.Count && dtn != null; i++)
                 {
                     dtn = dtn.getContextNode(ctxt[i]);
                 }
@@ -403,6 +403,10 @@ namespace com.dranelio.oxygen.viewmodel.tools
                     return -1;
                 }
                 if (this is BaseDomainTreeNodeEntity && other is DomainTreeNodeContextElement)
+                {
+                    return 1;
+                }
+                if (this is DomainTreeNodeContextElement && other is DomainTreeNodeDirectory)
                 {
                     return 1;
                 }
