@@ -229,9 +229,20 @@ namespace com.dranelio.oxygen.viewmodel.tools
             // than NONE; otherwise the collection stays empty.
             if (!string.IsNullOrEmpty(oxygenApplication.AppClient.AppUser.OxygenBookmarks) && oxygenApplication.AppClient.AppUser.AdminEquinoxeUser.AppLanguage != com.dranelio.business.admin.AdminLanguage.NotSet)
             {
-                // Malformed XML throws here, outside the try in LoadFromXml, so the exception
-                // reaches the constructor's caller.
-                XElement rootElement = XElement.Parse(oxygenApplication.AppClient.AppUser.OxygenBookmarks, System.Xml.Linq.LoadOptions.None);               
+                // Malformed XML is reported the same way as errors in LoadFromXml.
+                XElement rootElement = null;
+                try
+                {
+                    rootElement = XElement.Parse(oxygenApplication.AppClient.AppUser.OxygenBookmarks, System.Xml.Linq.LoadOptions.None);               
+                }
+                catch (Exception exc)
+                {
+                    this._dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action(() => {
+
+                        MsgBoxService.ShowError(exc.Message);
+                    }));
+                    return;
+                }
                 LoadFromXml(rootElement);
             }
         }
