@@ -47,8 +47,8 @@ namespace com.dranelio.oxygen.viewmodel.tools
 
     void ContextCollection_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
     {
-      // Any add, remove, insert or reset marks the context dirty, including the insert done when a
-      // lookup returns.
+      // Any add, remove, insert or reset marks the context dirty; the insert done when a lookup
+      // returns bypasses this handler and marks it dirty itself.
       IsDirty = true;
       if (e.Action == NotifyCollectionChangedAction.Add)
       {
@@ -233,8 +233,18 @@ namespace com.dranelio.oxygen.viewmodel.tools
               // element is replaced per result.
               ContextViewModel.ContextRemoveEntity(ContextCollection, TypeNu.None);
 
-              // insert the found sport object to context collection
-              ContextCollection.Insert(0, result.Result);
+              // insert the found sport object to context collection; the handler is detached so the
+              // insert does not start another lookup, and the context is marked dirty here instead
+              ContextCollection.CollectionChanged -= new NotifyCollectionChangedEventHandler(ContextCollection_CollectionChanged);
+              try
+              {
+                ContextCollection.Insert(0, result.Result);
+              }
+              finally
+              {
+                ContextCollection.CollectionChanged += new NotifyCollectionChangedEventHandler(ContextCollection_CollectionChanged);
+              }
+              IsDirty = true;
             }
            ));
         }
