@@ -40,9 +40,11 @@ namespace com.dranelio.oxygen.viewmodel.tools
             BaseDomainTreeNodeWithChildren toSearchIn = this;
 
             // Context must not be null. If no context node matches, the lookup returns null and
-            // the loop below throws.
+            // so does this method.
             if (toLookFor.Context.Count > 0)
                 toSearchIn = this.getContextNode(toLookFor.Context);
+            if (toSearchIn == null)
+                return null;
 
             BaseDomainTreeNodeEntity res = null;
 
