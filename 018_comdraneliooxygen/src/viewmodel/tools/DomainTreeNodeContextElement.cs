@@ -75,9 +75,9 @@ namespace com.dranelio.oxygen.viewmodel.tools
         {
             get
             {
-                // ContextElement is dereferenced without a null check, so a node built with the
-                // three-argument constructor throws here.
-                if (this.ContextElement.Id.Equals(-1) && (!this.FilterSettings.ShowEntitiesPlusIsChecked))
+                // A node built with the three-argument constructor has no ContextElement and
+                // falls through to the base visibility.
+                if ((this.ContextElement != null) && this.ContextElement.Id.Equals(-1) && (!this.FilterSettings.ShowEntitiesPlusIsChecked))
                 {
                     return Visibility.Collapsed;
                 }
