@@ -19,9 +19,9 @@ namespace com.dranelio.oxygen.viewmodel.tools
         {
             get {
 
-                // This cast assumes the entity is an OxygenAdminPageMetadata; any other type
-                // throws here.
-                OxygenAdminPageMetadata pm = (OxygenAdminPageMetadata)(object)Entity;
+                // The entity can be either the full page metadata or the searchable variant it
+                // derives from; both carry the domains.
+                OxygenAdminPageMetadataSearchable pm = (OxygenAdminPageMetadataSearchable)(object)Entity;
                 return this.BuildDomainsList(pm.Domains);
             }
         }
