@@ -15,9 +15,9 @@ namespace com.dranelio.oxygen.viewmodel.tools
         /// <param name="values"> [0] = Zone [1] = Enabled [2] = Task id</param>
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // Any value count other than three yields null instead of throwing; the casts still
-            // throw if a value is unset or of another type.
-            if (values != null && values.Length == 3)
+            // Any value count other than three, or any unset value, yields null instead of throwing;
+            // the casts still throw if a value is of another type.
+            if (values != null && values.Length == 3 && Array.IndexOf(values, DependencyProperty.UnsetValue) < 0)
             {
                 PropertiesZoneViewModel vm = new PropertiesZoneViewModel((OxygenAdminZone)values[0], (bool)values[1], (Guid)values[2]);
                 return vm;
@@ -35,16 +35,16 @@ namespace com.dranelio.oxygen.viewmodel.tools
     {
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // Expects seven bindings; only the name is checked for UnsetValue, and values[1] and
-            // values[3] are cast unchecked.
+            // Expects seven bindings; an unset name yields invalid data, while unset counts and
+            // flags default to 0 or false.
             if (values != null && values.Length == 7 && values[0] != System.Windows.DependencyProperty.UnsetValue)
             {
                 string zonename = (string)values[0];
 
-                int nbModifiedProps = (int)values[1];
+                int nbModifiedProps = values[1] != DependencyProperty.UnsetValue ? (int)values[1] : 0;
                 int nbModifiedConstProps = values[2] != DependencyProperty.UnsetValue ? (int)values[2] : 0;
 
-                bool isModified = (bool)values[3];
+                bool isModified = values[3] != DependencyProperty.UnsetValue ? (bool)values[3] : false;
                 bool isConstModified = values[4] != null && values[4] != DependencyProperty.UnsetValue ? (bool)values[4] : false;
 
                 // Despite its name, values[6] is the text shown in parentheses after the zone
