@@ -139,8 +139,9 @@ namespace com.dranelio.oxygen.viewmodel.tools
           // Open when clicking
           PropertyVM.GetEntity(propertyNode.Entity.Id);
           PropertyVM.AllowEditing = false;
-          // IsCurrentItemPage is not cleared here, so after a page node a property selection
-          // leaves both flags set.
+          // IsCurrentItemPage is cleared here, so after a page node a property selection
+          // leaves only the property flag set.
+          IsCurrentItemPage = false;
           IsCurrentItemProperty = true;
           IsCurrentItemPageMetadata = false;
           return;
