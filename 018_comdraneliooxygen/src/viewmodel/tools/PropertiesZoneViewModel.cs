@@ -284,6 +284,11 @@ namespace com.dranelio.oxygen.viewmodel.tools
 					if (value == false && !_Init)
 					{
 						this.SelectedDomainOverriden = null;
+						if (ZoneEntity.PartnerCode != null)
+						{
+							ZoneEntity.PartnerCode = null;
+							sendMessage();
+						}
 					}
 				}
 			}
@@ -420,9 +425,8 @@ namespace com.dranelio.oxygen.viewmodel.tools
 
 			OxygenAdminDualZone dzone = (ZoneEntity as OxygenAdminDualZone);
 
-			// DynamicZone is dereferenced without a null check here, unlike the context
-			// initialization.
-			if (dzone != null && dzone.DynamicZone.PartnerCode != null)
+			// DynamicZone is checked for null here, as in the context initialization.
+			if (dzone != null && dzone.DynamicZone != null && dzone.DynamicZone.PartnerCode != null)
 			{
 				IsDomainDualOverriden = (dzone.DynamicZone.PartnerCode != null);
 				SelectedDomainDualOverriden = (ParCodeCollection.FirstOrDefault(parcode => parcode.Equals(dzone.DynamicZone.PartnerCode, StringComparison.OrdinalIgnoreCase)));
