@@ -173,9 +173,9 @@ namespace com.dranelio.oxygen.viewmodel.tools
                     return;
                 }
 
-                // Any change to this flag turns zone search off, even when text search is being
-                // switched off.
-                if (IsZoneProperty)
+                // Turning this flag on turns zone search off; switching text search off leaves
+                // zone search alone.
+                if (value && IsZoneProperty)
                     IsZoneProperty = false;
 
                 _isSearchForText = value;
