@@ -20,7 +20,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             get
             {
                 var entity = Entity as OxygenAdminPageMetadataSearchable;
-                return BuildDomainsList(entity.Domains);
+                return (entity != null) ? BuildDomainsList(entity.Domains) : string.Empty;
             }
         }
 
