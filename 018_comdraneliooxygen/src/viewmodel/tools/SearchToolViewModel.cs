@@ -349,15 +349,21 @@ namespace com.dranelio.oxygen.viewmodel.tools
             // results panel.
             _currentSearchTask = Guid.NewGuid();
             GetContextEntityParameters parameters = new GetContextEntityParameters(_SearchId, this._SelectedDataType);
+            AdminBusinessEntityServiceClient client = null;
             try
             {
-                AdminBusinessEntityServiceClient client = OxygenClientHelper<AdminBusinessEntityServiceClient>.GetClient();
+                client = OxygenClientHelper<AdminBusinessEntityServiceClient>.GetClient();
                 // The client object goes in as async state so the callback can end the call and
                 // close that same client.
                 client.BeginGetContextEntity(parameters, _currentSearchTask, this.OnAdminServiceClientEndGetEntity, client);
             }
             catch (Exception ex)
             {
+                ResetSearchingUI();
+                if (client != null)
+                {
+                    OxygenClientHelper<AdminBusinessEntityServiceClient>.CloseClient(client);
+                }
                 throw ex;
             }
         }
@@ -424,13 +430,19 @@ namespace com.dranelio.oxygen.viewmodel.tools
             _currentSearchTask = Guid.NewGuid();
             FindEntityParameters parameters = new FindEntityParameters() { DataTypeFilter = this._SelectedDataType, SearchString = this._SearchText, NumberOfResult = this._SelectedCount, Language = _SelectedLanguage };
 
+            AdminBusinessEntityServiceClient client = null;
             try
             {
-                AdminBusinessEntityServiceClient client = OxygenClientHelper<AdminBusinessEntityServiceClient>.GetClient();
+                client = OxygenClientHelper<AdminBusinessEntityServiceClient>.GetClient();
                 client.BeginFindEntity(parameters, _currentSearchTask, this.OnAdminServiceClientEndFindEntity, client);
             }
             catch (Exception ex)
             {
+                ResetSearchingUI();
+                if (client != null)
+                {
+                    OxygenClientHelper<AdminBusinessEntityServiceClient>.CloseClient(client);
+                }
                 throw ex;
             }
         }
