@@ -16,7 +16,7 @@ namespace com.dranelio.oxygen.common
         public static unsafe int GetHashCode(string s)
         {
             // Reads the characters two at a time as 32-bit ints; a null string throws.
-            fixed (char* str = s.ToCharArray())
+            fixed (char* str = s)
             {
                 int num = 0x15051505;
                 int num2 = num;
