@@ -379,8 +379,8 @@ namespace com.dranelio.business.admin
 
             XmlReader rdStanding = XmlReader.Create(reader);
 
-            // Steps onto the root element so the loop reads its children.
-            rdStanding.Read();
+            // Steps onto the root element, past any XML declaration, so the loop reads its children.
+            rdStanding.MoveToContent();
 
             // Stops at the first end tag, which is the root's since each child is consumed whole
             // by ReadString; a child containing nested elements would end the loop early.
@@ -465,7 +465,7 @@ namespace com.dranelio.business.admin
 
             XmlReader rdStanding = XmlReader.Create(reader);
 
-            rdStanding.Read();
+            rdStanding.MoveToContent();
 
             while (rdStanding.Read() && rdStanding.NodeType != XmlNodeType.EndElement)
             {
