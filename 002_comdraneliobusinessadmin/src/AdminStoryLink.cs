@@ -257,6 +257,8 @@ namespace com.dranelio.business.admin
         {
             // Snapshot written to the backing fields directly so taking it raises no change
             // events.
+            if (this._editcopy != null)
+                return;
             this._editcopy = new AdminStoryLink();
             this._editcopy._highlight = this._highlight;
             this._editcopy._isPassThrough = this._isPassThrough;
@@ -277,16 +279,16 @@ namespace com.dranelio.business.admin
         }
 
         /// <summary>
-        /// Restores the snapshot and discards it; without a prior BeginEdit it does nothing. Label,
-        /// highlight and passthrough are restored without change events.
+        /// Restores the snapshot through the setters and discards it; without a prior BeginEdit it
+        /// does nothing.
         /// </summary>
         public override void CancelEdit()
         {
             if (this._editcopy != null)
             {
-                this._highlight = this._editcopy._highlight;
-                this._isPassThrough = this._editcopy._isPassThrough;
-                this._label = this._editcopy._label;
+                this.Highlight = this._editcopy._highlight;
+                this.IsPassThrough = this._editcopy._isPassThrough;
+                this.Label = this._editcopy._label;
 
                 this.DatabaseUrl = this._editcopy.DatabaseUrl;
                 this.FriendlyUrl = this._editcopy.FriendlyUrl;
