@@ -217,6 +217,9 @@ namespace com.dranelio.business.admin {
         /// </summary>
         public virtual void BeginEdit() {
             //copy
+            if (_editcopy != null) {
+                return;
+            }
             _editcopy = new BaseAdminLink();
             _editcopy.DatabaseUrl = DatabaseUrl;
             _editcopy.FriendlyUrl = FriendlyUrl;
