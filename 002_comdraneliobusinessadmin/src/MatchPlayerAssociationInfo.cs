@@ -37,7 +37,7 @@ namespace com.dranelio.business.admin
         { }
 
         /// <summary>
-        /// Entity and provider go to the base class, and Clone passes them on unchanged.
+        /// Entity and provider go to the base class; Clone copies them unchanged.
         /// </summary>
         public MatchPlayerAssociationInfo(IAdminLocalized entity, AdminDataProvider  provider) : base(entity, provider)
         { }     
@@ -207,7 +207,7 @@ namespace com.dranelio.business.admin
         /// </summary>
         public override IBaseAdminAssociationInfo Clone()
         {
-            return new MatchPlayerAssociationInfo(_entity, _provider) { _team = this._team, _detailedPosition = this._detailedPosition, _defaultPosition = this._defaultPosition, _positionInTactics = this._positionInTactics, _startSequence = this._startSequence, _shirtNumber = this._shirtNumber, _isCaptain = this._isCaptain };            
+            return new MatchPlayerAssociationInfo { _entity = this._entity, _provider = this._provider, _team = this._team, _detailedPosition = this._detailedPosition, _defaultPosition = this._defaultPosition, _positionInTactics = this._positionInTactics, _startSequence = this._startSequence, _shirtNumber = this._shirtNumber, _isCaptain = this._isCaptain };            
         }
         #endregion
     }
