@@ -89,7 +89,7 @@ namespace com.dranelio.business.admin
         {
             // The tactics string is shared with the clone, and since strings are immutable this
             // behaves like a copy.
-            return new MatchTeamAssociationInfo(_entity, _provider) { _sequence = this._sequence, _tactics = this._tactics };
+            return new MatchTeamAssociationInfo { _entity = this._entity, _provider = this._provider, _sequence = this._sequence, _tactics = this._tactics };
         }
         #endregion
     }
