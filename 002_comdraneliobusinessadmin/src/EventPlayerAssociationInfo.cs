@@ -46,7 +46,7 @@ namespace com.dranelio.business.admin
         public override IBaseAdminAssociationInfo Clone()
         {
             // The clone gets the same _entity and _provider references plus this Number.
-            return new EventPlayerAssociationInfo(_entity, _provider) { _number = this._number };
+            return new EventPlayerAssociationInfo { _entity = this._entity, _provider = this._provider, _number = this._number };
         }
     }
 }
