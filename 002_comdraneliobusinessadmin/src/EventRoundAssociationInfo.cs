@@ -137,7 +137,7 @@ namespace com.dranelio.business.admin
 		{
 			// Fields are set directly, so the new copy raises no PropertyChanged; it receives this
 			// instance's entity and provider.
-			return new EventRoundAssociationInfo(this._entity, this._provider) { _startDate = this._startDate, _endDate = this._endDate, _order = this._order, _isModified = this._isModified };
+			return new EventRoundAssociationInfo { _entity = this._entity, _provider = this._provider, _startDate = this._startDate, _endDate = this._endDate, _order = this._order, _isModified = this._isModified };
 		}
 
 		#endregion		
