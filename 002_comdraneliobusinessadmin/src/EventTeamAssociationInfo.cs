@@ -88,7 +88,7 @@ namespace com.dranelio.business.admin
         {
             // The new instance shares the same entity and provider references, while its details
             // are copied item by item.
-            EventTeamAssociationInfo clone = new EventTeamAssociationInfo(_entity,_provider);
+            EventTeamAssociationInfo clone = new EventTeamAssociationInfo { _entity = this._entity, _provider = this._provider };
 
             // A null Details stays null in the clone instead of becoming an empty collection.
             ObservableCollection<EventTeamAssociationDetails> details = null;
