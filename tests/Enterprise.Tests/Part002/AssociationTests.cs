@@ -78,5 +78,17 @@ namespace Enterprise.Tests.Part002
             Assert.NotNull(rule);
             Assert.Equal(infoType, rule.AssociationInfoType);
         }
+
+        [Fact]
+        public void ACaptainStaysCaptainInACloneAndACancelledEditPutsTheFlagBack()
+        {
+            var captain = new MatchPlayerAssociationInfo(new AdminEntityLocalized(AdminDataType.Player, AdminLanguage.French) { NetsportId = 3 }, AdminDataProvider.Dranelio) { IsCaptain = true };
+            Assert.True(((MatchPlayerAssociationInfo)captain.Clone()).IsCaptain);
+
+            captain.BeginEdit();
+            captain.IsCaptain = false;
+            captain.CancelEdit();
+            Assert.True(captain.IsCaptain);
+        }
     }
 }

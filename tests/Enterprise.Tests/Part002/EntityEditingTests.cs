@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
+using System.Runtime.Serialization;
 using com.dranelio.business.admin;
 using Xunit;
 
@@ -84,6 +86,21 @@ namespace Enterprise.Tests.Part002
             Assert.Equal("Lyon", team.LocalizedName);
             Assert.Single(team.Keywords);
             Assert.Equal(1, team.Associations[0].Entity.NetsportId);
+        }
+
+        [Fact]
+        public void ANewListWithoutDescriptionSurvivesADataContractRoundTrip()
+        {
+            var list = new AdminListEntity(AdminLanguage.French, Stamp(), AdminDataProvider.Dranelio) { Name = "Top 10" };
+            var serializer = new DataContractSerializer(typeof(AdminListEntity));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, list);
+            stream.Position = 0;
+
+            var copy = (AdminListEntity)serializer.ReadObject(stream);
+
+            Assert.Equal("Top 10", copy.Name);
+            Assert.Null(copy.Description);
         }
     }
 }
