@@ -142,7 +142,7 @@ namespace com.dranelio.factory.admin
 
             foreach (AdminLiveBoxSorter liveboxSorter in modifiedSorters.Where(sorter => sorter.Order.HasValue).OrderBy(sorter => sorter.Order))
             {
-                liveboxSorter.OrderDate = ComputeOrderDate(liveboxSorter.Order.Value, liveBoxSortersToSave.ToArray());
+                liveboxSorter.OrderDate = ComputeOrderDate(liveboxSorter.Order.Value, liveBoxSortersToSave.Where(sorter => sorter.OrderDate.HasValue).ToArray());
                 liveBoxSortersToSave.Insert(System.Math.Min(liveboxSorter.Order.Value - 1, liveBoxSortersToSave.Count), liveboxSorter);
             }
 
