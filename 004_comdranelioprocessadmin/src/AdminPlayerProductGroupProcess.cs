@@ -90,10 +90,12 @@ namespace com.dranelio.process.admin
                     // Builds the 480x270 vignette path from the original file's path without
                     // extension, the id of format 70 and the original extension. For example
                     // /img/a.jpg with format id 12 gives /img/a-12-480-270.jpg. Split('.') cuts at
-                    // the first dot, so any dot in a folder name shortens the path. Format 70 must
-                    // exist, or FirstOrDefault returns null and this line throws.
-                    appEntity.PrdVignetteUrl = new Uri(partnerPicture.OriginalFilePath).AbsolutePath.Split('.')[0] + "-" + partnerPicture.Formats.FirstOrDefault(e => e.FormatId == 70).PictureFormatId +
-                        "-480-270" + Path.GetExtension(partnerPicture.OriginalFilePath);     // VIGNETTE Create picture 480X270 accordingly
+                    // the first dot, so any dot in a folder name shortens the path. Without format
+                    // 70 the vignette is left as it was.
+                    var format70 = partnerPicture.Formats.FirstOrDefault(e => e.FormatId == 70);
+                    if (format70 != null)
+                        appEntity.PrdVignetteUrl = new Uri(partnerPicture.OriginalFilePath).AbsolutePath.Split('.')[0] + "-" + format70.PictureFormatId +
+                            "-480-270" + Path.GetExtension(partnerPicture.OriginalFilePath);     // VIGNETTE Create picture 480X270 accordingly
                 }
 
                 // Save the PP
