@@ -231,6 +231,9 @@ namespace Enterprise.Tests.Part003
             BaseAdminLink link = new AdminLinkFactory().GetLinkFromUrl("story.aspx?langueid=3&storyid=12&foo=bar");
 
             Assert.Equal("story.aspx?langueid=3&storyid=12&foo=bar", link.DatabaseUrl);
+            // Without a language, or with a site missing from the partner table, the url stays raw.
+            Assert.Equal("story.aspx?storyid=12", new AdminLinkFactory().GetLinkFromUrl("story.aspx?storyid=12").DatabaseUrl);
+            Assert.Equal("story.aspx?langueid=3&site=zz&storyid=12", new AdminLinkFactory().GetLinkFromUrl("story.aspx?langueid=3&site=zz&storyid=12").DatabaseUrl);
         }
     }
 }
