@@ -43,8 +43,8 @@ namespace com.dranelio.oxygen.server {
         public override void WriteXml(XmlWriter writer) {
             // List-typed values are written as one item element per comma-separated part. For
             // example, "a,b" gives two items, and an empty value gives one empty item. A null
-            // PropertyType fails here.
-            if(PropertyType.StartsWith("List")) {
+            // PropertyType uses the base writer.
+            if(PropertyType != null && PropertyType.StartsWith("List")) {
                 var tmp = Value.Split(new[] {','});
                 writer.WriteAttributeString("name", Name);
                 foreach (var t in tmp) {
@@ -63,8 +63,7 @@ namespace com.dranelio.oxygen.server {
 	public class OxygenServerZoneFixedProperty : OxygenServerPageFixedProperty {
 
 		/// <summary>
-		/// PropertyType is null, so WriteXml on this property throws unless the type is set
-		/// elsewhere.
+		/// PropertyType is null, so WriteXml uses the base writer for this property.
 		/// </summary>
 		public OxygenServerZoneFixedProperty(int propDefId, string propertyDefinitionName, string value) : base(propDefId, value, null) {
 			Name = propertyDefinitionName;
