@@ -9,6 +9,7 @@ namespace com.dranelio.wcf.oxygen.admin
     /// <summary>
     /// Fault raised when trying to import xml oxygen data and there is conflicting pages.
     /// </summary>
+    [DataContract]
     public class OxygenPageMetadataConflictExceptionFault : ExceptionFault
     {
         /// <summary>
