@@ -698,7 +698,7 @@ namespace com.dranelio.oxygen.viewmodel
             }
             else if (e.Action == NotifyCollectionChangedAction.Add)
             {
-                foreach (Fragment fragment in FragmentCollection)
+                foreach (Fragment fragment in e.NewItems)
                 {
                     fragment.PropertyChanged += FragmentPropertyChanged;
                 }
