@@ -1204,6 +1204,9 @@ namespace com.dranelio.oxygen.viewmodel
                 Log.Info("PageViewModel - Begin BeforeSaveEntity");
 
                 bool askedToSave = true;
+                // A publish asked with unsaved edits goes on only if this save is sent.
+                bool publishing = _IsPublishing;
+                _IsPublishing = false;
 
                 // A page without a type cannot be saved. No other rule is checked in that case.
                 if (OxygenEntity.Type == MimeType.NotSet)
@@ -1314,6 +1317,7 @@ namespace com.dranelio.oxygen.viewmodel
                                 }
                                 // The save goes ahead only with this true value. Every other path
                                 // ends at return false.
+                                _IsPublishing = publishing && askedToSave;
                                 return askedToSave;
                             }
                         }
@@ -1348,6 +1352,7 @@ namespace com.dranelio.oxygen.viewmodel
         protected override bool HandleErrorsOnSave(ExceptionFault error)
         {
             bool handled = base.HandleErrorsOnSave(error);
+            _IsPublishing = false;
 
             if (handled == false)
             {
