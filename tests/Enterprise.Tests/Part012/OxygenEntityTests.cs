@@ -101,6 +101,20 @@ namespace Enterprise.Tests.Part012
         }
 
         [Fact]
+        public void CopiedServerTemplateFindsItsZonesByRegion()
+        {
+            var region = new TemplateRegion { Name = "left" };
+            region.ServerZones.Add(OxygenServerZone.CreateInstance(new ExternalZone { Key = new ExternalZoneKey(ZoneProvider.Twilight, 1) }, MimeType.Html));
+            var template = new OxygenServerTemplate { MainRegion = new TemplateMetaRegion() };
+            template.MainRegion.SubRegions.Add(region);
+
+            var copy = new OxygenServerTemplate(template);
+
+            Assert.Single(copy.GetZoneCollection("left"));
+            Assert.Equal("left", copy.GetZonesList().Single().CellName);
+        }
+
+        [Fact]
         public void PropertySharesItsDomainWithItsDefinition()
         {
             var domain = new OxygenAdminDomain(Who()) { Id = 2 };
