@@ -313,6 +313,12 @@ namespace com.dranelio.oxygen.viewmodel.tools
 					if (value == false && !_Init)
 					{
 						this.SelectedDomainDualOverriden = null;
+						OxygenAdminDualZone zone = ZoneEntity as OxygenAdminDualZone;
+						if (zone != null && zone.DynamicZone != null && zone.DynamicZone.PartnerCode != null)
+						{
+							zone.DynamicZone.PartnerCode = null;
+							sendMessage();
+						}
 					}
 				}
 			}
