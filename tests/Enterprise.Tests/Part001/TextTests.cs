@@ -38,6 +38,20 @@ namespace Enterprise.Tests.Part001
         }
 
         [Fact]
+        public void CreateAutolinksLetsAPhraseReplaceEveryKeywordItSpans()
+        {
+            TreeNode tree = BuildSearchTree(new[]
+            {
+                new SearchedReference(1, 10, "Real", 1, "Real"),
+                new SearchedReference(2, 10, "Madrid", 1, "Madrid"),
+                new SearchedReference(3, 10, "Real Madrid Castilla", 1, "Real Madrid Castilla"),
+            }, LanguageMode.Latin);
+
+            Assert.Equal("<autolink type=\"10\" id=\"3\">Real Madrid Castilla</autolink> won.",
+                CreateAutolinks("Real Madrid Castilla won.", LanguageMode.Latin, tree));
+        }
+
+        [Fact]
         public void SearchWithoutUppercaseConstraintAlsoCountsLowercaseMentions()
         {
             TreeNode tree = Tree(LanguageMode.Latin);
@@ -62,6 +76,15 @@ namespace Enterprise.Tests.Part001
                 new[] { "Zinedine Zidane", "Zidane", "Real Madrid" }, null);
 
             Assert.Equal(expected, string.Join("|", results.Select(r => r.Index + ":" + text.Substring(r.Index, r.Keyword.Length))));
+        }
+
+        [Fact]
+        public void StringSearchFindFirstAndContainsAnyFoldTheTextLikeTheKeywords()
+        {
+            var search = new StringSearchFactory.StringSearch(SearchAndReplaceMode.All, LanguageMode.Latin) { Keywords = new[] { "Zinedine Zidane" } };
+
+            Assert.True(search.ContainsAny("Zinédine Zidane coached."));
+            Assert.Equal(0, search.FindFirst("Zinédine Zidane coached.").Index);
         }
 
         public class Player
@@ -122,6 +145,19 @@ namespace Enterprise.Tests.Part001
 
             Assert.Equal("Ronaldo and !L1¡.", text);
             Assert.Contains("<label>Zinedine Zidane</label>", links.ToString());
+        }
+
+        [Fact]
+        public void LoadSRDataWithoutReferenceKeepsASingleExtraField()
+        {
+            var sr = new StringSRFactory.StringSearchAndReplace { SRMode = SearchAndReplaceMode.All, LngMode = LanguageMode.Latin };
+            string[] words = new string[1];
+            var htWords = new Hashtable();
+            var htReplace = new Hashtable();
+            sr.LoadSRData("autolinks|player", null, null, new object[] { new Player { Id = 9, Name = "Ronaldo", Club = "Madrid" } },
+                "pl_@Id|Name@Club:club", ref words, ref htWords, ref htReplace, 1);
+
+            Assert.Contains("<props><pl_id>9</pl_id><club>Madrid</club></props>", (string)htReplace["Ronaldo"]);
         }
 
         [Theory]
