@@ -79,6 +79,8 @@ INSERT INTO CH_SERVER_SERVICE VALUES (6001, 6001);";
             Assert.Equal(Protocol.https, domain.GetProtocol());
             Assert.Equal("https://www.part006.test/", domain.GetUrl(true));
             Assert.Equal("http://www.part006.test/news/a", domain.GetUrl("news/a", Protocol.http));
+            // Host names compare ignoring case.
+            Assert.Same(host, Cache.GetHost("WWW.Part006.test", Protocol.https));
         }
 
         [Fact]
