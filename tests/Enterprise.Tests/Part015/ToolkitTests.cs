@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.ServiceModel;
 using System.Threading;
@@ -77,6 +78,28 @@ namespace Enterprise.Tests.Part015
             public WaitHandle AsyncWaitHandle { get { return null; } }
             public bool CompletedSynchronously { get { return true; } }
             public bool IsCompleted { get { return true; } }
+        }
+
+        public class Node : ESObject
+        {
+            public string Name { get; set; }
+            public Node Parent { get; set; }
+            public List<Node> Children { get; set; }
+        }
+
+        [Fact]
+        public void CloneCopiesListsAndPointsBackReferencesAtTheCopy()
+        {
+            var parent = new Node { Name = "parent", Children = new List<Node>() };
+            parent.Children.Add(new Node { Name = "child", Parent = parent });
+
+            var copy = (Node)parent.Clone();
+
+            Assert.NotSame(parent, copy);
+            Node child = Assert.Single(copy.Children);
+            Assert.NotSame(parent.Children[0], child);
+            Assert.Equal("child", child.Name);
+            Assert.Same(copy, child.Parent);
         }
 
         [Theory]
