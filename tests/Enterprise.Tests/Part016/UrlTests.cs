@@ -19,7 +19,7 @@ namespace Enterprise.Tests.Part016
         // A French website (droplet 1610, partner P016) on http://www.part016.test whose default
         // page is home.shtml at the root and index.shtml one level down; sport 22 "football" with
         // competition 7 "ligue-1" (formerly "ligue1") below it in the grammar, teams encoded in the
-        // page name (_tea45), and URL alias 501 "mon-alias".
+        // page name (_tea45), and URL aliases 501 "mon-alias" and 502 "soccer" (formerly the sport's name).
         private const string ROWS = @"
 INSERT IGNORE INTO Styx.CH_DROPLET_TYPE VALUES (1, 'Website');
 INSERT IGNORE INTO Styx.CH_CONTENT_TYPE VALUES (1, 'News');
@@ -41,9 +41,9 @@ INSERT INTO URL.V6_ENTITY_SYMBOL VALUES
  (1086, -1, 'alias', 'aliasurlid', 'url', 2, '_{ngram}{id}', '/{u}');
 INSERT INTO EuroU2.V6_ENTITY_GRAMMAR VALUES (1, 0, NULL, 1), (2, 12, 1, 1), (3, 1086, NULL, 1);
 INSERT INTO META_DATA.V6_URLNAME VALUES (3, 0, 22, 'football', 'Football', NULL), (3, 12, 7, 'ligue-1', 'Ligue 1', NULL);
-INSERT INTO EuroCharonStorage.V6_VALLIKO VALUES (3, 0, 'football', 22, 0), (3, 12, 'ligue-1', 7, 0), (3, 12, 'ligue1', 7, 1);
-INSERT INTO EuroCharonStorage.URL_ALIAS VALUES (501, 'mon-alias', 'Mon alias');
-INSERT INTO EuroU2Backoffice.URL_ALIAS VALUES (501, 'mon-alias', 'Mon alias');";
+INSERT INTO EuroCharonStorage.V6_VALLIKO VALUES (3, 0, 'football', 22, 0), (3, 12, 'ligue-1', 7, 0), (3, 12, 'ligue1', 7, 1), (3, 0, 'soccer', 22, 1);
+INSERT INTO EuroCharonStorage.URL_ALIAS VALUES (501, 'mon-alias', 'Mon alias'), (502, 'soccer', 'Soccer');
+INSERT INTO EuroU2Backoffice.URL_ALIAS VALUES (501, 'mon-alias', 'Mon alias'), (502, 'soccer', 'Soccer');";
 
         private const string HOME = "http://www.part016.test";
 
@@ -95,6 +95,7 @@ INSERT INTO EuroU2Backoffice.URL_ALIAS VALUES (501, 'mon-alias', 'Mon alias');";
         [InlineData("/football/", "Sport:22", false)]
         [InlineData("/football/ligue1/", "Sport:22,Competition:7", true)]
         [InlineData("/mon-alias/", "AliasUrl:501", false)]
+        [InlineData("/soccer/", "AliasUrl:502", false)]
         public void DecodesRelativeUrlOnAGivenDomain(string url, string context, bool oldFragments)
         {
             ESUri uri = ESUriFactory.CreateESUriFromUrl(url, Site);
