@@ -20,13 +20,13 @@ namespace Enterprise.Tests.Part009
         private readonly AppDomain _domain;
         private readonly string _config;
 
-        public DistributorDomain(int smtpPort)
+        public DistributorDomain(int smtpPort, string smtpUri = null)
         {
             Port = FreePort();
             _config = Path.Combine(Path.GetTempPath(), "distributor-" + Guid.NewGuid().ToString("N") + ".config");
             File.WriteAllText(_config, string.Format(
                 "<configuration><appSettings><add key=\"DistributorPort\" value=\"{0}\" />" +
-                "<add key=\"SmtpUri\" value=\"smtp://127.0.0.1:{1}\" /></appSettings></configuration>", Port, smtpPort));
+                "<add key=\"SmtpUri\" value=\"{1}\" /></appSettings></configuration>", Port, smtpUri ?? "smtp://127.0.0.1:" + smtpPort));
             AppDomainSetup setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = _config };
             _domain = AppDomain.CreateDomain("distributor-" + Port, null, setup);
             Host = (DistributorHost) _domain.CreateInstanceAndUnwrap(typeof(DistributorHost).Assembly.FullName, typeof(DistributorHost).FullName);

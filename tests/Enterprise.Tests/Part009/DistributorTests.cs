@@ -54,6 +54,17 @@ namespace Enterprise.Tests.Part009
         }
 
         [Fact]
+        public void SmtpUriThatIsNotAUriLeavesTheDefaultAndTheDistributorStarts()
+        {
+            using (DistributorDomain distributor = new DistributorDomain(_smtp.Port, "127.0.0.1:25"))
+            {
+                distributor.Host.Start();
+                Assert.True(Listening(distributor.Port));
+                distributor.Host.Stop();
+            }
+        }
+
+        [Fact]
         public void ClassicJobsOverRemotingReachSmtpWhole()
         {
             using (DistributorDomain distributor = new DistributorDomain(_smtp.Port))
