@@ -106,7 +106,7 @@ return base.Channel.EndGetZones(ar);}
 		
 	public  AsyncWcfResult<bool> EndCancelGetZones(System.IAsyncResult ar)
 		{
-			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)(System.Object) ar;
+			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)ar;
 			return new  AsyncWcfResult<bool>(result);
 		}
 	
@@ -166,7 +166,7 @@ return base.Channel.EndGetSharedZoneProperties(ar);}
 		
 	public  AsyncWcfResult<bool> EndCancelGetSharedZoneProperties(System.IAsyncResult ar)
 		{
-			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)(System.Object) ar;
+			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)ar;
 			return new  AsyncWcfResult<bool>(result);
 		}
 	

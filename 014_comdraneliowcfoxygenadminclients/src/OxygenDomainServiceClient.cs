@@ -345,12 +345,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
         public System.IAsyncResult BeginGetOxygenEntity(GetEntityParameters param, System.Guid taskId, System.AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminDomain>)(this.Channel)).BeginGetOxygenEntity(param, taskId, callback, state);
+            return this.Channel.BeginGetOxygenEntity(param, taskId, callback, state);
         }
 
         public AsyncWcfResult<com.dranelio.oxygen.admin.OxygenAdminDomain> EndGetOxygenEntity(System.IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminDomain>)(this.Channel)).EndGetOxygenEntity(ar);
+            return this.Channel.EndGetOxygenEntity(ar);
         }
 
         public com.dranelio.oxygen.admin.OxygenAdminDomain GetOxygenEntity(GetEntityParameters param)
@@ -373,7 +373,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
         public bool CancelGetOxygenEntity(System.Guid taskId)
         {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminDomain>)(this.Channel)).CancelGetOxygenEntity(taskId);
+            return this.Channel.CancelGetOxygenEntity(taskId);
         }
 
         public System.IAsyncResult BeginCancelGetOxygenEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState)
@@ -389,12 +389,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
         public System.IAsyncResult BeginSaveOxygenEntity(SaveOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenAdminDomain> parameters, System.Guid taskId, System.AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminDomain>)(this.Channel)).BeginSaveOxygenEntity(parameters, taskId, callback, state);
+            return this.Channel.BeginSaveOxygenEntity(parameters, taskId, callback, state);
         }
 
         public AsyncWcfResult<SaveOxygenEntityResult<com.dranelio.oxygen.admin.OxygenAdminDomain>> EndSaveOxygenEntity(System.IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminDomain>)(this.Channel)).EndSaveOxygenEntity(ar);
+            return this.Channel.EndSaveOxygenEntity(ar);
         }
 
         public SaveOxygenEntityResult<com.dranelio.oxygen.admin.OxygenAdminDomain> SaveOxygenEntity(SaveOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenAdminDomain> parameters)
@@ -417,7 +417,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
         public bool CancelSaveOxygenEntity(System.Guid taskId)
         {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminDomain>)(this.Channel)).CancelSaveOxygenEntity(taskId);
+            return this.Channel.CancelSaveOxygenEntity(taskId);
         }
 
         public System.IAsyncResult BeginCancelSaveOxygenEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState)
@@ -433,12 +433,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
         public System.IAsyncResult BeginDeleteAdminEntity(DeleteOxygenEntityParameters<OxygenAdminDomain> parameters, System.Guid taskId, System.AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminDomain>)(this.Channel)).BeginDeleteAdminEntity(parameters, taskId, callback, state);
+            return this.Channel.BeginDeleteAdminEntity(parameters, taskId, callback, state);
         }
 
         public AsyncWcfResult<DeleteOxygenEntityResult> EndDeleteAdminEntity(System.IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminDomain>)(this.Channel)).EndDeleteAdminEntity(ar);
+            return this.Channel.EndDeleteAdminEntity(ar);
         }
 
         public DeleteOxygenEntityResult DeleteAdminEntity(DeleteOxygenEntityParameters<OxygenAdminDomain> parameters)
@@ -461,7 +461,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
         public bool CancelDeleteAdminEntity(System.Guid taskId)
         {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminDomain>)(this.Channel)).CancelDeleteAdminEntity(taskId);
+            return this.Channel.CancelDeleteAdminEntity(taskId);
         }
 
         public System.IAsyncResult BeginCancelDeleteAdminEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState)
@@ -477,12 +477,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
         public System.IAsyncResult BeginGetOxygenListEntity(System.Guid taskId, System.AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminDomain>)(this.Channel)).BeginGetOxygenListEntity(taskId, callback, state);
+            return this.Channel.BeginGetOxygenListEntity(taskId, callback, state);
         }
 
         public AsyncWcfResult<List<com.dranelio.oxygen.admin.OxygenAdminDomain>> EndGetOxygenListEntity(System.IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminDomain>)(this.Channel)).EndGetOxygenListEntity(ar);
+            return this.Channel.EndGetOxygenListEntity(ar);
         }
 
         public List<com.dranelio.oxygen.admin.OxygenAdminDomain> GetOxygenListEntity()
@@ -505,7 +505,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
         public bool CancelGetOxygenListEntity(System.Guid taskId)
         {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminDomain>)(this.Channel)).CancelGetOxygenListEntity(taskId);
+            return this.Channel.CancelGetOxygenListEntity(taskId);
         }
 
         public System.IAsyncResult BeginCancelGetOxygenListEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState)
@@ -521,7 +521,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
         public bool IsLastVersion(CheckVersionEntityParameters parameters)
         {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminDomain>)(this.Channel)).IsLastVersion(parameters);
+            return this.Channel.IsLastVersion(parameters);
         }
 
         public System.IAsyncResult BeginIsLastVersion(CheckVersionEntityParameters parameters, System.Guid taskId, System.AsyncCallback callback, object asyncState)
@@ -537,12 +537,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
         public System.IAsyncResult BeginFindOxygenEntities(FindOxygenEntitiesParameters parameters, System.Guid taskId, System.AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService)(this.Channel)).BeginFindOxygenEntities(parameters, taskId, callback, state);
+            return this.Channel.BeginFindOxygenEntities(parameters, taskId, callback, state);
         }
 
         public AsyncWcfResult<List<OxygenAdminEntitySearchable>> EndFindOxygenEntities(System.IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService)(this.Channel)).EndFindOxygenEntities(ar);
+            return this.Channel.EndFindOxygenEntities(ar);
         }
 
         public List<OxygenAdminEntitySearchable> FindOxygenEntities(FindOxygenEntitiesParameters parameters)
@@ -565,7 +565,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
         public bool CancelFindOxygenEntities(System.Guid taskId)
         {
-            return ((IBaseOxygenEntityService)(this.Channel)).CancelFindOxygenEntities(taskId);
+            return this.Channel.CancelFindOxygenEntities(taskId);
         }
 
         public System.IAsyncResult BeginCancelFindOxygenEntities(System.Guid taskId, System.AsyncCallback callback, object asyncState)

@@ -119,7 +119,7 @@ return base.Channel.EndGetTechnicalFragments(ar);}
 		
 	public  AsyncWcfResult<bool> EndCancelGetTechnicalFragments(System.IAsyncResult ar)
 		{
-			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)(System.Object) ar;
+			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)ar;
 			return new  AsyncWcfResult<bool>(result);
 		}
 	
@@ -179,7 +179,7 @@ return base.Channel.EndSaveFragment(ar);}
 		
 	public  AsyncWcfResult<bool> EndCancelSaveFragment(System.IAsyncResult ar)
 		{
-			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)(System.Object) ar;
+			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)ar;
 			return new  AsyncWcfResult<bool>(result);
 		}
 	
@@ -192,7 +192,7 @@ return base.Channel.EndSaveFragment(ar);}
 /// <param name = "taskId">Task id.</param>
 public System.IAsyncResult BeginGetOxygenEntity(GetEntityParameters param, System.Guid taskId, System.AsyncCallback callback, object state)
 {
-return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetadata>)(base.Channel)).BeginGetOxygenEntity(param, taskId, callback, state);}
+return base.Channel.BeginGetOxygenEntity(param, taskId, callback, state);}
 
 	/// <summary>
 /// Ends the asynchronous call of GetOxygenEntity
@@ -202,7 +202,7 @@ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetad
 /// </returns>
 public AsyncWcfResult<OxygenAdminPageMetadata> EndGetOxygenEntity(System.IAsyncResult ar)
 {
-return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetadata>)(base.Channel)).EndGetOxygenEntity(ar);}
+return base.Channel.EndGetOxygenEntity(ar);}
 	
 			/// <summary>
 	/// Synchronize execution of "GetOxygenEntity". Not use it on main thread or on threads that receive event
@@ -229,7 +229,7 @@ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetad
 	/// </summary>
 	/// <param name="taskId">The id of the async task provided in call BeginGetOxygenEntity</param>
 	public bool CancelGetOxygenEntity(System.Guid taskId)
-		{ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetadata>)(base.Channel)).CancelGetOxygenEntity(taskId);
+		{ return base.Channel.CancelGetOxygenEntity(taskId);
 		}
 		
 	public System.IAsyncResult BeginCancelGetOxygenEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState)
@@ -239,7 +239,7 @@ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetad
 		
 	public  AsyncWcfResult<bool> EndCancelGetOxygenEntity(System.IAsyncResult ar)
 		{
-			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)(System.Object) ar;
+			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)ar;
 			return new  AsyncWcfResult<bool>(result);
 		}
 	
@@ -252,7 +252,7 @@ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetad
 /// <param name = "taskId">Task id.</param>
 public System.IAsyncResult BeginSaveOxygenEntity(SaveOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenAdminPageMetadata> parameters, System.Guid taskId, System.AsyncCallback callback, object state)
 {
-return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetadata>)(base.Channel)).BeginSaveOxygenEntity(parameters, taskId, callback, state);}
+return base.Channel.BeginSaveOxygenEntity(parameters, taskId, callback, state);}
 
 	/// <summary>
 /// Ends the asynchronous call of SaveOxygenEntity
@@ -262,7 +262,7 @@ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetad
 /// </returns>
 public AsyncWcfResult<SaveOxygenEntityResult<OxygenAdminPageMetadata>> EndSaveOxygenEntity(System.IAsyncResult ar)
 {
-return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetadata>)(base.Channel)).EndSaveOxygenEntity(ar);}
+return base.Channel.EndSaveOxygenEntity(ar);}
 	
 			/// <summary>
 	/// Synchronize execution of "SaveOxygenEntity". Not use it on main thread or on threads that receive event
@@ -289,7 +289,7 @@ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetad
 	/// </summary>
 	/// <param name="taskId">The id of the async task provided in call BeginSaveOxygenEntity</param>
 	public bool CancelSaveOxygenEntity(System.Guid taskId)
-		{ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetadata>)(base.Channel)).CancelSaveOxygenEntity(taskId);
+		{ return base.Channel.CancelSaveOxygenEntity(taskId);
 		}
 		
 	public System.IAsyncResult BeginCancelSaveOxygenEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState)
@@ -299,7 +299,7 @@ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetad
 		
 	public  AsyncWcfResult<bool> EndCancelSaveOxygenEntity(System.IAsyncResult ar)
 		{
-			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)(System.Object) ar;
+			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)ar;
 			return new  AsyncWcfResult<bool>(result);
 		}
 	
@@ -312,7 +312,7 @@ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetad
 /// <param name = "taskId">Task id.</param>
 public System.IAsyncResult BeginDeleteAdminEntity(DeleteOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenAdminPageMetadata> parameters, System.Guid taskId, System.AsyncCallback callback, object state)
 {
-return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetadata>)(base.Channel)).BeginDeleteAdminEntity(parameters, taskId, callback, state);}
+return base.Channel.BeginDeleteAdminEntity(parameters, taskId, callback, state);}
 
 	/// <summary>
 /// Ends the asynchronous call of DeleteAdminEntity
@@ -322,7 +322,7 @@ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetad
 /// </returns>
 public AsyncWcfResult<DeleteOxygenEntityResult> EndDeleteAdminEntity(System.IAsyncResult ar)
 {
-return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetadata>)(base.Channel)).EndDeleteAdminEntity(ar);}
+return base.Channel.EndDeleteAdminEntity(ar);}
 	
 			/// <summary>
 	/// Synchronize execution of "DeleteAdminEntity". Not use it on main thread or on threads that receive event
@@ -349,7 +349,7 @@ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetad
 	/// </summary>
 	/// <param name="taskId">The id of the async task provided in call BeginDeleteAdminEntity</param>
 	public bool CancelDeleteAdminEntity(System.Guid taskId)
-		{ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetadata>)(base.Channel)).CancelDeleteAdminEntity(taskId);
+		{ return base.Channel.CancelDeleteAdminEntity(taskId);
 		}
 		
 	public System.IAsyncResult BeginCancelDeleteAdminEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState)
@@ -359,7 +359,7 @@ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetad
 		
 	public  AsyncWcfResult<bool> EndCancelDeleteAdminEntity(System.IAsyncResult ar)
 		{
-			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)(System.Object) ar;
+			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)ar;
 			return new  AsyncWcfResult<bool>(result);
 		}
 	
@@ -372,7 +372,7 @@ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetad
 /// <param name = "taskId">Task id.</param>
 public System.IAsyncResult BeginGetOxygenListEntity(System.Guid taskId, System.AsyncCallback callback, object state)
 {
-return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetadata>)(base.Channel)).BeginGetOxygenListEntity(taskId, callback, state);}
+return base.Channel.BeginGetOxygenListEntity(taskId, callback, state);}
 
 	/// <summary>
 /// Ends the asynchronous call of GetOxygenListEntity
@@ -382,7 +382,7 @@ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetad
 /// </returns>
 public AsyncWcfResult<System.Collections.Generic.List<OxygenAdminPageMetadata>> EndGetOxygenListEntity(System.IAsyncResult ar)
 {
-return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetadata>)(base.Channel)).EndGetOxygenListEntity(ar);}
+return base.Channel.EndGetOxygenListEntity(ar);}
 	
 			/// <summary>
 	/// Synchronize execution of "GetOxygenListEntity". Not use it on main thread or on threads that receive event
@@ -409,7 +409,7 @@ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetad
 	/// </summary>
 	/// <param name="taskId">The id of the async task provided in call BeginGetOxygenListEntity</param>
 	public bool CancelGetOxygenListEntity(System.Guid taskId)
-		{ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetadata>)(base.Channel)).CancelGetOxygenListEntity(taskId);
+		{ return base.Channel.CancelGetOxygenListEntity(taskId);
 		}
 		
 	public System.IAsyncResult BeginCancelGetOxygenListEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState)
@@ -419,7 +419,7 @@ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetad
 		
 	public  AsyncWcfResult<bool> EndCancelGetOxygenListEntity(System.IAsyncResult ar)
 		{
-			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)(System.Object) ar;
+			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)ar;
 			return new  AsyncWcfResult<bool>(result);
 		}
 	
@@ -430,7 +430,7 @@ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetad
 	/// Allow to return if the source entity depending of source entity date an other entity is correct for a destination entity
 	/// </summary>
 public bool IsLastVersion(CheckVersionEntityParameters parameters)
-		{ return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPageMetadata>)(base.Channel)).IsLastVersion(parameters);
+		{ return base.Channel.IsLastVersion(parameters);
 		}
 		
 	public System.IAsyncResult BeginIsLastVersion(CheckVersionEntityParameters parameters, System.Guid taskId, System.AsyncCallback callback, object asyncState)
@@ -440,7 +440,7 @@ public bool IsLastVersion(CheckVersionEntityParameters parameters)
 		
 	public  AsyncWcfResult<bool> EndIsLastVersion(System.IAsyncResult ar)
 		{
-			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)(System.Object) ar;
+			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)ar;
 			return new  AsyncWcfResult<bool>(result);
 		}
 	
@@ -453,7 +453,7 @@ public bool IsLastVersion(CheckVersionEntityParameters parameters)
 /// <param name = "taskId">Task id.</param>
 public System.IAsyncResult BeginFindOxygenEntities(FindOxygenEntitiesParameters parameters, System.Guid taskId, System.AsyncCallback callback, object state)
 {
-return ((IBaseOxygenEntityService)(base.Channel)).BeginFindOxygenEntities(parameters, taskId, callback, state);}
+return base.Channel.BeginFindOxygenEntities(parameters, taskId, callback, state);}
 
 	/// <summary>
 /// Ends the asynchronous call of FindOxygenEntities
@@ -463,7 +463,7 @@ return ((IBaseOxygenEntityService)(base.Channel)).BeginFindOxygenEntities(parame
 /// </returns>
 public AsyncWcfResult<System.Collections.Generic.List<OxygenAdminEntitySearchable>> EndFindOxygenEntities(System.IAsyncResult ar)
 {
-return ((IBaseOxygenEntityService)(base.Channel)).EndFindOxygenEntities(ar);}
+return base.Channel.EndFindOxygenEntities(ar);}
 	
 			/// <summary>
 	/// Synchronize execution of "FindOxygenEntities". Not use it on main thread or on threads that receive event
@@ -490,7 +490,7 @@ return ((IBaseOxygenEntityService)(base.Channel)).EndFindOxygenEntities(ar);}
 	/// </summary>
 	/// <param name="taskId">The id of the async task provided in call BeginFindOxygenEntities</param>
 	public bool CancelFindOxygenEntities(System.Guid taskId)
-		{ return ((IBaseOxygenEntityService)(base.Channel)).CancelFindOxygenEntities(taskId);
+		{ return base.Channel.CancelFindOxygenEntities(taskId);
 		}
 		
 	public System.IAsyncResult BeginCancelFindOxygenEntities(System.Guid taskId, System.AsyncCallback callback, object asyncState)
@@ -500,7 +500,7 @@ return ((IBaseOxygenEntityService)(base.Channel)).EndFindOxygenEntities(ar);}
 		
 	public  AsyncWcfResult<bool> EndCancelFindOxygenEntities(System.IAsyncResult ar)
 		{
-			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)(System.Object) ar;
+			 AsyncTaskResult<bool> result = (AsyncTaskResult<bool>)ar;
 			return new  AsyncWcfResult<bool>(result);
 		}
 	

@@ -521,13 +521,13 @@ namespace com.dranelio.wcf.oxygen.admin.clients
         // Calls the WCF service asynchronously.
         public System.IAsyncResult BeginGetOxygenEntity(GetEntityParameters param, System.Guid taskId, AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminPage>)(this.Channel)).BeginGetOxygenEntity(param, taskId, callback, state);
+            return this.Channel.BeginGetOxygenEntity(param, taskId, callback, state);
         }
         
         // Code to handle the asynchronous operation's callback.
         public com.dranelio.asynchronous.wcf.AsyncWcfResult<com.dranelio.oxygen.admin.OxygenAdminPage> EndGetOxygenEntity(System.IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminPage>)(this.Channel)).EndGetOxygenEntity(ar);
+            return this.Channel.EndGetOxygenEntity(ar);
         }
         
         public com.dranelio.oxygen.admin.OxygenAdminPage GetOxygenEntity(GetEntityParameters param)
@@ -547,7 +547,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
         #region Cancel
         public System.Boolean CancelGetOxygenEntity(System.Guid taskId)
         {
-            return((IBaseOxygenEntityService<OxygenAdminPage>)(this.Channel)).CancelGetOxygenEntity(taskId);
+            return this.Channel.CancelGetOxygenEntity(taskId);
         }
 
         public IAsyncResult BeginCancelGetOxygenEntity(System.Guid taskId, AsyncCallback callback, object asyncState)
@@ -566,13 +566,13 @@ namespace com.dranelio.wcf.oxygen.admin.clients
         // Calls the WCF service asynchronously.
         public System.IAsyncResult BeginSaveOxygenEntity(SaveOxygenEntityParameters<OxygenAdminPage> parameters, System.Guid taskId, AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminPage>)(this.Channel)).BeginSaveOxygenEntity(parameters, taskId, callback, state);
+            return this.Channel.BeginSaveOxygenEntity(parameters, taskId, callback, state);
         }
         
         // Code to handle the asynchronous operation's callback.
         public com.dranelio.asynchronous.wcf.AsyncWcfResult<SaveOxygenEntityResult<OxygenAdminPage>> EndSaveOxygenEntity(System.IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminPage>)(this.Channel)).EndSaveOxygenEntity(ar);
+            return this.Channel.EndSaveOxygenEntity(ar);
         }
         
         public SaveOxygenEntityResult<OxygenAdminPage> SaveOxygenEntity(SaveOxygenEntityParameters<OxygenAdminPage> parameters)
@@ -592,7 +592,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
         #region Cancel
         public System.Boolean CancelSaveOxygenEntity(System.Guid taskId)
         {
-            return((IBaseOxygenEntityService<OxygenAdminPage>)(this.Channel)).CancelSaveOxygenEntity(taskId);
+            return this.Channel.CancelSaveOxygenEntity(taskId);
         }
 
         public IAsyncResult BeginCancelSaveOxygenEntity(System.Guid taskId, AsyncCallback callback, object asyncState)
@@ -611,13 +611,13 @@ namespace com.dranelio.wcf.oxygen.admin.clients
         // Calls the WCF service asynchronously.
         public System.IAsyncResult BeginDeleteAdminEntity(DeleteOxygenEntityParameters<OxygenAdminPage> parameters, System.Guid taskId, AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminPage>)(this.Channel)).BeginDeleteAdminEntity(parameters, taskId, callback, state);
+            return this.Channel.BeginDeleteAdminEntity(parameters, taskId, callback, state);
         }
         
         // Code to handle the asynchronous operation's callback.
         public com.dranelio.asynchronous.wcf.AsyncWcfResult<DeleteOxygenEntityResult> EndDeleteAdminEntity(System.IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminPage>)(this.Channel)).EndDeleteAdminEntity(ar);
+            return this.Channel.EndDeleteAdminEntity(ar);
         }
         
         public DeleteOxygenEntityResult DeleteAdminEntity(DeleteOxygenEntityParameters<OxygenAdminPage> parameters)
@@ -637,7 +637,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
         #region Cancel
         public System.Boolean CancelDeleteAdminEntity(System.Guid taskId)
         {
-            return((IBaseOxygenEntityService<OxygenAdminPage>)(this.Channel)).CancelDeleteAdminEntity(taskId);
+            return this.Channel.CancelDeleteAdminEntity(taskId);
         }
 
         public IAsyncResult BeginCancelDeleteAdminEntity(System.Guid taskId, AsyncCallback callback, object asyncState)
@@ -656,13 +656,13 @@ namespace com.dranelio.wcf.oxygen.admin.clients
         // Calls the WCF service asynchronously.
         public System.IAsyncResult BeginGetOxygenListEntity(System.Guid taskId, AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminPage>)(this.Channel)).BeginGetOxygenListEntity(taskId, callback, state);
+            return this.Channel.BeginGetOxygenListEntity(taskId, callback, state);
         }
         
         // Code to handle the asynchronous operation's callback.
         public com.dranelio.asynchronous.wcf.AsyncWcfResult<System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminPage>> EndGetOxygenListEntity(System.IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminPage>)(this.Channel)).EndGetOxygenListEntity(ar);
+            return this.Channel.EndGetOxygenListEntity(ar);
         }
         
         public System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminPage> GetOxygenListEntity()
@@ -682,7 +682,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
         #region Cancel
         public System.Boolean CancelGetOxygenListEntity(System.Guid taskId)
         {
-            return((IBaseOxygenEntityService<OxygenAdminPage>)(this.Channel)).CancelGetOxygenListEntity(taskId);
+            return this.Channel.CancelGetOxygenListEntity(taskId);
         }
 
         public IAsyncResult BeginCancelGetOxygenListEntity(System.Guid taskId, AsyncCallback callback, object asyncState)
@@ -701,7 +701,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
         // Calls the WCF service.
         public System.Boolean IsLastVersion(CheckVersionEntityParameters parameters)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminPage>)(this.Channel)).IsLastVersion(parameters);
+            return this.Channel.IsLastVersion(parameters);
         }
         
         // Calls the WCF service asynchronously.
@@ -721,13 +721,13 @@ namespace com.dranelio.wcf.oxygen.admin.clients
         // Calls the WCF service asynchronously.
         public System.IAsyncResult BeginFindOxygenEntities(FindOxygenEntitiesParameters parameters, System.Guid taskId, AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService)(this.Channel)).BeginFindOxygenEntities(parameters, taskId, callback, state);
+            return this.Channel.BeginFindOxygenEntities(parameters, taskId, callback, state);
         }
         
         // Code to handle the asynchronous operation's callback.
         public com.dranelio.asynchronous.wcf.AsyncWcfResult<System.Collections.Generic.List<OxygenAdminEntitySearchable>> EndFindOxygenEntities(System.IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService)(this.Channel)).EndFindOxygenEntities(ar);
+            return this.Channel.EndFindOxygenEntities(ar);
         }
         
         public System.Collections.Generic.List<OxygenAdminEntitySearchable> FindOxygenEntities(FindOxygenEntitiesParameters parameters)
@@ -747,7 +747,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
         #region Cancel
         public System.Boolean CancelFindOxygenEntities(System.Guid taskId)
         {
-            return((IBaseOxygenEntityService)(this.Channel)).CancelFindOxygenEntities(taskId);
+            return this.Channel.CancelFindOxygenEntities(taskId);
         }
 
         public IAsyncResult BeginCancelFindOxygenEntities(System.Guid taskId, AsyncCallback callback, object asyncState)

@@ -274,12 +274,12 @@ using System.Collections.Generic;
         
         public IAsyncResult BeginGetOxygenEntity(GetEntityParameters param, System.Guid taskId, AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService<OxygenProfileEntity>)(Channel)).BeginGetOxygenEntity(param, taskId, callback, state);
+            return Channel.BeginGetOxygenEntity(param, taskId, callback, state);
         }
         
         public AsyncWcfResult<OxygenProfileEntity> EndGetOxygenEntity(IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService<OxygenProfileEntity>)(Channel)).EndGetOxygenEntity(ar);
+            return Channel.EndGetOxygenEntity(ar);
         }
         
         public OxygenProfileEntity GetOxygenEntity(GetEntityParameters param)
@@ -305,7 +305,7 @@ using System.Collections.Generic;
 
         public Boolean CancelGetOxygenEntity(System.Guid taskId)
         {
-            return ((IBaseOxygenEntityService<OxygenProfileEntity>)(Channel)).CancelGetOxygenEntity(taskId);
+            return Channel.CancelGetOxygenEntity(taskId);
         }
         
         public IAsyncResult BeginCancelGetOxygenEntity(System.Guid taskId, AsyncCallback callback, object asyncState)
@@ -321,12 +321,12 @@ using System.Collections.Generic;
         
         public IAsyncResult BeginSaveOxygenEntity(SaveOxygenEntityParameters<OxygenProfileEntity> parameters, System.Guid taskId, AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService<OxygenProfileEntity>)(Channel)).BeginSaveOxygenEntity(parameters, taskId, callback, state);
+            return Channel.BeginSaveOxygenEntity(parameters, taskId, callback, state);
         }
         
         public AsyncWcfResult<SaveOxygenEntityResult<OxygenProfileEntity>> EndSaveOxygenEntity(IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService<OxygenProfileEntity>)(Channel)).EndSaveOxygenEntity(ar);
+            return Channel.EndSaveOxygenEntity(ar);
         }
         
         public SaveOxygenEntityResult<OxygenProfileEntity> SaveOxygenEntity(SaveOxygenEntityParameters<OxygenProfileEntity> parameters)
@@ -352,7 +352,7 @@ using System.Collections.Generic;
 
         public Boolean CancelSaveOxygenEntity(System.Guid taskId)
         {
-            return ((IBaseOxygenEntityService<OxygenProfileEntity>)(Channel)).CancelSaveOxygenEntity(taskId);
+            return Channel.CancelSaveOxygenEntity(taskId);
         }
         
         public IAsyncResult BeginCancelSaveOxygenEntity(System.Guid taskId, AsyncCallback callback, object asyncState)
@@ -368,12 +368,12 @@ using System.Collections.Generic;
         
         public IAsyncResult BeginDeleteAdminEntity(DeleteOxygenEntityParameters<OxygenProfileEntity> parameters, System.Guid taskId, AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService<OxygenProfileEntity>)(Channel)).BeginDeleteAdminEntity(parameters, taskId, callback, state);
+            return Channel.BeginDeleteAdminEntity(parameters, taskId, callback, state);
         }
         
         public AsyncWcfResult<DeleteOxygenEntityResult> EndDeleteAdminEntity(IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService<OxygenProfileEntity>)(Channel)).EndDeleteAdminEntity(ar);
+            return Channel.EndDeleteAdminEntity(ar);
         }
         
         public DeleteOxygenEntityResult DeleteAdminEntity(DeleteOxygenEntityParameters<OxygenProfileEntity> parameters)
@@ -399,7 +399,7 @@ using System.Collections.Generic;
 
         public Boolean CancelDeleteAdminEntity(System.Guid taskId)
         {
-            return ((IBaseOxygenEntityService<OxygenProfileEntity>)(Channel)).CancelDeleteAdminEntity(taskId);
+            return Channel.CancelDeleteAdminEntity(taskId);
         }
         
         public IAsyncResult BeginCancelDeleteAdminEntity(System.Guid taskId, AsyncCallback callback, object asyncState)
@@ -415,12 +415,12 @@ using System.Collections.Generic;
         
         public IAsyncResult BeginGetOxygenListEntity(System.Guid taskId, AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService<OxygenProfileEntity>)(Channel)).BeginGetOxygenListEntity(taskId, callback, state);
+            return Channel.BeginGetOxygenListEntity(taskId, callback, state);
         }
         
         public AsyncWcfResult<List<OxygenProfileEntity>> EndGetOxygenListEntity(IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService<OxygenProfileEntity>)(Channel)).EndGetOxygenListEntity(ar);
+            return Channel.EndGetOxygenListEntity(ar);
         }
         
         public List<OxygenProfileEntity> GetOxygenListEntity()
@@ -446,7 +446,7 @@ using System.Collections.Generic;
 
         public Boolean CancelGetOxygenListEntity(System.Guid taskId)
         {
-            return ((IBaseOxygenEntityService<OxygenProfileEntity>)(Channel)).CancelGetOxygenListEntity(taskId);
+            return Channel.CancelGetOxygenListEntity(taskId);
         }
         
         public IAsyncResult BeginCancelGetOxygenListEntity(System.Guid taskId, AsyncCallback callback, object asyncState)
@@ -462,7 +462,7 @@ using System.Collections.Generic;
         
         public Boolean IsLastVersion(CheckVersionEntityParameters parameters)
         {
-            return ((IBaseOxygenEntityService<OxygenProfileEntity>)(Channel)).IsLastVersion(parameters);
+            return Channel.IsLastVersion(parameters);
         }
         
         public IAsyncResult BeginIsLastVersion(CheckVersionEntityParameters parameters, System.Guid taskId, AsyncCallback callback, object asyncState)
@@ -478,12 +478,12 @@ using System.Collections.Generic;
         
         public IAsyncResult BeginFindOxygenEntities(FindOxygenEntitiesParameters parameters, System.Guid taskId, AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService)(Channel)).BeginFindOxygenEntities(parameters, taskId, callback, state);
+            return Channel.BeginFindOxygenEntities(parameters, taskId, callback, state);
         }
         
         public AsyncWcfResult<List<OxygenAdminEntitySearchable>> EndFindOxygenEntities(IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService)(Channel)).EndFindOxygenEntities(ar);
+            return Channel.EndFindOxygenEntities(ar);
         }
         
         public List<OxygenAdminEntitySearchable> FindOxygenEntities(FindOxygenEntitiesParameters parameters)
@@ -509,7 +509,7 @@ using System.Collections.Generic;
 
         public Boolean CancelFindOxygenEntities(System.Guid taskId)
         {
-            return ((IBaseOxygenEntityService)(Channel)).CancelFindOxygenEntities(taskId);
+            return Channel.CancelFindOxygenEntities(taskId);
         }
         
         public IAsyncResult BeginCancelFindOxygenEntities(System.Guid taskId, AsyncCallback callback, object asyncState)

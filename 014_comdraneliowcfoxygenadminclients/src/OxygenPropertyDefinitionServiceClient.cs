@@ -279,11 +279,11 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
         
         public System.IAsyncResult BeginGetOxygenEntity(GetEntityParameters param, System.Guid taskId, System.AsyncCallback callback, object state) {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition>)(base.Channel)).BeginGetOxygenEntity(param, taskId, callback, state);
+            return base.Channel.BeginGetOxygenEntity(param, taskId, callback, state);
         }
         
         public com.dranelio.asynchronous.wcf.AsyncWcfResult<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition> EndGetOxygenEntity(System.IAsyncResult ar) {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition>)(base.Channel)).EndGetOxygenEntity(ar);
+            return base.Channel.EndGetOxygenEntity(ar);
         }
         
         public com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition GetOxygenEntity(GetEntityParameters param) {
@@ -301,7 +301,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
         
         public bool CancelGetOxygenEntity(System.Guid taskId) {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition>)(base.Channel)).CancelGetOxygenEntity(taskId);
+            return base.Channel.CancelGetOxygenEntity(taskId);
         }
         
         public System.IAsyncResult BeginCancelGetOxygenEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState) {
@@ -314,11 +314,11 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
         
         public System.IAsyncResult BeginSaveOxygenEntity(SaveOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition> parameters, System.Guid taskId, System.AsyncCallback callback, object state) {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition>)(base.Channel)).BeginSaveOxygenEntity(parameters, taskId, callback, state);
+            return base.Channel.BeginSaveOxygenEntity(parameters, taskId, callback, state);
         }
         
         public com.dranelio.asynchronous.wcf.AsyncWcfResult<SaveOxygenEntityResult<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition>> EndSaveOxygenEntity(System.IAsyncResult ar) {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition>)(base.Channel)).EndSaveOxygenEntity(ar);
+            return base.Channel.EndSaveOxygenEntity(ar);
         }
         
         public SaveOxygenEntityResult<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition> SaveOxygenEntity(SaveOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition> parameters) {
@@ -336,7 +336,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
         
         public bool CancelSaveOxygenEntity(System.Guid taskId) {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition>)(base.Channel)).CancelSaveOxygenEntity(taskId);
+            return base.Channel.CancelSaveOxygenEntity(taskId);
         }
         
         public System.IAsyncResult BeginCancelSaveOxygenEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState) {
@@ -349,11 +349,11 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
         
         public System.IAsyncResult BeginDeleteAdminEntity(DeleteOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition> parameters, System.Guid taskId, System.AsyncCallback callback, object state) {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition>)(base.Channel)).BeginDeleteAdminEntity(parameters, taskId, callback, state);
+            return base.Channel.BeginDeleteAdminEntity(parameters, taskId, callback, state);
         }
         
         public com.dranelio.asynchronous.wcf.AsyncWcfResult<DeleteOxygenEntityResult> EndDeleteAdminEntity(System.IAsyncResult ar) {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition>)(base.Channel)).EndDeleteAdminEntity(ar);
+            return base.Channel.EndDeleteAdminEntity(ar);
         }
         
         public DeleteOxygenEntityResult DeleteAdminEntity(DeleteOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition> parameters) {
@@ -371,7 +371,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
         
         public bool CancelDeleteAdminEntity(System.Guid taskId) {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition>)(base.Channel)).CancelDeleteAdminEntity(taskId);
+            return base.Channel.CancelDeleteAdminEntity(taskId);
         }
         
         public System.IAsyncResult BeginCancelDeleteAdminEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState) {
@@ -384,11 +384,11 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
         
         public System.IAsyncResult BeginGetOxygenListEntity(System.Guid taskId, System.AsyncCallback callback, object state) {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition>)(base.Channel)).BeginGetOxygenListEntity(taskId, callback, state);
+            return base.Channel.BeginGetOxygenListEntity(taskId, callback, state);
         }
         
         public com.dranelio.asynchronous.wcf.AsyncWcfResult<System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition>> EndGetOxygenListEntity(System.IAsyncResult ar) {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition>)(base.Channel)).EndGetOxygenListEntity(ar);
+            return base.Channel.EndGetOxygenListEntity(ar);
         }
         
         public System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition> GetOxygenListEntity() {
@@ -406,7 +406,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
         
         public bool CancelGetOxygenListEntity(System.Guid taskId) {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition>)(base.Channel)).CancelGetOxygenListEntity(taskId);
+            return base.Channel.CancelGetOxygenListEntity(taskId);
         }
         
         public System.IAsyncResult BeginCancelGetOxygenListEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState) {
@@ -419,7 +419,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
         
         public bool IsLastVersion(CheckVersionEntityParameters parameters) {
-            return ((IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenAdminPropertyDefinition>)(base.Channel)).IsLastVersion(parameters);
+            return base.Channel.IsLastVersion(parameters);
         }
         
         public System.IAsyncResult BeginIsLastVersion(CheckVersionEntityParameters parameters, System.Guid taskId, System.AsyncCallback callback, object asyncState) {
@@ -432,11 +432,11 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
         
         public System.IAsyncResult BeginFindOxygenEntities(FindOxygenEntitiesParameters parameters, System.Guid taskId, System.AsyncCallback callback, object state) {
-            return ((IBaseOxygenEntityService)(base.Channel)).BeginFindOxygenEntities(parameters, taskId, callback, state);
+            return base.Channel.BeginFindOxygenEntities(parameters, taskId, callback, state);
         }
         
         public com.dranelio.asynchronous.wcf.AsyncWcfResult<System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminEntitySearchable>> EndFindOxygenEntities(System.IAsyncResult ar) {
-            return ((IBaseOxygenEntityService)(base.Channel)).EndFindOxygenEntities(ar);
+            return base.Channel.EndFindOxygenEntities(ar);
         }
         
         public System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminEntitySearchable> FindOxygenEntities(FindOxygenEntitiesParameters parameters) {
@@ -454,7 +454,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
         
         public bool CancelFindOxygenEntities(System.Guid taskId) {
-            return ((IBaseOxygenEntityService)(base.Channel)).CancelFindOxygenEntities(taskId);
+            return base.Channel.CancelFindOxygenEntities(taskId);
         }
         
         public System.IAsyncResult BeginCancelFindOxygenEntities(System.Guid taskId, System.AsyncCallback callback, object asyncState) {

@@ -527,7 +527,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
         public IAsyncResult BeginGetOxygenEntity(GetEntityParameters param, Guid taskId, AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminProperty>)Channel).BeginGetOxygenEntity(param, taskId, callback, state);
+            return Channel.BeginGetOxygenEntity(param, taskId, callback, state);
         }
 
             /// <summary>
@@ -535,7 +535,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
             /// </summary><param name="ar">The arr.</param>
         public AsyncWcfResult<OxygenAdminProperty> EndGetOxygenEntity(IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminProperty>)Channel).EndGetOxygenEntity(ar);
+            return Channel.EndGetOxygenEntity(ar);
         }
 
         /// <summary>
@@ -572,7 +572,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
             /// </summary><param name="taskId">The task to cancel.</param>
         public bool CancelGetOxygenEntity(Guid taskId)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminProperty>)Channel).CancelGetOxygenEntity(taskId);
+            return Channel.CancelGetOxygenEntity(taskId);
         }
 
         /// <summary>
@@ -605,7 +605,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
         public IAsyncResult BeginSaveOxygenEntity(SaveOxygenEntityParameters<OxygenAdminProperty> parameters, Guid taskId, AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminProperty>)Channel).BeginSaveOxygenEntity(parameters, taskId, callback, state);
+            return Channel.BeginSaveOxygenEntity(parameters, taskId, callback, state);
         }
 
             /// <summary>
@@ -613,7 +613,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
             /// </summary><param name="ar">The arr.</param>
         public AsyncWcfResult<SaveOxygenEntityResult<OxygenAdminProperty>> EndSaveOxygenEntity(IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminProperty>)Channel).EndSaveOxygenEntity(ar);
+            return Channel.EndSaveOxygenEntity(ar);
         }
 
         /// <summary>
@@ -650,7 +650,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
             /// </summary><param name="taskId">The task to cancel.</param>
         public bool CancelSaveOxygenEntity(Guid taskId)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminProperty>)Channel).CancelSaveOxygenEntity(taskId);
+            return Channel.CancelSaveOxygenEntity(taskId);
         }
 
         /// <summary>
@@ -683,7 +683,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
         public IAsyncResult BeginDeleteAdminEntity(DeleteOxygenEntityParameters<OxygenAdminProperty> parameters, Guid taskId, AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminProperty>)Channel).BeginDeleteAdminEntity(parameters, taskId, callback, state);
+            return Channel.BeginDeleteAdminEntity(parameters, taskId, callback, state);
         }
 
             /// <summary>
@@ -691,7 +691,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
             /// </summary><param name="ar">The arr.</param>
         public AsyncWcfResult<DeleteOxygenEntityResult> EndDeleteAdminEntity(IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminProperty>)Channel).EndDeleteAdminEntity(ar);
+            return Channel.EndDeleteAdminEntity(ar);
         }
 
         /// <summary>
@@ -728,7 +728,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
             /// </summary><param name="taskId">The task to cancel.</param>
         public bool CancelDeleteAdminEntity(Guid taskId)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminProperty>)Channel).CancelDeleteAdminEntity(taskId);
+            return Channel.CancelDeleteAdminEntity(taskId);
         }
 
         /// <summary>
@@ -761,7 +761,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
         public IAsyncResult BeginGetOxygenListEntity(Guid taskId, AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminProperty>)Channel).BeginGetOxygenListEntity(taskId, callback, state);
+            return Channel.BeginGetOxygenListEntity(taskId, callback, state);
         }
 
             /// <summary>
@@ -769,7 +769,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
             /// </summary><param name="ar">The arr.</param>
         public AsyncWcfResult<List<OxygenAdminProperty>> EndGetOxygenListEntity(IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminProperty>)Channel).EndGetOxygenListEntity(ar);
+            return Channel.EndGetOxygenListEntity(ar);
         }
 
         /// <summary>
@@ -805,7 +805,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
             /// </summary><param name="taskId">The task to cancel.</param>
         public bool CancelGetOxygenListEntity(Guid taskId)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminProperty>)Channel).CancelGetOxygenListEntity(taskId);
+            return Channel.CancelGetOxygenListEntity(taskId);
         }
 
         /// <summary>
@@ -845,7 +845,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
         /// </returns>
         public bool IsLastVersion(CheckVersionEntityParameters parameters)
         {
-            return ((IBaseOxygenEntityService<OxygenAdminProperty>)Channel).IsLastVersion(parameters);
+            return Channel.IsLastVersion(parameters);
         }
 
         /// <summary>
@@ -879,7 +879,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
         public IAsyncResult BeginFindOxygenEntities(FindOxygenEntitiesParameters parameters, Guid taskId, AsyncCallback callback, object state)
         {
-            return ((IBaseOxygenEntityService)Channel).BeginFindOxygenEntities(parameters, taskId, callback, state);
+            return Channel.BeginFindOxygenEntities(parameters, taskId, callback, state);
         }
 
             /// <summary>
@@ -887,7 +887,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
             /// </summary><param name="ar">The arr.</param>
         public AsyncWcfResult<List<OxygenAdminEntitySearchable>> EndFindOxygenEntities(IAsyncResult ar)
         {
-            return ((IBaseOxygenEntityService)Channel).EndFindOxygenEntities(ar);
+            return Channel.EndFindOxygenEntities(ar);
         }
 
         /// <summary>
@@ -924,7 +924,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
             /// </summary><param name="taskId">The task to cancel.</param>
         public bool CancelFindOxygenEntities(Guid taskId)
         {
-            return ((IBaseOxygenEntityService)Channel).CancelFindOxygenEntities(taskId);
+            return Channel.CancelFindOxygenEntities(taskId);
         }
 
         /// <summary>

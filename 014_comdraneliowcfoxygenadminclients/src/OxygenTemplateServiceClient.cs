@@ -384,12 +384,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
 		public System.IAsyncResult BeginGetOxygenEntity(GetEntityParameters param, System.Guid taskId, System.AsyncCallback callback, object state)
 		{
-			return ((IBaseOxygenEntityService<OxygenAdminTemplate>)(this.Channel)).BeginGetOxygenEntity(param, taskId, callback, state);
+			return this.Channel.BeginGetOxygenEntity(param, taskId, callback, state);
 		}
 
 		public com.dranelio.asynchronous.wcf.AsyncWcfResult<com.dranelio.oxygen.admin.OxygenAdminTemplate> EndGetOxygenEntity(System.IAsyncResult ar)
 		{
-			return ((IBaseOxygenEntityService<OxygenAdminTemplate>)(this.Channel)).EndGetOxygenEntity(ar);
+			return this.Channel.EndGetOxygenEntity(ar);
 		}
 
 		public com.dranelio.oxygen.admin.OxygenAdminTemplate GetOxygenEntity(GetEntityParameters param)
@@ -409,7 +409,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
 		public bool CancelGetOxygenEntity(System.Guid taskId)
 		{
-			return ((IBaseOxygenEntityService<OxygenAdminTemplate>)(this.Channel)).CancelGetOxygenEntity(taskId);
+			return this.Channel.CancelGetOxygenEntity(taskId);
 		}
 
 		public System.IAsyncResult BeginCancelGetOxygenEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState)
@@ -425,12 +425,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
 		public System.IAsyncResult BeginSaveOxygenEntity(SaveOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenAdminTemplate> parameters, System.Guid taskId, System.AsyncCallback callback, object state)
 		{
-			return ((IBaseOxygenEntityService<OxygenAdminTemplate>)(this.Channel)).BeginSaveOxygenEntity(parameters, taskId, callback, state);
+			return this.Channel.BeginSaveOxygenEntity(parameters, taskId, callback, state);
 		}
 
 		public com.dranelio.asynchronous.wcf.AsyncWcfResult<SaveOxygenEntityResult<com.dranelio.oxygen.admin.OxygenAdminTemplate>> EndSaveOxygenEntity(System.IAsyncResult ar)
 		{
-			return ((IBaseOxygenEntityService<OxygenAdminTemplate>)(this.Channel)).EndSaveOxygenEntity(ar);
+			return this.Channel.EndSaveOxygenEntity(ar);
 		}
 
 		public SaveOxygenEntityResult<com.dranelio.oxygen.admin.OxygenAdminTemplate> SaveOxygenEntity(SaveOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenAdminTemplate> parameters)
@@ -450,7 +450,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
 		public bool CancelSaveOxygenEntity(System.Guid taskId)
 		{
-			return ((IBaseOxygenEntityService<OxygenAdminTemplate>)(this.Channel)).CancelSaveOxygenEntity(taskId);
+			return this.Channel.CancelSaveOxygenEntity(taskId);
 		}
 
 		public System.IAsyncResult BeginCancelSaveOxygenEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState)
@@ -466,12 +466,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
 		public System.IAsyncResult BeginDeleteAdminEntity(DeleteOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenAdminTemplate> parameters, System.Guid taskId, System.AsyncCallback callback, object state)
 		{
-			return ((IBaseOxygenEntityService<OxygenAdminTemplate>)(this.Channel)).BeginDeleteAdminEntity(parameters, taskId, callback, state);
+			return this.Channel.BeginDeleteAdminEntity(parameters, taskId, callback, state);
 		}
 
 		public com.dranelio.asynchronous.wcf.AsyncWcfResult<DeleteOxygenEntityResult> EndDeleteAdminEntity(System.IAsyncResult ar)
 		{
-			return ((IBaseOxygenEntityService<OxygenAdminTemplate>)(this.Channel)).EndDeleteAdminEntity(ar);
+			return this.Channel.EndDeleteAdminEntity(ar);
 		}
 
 		public DeleteOxygenEntityResult DeleteAdminEntity(DeleteOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenAdminTemplate> parameters)
@@ -491,7 +491,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
 		public bool CancelDeleteAdminEntity(System.Guid taskId)
 		{
-			return ((IBaseOxygenEntityService<OxygenAdminTemplate>)(this.Channel)).CancelDeleteAdminEntity(taskId);
+			return this.Channel.CancelDeleteAdminEntity(taskId);
 		}
 
 		public System.IAsyncResult BeginCancelDeleteAdminEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState)
@@ -507,12 +507,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
 		public System.IAsyncResult BeginGetOxygenListEntity(System.Guid taskId, System.AsyncCallback callback, object state)
 		{
-			return ((IBaseOxygenEntityService<OxygenAdminTemplate>)(this.Channel)).BeginGetOxygenListEntity(taskId, callback, state);
+			return this.Channel.BeginGetOxygenListEntity(taskId, callback, state);
 		}
 
 		public com.dranelio.asynchronous.wcf.AsyncWcfResult<System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminTemplate>> EndGetOxygenListEntity(System.IAsyncResult ar)
 		{
-			return ((IBaseOxygenEntityService<OxygenAdminTemplate>)(this.Channel)).EndGetOxygenListEntity(ar);
+			return this.Channel.EndGetOxygenListEntity(ar);
 		}
 
 		public System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminTemplate> GetOxygenListEntity()
@@ -532,7 +532,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
 		public bool CancelGetOxygenListEntity(System.Guid taskId)
 		{
-			return ((IBaseOxygenEntityService<OxygenAdminTemplate>)(this.Channel)).CancelGetOxygenListEntity(taskId);
+			return this.Channel.CancelGetOxygenListEntity(taskId);
 		}
 
 		public System.IAsyncResult BeginCancelGetOxygenListEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState)
@@ -548,7 +548,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
 		public bool IsLastVersion(CheckVersionEntityParameters parameters)
 		{
-			return ((IBaseOxygenEntityService<OxygenAdminTemplate>)(this.Channel)).IsLastVersion(parameters);
+			return this.Channel.IsLastVersion(parameters);
 		}
 
 		public System.IAsyncResult BeginIsLastVersion(CheckVersionEntityParameters parameters, System.Guid taskId, System.AsyncCallback callback, object asyncState)
@@ -564,12 +564,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
 		public System.IAsyncResult BeginFindOxygenEntities(FindOxygenEntitiesParameters parameters, System.Guid taskId, System.AsyncCallback callback, object state)
 		{
-			return ((IBaseOxygenEntityService)(this.Channel)).BeginFindOxygenEntities(parameters, taskId, callback, state);
+			return this.Channel.BeginFindOxygenEntities(parameters, taskId, callback, state);
 		}
 
 		public com.dranelio.asynchronous.wcf.AsyncWcfResult<System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminEntitySearchable>> EndFindOxygenEntities(System.IAsyncResult ar)
 		{
-			return ((IBaseOxygenEntityService)(this.Channel)).EndFindOxygenEntities(ar);
+			return this.Channel.EndFindOxygenEntities(ar);
 		}
 
 		public System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminEntitySearchable> FindOxygenEntities(FindOxygenEntitiesParameters parameters)
@@ -589,7 +589,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 
 		public bool CancelFindOxygenEntities(System.Guid taskId)
 		{
-			return ((IBaseOxygenEntityService)(this.Channel)).CancelFindOxygenEntities(taskId);
+			return this.Channel.CancelFindOxygenEntities(taskId);
 		}
 
 		public System.IAsyncResult BeginCancelFindOxygenEntities(System.Guid taskId, System.AsyncCallback callback, object asyncState)

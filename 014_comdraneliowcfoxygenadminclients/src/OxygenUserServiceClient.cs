@@ -222,11 +222,11 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
 
         public System.IAsyncResult BeginGetOxygenEntity(com.dranelio.wcf.oxygen.admin.GetEntityParameters param, System.Guid taskId, System.AsyncCallback callback, object state) {
-            return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).BeginGetOxygenEntity(param, taskId, callback, state);
+            return Channel.BeginGetOxygenEntity(param, taskId, callback, state);
         }
         
         public com.dranelio.asynchronous.wcf.AsyncWcfResult<com.dranelio.oxygen.admin.OxygenUser> EndGetOxygenEntity(System.IAsyncResult ar) {
-            return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).EndGetOxygenEntity(ar);
+            return Channel.EndGetOxygenEntity(ar);
         }
         
         public com.dranelio.oxygen.admin.OxygenUser GetOxygenEntity(com.dranelio.wcf.oxygen.admin.GetEntityParameters param) {
@@ -241,7 +241,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
 
         public bool CancelGetOxygenEntity(System.Guid taskId){
-            return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).CancelGetOxygenEntity(taskId);
+            return Channel.CancelGetOxygenEntity(taskId);
         }
 
         public System.IAsyncResult BeginCancelGetOxygenEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState) {
@@ -255,11 +255,11 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
 
         public System.IAsyncResult BeginSaveOxygenEntity(com.dranelio.wcf.oxygen.admin.SaveOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenUser> parameters, System.Guid taskId, System.AsyncCallback callback, object state) {
-            return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).BeginSaveOxygenEntity(parameters, taskId, callback, state);
+            return Channel.BeginSaveOxygenEntity(parameters, taskId, callback, state);
         }
     
         public com.dranelio.asynchronous.wcf.AsyncWcfResult<com.dranelio.wcf.oxygen.admin.SaveOxygenEntityResult<com.dranelio.oxygen.admin.OxygenUser>> EndSaveOxygenEntity(System.IAsyncResult ar) {
-            return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).EndSaveOxygenEntity(ar);
+            return Channel.EndSaveOxygenEntity(ar);
         }
         
         public com.dranelio.wcf.oxygen.admin.SaveOxygenEntityResult<com.dranelio.oxygen.admin.OxygenUser> SaveOxygenEntity(com.dranelio.wcf.oxygen.admin.SaveOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenUser> parameters) {
@@ -274,7 +274,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
     
         public bool CancelSaveOxygenEntity(System.Guid taskId){
-            return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).CancelSaveOxygenEntity(taskId);
+            return Channel.CancelSaveOxygenEntity(taskId);
         }
 
         public System.IAsyncResult BeginCancelSaveOxygenEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState) {
@@ -288,11 +288,11 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
 
         public System.IAsyncResult BeginDeleteAdminEntity(com.dranelio.wcf.oxygen.admin.DeleteOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenUser> parameters, System.Guid taskId, System.AsyncCallback callback, object state) {
-            return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).BeginDeleteAdminEntity(parameters, taskId, callback, state);
+            return Channel.BeginDeleteAdminEntity(parameters, taskId, callback, state);
         }
     
         public com.dranelio.asynchronous.wcf.AsyncWcfResult<com.dranelio.wcf.oxygen.admin.DeleteOxygenEntityResult> EndDeleteAdminEntity(System.IAsyncResult ar) {
-            return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).EndDeleteAdminEntity(ar);
+            return Channel.EndDeleteAdminEntity(ar);
         }
         
         public com.dranelio.wcf.oxygen.admin.DeleteOxygenEntityResult DeleteAdminEntity(com.dranelio.wcf.oxygen.admin.DeleteOxygenEntityParameters<com.dranelio.oxygen.admin.OxygenUser> parameters) {
@@ -307,7 +307,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
     
         public bool CancelDeleteAdminEntity(System.Guid taskId){
-            return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).CancelDeleteAdminEntity(taskId);
+            return Channel.CancelDeleteAdminEntity(taskId);
         }
 
         public System.IAsyncResult BeginCancelDeleteAdminEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState) {
@@ -321,11 +321,11 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
 
         public System.IAsyncResult BeginGetOxygenListEntity(System.Guid taskId, System.AsyncCallback callback, object state) {
-            return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).BeginGetOxygenListEntity(taskId, callback, state);
+            return Channel.BeginGetOxygenListEntity(taskId, callback, state);
         }
     
         public com.dranelio.asynchronous.wcf.AsyncWcfResult<System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenUser>> EndGetOxygenListEntity(System.IAsyncResult ar) {
-            return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).EndGetOxygenListEntity(ar);
+            return Channel.EndGetOxygenListEntity(ar);
         }
         
         public System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenUser> GetOxygenListEntity() {
@@ -340,7 +340,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
     
         public bool CancelGetOxygenListEntity(System.Guid taskId){
-            return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).CancelGetOxygenListEntity(taskId);
+            return Channel.CancelGetOxygenListEntity(taskId);
         }
 
         public System.IAsyncResult BeginCancelGetOxygenListEntity(System.Guid taskId, System.AsyncCallback callback, object asyncState) {
@@ -354,7 +354,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
 
         public bool IsLastVersion(com.dranelio.wcf.oxygen.admin.CheckVersionEntityParameters parameters){
-            return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService<com.dranelio.oxygen.admin.OxygenUser>)(Channel)).IsLastVersion(parameters);
+            return Channel.IsLastVersion(parameters);
         }
 
         public System.IAsyncResult BeginIsLastVersion(com.dranelio.wcf.oxygen.admin.CheckVersionEntityParameters parameters, System.Guid taskId, System.AsyncCallback callback, object asyncState) {
@@ -368,11 +368,11 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
 
         public System.IAsyncResult BeginFindOxygenEntities(com.dranelio.wcf.oxygen.admin.FindOxygenEntitiesParameters parameters, System.Guid taskId, System.AsyncCallback callback, object state) {
-            return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService)(Channel)).BeginFindOxygenEntities(parameters, taskId, callback, state);
+            return Channel.BeginFindOxygenEntities(parameters, taskId, callback, state);
         }
         
         public com.dranelio.asynchronous.wcf.AsyncWcfResult<System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminEntitySearchable>> EndFindOxygenEntities(System.IAsyncResult ar) {
-            return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService)(Channel)).EndFindOxygenEntities(ar);
+            return Channel.EndFindOxygenEntities(ar);
         }
         
         public System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminEntitySearchable> FindOxygenEntities(com.dranelio.wcf.oxygen.admin.FindOxygenEntitiesParameters parameters) {
@@ -387,7 +387,7 @@ namespace com.dranelio.wcf.oxygen.admin.clients {
         }
 
         public bool CancelFindOxygenEntities(System.Guid taskId){
-            return ((com.dranelio.wcf.oxygen.admin.IBaseOxygenEntityService)(Channel)).CancelFindOxygenEntities(taskId);
+            return Channel.CancelFindOxygenEntities(taskId);
         }
 
         public System.IAsyncResult BeginCancelFindOxygenEntities(System.Guid taskId, System.AsyncCallback callback, object asyncState) {
