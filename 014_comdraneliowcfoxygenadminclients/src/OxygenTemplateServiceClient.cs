@@ -110,12 +110,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 			IAsyncResult asyncResult = BeginLock(parameters, Guid.NewGuid(), null, null);
 			if (asyncResult.AsyncWaitHandle.WaitOne(InnerChannel.OperationTimeout, false))
 			{
-				AsyncWcfResult<com.dranelio.business.admin.AdminLock> asyncResult1 = EndLock(asyncResult);
-				if (asyncResult1.Error != null)
+				AsyncWcfResult<com.dranelio.business.admin.AdminLock> wcfResult = EndLock(asyncResult);
+				if (wcfResult.Error != null)
 				{
-					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(asyncResult1.Error);
+					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(wcfResult.Error);
 				}
-				return asyncResult1.Result;
+				return wcfResult.Result;
 			}
 			throw new System.TimeoutException(string.Format(Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
 		}
@@ -185,12 +185,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 			IAsyncResult asyncResult = BeginUnlock(parameters, Guid.NewGuid(), null, null);
 			if (asyncResult.AsyncWaitHandle.WaitOne(InnerChannel.OperationTimeout, false))
 			{
-				AsyncWcfResult<com.dranelio.business.admin.AdminLock> asyncResult1 = EndUnlock(asyncResult);
-				if (asyncResult1.Error != null)
+				AsyncWcfResult<com.dranelio.business.admin.AdminLock> wcfResult = EndUnlock(asyncResult);
+				if (wcfResult.Error != null)
 				{
-					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(asyncResult1.Error);
+					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(wcfResult.Error);
 				}
-				return asyncResult1.Result;
+				return wcfResult.Result;
 			}
 			throw new System.TimeoutException(string.Format(Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
 		}
@@ -260,12 +260,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 			IAsyncResult asyncResult = BeginDeleteTemplateLastVersion(parameters, Guid.NewGuid(), null, null);
 			if (asyncResult.AsyncWaitHandle.WaitOne(InnerChannel.OperationTimeout, false))
 			{
-				AsyncWcfResult<DeleteOxygenEntityResult> asyncResult1 = EndDeleteTemplateLastVersion(asyncResult);
-				if (asyncResult1.Error != null)
+				AsyncWcfResult<DeleteOxygenEntityResult> wcfResult = EndDeleteTemplateLastVersion(asyncResult);
+				if (wcfResult.Error != null)
 				{
-					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(asyncResult1.Error);
+					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(wcfResult.Error);
 				}
-				return asyncResult1.Result;
+				return wcfResult.Result;
 			}
 			throw new System.TimeoutException(string.Format(Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
 		}
@@ -335,12 +335,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 			IAsyncResult asyncResult = BeginGetTemplateByPage(parameters, Guid.NewGuid(), null, null);
 			if (asyncResult.AsyncWaitHandle.WaitOne(InnerChannel.OperationTimeout, false))
 			{
-				AsyncWcfResult<com.dranelio.oxygen.admin.OxygenAdminTemplate> asyncResult1 = EndGetTemplateByPage(asyncResult);
-				if (asyncResult1.Error != null)
+				AsyncWcfResult<com.dranelio.oxygen.admin.OxygenAdminTemplate> wcfResult = EndGetTemplateByPage(asyncResult);
+				if (wcfResult.Error != null)
 				{
-					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(asyncResult1.Error);
+					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(wcfResult.Error);
 				}
-				return asyncResult1.Result;
+				return wcfResult.Result;
 			}
 			throw new System.TimeoutException(string.Format(Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
 		}
@@ -397,12 +397,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 			IAsyncResult asyncResult = BeginGetOxygenEntity(param, Guid.NewGuid(), null, null);
 			if (asyncResult.AsyncWaitHandle.WaitOne(InnerChannel.OperationTimeout, false))
 			{
-				AsyncWcfResult<com.dranelio.oxygen.admin.OxygenAdminTemplate> asyncResult1 = EndGetOxygenEntity(asyncResult);
-				if (asyncResult1.Error != null)
+				AsyncWcfResult<com.dranelio.oxygen.admin.OxygenAdminTemplate> wcfResult = EndGetOxygenEntity(asyncResult);
+				if (wcfResult.Error != null)
 				{
-					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(asyncResult1.Error);
+					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(wcfResult.Error);
 				}
-				return asyncResult1.Result;
+				return wcfResult.Result;
 			}
 			throw new System.TimeoutException(string.Format(Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
 		}
@@ -438,12 +438,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 			IAsyncResult asyncResult = BeginSaveOxygenEntity(parameters, Guid.NewGuid(), null, null);
 			if (asyncResult.AsyncWaitHandle.WaitOne(InnerChannel.OperationTimeout, false))
 			{
-				AsyncWcfResult<SaveOxygenEntityResult<com.dranelio.oxygen.admin.OxygenAdminTemplate>> asyncResult1 = EndSaveOxygenEntity(asyncResult);
-				if (asyncResult1.Error != null)
+				AsyncWcfResult<SaveOxygenEntityResult<com.dranelio.oxygen.admin.OxygenAdminTemplate>> wcfResult = EndSaveOxygenEntity(asyncResult);
+				if (wcfResult.Error != null)
 				{
-					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(asyncResult1.Error);
+					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(wcfResult.Error);
 				}
-				return asyncResult1.Result;
+				return wcfResult.Result;
 			}
 			throw new System.TimeoutException(string.Format(Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
 		}
@@ -479,12 +479,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 			IAsyncResult asyncResult = BeginDeleteAdminEntity(parameters, Guid.NewGuid(), null, null);
 			if (asyncResult.AsyncWaitHandle.WaitOne(InnerChannel.OperationTimeout, false))
 			{
-				AsyncWcfResult<DeleteOxygenEntityResult> asyncResult1 = EndDeleteAdminEntity(asyncResult);
-				if (asyncResult1.Error != null)
+				AsyncWcfResult<DeleteOxygenEntityResult> wcfResult = EndDeleteAdminEntity(asyncResult);
+				if (wcfResult.Error != null)
 				{
-					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(asyncResult1.Error);
+					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(wcfResult.Error);
 				}
-				return asyncResult1.Result;
+				return wcfResult.Result;
 			}
 			throw new System.TimeoutException(string.Format(Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
 		}
@@ -520,12 +520,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 			IAsyncResult asyncResult = BeginGetOxygenListEntity(Guid.NewGuid(), null, null);
 			if (asyncResult.AsyncWaitHandle.WaitOne(InnerChannel.OperationTimeout, false))
 			{
-				AsyncWcfResult<System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminTemplate>> asyncResult1 = EndGetOxygenListEntity(asyncResult);
-				if (asyncResult1.Error != null)
+				AsyncWcfResult<System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminTemplate>> wcfResult = EndGetOxygenListEntity(asyncResult);
+				if (wcfResult.Error != null)
 				{
-					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(asyncResult1.Error);
+					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(wcfResult.Error);
 				}
-				return asyncResult1.Result;
+				return wcfResult.Result;
 			}
 			throw new System.TimeoutException(string.Format(Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
 		}
@@ -577,12 +577,12 @@ namespace com.dranelio.wcf.oxygen.admin.clients
 			IAsyncResult asyncResult = BeginFindOxygenEntities(parameters, Guid.NewGuid(), null, null);
 			if (asyncResult.AsyncWaitHandle.WaitOne(InnerChannel.OperationTimeout, false))
 			{
-				AsyncWcfResult<System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminEntitySearchable>> asyncResult1 = EndFindOxygenEntities(asyncResult);
-				if (asyncResult1.Error != null)
+				AsyncWcfResult<System.Collections.Generic.List<com.dranelio.oxygen.admin.OxygenAdminEntitySearchable>> wcfResult = EndFindOxygenEntities(asyncResult);
+				if (wcfResult.Error != null)
 				{
-					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(asyncResult1.Error);
+					throw new System.ServiceModel.FaultException<com.dranelio.asynchronous.wcf.ExceptionFault>(wcfResult.Error);
 				}
-				return asyncResult1.Result;
+				return wcfResult.Result;
 			}
 			throw new System.TimeoutException(string.Format(Resources.TimeoutOnOperation, InnerChannel.OperationTimeout));
 		}
