@@ -57,12 +57,10 @@ namespace com.dranelio.toolkit.wpf.bug
                 message.Subject = "[Bug report] " + (_exception != null ? _exception.Title : string.Empty);
                 message.Body = BuildText();
 
-                SmtpClient sender = client;
-                MailMessage sent = message;
                 client.SendCompleted += (s, e) =>
                 {
-                    sent.Dispose();
-                    sender.Dispose();
+                    message.Dispose();
+                    client.Dispose();
                     OnSendCompleted(new AsyncCompletedEventArgs(e.Error, e.Cancelled, this));
                 };
                 client.SendAsync(message, this);
