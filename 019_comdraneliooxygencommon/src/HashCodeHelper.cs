@@ -18,21 +18,21 @@ namespace com.dranelio.oxygen.common
             // Reads the characters two at a time as 32-bit ints; a null string throws.
             fixed (char* str = s.ToCharArray())
             {
-                int num = 0x15051505;
-                int num2 = num;
-                int* numPtr = (int*) str;
+                int hash1 = 0x15051505;
+                int hash2 = hash1;
+                int* pairs = (int*) str;
                 
                 for (int i = s.Length; i > 0; i -= 4)
                 {
-                    num = (((num << 5) + num) + (num >> 0x1b)) ^ *numPtr;
+                    hash1 = (((hash1 << 5) + hash1) + (hash1 >> 0x1b)) ^ *pairs;
                     if (i <= 2)
                     {
                         break;
                     }
-                    num2 = (((num2 << 5) + num2) + (num2 >> 0x1b)) ^ numPtr[1];
-                    numPtr += 2;
+                    hash2 = (((hash2 << 5) + hash2) + (hash2 >> 0x1b)) ^ pairs[1];
+                    pairs += 2;
                 }
-                return (num + (num2 * 0x5d588b65));
+                return (hash1 + (hash2 * 0x5d588b65));
             }
         }
     }
