@@ -289,7 +289,7 @@ namespace com.dranelio.text
 
 				// construit les failure links
 				ArrayList children = new ArrayList();
-				ArrayList children2;
+				ArrayList nextLevel;
 
 				// (ex algo 2 => algo 1), on utilise la méthode en largeur pour le failure_linkS
 
@@ -306,7 +306,7 @@ namespace com.dranelio.text
 				// children use it.
 				while (children.Count != 0)
 				{
-					children2 = new ArrayList();
+					nextLevel = new ArrayList();
 					foreach(TreeNode node in children)
 					{
 						TreeNode r = node.Parent.Failure;
@@ -338,10 +338,10 @@ namespace com.dranelio.text
 						// Repetition
 						foreach (TreeNode childNode in node.Transitions)
 						{
-							children2.Add(childNode);
+							nextLevel.Add(childNode);
 						}
 					}
-					children = children2;
+					children = nextLevel;
 				}
 
 				// Set last; leaving it null during the walk is what ends the suffix search loop

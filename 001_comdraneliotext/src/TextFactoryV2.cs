@@ -299,22 +299,22 @@ namespace com.dranelio.text
                 // breadth-first order, so a parent's Failure is always set before its children.
                 node.Failure = tree;
 
-                foreach (var node2 in node.Transitions.Values)
+                foreach (var child in node.Transitions.Values)
                 {
-                    queue.Add(node2);
+                    queue.Add(child);
                 }
             }
 
             while (queue.Count != 0)
             {
-                var temp = new List<TreeNode>();
+                var nextLevel = new List<TreeNode>();
                 foreach (var node in queue)
                 {
                     // Walks the parent's failure chain until a node has a transition on this char;
                     // that target is the longest proper suffix in the trie.
                     var f = node.Parent.Failure;
-                    var c2 = node.Char;
-                    while (f != null && !f.ContainsTransition(c2))
+                    var key = node.Char;
+                    while (f != null && !f.ContainsTransition(key))
                     {
                         f = f.Failure;
                     }
@@ -324,7 +324,7 @@ namespace com.dranelio.text
                     }
                     else
                     {
-                        node.Failure = f.GetTransition(c2);
+                        node.Failure = f.GetTransition(key);
                         // Copying suffix results lets a node report shorter patterns that end
                         // inside a longer one, such as "ann" within "joann".
                         foreach (var result in node.Failure.Results)
@@ -332,13 +332,13 @@ namespace com.dranelio.text
                             node.AddResult(result);
                         }
                     }
-                    foreach (var node2 in node.Transitions.Values)
+                    foreach (var child in node.Transitions.Values)
                     {
-                        temp.Add(node2);
+                        nextLevel.Add(child);
                     }
                 }
 
-                queue = temp;
+                queue = nextLevel;
             }
 
             // Lets a failure walk that reaches the root stay there instead of hitting null.
