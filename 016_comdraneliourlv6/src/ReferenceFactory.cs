@@ -156,31 +156,31 @@ namespace com.dranelio.url.v6
                 
                 List<IContextReference> contextReferences = null;
 
-                int urlFragment, followingFragment1, followingFragment2;
+                int year, month, day;
 
-                urlFragment = 0;
+                year = 0;
                 // The year must have four digits and be after 2000 and no later than the current
                 // year, e.g. 2001 up to this year; anything else yields null.
                 int minYear = 2000;
                 int maxYear = DateTime.Now.Year;
 
-                if (!string.IsNullOrEmpty(key.urlFragment) && key.urlFragment.Length == 4 && int.TryParse(key.urlFragment, out urlFragment) && urlFragment > minYear && urlFragment <= maxYear)
+                if (!string.IsNullOrEmpty(key.urlFragment) && key.urlFragment.Length == 4 && int.TryParse(key.urlFragment, out year) && year > minYear && year <= maxYear)
                 {
 
-                    followingFragment1 = 0;
-                    followingFragment2 = 0;
+                    month = 0;
+                    day = 0;
 
                     bool validFullDate = false;
                     // Month and day are used only when both following fragments parse as integers.
                     if (key.followingFragments != null && key.followingFragments.Length == 2
-                        && int.TryParse(key.followingFragments[0], out followingFragment1)
-                        && int.TryParse(key.followingFragments[1], out followingFragment2))
+                        && int.TryParse(key.followingFragments[0], out month)
+                        && int.TryParse(key.followingFragments[1], out day))
                     {
                         try
                         {
                             // The DateTime constructor throws on an impossible date, e.g. 2015, 2,
                             // 30, which then counts as a bare year.
-                            new DateTime(urlFragment, followingFragment1, followingFragment2);
+                            new DateTime(year, month, day);
                             validFullDate = true;
                         }
                         catch
@@ -191,10 +191,10 @@ namespace com.dranelio.url.v6
 
                     // Putting all the valid MonthDayYear dates on the same "page" to avoid content duplication by making the URL unique
                     
-                    int id = urlFragment * 10000;
+                    int id = year * 10000;
                     if (validFullDate)
                     {
-                        id += followingFragment1 * 100 + followingFragment2;
+                        id += month * 100 + day;
                     }
 
                     contextReferences = new List<IContextReference>();
