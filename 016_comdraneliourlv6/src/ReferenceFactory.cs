@@ -220,28 +220,28 @@ namespace com.dranelio.url.v6
 
             internal string[] followingFragments;
 
-            protected ReferenceCacheKey(Language l, TypeNu t, string u, string[] fF)
+            protected ReferenceCacheKey(Language language, TypeNu type, string urlFragment, string[] followingFragments)
             {
-                language = l;
-                type = t;
-                urlFragment = u;
-                followingFragments = fF;
+                this.language = language;
+                this.type = type;
+                this.urlFragment = urlFragment;
+                this.followingFragments = followingFragments;
             }
 
-            internal static ReferenceCacheKey Create(Language l, TypeNu t, string u, string[] fF)
+            internal static ReferenceCacheKey Create(Language language, TypeNu type, string urlFragment, string[] followingFragments)
             {
                 ReferenceCacheKey result;
-                switch (t)
+                switch (type)
                 {
                     case TypeNu.AliasUrl:
                     case TypeNu.SeoLetter:
                     case TypeNu.SeoDate:
                         // URL aliases, letters and dates do not depend on language, so their keys
                         // ignore it and are shared across languages.
-                        result = new ReferenceCacheKeyUntranslated(t, u, fF);
+                        result = new ReferenceCacheKeyUntranslated(type, urlFragment, followingFragments);
                         break;
                     default:
-                        result = new ReferenceCacheKey(l, t, u, fF);
+                        result = new ReferenceCacheKey(language, type, urlFragment, followingFragments);
                         break;
                 }
 
@@ -272,11 +272,11 @@ namespace com.dranelio.url.v6
 
         private class ReferenceCacheKeyUntranslated : ReferenceCacheKey
         {
-            internal ReferenceCacheKeyUntranslated(TypeNu t, string u, string[] fF)
-                : base(Language.NotSet, t, u, fF)
+            internal ReferenceCacheKeyUntranslated(TypeNu type, string urlFragment, string[] followingFragments)
+                : base(Language.NotSet, type, urlFragment, followingFragments)
             {
                 // Only the three language-independent types may use this key.
-                if (t != TypeNu.AliasUrl && t != TypeNu.SeoLetter && t != TypeNu.SeoDate)
+                if (type != TypeNu.AliasUrl && type != TypeNu.SeoLetter && type != TypeNu.SeoDate)
                 {
                     throw new ArgumentException("The reference for the given type must be translated", "type");
                 }
