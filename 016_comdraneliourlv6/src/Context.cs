@@ -65,7 +65,7 @@ namespace com.dranelio.url.v6
             foreach (IContextReference iUrlContext in overloadContext)
             {
                 IContextReference overloadedIUrlContext =
-                    Find(iUrlContext2 => iUrlContext2.Type == iUrlContext.Type);
+                    Find(existing => existing.Type == iUrlContext.Type);
 
                 if (overloadedIUrlContext != null)
                     Remove(overloadedIUrlContext);
