@@ -32,7 +32,7 @@ namespace com.dranelio.charon
         /// </summary>
         public override int GetHashCode()
         {
-            return ((int)Id) * 7 + (int)Type * 13 + (Matches.GetHashCode()) * 13;
+            return Id * 7 + (int)Type * 13 + (Matches.GetHashCode()) * 13;
         }
 
         public override bool Equals(object obj)

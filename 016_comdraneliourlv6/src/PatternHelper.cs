@@ -43,10 +43,9 @@ namespace com.dranelio.url.v6
         /// <returns></returns>
         internal static string GetPrefix(TypeNu Type, Language language)
         {
-            // The switch is on the integer value, so unlisted types fall to the empty prefix.
-            switch ((int)Type)
+            switch (Type)
             {
-                case (int)TypeNu.Team:
+                case TypeNu.Team:
                     switch (language)
                     {
                         case Language.French:
@@ -59,7 +58,7 @@ namespace com.dranelio.url.v6
                         default:
                             return "teams";
                     }
-                case (int)TypeNu.VideoChannel:
+                case TypeNu.VideoChannel:
                     switch (language)
                     {
                         case Language.French:
@@ -71,9 +70,9 @@ namespace com.dranelio.url.v6
                         default:
                             return "video-channel";
                     }
-                case (int)TypeNu.Archive:
+                case TypeNu.Archive:
                 // Archive and FullArchives share the same prefixes.
-                case (int)TypeNu.FullArchives:
+                case TypeNu.FullArchives:
                     switch (language)
                     {
                         case Language.French:
