@@ -156,31 +156,31 @@ namespace com.dranelio.url.v6
                 
                 List<IContextReference> contextReferences = null;
 
-                int urlFragment, followingFragment1, followingFragment2;
+                int year, month, day;
 
-                urlFragment = 0;
+                year = 0;
                 // The year must have four digits and be after 2000 and no later than the current
                 // year, e.g. 2001 up to this year; anything else yields null.
                 int minYear = 2000;
                 int maxYear = DateTime.Now.Year;
 
-                if (!string.IsNullOrEmpty(key.urlFragment) && key.urlFragment.Length == 4 && int.TryParse(key.urlFragment, out urlFragment) && urlFragment > minYear && urlFragment <= maxYear)
+                if (!string.IsNullOrEmpty(key.urlFragment) && key.urlFragment.Length == 4 && int.TryParse(key.urlFragment, out year) && year > minYear && year <= maxYear)
                 {
 
-                    followingFragment1 = 0;
-                    followingFragment2 = 0;
+                    month = 0;
+                    day = 0;
 
                     bool validFullDate = false;
                     // Month and day are used only when both following fragments parse as integers.
                     if (key.followingFragments != null && key.followingFragments.Length == 2
-                        && int.TryParse(key.followingFragments[0], out followingFragment1)
-                        && int.TryParse(key.followingFragments[1], out followingFragment2))
+                        && int.TryParse(key.followingFragments[0], out month)
+                        && int.TryParse(key.followingFragments[1], out day))
                     {
                         try
                         {
                             // The DateTime constructor throws on an impossible date, e.g. 2015, 2,
                             // 30, which then counts as a bare year.
-                            new DateTime(urlFragment, followingFragment1, followingFragment2);
+                            new DateTime(year, month, day);
                             validFullDate = true;
                         }
                         catch
@@ -191,10 +191,10 @@ namespace com.dranelio.url.v6
 
                     // Putting all the valid MonthDayYear dates on the same "page" to avoid content duplication by making the URL unique
                     
-                    int id = urlFragment * 10000;
+                    int id = year * 10000;
                     if (validFullDate)
                     {
-                        id += followingFragment1 * 100 + followingFragment2;
+                        id += month * 100 + day;
                     }
 
                     contextReferences = new List<IContextReference>();
@@ -220,28 +220,28 @@ namespace com.dranelio.url.v6
 
             internal string[] followingFragments;
 
-            protected ReferenceCacheKey(Language l, TypeNu t, string u, string[] fF)
+            protected ReferenceCacheKey(Language language, TypeNu type, string urlFragment, string[] followingFragments)
             {
-                language = l;
-                type = t;
-                urlFragment = u;
-                followingFragments = fF;
+                this.language = language;
+                this.type = type;
+                this.urlFragment = urlFragment;
+                this.followingFragments = followingFragments;
             }
 
-            internal static ReferenceCacheKey Create(Language l, TypeNu t, string u, string[] fF)
+            internal static ReferenceCacheKey Create(Language language, TypeNu type, string urlFragment, string[] followingFragments)
             {
                 ReferenceCacheKey result;
-                switch (t)
+                switch (type)
                 {
                     case TypeNu.AliasUrl:
                     case TypeNu.SeoLetter:
                     case TypeNu.SeoDate:
                         // URL aliases, letters and dates do not depend on language, so their keys
                         // ignore it and are shared across languages.
-                        result = new ReferenceCacheKeyUntranslated(t, u, fF);
+                        result = new ReferenceCacheKeyUntranslated(type, urlFragment, followingFragments);
                         break;
                     default:
-                        result = new ReferenceCacheKey(l, t, u, fF);
+                        result = new ReferenceCacheKey(language, type, urlFragment, followingFragments);
                         break;
                 }
 
@@ -272,11 +272,11 @@ namespace com.dranelio.url.v6
 
         private class ReferenceCacheKeyUntranslated : ReferenceCacheKey
         {
-            internal ReferenceCacheKeyUntranslated(TypeNu t, string u, string[] fF)
-                : base(Language.NotSet, t, u, fF)
+            internal ReferenceCacheKeyUntranslated(TypeNu type, string urlFragment, string[] followingFragments)
+                : base(Language.NotSet, type, urlFragment, followingFragments)
             {
                 // Only the three language-independent types may use this key.
-                if (t != TypeNu.AliasUrl && t != TypeNu.SeoLetter && t != TypeNu.SeoDate)
+                if (type != TypeNu.AliasUrl && type != TypeNu.SeoLetter && type != TypeNu.SeoDate)
                 {
                     throw new ArgumentException("The reference for the given type must be translated", "type");
                 }
