@@ -55,19 +55,19 @@ namespace com.dranelio.factory.admin
             {
                 // Priority is sent only for items that have an order date; otherwise it goes as
                 // null.
-                object[] tmpArray = new object[] {liveBoxSorters[i].NetsportId, language,
+                object[] sorterRow = new object[] {liveBoxSorters[i].NetsportId, language,
                     liveBoxSorters[i].OrderDate.HasValue?(int?)liveBoxSorters[i].Priority:null, liveBoxSorters[i].OrderDate};
                 // Items of other data types are left out of the save.
                 switch (liveBoxSorters[i].DataType)
                 {
                     case AdminDataType.Sport:
-                        parameterSPo.Add(tmpArray);
+                        parameterSPo.Add(sorterRow);
                         break;
                     case AdminDataType.RecurringEvent:
-                        parameterReV.Add(tmpArray);
+                        parameterReV.Add(sorterRow);
                         break;
                     case AdminDataType.Event:
-                        parameterSPs.Add(tmpArray);
+                        parameterSPs.Add(sorterRow);
                         break;
                 }
             }

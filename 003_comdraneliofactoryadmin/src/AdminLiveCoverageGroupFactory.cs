@@ -584,14 +584,14 @@ namespace com.dranelio.factory.admin
                 {
                     foreach (DataRow row in coll)
                     {
-                        AdminStreamItem tmpRow = new AdminStreamItem
+                        AdminStreamItem streamItem = new AdminStreamItem
                         {
                             Url = (string)row["SLOT_URL"],
                             SlotID = (int)row["SLOT_ID"],
                             FormatID = (int)row["SFO_Id"],
                             SlotName = (string)row["SLOT_Name"],
                         };
-                        free.Add(tmpRow);
+                        free.Add(streamItem);
                     }
                 }
             }

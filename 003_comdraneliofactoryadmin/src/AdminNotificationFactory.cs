@@ -182,23 +182,23 @@ namespace com.dranelio.factory.admin
                                     else if (res.TeamPlayer1PeriodScore.ContainsKey(maxSet) && res.TeamPlayer2PeriodScore.ContainsKey(maxSet))
                                     {
                                         // is the last period finished
-                                        int h1 = res.TeamPlayer1PeriodScore[maxSet];
-                                        int h2 = res.TeamPlayer2PeriodScore[maxSet];
+                                        int lastSetScore1 = res.TeamPlayer1PeriodScore[maxSet];
+                                        int lastSetScore2 = res.TeamPlayer2PeriodScore[maxSet];
 
                                         // A set counts as ended when the leader has at least 6
                                         // games and leads by 2 (6-4, 7-5), or, before the fifth
                                         // set, reaches 7 (7-6). A deciding fifth set needs the
                                         // 2-game lead.
-                                        if (Math.Max(h1, h2) >= 6 && Math.Abs(h1 - h2) >= 2)
+                                        if (Math.Max(lastSetScore1, lastSetScore2) >= 6 && Math.Abs(lastSetScore1 - lastSetScore2) >= 2)
                                         {
                                             isPushMatch = true;
                                         }
-                                        else if (maxSet < 5 && Math.Max(h1, h2) == 7)
+                                        else if (maxSet < 5 && Math.Max(lastSetScore1, lastSetScore2) == 7)
                                         {
                                             isPushMatch = true;
                                         }
                                         // the match has been abandonned
-                                        else if (maxSet == 1 && h1 == 0 && h2 == 0)
+                                        else if (maxSet == 1 && lastSetScore1 == 0 && lastSetScore2 == 0)
                                         {
                                             isPushMatch = true;
                                         }
