@@ -40,7 +40,7 @@ namespace com.dranelio.factory.admin
         {
             // The name shown in lists may hold 150 characters, while the stored description is cut
             // to 70 below.
-            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.Description, 150);
+            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.Description, DB_LENGTH_ENTITY_NAME);
             adminObject.InternalName = adminObject.LocalizedName;
             Query query = new Query();
             query.CreateParameter("@" + utils.QueryHelper.GetTypeString(adminObject.DataType), Query.GetSqlValue(adminObject.NetsportId));

@@ -43,7 +43,7 @@ namespace com.dranelio.factory.admin
 		{
 			// Name fields are cut at whole words to 150 characters; the values sent to the
 			// procedure are cut separately to the column lengths below.
-			adminObject.LocalizedName = adminObject.TranslatedNetsportName.TrimCompleteWordsToLength(150);
+			adminObject.LocalizedName = adminObject.TranslatedNetsportName.TrimCompleteWordsToLength(DB_LENGTH_ENTITY_NAME);
 
 			// Western channels use the translated name as internal name; other languages keep the
 			// original name, so the internal name stays in the source script.
@@ -53,7 +53,7 @@ namespace com.dranelio.factory.admin
 			}
 			else
 			{   // Japanese or Chinese 
-				adminObject.InternalName = adminObject.OriginalNetsportName.TrimCompleteWordsToLength( 150);
+				adminObject.InternalName = adminObject.OriginalNetsportName.TrimCompleteWordsToLength( DB_LENGTH_ENTITY_NAME);
 			}
 
 			Query query = new Query();

@@ -19,7 +19,7 @@ namespace com.dranelio.factory.admin
         protected override AdminCompetitionEntity SaveAdminObject(AdminCompetitionEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
             // Generate names for DB
-            adminObject.LocalizedName = adminObject.TranslatedNetsportName.TrimCompleteWordsToLength(150);
+            adminObject.LocalizedName = adminObject.TranslatedNetsportName.TrimCompleteWordsToLength(DB_LENGTH_ENTITY_NAME);
             // For French, the translated name is the internal name. Other languages keep the
             // original name as their internal name.
             if (adminObject.Language == AdminLanguage.French)
@@ -28,7 +28,7 @@ namespace com.dranelio.factory.admin
             }
             else
             {
-                adminObject.InternalName = adminObject.OriginalNetsportName.TrimCompleteWordsToLength(150);
+                adminObject.InternalName = adminObject.OriginalNetsportName.TrimCompleteWordsToLength(DB_LENGTH_ENTITY_NAME);
             }
 
             Query query = new Query();

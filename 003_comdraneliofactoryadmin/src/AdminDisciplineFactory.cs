@@ -40,7 +40,7 @@ namespace com.dranelio.factory.admin
         {
             // Trim the name from ending characters that are incomplete words
             // This is required as Netsport would store it in its DB and there would be complications
-            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, 150);
+            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, DB_LENGTH_ENTITY_NAME);
 
 
             // For international tournaments the InternalName is the one that will appear in the yoddid
@@ -55,7 +55,7 @@ namespace com.dranelio.factory.admin
             {
                 // Other languages keep the original name as internal name, trimmed to 150
                 // whole-word characters like the localized name.
-                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, 150);
+                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, DB_LENGTH_ENTITY_NAME);
             }
 
 

@@ -33,7 +33,7 @@ namespace com.dranelio.factory.admin
 
         protected override AdminEventEntity SaveAdminObject(AdminEventEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
-            ((AdminEntityLocalized)adminObject).LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, 150);
+            ((AdminEntityLocalized)adminObject).LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, DB_LENGTH_ENTITY_NAME);
             // In English the internal name is the localized name itself; in other languages it
             // comes from the original name.
             if (((AdminEntityLocalized)adminObject).Language == AdminLanguage.English)
@@ -42,7 +42,7 @@ namespace com.dranelio.factory.admin
             }
             else
             {
-                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, 150);
+                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, DB_LENGTH_ENTITY_NAME);
             }
 
             Query query = new Query();

@@ -28,12 +28,12 @@ namespace com.dranelio.factory.admin
         protected override AdminGenderEntity SaveAdminObject(AdminGenderEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
             // Localized Name
-            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, 150);
+            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, DB_LENGTH_ENTITY_NAME);
             // Internal Name
             if (adminObject.Language == AdminLanguage.English)
                 adminObject.InternalName = adminObject.LocalizedName;
             else
-                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, 150);
+                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, DB_LENGTH_ENTITY_NAME);
 
             // The id goes in as an input and the stored id comes back as an output, so one
             // procedure covers both insert and update.

@@ -41,13 +41,13 @@ namespace com.dranelio.factory.admin
             string localized = adminObject.TranslatedNetsportLabels.FirstOrDefault(l => l.AdmLanguage == adminObject.Language).LabelTranslation;
             // FirstOrDefault followed by .LabelTranslation assumes there is an English entry, and
             // throws if there isn't. The same applies to the current language two lines above.
-            string en = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportLabels.FirstOrDefault(l => l.AdmLanguage == AdminLanguage.English).LabelTranslation, 150);
+            string en = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportLabels.FirstOrDefault(l => l.AdmLanguage == AdminLanguage.English).LabelTranslation, DB_LENGTH_ENTITY_NAME);
 
             // An empty translation in the current language falls back to the English name, which
             // is trimmed to 150 characters.
             if (!string.IsNullOrEmpty(localized))
             {
-                adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(localized, 150);
+                adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(localized, DB_LENGTH_ENTITY_NAME);
             }
             else
             {
@@ -194,7 +194,7 @@ namespace com.dranelio.factory.admin
                     localizedNameList.Add(new BaseAdminEntityFactory.AdminLocalizedName
                         {
                             Language = translatedLabel.AdmLanguage,
-                            Name = StringUtil.TrimCompleteWordsToLength(translatedLabel.LabelTranslation, 150),
+                            Name = StringUtil.TrimCompleteWordsToLength(translatedLabel.LabelTranslation, DB_LENGTH_ENTITY_NAME),
                             IsTranslated = true
                         });
                 }
@@ -203,7 +203,7 @@ namespace com.dranelio.factory.admin
 					localizedNameList.Add(new BaseAdminEntityFactory.AdminLocalizedName
 					{
 						Language = translatedLabel.AdmLanguage,
-						Name = StringUtil.TrimCompleteWordsToLength(defaultLabel, 150),
+						Name = StringUtil.TrimCompleteWordsToLength(defaultLabel, DB_LENGTH_ENTITY_NAME),
 						IsTranslated = false
 					});
 				}

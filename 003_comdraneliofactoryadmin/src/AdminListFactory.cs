@@ -74,7 +74,7 @@ namespace com.dranelio.factory.admin
 		    // The list name is trimmed at a whole-word boundary to 150 characters for the internal
 		    // name, while the untrimmed Name is what goes to the procedure.
 		    adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.Name,
-				                                                            150);
+				                                                            DB_LENGTH_ENTITY_NAME);
 
 			// Lists keep a single name, so the localized name is the same trimmed text.
 			adminObject.LocalizedName = adminObject.InternalName;

@@ -76,14 +76,14 @@ namespace com.dranelio.factory.admin
         /// </summary>
         protected override AdminMatchEntity SaveAdminObject(AdminMatchEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
-            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, 150);
+            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, DB_LENGTH_ENTITY_NAME);
             if (adminObject.Language == AdminLanguage.English)
             {
                 adminObject.InternalName = adminObject.LocalizedName;
             }
             else
             {
-                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, 150);
+                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, DB_LENGTH_ENTITY_NAME);
             }
 
             var query = new Query();

@@ -71,7 +71,7 @@ namespace com.dranelio.factory.admin
         protected override AdminMenuEntity SaveAdminObject(AdminMenuEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
             //Do not use InternalName in menu, only name (previously used in db)
-            adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.Name, 150);
+            adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.Name, DB_LENGTH_ENTITY_NAME);
             adminObject.LocalizedName = adminObject.InternalName;
 
             var query = new Query();

@@ -33,7 +33,7 @@ namespace com.dranelio.factory.admin
         {
             // The name is cut at whole words to 150 characters and used as both internal and
             // localized name.
-            adminObject.InternalName = adminObject.Name.TrimCompleteWordsToLength(150);
+            adminObject.InternalName = adminObject.Name.TrimCompleteWordsToLength(DB_LENGTH_ENTITY_NAME);
             adminObject.LocalizedName = adminObject.InternalName;
             // A NetsportId of -1 marks a new channel; the next id for this data type is fetched
             // from the news database. If no row comes back the id stays -1.

@@ -44,14 +44,14 @@ namespace com.dranelio.factory.admin
             // The localized name is capped at 150 characters on a word boundary. In English it
             // also becomes the internal name; in any other language the internal name is built
             // from the original English-ordered names.
-            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(translatedPlayerName, 150);
+            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(translatedPlayerName, DB_LENGTH_ENTITY_NAME);
             if (adminObject.Language == AdminLanguage.English)
             {
                 adminObject.InternalName = adminObject.LocalizedName;
             }
             else
             {
-                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(originalPlayerName, 150);
+                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(originalPlayerName, DB_LENGTH_ENTITY_NAME);
             }
 
 

@@ -158,7 +158,7 @@ namespace com.dranelio.factory.admin
             adminObject.InternalName = adminObject.PfmName;
 
             // Trimmed to at most 150 characters on whole-word boundaries.
-            adminObject.LocalizedName = com.dranelio.toolkit.StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportLabel, 150);
+            adminObject.LocalizedName = com.dranelio.toolkit.StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportLabel, DB_LENGTH_ENTITY_NAME);
 
             Query query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(adminObject.DataType), Query.GetSqlValue(adminObject.NetsportId));

@@ -142,7 +142,7 @@ namespace com.dranelio.factory.admin
             // Original is overwritten too, so the translation compare always sees both labels as
             // equal.
             adminObject.OriginalNetsportLabel = adminObject.PrdName;
-            adminObject.LocalizedName = com.dranelio.toolkit.StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportLabel, 150);
+            adminObject.LocalizedName = com.dranelio.toolkit.StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportLabel, DB_LENGTH_ENTITY_NAME);
             // InternalName takes the trimmed form, so it is at most 150 characters, unlike
             // PrdName.
             adminObject.InternalName = adminObject.LocalizedName;

@@ -71,7 +71,7 @@ namespace com.dranelio.factory.admin
             // The group name drives the translated label, localized name and internal name, so all
             // three stay in step with GrpName.
             adminObject.TranslatedNetsportLabel = adminObject.GrpName;
-            adminObject.LocalizedName = adminObject.TranslatedNetsportLabel.TrimCompleteWordsToLength(150);
+            adminObject.LocalizedName = adminObject.TranslatedNetsportLabel.TrimCompleteWordsToLength(DB_LENGTH_ENTITY_NAME);
             adminObject.InternalName = adminObject.LocalizedName;
             
             Query query = new Query();

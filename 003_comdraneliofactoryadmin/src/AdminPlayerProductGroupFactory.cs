@@ -70,7 +70,7 @@ namespace com.dranelio.factory.admin
             adminObject.TranslatedNetsportLabel = adminObject.GrpName;
             // Names longer than 150 characters are cut back to whole words, so the stored name may
             // be shorter than the group name.
-            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportLabel, 150);
+            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportLabel, DB_LENGTH_ENTITY_NAME);
             adminObject.InternalName = adminObject.LocalizedName;
             
             int id = adminObject.NetsportId;

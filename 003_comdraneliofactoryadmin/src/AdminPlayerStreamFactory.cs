@@ -160,7 +160,7 @@ namespace com.dranelio.factory.admin
             // The stream name becomes the label, and the localized and internal names are cut to
             // whole words within 150 characters.
             adminObject.TranslatedNetsportLabel = adminObject.StrName;
-            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportLabel, 150);
+            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportLabel, DB_LENGTH_ENTITY_NAME);
             adminObject.InternalName = adminObject.LocalizedName;
             var query2 = new Query();
             var query = new Query();

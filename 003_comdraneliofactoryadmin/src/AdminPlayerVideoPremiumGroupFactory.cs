@@ -90,7 +90,7 @@ namespace com.dranelio.factory.admin
         protected override AdminPlayerVideoPremiumGroupEntity SaveAdminObject(AdminPlayerVideoPremiumGroupEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
             adminObject.TranslatedNetsportLabel = adminObject.VpgName;
-            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportLabel, 150);
+            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportLabel, DB_LENGTH_ENTITY_NAME);
             adminObject.InternalName = adminObject.LocalizedName;
             var query = new Query();
             query.CreateParameter("@" + QueryHelper.GetTypeString(adminObject.DataType), Query.GetSqlValue(adminObject.NetsportId));

@@ -98,7 +98,7 @@ namespace com.dranelio.factory.admin
         protected override AdminPromotionListEntity SaveAdminObject(AdminPromotionListEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
             //add metadata
-            adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.Name, 150);
+            adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.Name, DB_LENGTH_ENTITY_NAME);
             // InternalName is cut at whole words to at most 150 characters and reused as the
             // localized name, so both always match after a save.
             adminObject.LocalizedName = adminObject.InternalName;

@@ -70,7 +70,7 @@ namespace com.dranelio.factory.admin
         protected override AdminQuickPollEntity SaveAdminObject(AdminQuickPollEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
             //add metadata
-            adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.Question, 150);
+            adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.Question, DB_LENGTH_ENTITY_NAME);
             adminObject.LocalizedName = adminObject.InternalName;
 
             Query q = new Query();

@@ -66,7 +66,7 @@ namespace com.dranelio.factory.admin
         {
             // The localized name is cut at a word boundary to 150 characters, while the value
             // written to the database is cut to 50 below.
-            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, 150);
+            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, DB_LENGTH_ENTITY_NAME);
             // With the language set to All, the translated name is the only name, so the internal
             // name takes the same value.
             if (adminObject.Language == AdminLanguage.All)
@@ -75,7 +75,7 @@ namespace com.dranelio.factory.admin
             }
             else
             {
-                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, 150);
+                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, DB_LENGTH_ENTITY_NAME);
             }
 
             Query query = new Query();

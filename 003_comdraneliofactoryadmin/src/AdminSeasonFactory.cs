@@ -33,7 +33,7 @@ namespace com.dranelio.factory.admin
         {
             // The season has no separate translation, so the internal and localized names share
             // one value trimmed to 150 characters.
-            adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.Name, 150);
+            adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.Name, DB_LENGTH_ENTITY_NAME);
             adminObject.LocalizedName = adminObject.InternalName;
 
             Query query = new Query();

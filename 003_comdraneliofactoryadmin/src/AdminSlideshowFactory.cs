@@ -36,7 +36,7 @@ namespace com.dranelio.factory.admin
 
         protected override AdminSlideshowEntity SaveAdminObject(AdminSlideshowEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
-            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.Name,150);
+            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.Name,DB_LENGTH_ENTITY_NAME);
             adminObject.InternalName = adminObject.LocalizedName;
 
             Query query = new Query();

@@ -72,7 +72,7 @@ namespace com.dranelio.factory.admin
 		{ 
             // LocalizedName is cut at complete words to 150 characters, while the name columns
             // written below hold only 50.
-            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, 150);
+            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, DB_LENGTH_ENTITY_NAME);
             // English has no separate original, so the internal name equals the localized name.
             // Other languages take the internal name from the original (English) name.
             if (adminObject.Language == AdminLanguage.English)
@@ -81,7 +81,7 @@ namespace com.dranelio.factory.admin
 	        }
 	        else
 	        {
-	            adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, 150);
+	            adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, DB_LENGTH_ENTITY_NAME);
 	        }
 
             Query query = new Query();

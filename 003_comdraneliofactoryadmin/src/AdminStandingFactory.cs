@@ -27,14 +27,14 @@ namespace com.dranelio.factory.admin
         protected override AdminStandingEntity SaveAdminObject(AdminStandingEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
             // The localized title is cut to 150 characters at a word boundary.
-            adminObject.LocalizedName=StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, 150);
+            adminObject.LocalizedName=StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, DB_LENGTH_ENTITY_NAME);
 
             // For English the localized and internal names are the same. Other languages take the
             // internal name from the original title.
             if (adminObject.Language == AdminLanguage.English)
                 adminObject.InternalName = adminObject.LocalizedName;
             else
-                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, 150);
+                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, DB_LENGTH_ENTITY_NAME);
 
             Query q = new Query();
             q.CreateParameter("@" + adminObject.DataType.GetTypeString(), Query.GetSqlValue(adminObject.NetsportId));

@@ -81,7 +81,7 @@ namespace com.dranelio.factory.admin
                                                             AdminUserListable user)
         {
             // to prevent SQL exception If XML field is too long
-            adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.LongTitle, 150);
+            adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.LongTitle, DB_LENGTH_ENTITY_NAME);
             // Each text is cut on a word boundary to fit its column, so the procedure never gets
             // an over-long value.
             adminObject.LongTeaser = StringUtil.TrimCompleteWordsToLength(adminObject.LongTeaser, DB_LENGTH_STO_TEASER_CH);

@@ -48,7 +48,7 @@ namespace com.dranelio.factory.admin
         protected override AdminTagEntity SaveAdminObject(AdminTagEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
             // PARSE THE INTERNAL NAME TO DEFAULT TO NETSPORT V5 ONE
-            adminObject.InternalName = adminObject.Name.TrimCompleteWordsToLength(150);
+            adminObject.InternalName = adminObject.Name.TrimCompleteWordsToLength(DB_LENGTH_ENTITY_NAME);
             // SET THE LOCALIZED NAME TO THE INTERNAL NAME
             adminObject.LocalizedName = adminObject.InternalName;
             // PARSE TAG NAME TO THE DATABASE LENGTH

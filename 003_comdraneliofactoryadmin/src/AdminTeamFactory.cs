@@ -45,14 +45,14 @@ namespace com.dranelio.factory.admin
             // The localized name allows 150 characters, while the per-language columns below are
             // trimmed to 50 (code to 6). For the original language the internal name equals the
             // localized name; for other languages it comes from the original name.
-            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, 150);
+            adminObject.LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, DB_LENGTH_ENTITY_NAME);
             if (adminObject.Language == AdminLanguage.NotSet)
             {
                 adminObject.InternalName = adminObject.LocalizedName;
             }
             else
             {
-                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, 150);
+                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, DB_LENGTH_ENTITY_NAME);
             }
 
             var q = new Query();

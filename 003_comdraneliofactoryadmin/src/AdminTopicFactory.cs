@@ -21,7 +21,7 @@ namespace com.dranelio.factory.admin
         protected override AdminTopicEntity SaveAdminObject(AdminTopicEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
             // PARSE THE INTERNAL NAME TO DEFAULT TO NETSPORT V5 ONE
-            adminObject.LocalizedName = adminObject.TranslatedNetsportName.TrimCompleteWordsToLength(150);
+            adminObject.LocalizedName = adminObject.TranslatedNetsportName.TrimCompleteWordsToLength(DB_LENGTH_ENTITY_NAME);
             // For SpanishES, the internal name is the translated name. For other languages it is
             // the original name, both cut to 150 characters.
             if (adminObject.Language == AdminLanguage.Spanish)
@@ -30,7 +30,7 @@ namespace com.dranelio.factory.admin
             }
             else
             {
-                adminObject.InternalName = adminObject.OriginalNetsportName.TrimCompleteWordsToLength(150);
+                adminObject.InternalName = adminObject.OriginalNetsportName.TrimCompleteWordsToLength(DB_LENGTH_ENTITY_NAME);
             }
 
             Query query = new Query();

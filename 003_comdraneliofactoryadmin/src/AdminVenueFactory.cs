@@ -36,12 +36,12 @@ namespace com.dranelio.factory.admin
         protected override AdminVenueEntity SaveAdminObject(AdminVenueEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
             // Localized Name
-            ((AdminEntityLocalized)adminObject).LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, 150);
+            ((AdminEntityLocalized)adminObject).LocalizedName = StringUtil.TrimCompleteWordsToLength(adminObject.TranslatedNetsportName, DB_LENGTH_ENTITY_NAME);
             // Internal Name
             if (adminObject.Language == AdminLanguage.English)
                 adminObject.InternalName = ((AdminEntityLocalized)adminObject).LocalizedName;
             else
-                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, 150);
+                adminObject.InternalName = StringUtil.TrimCompleteWordsToLength(adminObject.OriginalNetsportName, DB_LENGTH_ENTITY_NAME);
 
             Query q = new Query();
             // If modif => update entity // if creation : get the new id

@@ -1088,10 +1088,10 @@ namespace com.dranelio.factory.admin
             Boolean entityLanguageIncluded = false;
             foreach (	AdminStoryElement ase in entity.Stories)
             {
-                localizedNames.Add(new AdminLocalizedName() { IsTranslated = true, Language = ase.Language, Name = StringUtil.TrimCompleteWordsToLength(ase.LongTitle,150) });
+                localizedNames.Add(new AdminLocalizedName() { IsTranslated = true, Language = ase.Language, Name = StringUtil.TrimCompleteWordsToLength(ase.LongTitle,DB_LENGTH_ENTITY_NAME) });
                 if (ase.Language == entity.Language) entityLanguageIncluded = true;
             }
-            if(!entityLanguageIncluded) localizedNames.Add(new AdminLocalizedName() { IsTranslated = false, Language = entity.Language, Name = StringUtil.TrimCompleteWordsToLength(entity.InternalName, 150) });
+            if(!entityLanguageIncluded) localizedNames.Add(new AdminLocalizedName() { IsTranslated = false, Language = entity.Language, Name = StringUtil.TrimCompleteWordsToLength(entity.InternalName, DB_LENGTH_ENTITY_NAME) });
 
             return localizedNames;
         }
