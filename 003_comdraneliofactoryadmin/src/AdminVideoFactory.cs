@@ -73,7 +73,6 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@VID_ISLIVE_BL", adminObject.Type == VideoType.Live ? 1 : 0);
 
 
-            //75197: [Admin] Can't save a live video without source url
             if (adminObject.Type == VideoType.Live &&
                 !string.IsNullOrEmpty(adminObject.OriginalSourceFile) &&
                 adminObject.OriginalSourceFile.Contains("/manifest.f4m"))
