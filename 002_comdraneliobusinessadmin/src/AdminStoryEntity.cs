@@ -455,7 +455,7 @@ namespace com.dranelio.business.admin
         {
             // Only the two topic ids 100 and 732 make a ticker; every other id, including
             // INT_NOT_SET, returns false.
-            if (topicNetsportId == 100 || topicNetsportId == 732)
+            if (topicNetsportId == (int)AdminDefaultTopic.Flashes || topicNetsportId == (int)AdminDefaultTopic.FlashesHighlight)
                 return true;
             else
                 return false;

@@ -91,7 +91,7 @@ namespace com.dranelio.business.admin
         public void Generatecomment(string labelActionType, string labelComment)
         {
             //Football
-            if (this.SportId == 22)
+            if (this.SportId == (int)LiventoSportEnum.FootBall)
             {
                 // The language id is cast from Language, which stays at its default value when no
                 // sites were read.
@@ -101,7 +101,7 @@ namespace com.dranelio.business.admin
             }
 
             //Tennis
-            else if (this.SportId == 57)
+            else if (this.SportId == (int)LiventoSportEnum.Tennis)
             {
                 var tenniscomment = new LiventoActionTemplateTennis(this.CommentJson, (int)this.Language);
                 this.LongTitle = string.Format("{0} : {1} - {2} {3}", labelActionType, tenniscomment.Player1, tenniscomment.Player2, tenniscomment.Generatecomment(labelComment));
@@ -109,7 +109,7 @@ namespace com.dranelio.business.admin
             }
 
             // Cycling 
-            else if (this.SportId == 18)
+            else if (this.SportId == (int)LiventoSportEnum.Cycling)
             {
                 var cyclingComment = new LiventoActionTemplateCycling(this.CommentJson);
                 this.LongTitle = string.Format("{0} : {1} - {2}", labelActionType, cyclingComment.Race, cyclingComment.Generatecomment(labelComment));
@@ -117,7 +117,7 @@ namespace com.dranelio.business.admin
             }
 
             //MotorSports
-            else if (this.SportId == 39)
+            else if (this.SportId == (int)LiventoSportEnum.MotorSports)
             {
                 var motorSportsComment = new LiventoActionTemplateMotorSports(this.CommentJson);
                 this.LongTitle = string.Format("{0} : {1} - {2}", labelActionType, motorSportsComment.Race, motorSportsComment.Generatecomment(labelComment));
@@ -125,7 +125,7 @@ namespace com.dranelio.business.admin
             }
 
             //WEC
-            else if (this.SportId == 25112)
+            else if (this.SportId == (int)LiventoSportEnum.WEC)
             {
                 // This sport id uses the motor sports template, the same as id 39.
                 var motorSportsComment = new LiventoActionTemplateMotorSports(this.CommentJson);
@@ -134,7 +134,7 @@ namespace com.dranelio.business.admin
             }
 
             // WinterSports
-            else if (this.SportId == 48 || this.SportId == 50 || this.SportId == 40 || this.SportId == 51 || this.SportId == 9)
+            else if (this.SportId == (int)LiventoSportEnum.AlpineSkiing || this.SportId == (int)LiventoSportEnum.SkiJumping || this.SportId == (int)LiventoSportEnum.NordicCombined || this.SportId == (int)LiventoSportEnum.CrossCountrySkiing || this.SportId == (int)LiventoSportEnum.Biathlon)
             {
                 // For this group the comment label is not used; only the player follows the action
                 // label.

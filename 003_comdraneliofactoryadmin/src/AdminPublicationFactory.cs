@@ -1101,8 +1101,8 @@ namespace com.dranelio.factory.admin
                 // Only partners with home customisation get display rows, and topics 100 and 732
                 // are excluded.
                 if (current.AdminPartner.HomeCustomisation && 
-                    current.Topic.NetsportId != 100 &&
-                    current.Topic.NetsportId != 732)
+                    current.Topic.NetsportId != (int)AdminDefaultTopic.Flashes &&
+                    current.Topic.NetsportId != (int)AdminDefaultTopic.FlashesHighlight)
                 {
                     if (current.LinkedObject.DataType == AdminDataType.Story ||
                         current.LinkedObject.DataType == AdminDataType.AdvStoryInt ||

@@ -78,8 +78,8 @@ namespace com.dranelio.factory.admin
                 adminObject.OriginalSourceFile.Contains("/manifest.f4m"))
             {
                 adminObject.Formats.Clear();
-                adminObject.Formats.Add(new AdminVideoFormat(77, string.Empty, (byte)1, string.Empty, (byte)1));
-                adminObject.Formats.Add(new AdminVideoFormat(78, string.Empty, (byte)1, string.Empty, (byte)1));
+                adminObject.Formats.Add(new AdminVideoFormat((int)VideoFormat.HDS_FREE, string.Empty, (byte)1, string.Empty, (byte)1));
+                adminObject.Formats.Add(new AdminVideoFormat((int)VideoFormat.HLS_FREE, string.Empty, (byte)1, string.Empty, (byte)1));
                 adminObject.Formats.Add(new AdminVideoFormat(79, string.Empty, (byte)1, string.Empty, (byte)1));
 
                 int i = 0;

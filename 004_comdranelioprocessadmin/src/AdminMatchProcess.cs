@@ -373,7 +373,7 @@ namespace com.dranelio.process.admin
                     // Scorer standings are regenerated only when the action code is 7 or 10 and
                     // the sport identifier is 22. Any other code or sport leaves the standings as
                     // they are.
-                    if (sportId == 22)
+                    if (sportId == (int)com.dranelio.enums.Sport.Football)
                         AdminProcessHelper.AdminStandingP.GenerateGoalScorerStanding(competitionId, user);
                 }
             }

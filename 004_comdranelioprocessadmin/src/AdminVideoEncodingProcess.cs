@@ -98,7 +98,7 @@ namespace com.dranelio.process.admin
                         }
                         // The format row is written only after the copy completed. It takes size,
                         // duration and checksum from the media info, not from the copied file.
-                        AdminProcessHelper.AdminVideoEncodingP.SaveVideoFormat(vid.NetsportId, (int) vid.Language, 92, destFileRelativePath, vid.MediaInfoVideos[0].FileSize, (long) vid.Duration, vid.MediaInfoVideos[0].Md5CheckSum, user );
+                        AdminProcessHelper.AdminVideoEncodingP.SaveVideoFormat(vid.NetsportId, (int) vid.Language, (int)VideoFormat.MXF, destFileRelativePath, vid.MediaInfoVideos[0].FileSize, (long) vid.Duration, vid.MediaInfoVideos[0].Md5CheckSum, user );
 
                         //Reset encoding flag
                         AdminFactoryHelper.AdminVideoF.UpdateVideoEncodingRequest(vid.NetsportId, null,
