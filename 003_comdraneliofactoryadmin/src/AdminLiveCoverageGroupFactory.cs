@@ -78,7 +78,7 @@ namespace com.dranelio.factory.admin
                 // coverage group.
                 if (isUpdate && videoEntity.NetsportId == -1)
                 {
-                    videoAddedAssociations.AddRange(AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(adminObject.DataType, adminObject.NetsportId, (AdminLanguage)adminObject.Language));
+                    videoAddedAssociations.AddRange(AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(adminObject.DataType, adminObject.NetsportId, adminObject.Language));
 
 
                     // Associations being removed in this save are dropped from the copied set, and
