@@ -73,14 +73,13 @@ namespace com.dranelio.factory.admin
             query.CreateParameter("@VID_ISLIVE_BL", adminObject.Type == VideoType.Live ? 1 : 0);
 
 
-            //75197: [Admin] Can't save a live video without source url
             if (adminObject.Type == VideoType.Live &&
                 !string.IsNullOrEmpty(adminObject.OriginalSourceFile) &&
                 adminObject.OriginalSourceFile.Contains("/manifest.f4m"))
             {
                 adminObject.Formats.Clear();
-                adminObject.Formats.Add(new AdminVideoFormat(77, string.Empty, (byte)1, string.Empty, (byte)1));
-                adminObject.Formats.Add(new AdminVideoFormat(78, string.Empty, (byte)1, string.Empty, (byte)1));
+                adminObject.Formats.Add(new AdminVideoFormat((int)VideoFormat.HDS_FREE, string.Empty, (byte)1, string.Empty, (byte)1));
+                adminObject.Formats.Add(new AdminVideoFormat((int)VideoFormat.HLS_FREE, string.Empty, (byte)1, string.Empty, (byte)1));
                 adminObject.Formats.Add(new AdminVideoFormat(79, string.Empty, (byte)1, string.Empty, (byte)1));
 
                 int i = 0;
@@ -1089,10 +1088,10 @@ namespace com.dranelio.factory.admin
             Boolean entityLanguageIncluded = false;
             foreach (	AdminStoryElement ase in entity.Stories)
             {
-                localizedNames.Add(new AdminLocalizedName() { IsTranslated = true, Language = ase.Language, Name = StringUtil.TrimCompleteWordsToLength(ase.LongTitle,150) });
+                localizedNames.Add(new AdminLocalizedName() { IsTranslated = true, Language = ase.Language, Name = StringUtil.TrimCompleteWordsToLength(ase.LongTitle,DB_LENGTH_ENTITY_NAME) });
                 if (ase.Language == entity.Language) entityLanguageIncluded = true;
             }
-            if(!entityLanguageIncluded) localizedNames.Add(new AdminLocalizedName() { IsTranslated = false, Language = entity.Language, Name = StringUtil.TrimCompleteWordsToLength(entity.InternalName, 150) });
+            if(!entityLanguageIncluded) localizedNames.Add(new AdminLocalizedName() { IsTranslated = false, Language = entity.Language, Name = StringUtil.TrimCompleteWordsToLength(entity.InternalName, DB_LENGTH_ENTITY_NAME) });
 
             return localizedNames;
         }
