@@ -242,13 +242,13 @@ namespace com.dranelio.factory.admin
                 // and on down to 10:00.
                 System.TimeSpan averageDrift = System.TimeSpan.FromMilliseconds(highestDateTime.Subtract(lowestDateTime).TotalMilliseconds / sortersToCheck.Length);
 
-                System.DateTime next2 = highestDateTime;
+                System.DateTime nextOrderDate = highestDateTime;
                 for (int i = 0; i < sortersToCheck.Length; i++)
                 {
                     if (!sortersToCheck[i].OrderDate.HasValue)
                         continue;
-                    sortersToCheck[i].OrderDate = next2.Subtract(averageDrift);
-                    next2 = sortersToCheck[i].OrderDate.Value;
+                    sortersToCheck[i].OrderDate = nextOrderDate.Subtract(averageDrift);
+                    nextOrderDate = sortersToCheck[i].OrderDate.Value;
                 }
             }
 

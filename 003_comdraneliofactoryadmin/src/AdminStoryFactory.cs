@@ -107,9 +107,9 @@ namespace com.dranelio.factory.admin
 
             // The sport association also yields the family id, which the family association step
             // uses next. This line must stay before the family step.
-            var familyId = QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.Sport, adminObject, addedAssociations, removedAssociations, isUpdate);
+            var sportId = QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.Sport, adminObject, addedAssociations, removedAssociations, isUpdate);
             QueryHelper.ManageMandatoryUniqueAssocQuery(query, AdminDataType.Agency, adminObject, addedAssociations, removedAssociations, isUpdate);
-            QueryHelper.ManageFamilyAssocQuery(familyId, adminObject, ref addedAssociations, ref removedAssociations, isUpdate);
+            QueryHelper.ManageFamilyAssocQuery(sportId, adminObject, ref addedAssociations, ref removedAssociations, isUpdate);
 
             QueryHelper.ManageOptionalUniqueAssocQuery(query, AdminDataType.Author, adminObject, addedAssociations, removedAssociations);
             QueryHelper.ManageOptionalUniqueAssocQuery(query, AdminDataType.Editor, adminObject, addedAssociations, removedAssociations);
