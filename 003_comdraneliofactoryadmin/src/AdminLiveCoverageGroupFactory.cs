@@ -254,7 +254,7 @@ namespace com.dranelio.factory.admin
             {
                 // Only free streams with format 78 are copied onto the live video as a video
                 // format with their URL.
-                if (item.FormatID == 78 && adminObject.Video != null)
+                if (item.FormatID == (int)VideoFormat.HLS_FREE && adminObject.Video != null)
                 {
                     AdminFactoryHelper.AdminVideoF.SaveVideoFormat(adminObject.Video.NetsportId, item.FormatID, item.Url);
                 }

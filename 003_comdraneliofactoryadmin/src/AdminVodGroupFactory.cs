@@ -29,11 +29,11 @@ namespace com.dranelio.factory.admin
         protected override AdminVodGroupEntity SaveAdminObject(AdminVodGroupEntity adminObject, ref List<IBaseAdminAssociationInfo> addedAssociations, ref List<IBaseAdminAssociationInfo> removedAssociations, bool isUpdate, AdminUserListable user)
         {
             // save family association
-            int familyId = AssociationHelper.GetMandatoryUniqueAssociationId(adminObject, default(AdminDataType), addedAssociations, removedAssociations, isUpdate);
+            int sportId = AssociationHelper.GetMandatoryUniqueAssociationId(adminObject, AdminDataType.Sport, addedAssociations, removedAssociations, isUpdate);
 
             // The family association must be resolved before the loop, because the per-video
             // copies below are taken from addedAssociations.
-            QueryHelper.ManageFamilyAssocQuery(familyId, adminObject, ref addedAssociations, ref removedAssociations, isUpdate);
+            QueryHelper.ManageFamilyAssocQuery(sportId, adminObject, ref addedAssociations, ref removedAssociations, isUpdate);
 
             for (int i = 0; i < adminObject.Videos.Count; i++)
             {
