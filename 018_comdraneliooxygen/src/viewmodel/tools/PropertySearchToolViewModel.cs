@@ -361,13 +361,13 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 _currentTaskId = taskId;
 
                 OxygenPropertyDefinitionServiceClient client = OxygenClientHelper<OxygenPropertyDefinitionServiceClient>.GetClient();
-                client.BeginGetListPropertyDefinitionType(taskId, OnPropertyDefinitionTypeListInitialized, (object)client);
+                client.BeginGetListPropertyDefinitionType(taskId, OnPropertyDefinitionTypeListInitialized, client);
             }
             catch (Exception ex)
             {
                 // Rethrowing inside a dispatcher callback raises the error on the UI thread, where
                 // the app's exception handling shows it.
-                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>((ExceptionFault)error)); }), new ExceptionFault(ex));
+                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), new ExceptionFault(ex));
             }
         }
 
@@ -380,7 +380,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 AsyncWcfResult<List<string>> result = client.EndGetListPropertyDefinitionType(asyncResult);
                 if (result.Error != null)
                 {
-                    this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>((ExceptionFault)error)); }), (object)result.Error);
+                    this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), result.Error);
                 }
                 else
                 {
@@ -400,7 +400,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             }
             catch (Exception ex)
             {
-                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<Exception>((Exception error) => { throw new GuiException(error); }), (object)ex);
+                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, new Action<Exception>((Exception error) => { throw new GuiException(error); }), ex);
             }
             finally
             {
@@ -418,11 +418,11 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 _currentTaskId = taskId;
 
                 OxygenPropertyDefinitionServiceClient client = OxygenClientHelper<OxygenPropertyDefinitionServiceClient>.GetClient();
-                client.BeginGetOxygenListEntity(taskId, OnPropertyDefinitionListInitialized, (object)client);
+                client.BeginGetOxygenListEntity(taskId, OnPropertyDefinitionListInitialized, client);
             }
             catch (Exception ex)
             {
-                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>((ExceptionFault)error)); }), new ExceptionFault(ex));
+                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), new ExceptionFault(ex));
             }
         }
 
@@ -436,7 +436,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 AsyncWcfResult<List<OxygenAdminPropertyDefinition>> result = client.EndGetOxygenListEntity(asyncResult);
                 if (result.Error != null)
                 {
-                    this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>((ExceptionFault)error)); }), (object)result.Error);
+                    this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), result.Error);
                 }
                 else
                 {
@@ -461,7 +461,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             }
             catch (Exception ex)
             {
-                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<Exception>((Exception error) => { throw new GuiException(error); }), (object)ex);
+                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, new Action<Exception>((Exception error) => { throw new GuiException(error); }), ex);
             }
             finally
             {
@@ -508,7 +508,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 AsyncWcfResult<ExternalZonePropertyDefinition[]> result = client.EndGetSharedZoneProperties(asyncResult);
                 if (result.Error != null)
                 {
-                    this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>((ExceptionFault)error)); }), (object)result.Error);
+                    this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), result.Error);
                 }
                 else
                 {
@@ -537,7 +537,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             }
             catch (Exception ex)
             {
-                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<Exception>((Exception error) => { throw new GuiException(error); }), (object)ex);
+                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, new Action<Exception>((Exception error) => { throw new GuiException(error); }), ex);
             }
             finally
             {
@@ -556,7 +556,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 AsyncWcfResult<List<OxygenAdminDomain>> result = client.EndGetOxygenListEntity(asyncResult);
                 if (result.Error != null)
                 {
-                    this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>((ExceptionFault)error)); }), (object)result.Error);
+                    this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, new Action<ExceptionFault>((ExceptionFault error) => { throw new BusinessException(new FaultException<ExceptionFault>(error)); }), result.Error);
                 }
                 else
                 {
@@ -575,7 +575,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             }
             catch (Exception ex)
             {
-                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (Delegate)new Action<Exception>((Exception error) => { throw new GuiException(error); }), (object)ex);
+                this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, new Action<Exception>((Exception error) => { throw new GuiException(error); }), ex);
             }
             finally
             {
