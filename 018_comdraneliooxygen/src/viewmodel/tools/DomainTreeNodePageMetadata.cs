@@ -21,7 +21,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
 
                 // The entity can be either the full page metadata or the searchable variant it
                 // derives from; both carry the domains.
-                OxygenAdminPageMetadataSearchable pm = (OxygenAdminPageMetadataSearchable)(object)Entity;
+                OxygenAdminPageMetadataSearchable pm = (OxygenAdminPageMetadataSearchable)Entity;
                 return this.BuildDomainsList(pm.Domains);
             }
         }
@@ -55,7 +55,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
         #region Methods
         protected override void CopyPageProperty()
         {
-            OxygenAdminPageMetadata OtherEntity = (object)Entity as OxygenAdminPageMetadata;
+            OxygenAdminPageMetadata OtherEntity = Entity as OxygenAdminPageMetadata;
             OxygenAdminPageMetadata OxyEntity = null;
 
             // The entity can be either the full page metadata or the searchable variant, so the
@@ -64,7 +64,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             if (OtherEntity != null)
                 OxyEntity = new OxygenAdminPageMetadata(OtherEntity, Entity.Context);
             else
-                OxyEntity = new OxygenAdminPageMetadata((OxygenAdminPageMetadataSearchable)(object)Entity, Entity.Context);
+                OxyEntity = new OxygenAdminPageMetadata((OxygenAdminPageMetadataSearchable)Entity, Entity.Context);
                 
             // The Id is set after construction so the clipboard copy carries the same Id as the
             // tree entity.

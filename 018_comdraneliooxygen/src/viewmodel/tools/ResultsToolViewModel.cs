@@ -163,7 +163,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             if (SelectedItem is IOxygenEntity)
             {
                 // The cast through object is required because T is an open type parameter.
-                WindowManager.OpenEntityWindow((IOxygenEntity)(object)SelectedItem, false, false);
+                WindowManager.OpenEntityWindow((IOxygenEntity)SelectedItem, false, false);
             }
             else if (SelectedItem as OxygenAdminContextElement != null)
             {
