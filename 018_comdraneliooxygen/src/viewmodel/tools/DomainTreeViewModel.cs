@@ -74,7 +74,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             {
                 this._currentDomain = oxygenEntity;
                 OxygenDomainServiceClient client = OxygenClientHelper<OxygenDomainServiceClient>.GetClient();
-                client.BeginGetListContextualEntityByDomain(oxygenEntity.Id, (Guid)this._currentTaskId, new System.AsyncCallback(this.OnOxygenListContextualInitialized), client);
+                client.BeginGetListContextualEntityByDomain(oxygenEntity.Id, this._currentTaskId, new System.AsyncCallback(this.OnOxygenListContextualInitialized), client);
             }
             catch (Exception exception)
             {
