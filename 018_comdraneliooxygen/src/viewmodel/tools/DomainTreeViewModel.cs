@@ -199,11 +199,11 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 // else clears the selection.
                 SelectedNodeChanged = new RelayCommand<object>(item =>
                 {
-                    var toto = item as BaseDomainTreeNode;
+                    var node = item as BaseDomainTreeNode;
 
-                    if (toto != null)
+                    if (node != null)
                     {
-                        SelectedNode = toto;
+                        SelectedNode = node;
                         return;
                     }
 
