@@ -49,8 +49,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
 				// A node without an entity shows an empty name.
 				if (Entity != null)
 				{
-					BaseOxygenEntity s = (BaseOxygenEntity)Entity;
-					return s.Name;
+					return Entity.Name;
 				}
 				return string.Empty;
 			}
