@@ -74,7 +74,7 @@ namespace com.dranelio.oxygen.viewmodel.tools
             {
                 this._currentDomain = oxygenEntity;
                 OxygenDomainServiceClient client = OxygenClientHelper<OxygenDomainServiceClient>.GetClient();
-                client.BeginGetListContextualEntityByDomain(oxygenEntity.Id, (Guid)this._currentTaskId, new System.AsyncCallback(this.OnOxygenListContextualInitialized), client);
+                client.BeginGetListContextualEntityByDomain(oxygenEntity.Id, this._currentTaskId, new System.AsyncCallback(this.OnOxygenListContextualInitialized), client);
             }
             catch (Exception exception)
             {
@@ -199,11 +199,11 @@ namespace com.dranelio.oxygen.viewmodel.tools
                 // else clears the selection.
                 SelectedNodeChanged = new RelayCommand<object>(item =>
                 {
-                    var toto = item as BaseDomainTreeNode;
+                    var node = item as BaseDomainTreeNode;
 
-                    if (toto != null)
+                    if (node != null)
                     {
-                        SelectedNode = toto;
+                        SelectedNode = node;
                         return;
                     }
 
