@@ -519,7 +519,7 @@ namespace com.dranelio.oxygen.viewmodel
         {
             if (OxygenEntity.Id != -1)
             {
-                GetEntity((int)OxygenEntity.Id);
+                GetEntity(OxygenEntity.Id);
             }
         }
 
@@ -575,7 +575,7 @@ namespace com.dranelio.oxygen.viewmodel
                 {
                     try
                     {
-                        var p = new DeleteOxygenEntityParameters<T>((int)OxygenEntity.Id, OxygenApplication.Current.AppClient.CurrentUserListable, true, OxygenEntity.ModificationInfo);
+                        var p = new DeleteOxygenEntityParameters<T>(OxygenEntity.Id, OxygenApplication.Current.AppClient.CurrentUserListable, true, OxygenEntity.ModificationInfo);
 
                         _currentTaskId = Guid.NewGuid();
                         U client = GetServiceClient();
@@ -707,7 +707,7 @@ namespace com.dranelio.oxygen.viewmodel
                 if (proceed)
                 {
                     IsProduction = !IsProduction;
-                    GetEntity((int)OxygenEntity.Id);
+                    GetEntity(OxygenEntity.Id);
                 }
             }
             else
