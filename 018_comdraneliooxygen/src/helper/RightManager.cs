@@ -64,7 +64,7 @@ namespace com.dranelio.oxygen.helper
 						action |= right.RightsNum;
 					}
 
-					// Create_Or_None survives only when it is the sole flag; alongside other bits
+					// ReadOnly survives only when it is the sole flag; alongside other bits
 					// it is cleared.
 					if (action != ProfileAction.ReadOnly)
 						action &= ~ProfileAction.ReadOnly;
@@ -90,7 +90,7 @@ namespace com.dranelio.oxygen.helper
 		public bool CanExecuteFeature(OxygenAdminFeature feature)
 		{
 			ProfileAction action = GetRightByFeature(feature);
-			// True with all of Create, Update and Delete, or with every bit of Exec_And_None.
+			// True with all of Create, Update and Delete, or with Execute.
 			return (((action & ProfileAction.Create) == ProfileAction.Create) && ((action & ProfileAction.Update) == ProfileAction.Update) && ((action & ProfileAction.Delete) == ProfileAction.Delete)) || (((action & ProfileAction.Execute) == ProfileAction.Execute));
 		}
 
