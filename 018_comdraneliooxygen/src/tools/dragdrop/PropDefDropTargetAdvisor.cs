@@ -42,7 +42,7 @@ namespace com.dranelio.oxygen.tools.dragdrop
                 // PropertyDefinitionItemViewModel; any other source makes the cast throw. A
                 // definition whose Id is already listed is refused, and an empty list accepts
                 // everything.
-                return ((ObservableCollection<PropertyDefinitionItemViewModel>)((ItemsControl)(object)TargetUI).ItemsSource).All((PropertyDefinitionItemViewModel p) => { return p.PropDef.Id != propdef.Id; });
+                return ((ObservableCollection<PropertyDefinitionItemViewModel>)TargetUI.ItemsSource).All((PropertyDefinitionItemViewModel p) => { return p.PropDef.Id != propdef.Id; });
             }
 
             // Other objects are not checked for duplicates here.
