@@ -7,7 +7,7 @@ using System.Windows;
 namespace com.dranelio.oxygen.view.tools
 {
     /// <summary>
-    /// Interaction logic for ExternalZoneListViewModel.xaml
+    /// Interaction logic for ExternalZoneListView.xaml
     /// </summary>
     public partial class ExternalZoneListView : BaseOxygenView<ExternalZoneListViewModel>
     {
