@@ -71,12 +71,12 @@ namespace com.dranelio.oxygen.helper
 		/// </summary>
 		public static bool AreEquals(OxygenProfileRight item1, OxygenProfileRight item2)
 		{
-			bool isSameInstance = false;
+			bool isSameFeature = false;
 			bool isEqual = false;
 
 			if (item1.Feature.FeatureId == item2.Feature.FeatureId)
 			{
-				isSameInstance = true;
+				isSameFeature = true;
 			}
 
 			if (item1.RightsNum == item2.RightsNum)
@@ -84,7 +84,7 @@ namespace com.dranelio.oxygen.helper
 				isEqual = true;
 			}
 
-			return (isSameInstance && isEqual);
+			return (isSameFeature && isEqual);
 		}
 
 		/// <summary>
