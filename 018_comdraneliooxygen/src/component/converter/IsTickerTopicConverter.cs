@@ -15,8 +15,8 @@ namespace com.dranelio.oxygen.component.converter
             {
                   // A direct cast, so a value of another type throws instead of yielding false;
                   // null yields false.
-                  IAdminReference value2 = (IAdminReference)value;
-                  if (value2 != null && value2.DataType == AdminDataType.Topic && AdminStoryEntity.IsTicker(value2.NetsportId))
+                  IAdminReference reference = (IAdminReference)value;
+                  if (reference != null && reference.DataType == AdminDataType.Topic && AdminStoryEntity.IsTicker(reference.NetsportId))
                         return true;
                   return false;
             }
