@@ -69,11 +69,10 @@ namespace com.dranelio.oxygen.tools.dragdrop
             if (baseOxygenEntity != null)
                 return new BookMarkO2Entity(baseOxygenEntity);
 
-            // A domain tree node is bookmarked through its entity, which is cast to
-            // BaseOxygenEntity.
+            // A domain tree node is bookmarked through its entity.
             BaseDomainTreeNodeEntity basebaseDomainTreeNodeEntity = obj as BaseDomainTreeNodeEntity;
             if (basebaseDomainTreeNodeEntity != null)
-                return new BookMarkO2Entity((BaseOxygenEntity)basebaseDomainTreeNodeEntity.Entity);
+                return new BookMarkO2Entity(basebaseDomainTreeNodeEntity.Entity);
 
             DomainTreeNodeContextElement domainTreeNodeContextElement = obj as DomainTreeNodeContextElement;
             if (domainTreeNodeContextElement != null)
