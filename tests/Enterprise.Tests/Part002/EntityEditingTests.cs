@@ -20,6 +20,7 @@ namespace Enterprise.Tests.Part002
             Func<INotifyPropertyChanged> family = () => new AdminPlayerFamilyEntity(AdminLanguage.French, Stamp(), AdminDataProvider.Dranelio);
             yield return new object[] { (Func<INotifyPropertyChanged>)(() => new AdminEntityLocalized(AdminDataType.Team, AdminLanguage.French)), "LocalizedName", "Lyon" };
             yield return new object[] { family, "ExLblChoiceID", 5 };
+            yield return new object[] { family, "ExLblTeaserID", 7 };
             yield return new object[] { family, "ExLblTitleID", 6 };
             yield return new object[] { family, "ChangedPrdDefaults", new AdminPlayerFamilyEntity.pfmCnt[0] };
             yield return new object[] { (Func<INotifyPropertyChanged>)(() => new AdminUserEntity(AdminLanguage.French, Stamp(), AdminDataProvider.Dranelio)), "DenyVpnAccess", (bool?)true };
