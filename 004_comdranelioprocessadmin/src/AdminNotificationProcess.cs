@@ -262,15 +262,14 @@ namespace com.dranelio.process.admin
                                 associations.AddRange(AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Story, story.NetsportId, assocationTypeNeeded));
                             }
 
-                            // The association lists come back already unwrapped, so an article
-                            // with no Discipline association makes FirstOrDefault return null and
-                            // .NetsportId throw, which aborts the scope before anything is saved
-                            // for that story.
-                            var disciplineId = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Story, story.NetsportId, AdminDataType.Discipline).FirstOrDefault().NetsportId;
+                            // The association lists come back already unwrapped. An article with
+                            // no Discipline association passes -1, the id that stands for "no
+                            // association".
+                            var disciplineId = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Story, story.NetsportId, AdminDataType.Discipline).FirstOrDefault()?.NetsportId ?? -1;
                             // The SiteHome association supplies the value passed on as urlSetId.
                             // It is separate from the Urlset association already added to the list
-                            // above, and it fails the same way when none exists.
-                            var urlSetId = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Story, story.NetsportId, AdminDataType.SiteHome).FirstOrDefault().NetsportId;
+                            // above, and it is -1 the same way when none exists.
+                            var urlSetId = AdminFactoryHelper.AdminEntityF.GetAdminEntityAssociations(AdminDataType.Story, story.NetsportId, AdminDataType.SiteHome).FirstOrDefault()?.NetsportId ?? -1;
 
                             AdminFactoryHelper.AdminNotificationF.SaveNotificationStory(story, associations, adminPartners, disciplineId, urlSetId);
                             // Only a Complete call commits; leaving the using block without it
