@@ -16,15 +16,18 @@ namespace com.dranelio.process.admin
     public class AdminLiveCoverageGroupProcess : BaseAdminEntityProcess<AdminLiveCoverageGroupEntity>
     {
         /// <summary>
-        /// Links are made from the first player product group of this entry. For a new entry
-        /// (NetsportId -1) the group's channels are added. On every save the entry's own players
-        /// and events go to the removal list and the group's players and events are added, so those
-        /// links follow the group.
+        /// Links are made from the first player product group added in this save, else from the
+        /// first one already stored for this entry. For a new entry (NetsportId -1) the group's
+        /// channels are added. On every save the entry's own players and events go to the removal
+        /// list and the group's players and events are added, so those links follow the group.
         /// </summary>
         protected override object BeforeSaveAdminEntity(AdminLiveCoverageGroupEntity adminEntity, List<IBaseAdminAssociationInfo> addedAssociations, List<IBaseAdminAssociationInfo> removedAssociations, List<AdminAdditionalInfoValue> modifiedAddInfos, AdminUserListable user, bool checkModificationInfo, bool resetTranslations)
         {
             IBaseAdminAssociationInfo[] playerProductGroups = null;
-            playerProductGroups = AdminProcessHelper.AdminLiveCoverageGroupP.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, adminEntity.NetsportId, default(AdminLanguage), AdminDataType.Ply_PrdGroup);
+            if (addedAssociations != null)
+                playerProductGroups = addedAssociations.Where(e => e.Entity.DataType == AdminDataType.Ply_PrdGroup).ToArray();
+            if (playerProductGroups == null || playerProductGroups.Length == 0)
+                playerProductGroups = AdminProcessHelper.AdminLiveCoverageGroupP.GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, adminEntity.NetsportId, default(AdminLanguage), AdminDataType.Ply_PrdGroup);
             if (playerProductGroups != null && playerProductGroups.Length > 0)
             {
                 AdminPlayerProductGroupEntity playerProductGroup = AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntity(playerProductGroups[0].Entity.NetsportId, default(AdminLanguage));
