@@ -165,9 +165,9 @@ namespace com.dranelio.process.admin
                 // The PC product is the first product whose localized name contains "( PC )" with
                 // exactly these spaces and parentheses. Only the first product group of the live
                 // is searched.
-                return AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, pps[0].Entity.NetsportId, default(AdminLanguage), AdminDataType.Ply_Product).FirstOrDefault(e => e.Entity.DataType == AdminDataType.Ply_Product && e.Entity.LocalizedName.Contains("( PC )")).Entity.NetsportId;
+                return AdminProcessHelper.AdminPlayerProductGroupP.GetAdminEntityAssociations(AdminDataType.Ply_PrdGroup, pps[0].Entity.NetsportId, default(AdminLanguage), AdminDataType.Ply_Product).FirstOrDefault(e => e.Entity.DataType == AdminDataType.Ply_Product && e.Entity.LocalizedName.Contains("( PC )"))?.Entity.NetsportId ?? -1;
             }
-            // -1 is returned when the live has no product group.
+            // -1 is returned when the live has no product group, as above when it has no PC product.
             return -1;
         }
 
