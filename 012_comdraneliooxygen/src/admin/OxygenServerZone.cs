@@ -194,7 +194,7 @@ namespace com.dranelio.oxygen.admin
                 url.Append(QueryStringToSerialize);                
                 
                 // akamai option                
-                if (ExternalZone.ZoneType.HasFlag(ZoneType.MayBeGeolocalized) && GetPropertyValue("IsGeolocalized").Equals("true", StringComparison.OrdinalIgnoreCase))
+                if (ExternalZone.ZoneType.HasFlag(ZoneType.MayBeGeolocalized) && string.Equals(GetPropertyValue("IsGeolocalized"), "true", StringComparison.OrdinalIgnoreCase))
                 {
                     url.Append("&akacnt=$(akacnt)");
                 }

@@ -242,5 +242,26 @@ namespace Enterprise.Tests.Part012
             Assert.False(final.ContainsKey(TypeNu.Match));
             Assert.Equal(1, zone.Context.Single(c => c.Type == TypeNu.Sport).Id);
         }
+
+        [Fact]
+        public void GeolocalizableZoneWithoutGeolocationPropertySerialises()
+        {
+            var settings = com.dranelio.oxygen.admin.Properties.Settings.Default;
+            var external = new ExternalZone { Key = new ExternalZoneKey(ZoneProvider.Twilight, 1), ZoneType = ZoneType.MayBeGeolocalized, PathInfo = "/image" };
+            var zone = OxygenServerZone.CreateInstance(external, MimeType.Html);
+            var geolocalized = OxygenServerZone.CreateInstance(external, MimeType.Html);
+            geolocalized.Properties.Add(new OxygenServerZoneFixedProperty(1, "IsGeolocalized", "True"));
+            object host = settings["TwilightZoneHost"];
+            settings["TwilightZoneHost"] = "http://zones";
+            try
+            {
+                Assert.DoesNotContain("akacnt", zone.SerializedZone);
+                Assert.Contains("&akacnt=$(akacnt)", geolocalized.SerializedZone);
+            }
+            finally
+            {
+                settings["TwilightZoneHost"] = host;
+            }
+        }
     }
 }
