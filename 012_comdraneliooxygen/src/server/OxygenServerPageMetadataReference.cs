@@ -30,11 +30,7 @@ namespace com.dranelio.oxygen.server {
 		protected OxygenServerPageMetadataReference() : base(OxygenDataType.PageMetadata) {
 		}
 
-		/// <summary>
-		/// This constructor tags the entity as PAGE, while the protected and copy constructors use
-		/// PAGE_METADATA.
-		/// </summary>
-		public OxygenServerPageMetadataReference(int domainId, string fragment) : base(OxygenDataType.Page) {
+		public OxygenServerPageMetadataReference(int domainId, string fragment) : base(OxygenDataType.PageMetadata) {
 			Context = new Context();
 			DomainId = domainId;
 			Fragment = fragment;

@@ -263,5 +263,14 @@ namespace Enterprise.Tests.Part012
                 settings["TwilightZoneHost"] = host;
             }
         }
+
+        [Fact]
+        public void PageMetadataReferenceKeepsItsDataType()
+        {
+            var reference = new OxygenServerPageMetadataReference(2, "foot");
+
+            Assert.Equal(OxygenDataType.PageMetadata, reference.DataType);
+            Assert.Equal(reference.DataType, new OxygenServerPageMetadataReference(reference).DataType);
+        }
     }
 }
