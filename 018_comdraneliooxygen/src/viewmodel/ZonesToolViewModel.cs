@@ -405,17 +405,16 @@ namespace com.dranelio.oxygen.viewmodel
 
 
         /// <summary>
-        /// The commands are static, so each new instance replaces them. Bound views then act on the
-        /// most recently constructed view model.
+        /// Each instance holds its own commands, so a bound view acts on its own view model.
         /// </summary>
-        public static ICommand RemoveZoneCommand { get; private set; }
-        public static ICommand RemoveZoneHeadCommand { get; private set; }
-        public static ICommand CopyZoneCommand { get; private set; }
-        public static ICommand CopyZoneHeadCommand { get; private set; }
-        public static ICommand PasteZoneCommand { get; private set; }
-        public static ICommand PasteZoneHeadCommand { get; private set; }
-        public static ICommand SelectZoneCommand { get; private set; }
-        public static RelayCommand ClearAllZonesCommand { get; private set; }
+        public ICommand RemoveZoneCommand { get; private set; }
+        public ICommand RemoveZoneHeadCommand { get; private set; }
+        public ICommand CopyZoneCommand { get; private set; }
+        public ICommand CopyZoneHeadCommand { get; private set; }
+        public ICommand PasteZoneCommand { get; private set; }
+        public ICommand PasteZoneHeadCommand { get; private set; }
+        public ICommand SelectZoneCommand { get; private set; }
+        public RelayCommand ClearAllZonesCommand { get; private set; }
 
         protected override void InitializeCommands()
         {
