@@ -185,15 +185,15 @@ namespace com.dranelio.factory.admin
                                         int lastSetScore1 = res.TeamPlayer1PeriodScore[maxSet];
                                         int lastSetScore2 = res.TeamPlayer2PeriodScore[maxSet];
 
-                                        // A set counts as ended when the leader has at least 6
-                                        // games and leads by 2 (6-4, 7-5), or, before the fifth
-                                        // set, reaches 7 (7-6). A deciding fifth set needs the
-                                        // 2-game lead.
-                                        if (Math.Max(lastSetScore1, lastSetScore2) >= 6 && Math.Abs(lastSetScore1 - lastSetScore2) >= 2)
+                                        // A set counts as ended when the leader has at least 25
+                                        // points and leads by 2 (25-23, 27-25), or, in the
+                                        // deciding fifth set, at least 15 points with the 2-point
+                                        // lead (15-13).
+                                        if (Math.Max(lastSetScore1, lastSetScore2) >= 25 && Math.Abs(lastSetScore1 - lastSetScore2) >= 2)
                                         {
                                             isPushMatch = true;
                                         }
-                                        else if (maxSet < 5 && Math.Max(lastSetScore1, lastSetScore2) == 7)
+                                        else if (maxSet == 5 && Math.Max(lastSetScore1, lastSetScore2) >= 15 && Math.Abs(lastSetScore1 - lastSetScore2) >= 2)
                                         {
                                             isPushMatch = true;
                                         }
