@@ -216,6 +216,21 @@ namespace Enterprise.Tests.Part003
         }
 
         [Fact]
+        public void StatisticTypeDeletionRunsTheDeleteProcedureOnItsType()
+        {
+            using (var connection = new MySqlConnection(_db.ConnectionString("mysql")))
+            {
+                connection.Open();
+                new MySqlCommand(@"CREATE DATABASE V6; CREATE TABLE V6.STAT_TYPE (ID INT); INSERT INTO V6.STAT_TYPE VALUES (3), (4);
+                    CREATE PROCEDURE V6.V6PD_ADMIN_STAT_TYPE(IN STT_ID INT) DELETE FROM V6.STAT_TYPE WHERE ID = STT_ID;", connection).ExecuteNonQuery();
+
+                new AdminStatisticFactory().DeleteAdminStatistic(3);
+
+                Assert.Equal("4", new MySqlCommand("SELECT GROUP_CONCAT(ID) FROM V6.STAT_TYPE", connection).ExecuteScalar().ToString());
+            }
+        }
+
+        [Fact]
         public void LinkOfALocalUrlKeepsTheQueryItDoesNotParse()
         {
             using (var connection = new MySqlConnection(_db.ConnectionString("mysql")))
