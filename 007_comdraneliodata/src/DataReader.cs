@@ -48,7 +48,7 @@ namespace com.dranelio.data {
 
         /// <summary>
         /// This runs only when Dispose was never called, since Dispose suppresses finalization. It
-        /// passes false, so the inner reader is not disposed, but Close still runs.
+        /// passes false, so neither the inner reader nor the connection is touched.
         /// </summary>
         ~DataReader() {
             Dispose(false);
@@ -93,8 +93,8 @@ namespace com.dranelio.data {
                     // The inner reader is disposed before Close runs. Close then skips closing it
                     // if the reader reports itself closed.
                     _dataReader.Dispose();
+                    Close();
                 }
-                Close();
             }
             _disposed = true;
         }

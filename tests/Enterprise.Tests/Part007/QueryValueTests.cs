@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
+using System.Reflection;
 using com.dranelio.data;
 using Xunit;
 
@@ -28,6 +30,19 @@ namespace Enterprise.Tests.Part007
             Assert.Equal(DBNull.Value, Query.GetSqlValue((int?)null));
             Assert.Equal(0, Query.GetSqlValue(0));
             Assert.Equal(new DateTime(12340000, DateTimeKind.Utc), Query.GetSqlValue(new DateTime(12345678, DateTimeKind.Utc), true));
+        }
+
+        [Fact]
+        public void ReaderFinalizerLeavesTheConnectionToDispose()
+        {
+            bool disposed = false;
+            var connection = new SqlConnection();
+            connection.Disposed += (s, e) => disposed = true;
+            var reader = (DataReader)Activator.CreateInstance(typeof(DataReader), BindingFlags.Instance | BindingFlags.NonPublic, null,
+                new object[] { new DataTable().CreateDataReader(), connection }, null);
+
+            typeof(DataReader).GetMethod("Finalize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(reader, null);
+            Assert.False(disposed);
         }
     }
 }
