@@ -47,7 +47,9 @@ namespace com.dranelio.caching
             get
             {
                 // Double-checked lazy load; the lock makes concurrent first readers call
-                // LoadConfig only once.
+                // LoadConfig only once. The value is read before the check, so a reset between
+                // the check and the return cannot hand back the cleared value.
+                T value = _value;
                 if (!_isInitialsed)
                 {
                     lock (_locker)
@@ -57,9 +59,10 @@ namespace com.dranelio.caching
                             _value = this.LoadConfig();
                             _isInitialsed = true;
                         }
+                        value = _value;
                     }
                 }
-                return _value;
+                return value;
             }
         }
 
