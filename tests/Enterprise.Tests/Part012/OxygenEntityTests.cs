@@ -244,6 +244,21 @@ namespace Enterprise.Tests.Part012
         }
 
         [Fact]
+        public void PageMetadataReferenceKeepsItsDataType()
+        {
+            var reference = new OxygenServerPageMetadataReference(2, "foot");
+
+            Assert.Equal(OxygenDataType.PageMetadata, reference.DataType);
+            Assert.Equal(reference.DataType, new OxygenServerPageMetadataReference(reference).DataType);
+        }
+    }
+
+    // Reading the settings loads the configuration, so this runs in the database collection,
+    // after its fixture has written the test configuration.
+    [Collection("MariaDb")]
+    public class OxygenZoneSettingsTests
+    {
+        [Fact]
         public void GeolocalizableZoneWithoutGeolocationPropertySerialises()
         {
             var settings = com.dranelio.oxygen.admin.Properties.Settings.Default;
@@ -262,15 +277,6 @@ namespace Enterprise.Tests.Part012
             {
                 settings["TwilightZoneHost"] = host;
             }
-        }
-
-        [Fact]
-        public void PageMetadataReferenceKeepsItsDataType()
-        {
-            var reference = new OxygenServerPageMetadataReference(2, "foot");
-
-            Assert.Equal(OxygenDataType.PageMetadata, reference.DataType);
-            Assert.Equal(reference.DataType, new OxygenServerPageMetadataReference(reference).DataType);
         }
     }
 }
