@@ -116,6 +116,9 @@ namespace com.dranelio.process.admin
                     // returned.
                     var adminLcg = GetAdminEntity(screenRelatedLive.Key, default(AdminLanguage));
 
+                    if (adminLcg == null)
+                        continue;
+
                     foreach (var association in
                         GetAdminEntityAssociations(AdminDataType.LiveCoverageGroup, adminLcg.NetsportId, default(AdminLanguage), AdminDataType.Ply_Product))
                     {
