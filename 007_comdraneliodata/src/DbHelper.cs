@@ -6,6 +6,7 @@ using System.Data.SqlClient;
 using com.dranelio.data.Properties;
 using System.Globalization;
 using System.Xml;
+using System.Xml.XPath;
 using System.Threading;
 
 namespace com.dranelio.data {
@@ -302,7 +303,10 @@ namespace com.dranelio.data {
 					case ExecuteMethod.XmlReader:
 						if (_databaseType == DatabaseType.SqlServer || _databaseType == DatabaseType.SqlServer2008) {
 							SqlCommand sybCmd = command as SqlCommand;
-							xmlreader = sybCmd.ExecuteXmlReader();
+							// The XML is read whole into memory, so the connection is closed here and the
+							// returned reader does not hold it.
+							xmlreader = new XPathDocument(sybCmd.ExecuteXmlReader(), XmlSpace.Preserve).CreateNavigator().ReadSubtree();
+							DbFactory.CloseConnection(connection);
 							needClose = false;
 						} else {
 							throw new NotSupportedException(string.Format(CultureInfo.InvariantCulture, Resources.Database_NotSupported, _databaseType));
