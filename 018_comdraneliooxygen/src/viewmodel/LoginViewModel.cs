@@ -784,8 +784,8 @@ namespace com.dranelio.oxygen.viewmodel
                     catch (System.ServiceModel.Security.MessageSecurityException )
                     {
                         // A message-security failure shows the "wrong information" warning and
-                        // enables the send button again, because the argument is true.
-                        _dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action<bool>(RestoreButtonStateRecoverPassword), true);
+                        // enables the send button again, because the argument is false.
+                        _dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action<bool>(RestoreButtonStateRecoverPassword), false);
 
                     }
                     catch (Exception)
@@ -894,8 +894,8 @@ namespace com.dranelio.oxygen.viewmodel
 
         /// <summary>
         /// When isSuccess is false, a warning is shown. In either case the button is enabled
-        /// exactly when isSuccess is true. For example, the call with true from the
-        /// security-failure path leaves the button enabled.
+        /// exactly when isSuccess is false. For example, the call with false from the
+        /// security-failure path shows the warning and leaves the button enabled.
         /// </summary>
         private void RestoreButtonStateRecoverPassword (bool isSuccess)
         {

@@ -522,10 +522,11 @@ namespace com.dranelio.oxygen.viewmodel
                     {
                         // The selected template keeps its identity but takes the refreshed
                         // FixedPropertiesValues. If the refreshed list no longer holds its Id,
-                        // FirstOrDefault returns null and this line throws.
+                        // it keeps the values it has.
                         if (SelectedTemplate != null)
                         {
-                            SelectedTemplate.FixedPropertiesValues = result.Result.FirstOrDefault(t => t.Id == SelectedTemplate.Id).FixedPropertiesValues;
+                            var refreshed = result.Result.FirstOrDefault(t => t.Id == SelectedTemplate.Id);
+                            if (refreshed != null) SelectedTemplate.FixedPropertiesValues = refreshed.FixedPropertiesValues;
                         }
                         foreach (var entity in result.Result)
                         {
@@ -691,7 +692,7 @@ namespace com.dranelio.oxygen.viewmodel
             var position = zoneList.Items.Count;
             try
             {
-                foreach (var zoneTo in OxygenClipboard.GetData() as ObservableCollection<OxygenAdminZone>)
+                foreach (var zoneTo in OxygenClipboard.GetData() as ObservableCollection<OxygenAdminZone> ?? Enumerable.Empty<OxygenAdminZone>())
                 {
                     // A zone is pasted only into the area it belongs to. Head zones can go only
                     // into the header list, and other zones only into region lists; zones that do
