@@ -15,8 +15,8 @@ namespace com.dranelio.caching
         protected static readonly object _locker = new object();
 
         /// <summary>
-        /// File change events often come in bursts; at most one invalidation is taken per 30 s
-        /// window.
+        /// File change events often come in bursts; until the value is reloaded, at most one
+        /// invalidation is taken per 30 s window. Once reloaded, the next event invalidates again.
         /// </summary>
         private static readonly TimeSpan ReloadGap = TimeSpan.FromSeconds(30);
 
@@ -94,11 +94,11 @@ namespace com.dranelio.caching
         {
             // need to lock on shared object because reload can occur in multiple thread at any time
 
-            if (DateTime.Now.Subtract(_lastReload) > ReloadGap)
+            if (_isInitialsed || DateTime.Now.Subtract(_lastReload) > ReloadGap)
                 lock (_locker)
                 {
                     // make sure we are not messing up with other thread
-                    if (DateTime.Now.Subtract(_lastReload) > ReloadGap)
+                    if (_isInitialsed || DateTime.Now.Subtract(_lastReload) > ReloadGap)
                     {
                         // Only the cached value is cleared; the next Value read reloads it.
                         // Clearing inside the lock keeps the reset atomic with respect to the
