@@ -273,7 +273,7 @@ namespace com.dranelio.toolkit
             catch (Exception ex)
             {
                 Log.Error("ESObject.Clone failed", ex);
-                return original;
+                throw;
             }
             finally
             {

@@ -102,6 +102,20 @@ namespace Enterprise.Tests.Part015
             Assert.Same(copy, child.Parent);
         }
 
+        public class Pending : ESObject
+        {
+            private string value;
+            public string Value { get { if (value == null) throw new InvalidOperationException("not loaded"); return value; } set { this.value = value; } }
+        }
+
+        [Fact]
+        public void CloneThatCannotCopyThrowsInsteadOfReturningTheSource()
+        {
+            var pending = new Pending();
+
+            Assert.ThrowsAny<Exception>(() => pending.Clone());
+        }
+
         [Theory]
         [InlineData(new byte[] { 0xEF, 0xBB, 0xBF, 0x61, 0x62 }, "utf-8")]
         [InlineData(new byte[] { 0xFF, 0xFE, 0x61, 0x00 }, "utf-16")]
