@@ -157,7 +157,7 @@ namespace com.dranelio.toolkit
                     return original;
 
                 //defines the BindingFlags the Type Instance will use
-                BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public |
+                BindingFlags flags = BindingFlags.Instance | BindingFlags.Public |
                     BindingFlags.NonPublic;
 
                 //Return the copy already made of this object, if any
@@ -211,7 +211,12 @@ namespace com.dranelio.toolkit
                                 else if (propertyType.GetInterface("IDictionary") != null)
                                 {
                                     var resultDictionary =  (IDictionary)property.GetValue(result, null);
-                                    foreach(DictionaryEntry item in originalOutputList)
+                                    if (resultDictionary == null)
+                                    {
+                                        resultDictionary = (IDictionary)CreateInstanceOfType(propertyType);
+                                        property.SetValue(result, resultDictionary, null);
+                                    }
+                                    foreach(DictionaryEntry item in (IDictionary)originalValue)
                                     {
                                         resultDictionary[item.Key] = Clone(item.Value);
                                     }
@@ -259,7 +264,12 @@ namespace com.dranelio.toolkit
                             else if (fieldType.GetInterface("IDictionary") != null)
                             {
                                 var resultDictionary = (IDictionary)field.GetValue(result);
-                                foreach (DictionaryEntry item in originalOutputList)
+                                if (resultDictionary == null)
+                                {
+                                    resultDictionary = (IDictionary)CreateInstanceOfType(originalValue.GetType());
+                                    field.SetValue(result, resultDictionary);
+                                }
+                                foreach (DictionaryEntry item in (IDictionary)originalValue)
                                 {
                                     resultDictionary[item.Key] = Clone(item.Value);
                                 }

@@ -102,6 +102,24 @@ namespace Enterprise.Tests.Part015
             Assert.Same(copy, child.Parent);
         }
 
+        public class Catalog : ESObject
+        {
+            public const string Kind = "catalog";
+            public Dictionary<string, Node> Items { get; set; }
+        }
+
+        [Fact]
+        public void CloneCopiesDictionariesOfATypeWithAConstant()
+        {
+            var catalog = new Catalog { Items = new Dictionary<string, Node> { { "a", new Node { Name = "a" } } } };
+
+            var copy = (Catalog)catalog.Clone();
+
+            Assert.NotSame(catalog.Items, copy.Items);
+            Assert.NotSame(catalog.Items["a"], copy.Items["a"]);
+            Assert.Equal("a", copy.Items["a"].Name);
+        }
+
         public class Pending : ESObject
         {
             private string value;
