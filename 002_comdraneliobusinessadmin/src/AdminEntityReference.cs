@@ -68,8 +68,8 @@ namespace com.dranelio.business.admin
 
         #region IAdminId
         /// <summary>
-        /// ICloneable entry point for a reflection-based deep copy; on any exception the original
-        /// instance itself comes back, not a copy.
+        /// ICloneable entry point for a reflection-based deep copy; any exception during the copy
+        /// is logged and thrown on to the caller.
         /// </summary>
         public object Clone()
         {
@@ -143,7 +143,7 @@ namespace com.dranelio.business.admin
                                 else if (value.GetType().GetInterface("IDictionary") != null)
                                 {
                                     IDictionary dic = (IDictionary)propertyInfo.GetValue(o, null);
-                                    foreach (DictionaryEntry item in en)
+                                    foreach (DictionaryEntry item in (IDictionary)value)
                                     {
                                         //set the element by its key name
                                         dic[(item.Key)] = Clone(item.Value);
@@ -197,7 +197,7 @@ namespace com.dranelio.business.admin
                             else if (fieldType.GetInterface("IDictionary") != null)
                             {
                                 IDictionary dic = (IDictionary)fieldInfo.GetValue(o);
-                                foreach (DictionaryEntry item in en)
+                                foreach (DictionaryEntry item in (IDictionary)value)
                                 {
                                     dic[(item.Key)] = Clone(item.Value);
                                 }
@@ -214,10 +214,9 @@ namespace com.dranelio.business.admin
             }
             catch (Exception exception)
             {
-              // Errors are logged and swallowed, so a caller cannot tell a failed clone from a
-              // successful one except by reference equality.
-              Log.Error("Unable to deep clone the object, returning the original.", exception);
-              return obj;
+              // Errors are logged and passed on, so a caller never takes the original for a copy.
+              Log.Error("Unable to deep clone the object.", exception);
+              throw;
             }
         }
 

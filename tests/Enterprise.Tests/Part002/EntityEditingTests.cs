@@ -90,6 +90,20 @@ namespace Enterprise.Tests.Part002
         }
 
         [Fact]
+        public void CloningALiveCoverageGroupCopiesItsOutputsIntoADistinctObject()
+        {
+            var group = new AdminLiveCoverageGroupEntity(AdminLanguage.French, Stamp(), AdminDataProvider.Dranelio);
+            group.Outputs.Add(1, 2);
+
+            var copy = (AdminLiveCoverageGroupEntity)group.Clone();
+
+            Assert.NotSame(group, copy);
+            Assert.Equal(2, copy.Outputs[1]);
+            copy.Outputs[1] = 3;
+            Assert.Equal(2, group.Outputs[1]);
+        }
+
+        [Fact]
         public void ANewListWithoutDescriptionSurvivesADataContractRoundTrip()
         {
             var list = new AdminListEntity(AdminLanguage.French, Stamp(), AdminDataProvider.Dranelio) { Name = "Top 10" };
