@@ -151,40 +151,12 @@ namespace Enterprise.Tests.Part005
                     Assert.Equal("red", cache.Value);
                     Assert.Equal(1, cache.Loads);
 
-                    Thread.Sleep(1100);
-                    File.WriteAllText(file, string.Format(config, "blue"));
-
-                    var until = DateTime.Now.AddSeconds(15);
-                    while (cache.Value != "blue" && DateTime.Now < until)
-                        Thread.Sleep(100);
-                    Assert.Equal("blue", cache.Value);
-                }
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
-        }
-
-        [Fact]
-        public void FileWatchedCacheReloadsAgainWhenTheFileChangesAfterAReload()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "p005-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string file = Path.Combine(dir, "watched.config");
-            const string config = "<?xml version=\"1.0\"?><configuration><appSettings><add key=\"colour\" value=\"{0}\"/></appSettings></configuration>";
-            File.WriteAllText(file, string.Format(config, "red"));
-            try
-            {
-                using (var cache = new AppSettingsCache(new FileInfo(file)))
-                {
-                    Assert.Equal("red", cache.Value);
                     // Two later writes, each read back before the next, well within 30 s.
                     foreach (string colour in new[] { "green", "blue" })
                     {
                         Thread.Sleep(1100);
                         File.WriteAllText(file, string.Format(config, colour));
-                        var until = DateTime.Now.AddSeconds(10);
+                        var until = DateTime.Now.AddSeconds(15);
                         while (cache.Value != colour && DateTime.Now < until)
                             Thread.Sleep(100);
                         Assert.Equal(colour, cache.Value);
